@@ -1,0 +1,5 @@
+namespace Pathfinding {		
+	public interface INavmesh {
+		void GetNodes (GraphNodeDelegateCancelable del);
+	}
+}

@@ -1,0 +1,48 @@
+using UnityEngine;
+using Org.ValvoLix.Roc;
+using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
+using MoeOfLegends;
+
+
+public sealed class WorldBossCheckPanel : NGUIExtraWidget
+{	
+            
+	
+    #region mole.widgets.function.SetBossParty
+
+		// Methods
+
+        private bool onWorldBossInfoResponse(byte majorId, int minorId, object msg)
+        {
+            // This panel is destroyed on any valid reply, before showing the next step.
+            WorldBossInfoResponse res = msg as WorldBossInfoResponse;
+            if (res != null)
+            {
+                Util.nguiExtraMan.destroyWidget(this);
+                // && binds tighter than ||: the boss counts as dead on success with HP at or below
+                // zero, or whenever the fight has ended; then its reward is requested, otherwise
+                // the boss fight screen opens.
+                if(res.ErrorCode == WorldBossInfoErrorCode.SUCCESS && res.RemainingHP <= 0 || 
+                    res.ErrorCode == WorldBossInfoErrorCode.IS_ENDED)
+                {
+                    Util.nguiExtraMan.uiNotice.showNotice(Util._("The world boss is dead"), Color.clear, Color.clear);
+                    WorldBossGetRewardRequest req = new WorldBossGetRewardRequest();
+                    req.WorldBossCode = res.WorldBossCode;
+                    Util.gameMan.msgMan.send((byte)req.MajorId, (int)req.MinorId, req, ThriftSerializerPool.getInstance().getSerializer<WorldBossGetRewardRequest>(null));
+                }
+                else
+                {
+                    Util.nguiExtraMan.showWidgetWithLoading("UI/panel_worldboss2", "panel_worldboss2", null, "FunctionWidget");
+                }
+            }
+            else
+            {
+                Debug.LogError("Receive corrupted WorldBossInfoResponse.");
+            }
+            // Returns true even for a bad message.
+            return true;
+        }
+
+    #endregion
+	
+} //class WorldBossCheckPanel

@@ -1,0 +1,67 @@
+using System;
+using System.Resources;
+using System.Collections.Generic;
+using Thrift;
+using Thrift.Protocol;
+using Thrift.Transport;
+using ProtoBuf;
+using ProtoBuf.Meta;
+
+namespace Org.ValvoLix.Roc
+{
+    public class SerializerPool {
+        protected Dictionary<Type, object> serializers = new Dictionary<Type, object>();
+
+        protected SerializerPool () {}
+    }
+
+    public sealed class ProtobufSerializerPool : SerializerPool {
+        private static class SingletonHolder {
+            public static ProtobufSerializerPool instance = new ProtobufSerializerPool();
+        }
+
+        public static ProtobufSerializerPool getInstance() {
+            return SingletonHolder.instance;
+        }
+
+        private ProtobufSerializerPool() {}
+
+        public IMessageSerializer<T> getSerializer<T>(TypeModel typeModel) where T : class, IExtensible {
+            Type type = typeof(T);
+            if (serializers.ContainsKey(type)) {
+                return serializers[type] as IMessageSerializer<T>;
+            }
+            else {
+                IMessageSerializer<T> serializer = new ProtobufSerializer<T>(typeModel);
+                serializers[type] = serializer;
+
+                return serializer;
+            }
+        }
+    }
+
+    public sealed class ThriftSerializerPool : SerializerPool{
+        private static class SingletonHolder {
+            public static ThriftSerializerPool instance = new ThriftSerializerPool();
+        }
+
+        public static ThriftSerializerPool getInstance() {
+            return SingletonHolder.instance;
+        }
+
+        private ThriftSerializerPool() {}
+
+        public IMessageSerializer<T> getSerializer<T>(System.Func<T> creator) where T : class, TBase {
+            System.Type type = typeof(T);
+            if (serializers.ContainsKey(type)) {
+                return serializers[type] as IMessageSerializer<T>;
+            }
+            else {
+                IMessageSerializer<T> serializer = new ThriftSerializer<T>(creator);
+                serializers[type] = serializer;
+
+                return serializer;
+            }
+        }
+    }
+}
