@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using Pathfinding.Ionic.Zip;
+using Ionic.Zip;
 using UnityEngine;
 
 public class PackageInstaller

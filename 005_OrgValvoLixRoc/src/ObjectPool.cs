@@ -64,7 +64,7 @@ public sealed class ObjectPool<T> {
         }
     }
 
-    public T acquire(object[] parameters) {
+    public T acquire(params object[] parameters) {
         resLock.AcquireWriterLock(5000);
         try {
             T obj = default(T);

@@ -3,7 +3,6 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 
-using roc_protocol;
 using ProtoBuf;
 using Thrift;
 using Thrift.Protocol;

@@ -26,7 +26,7 @@ namespace Org.ValvoLix.Roc
 
         private ProtobufSerializerPool() {}
 
-        public IMessageSerializer<T> getSerializer<T>(TypeModel typeModel) where T : class, IExtensible {
+        public IMessageSerializer<T> getSerializer<T>(TypeModel typeModel = null) where T : class, IExtensible {
             Type type = typeof(T);
             if (serializers.ContainsKey(type)) {
                 return serializers[type] as IMessageSerializer<T>;
@@ -51,13 +51,13 @@ namespace Org.ValvoLix.Roc
 
         private ThriftSerializerPool() {}
 
-        public IMessageSerializer<T> getSerializer<T>(System.Func<T> creator) where T : class, TBase {
+        public IMessageSerializer<T> getSerializer<T>(System.Func<T> creator = null) where T : class, TBase {
             System.Type type = typeof(T);
             if (serializers.ContainsKey(type)) {
                 return serializers[type] as IMessageSerializer<T>;
             }
             else {
-                IMessageSerializer<T> serializer = new ThriftSerializer<T>(creator);
+                IMessageSerializer<T> serializer = new ThriftSerializer<T>(creator ?? System.Activator.CreateInstance<T>);
                 serializers[type] = serializer;
 
                 return serializer;

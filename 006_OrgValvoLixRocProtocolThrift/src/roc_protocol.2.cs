@@ -372,6 +372,13 @@ namespace org.valvolix.roc.protocol.protobuf
     MAJOR_ID_ROC = 1,
     [global::ProtoBuf.ProtoEnum(Name=@"MAJOR_ID_USER", Value=10)]
     MAJOR_ID_USER = 10,
+    // The names RocSerializer reads and writes; Response is the Roc major id a message starts with.
+    [global::ProtoBuf.ProtoEnum(Name=@"Response", Value=1)]
+    Response = 1,
+    [global::ProtoBuf.ProtoEnum(Name=@"Request", Value=2)]
+    Request = 2,
+    [global::ProtoBuf.ProtoEnum(Name=@"Notify", Value=3)]
+    Notify = 3,
   }
 
   /**
@@ -420,6 +427,29 @@ namespace org.valvolix.roc.protocol.protobuf
     MINOR_ID_ROC_GLOBAL_CHAT_REQ = 9,
     [global::ProtoBuf.ProtoEnum(Name=@"MINOR_ID_ROC_GLOBAL_CHAT_NTF", Value=10)]
     MINOR_ID_ROC_GLOBAL_CHAT_NTF = 10,
+    // The names RocSerializer reads and writes, one for each id above.
+    [global::ProtoBuf.ProtoEnum(Name=@"None", Value=0)]
+    None = 0,
+    [global::ProtoBuf.ProtoEnum(Name=@"Ping", Value=1)]
+    Ping = 1,
+    [global::ProtoBuf.ProtoEnum(Name=@"Pong", Value=2)]
+    Pong = 2,
+    [global::ProtoBuf.ProtoEnum(Name=@"LoginRequest", Value=3)]
+    LoginRequest = 3,
+    [global::ProtoBuf.ProtoEnum(Name=@"LoginResponse", Value=4)]
+    LoginResponse = 4,
+    [global::ProtoBuf.ProtoEnum(Name=@"LogoutRequest", Value=5)]
+    LogoutRequest = 5,
+    [global::ProtoBuf.ProtoEnum(Name=@"LogoutResponse", Value=6)]
+    LogoutResponse = 6,
+    [global::ProtoBuf.ProtoEnum(Name=@"GetOnlineUsersRequest", Value=7)]
+    GetOnlineUsersRequest = 7,
+    [global::ProtoBuf.ProtoEnum(Name=@"GetOnlineUsersResponse", Value=8)]
+    GetOnlineUsersResponse = 8,
+    [global::ProtoBuf.ProtoEnum(Name=@"GlobalChatRequest", Value=9)]
+    GlobalChatRequest = 9,
+    [global::ProtoBuf.ProtoEnum(Name=@"GlobalChatNotify", Value=10)]
+    GlobalChatNotify = 10,
   }
 
 }

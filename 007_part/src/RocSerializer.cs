@@ -132,7 +132,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
         // Request number. A Ping with majorId Response writes nothing for field 1.
         if (obj.majorId != org.valvolix.roc.protocol.protobuf.MajorId.Response)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             // Only the three named MajorId members are accepted. Any other value throws here,
             // after the field header is already in dest, so the output of a failed write holds a
             // partial message.
@@ -156,7 +156,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
         // wire with header 0x10.
         if (obj.minorId != org.valvolix.roc.protocol.protobuf.RocMinorId.Ping)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             // Every named RocMinorId is accepted, so nothing here checks that the minor id matches
             // the message type. Only unnamed values throw.
             switch (obj.minorId)
@@ -244,7 +244,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
 
         if (obj.majorId != org.valvolix.roc.protocol.protobuf.MajorId.Response)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             switch (obj.majorId)
             {
                 case org.valvolix.roc.protocol.protobuf.MajorId.Request:
@@ -265,7 +265,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
         // field 2.
         if (obj.minorId != org.valvolix.roc.protocol.protobuf.RocMinorId.Pong)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             switch (obj.minorId)
             {
                 case org.valvolix.roc.protocol.protobuf.RocMinorId.None:
@@ -350,7 +350,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
 
         if (obj.majorId != org.valvolix.roc.protocol.protobuf.MajorId.Response)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             switch (obj.majorId)
             {
                 case org.valvolix.roc.protocol.protobuf.MajorId.Request:
@@ -371,7 +371,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
         // as field 2.
         if (obj.minorId != org.valvolix.roc.protocol.protobuf.RocMinorId.LoginRequest)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             switch (obj.minorId)
             {
                 case org.valvolix.roc.protocol.protobuf.RocMinorId.None:
@@ -492,7 +492,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
 
         if (obj.majorId != org.valvolix.roc.protocol.protobuf.MajorId.Response)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             switch (obj.majorId)
             {
                 case org.valvolix.roc.protocol.protobuf.MajorId.Request:
@@ -512,7 +512,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
         // LoginResponse is this type's own minor id and is skipped.
         if (obj.minorId != org.valvolix.roc.protocol.protobuf.RocMinorId.LoginResponse)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             switch (obj.minorId)
             {
                 case org.valvolix.roc.protocol.protobuf.RocMinorId.None:
@@ -558,7 +558,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
         // the switch, Success is the only code that is ever sent explicitly.
         if (obj.errorCode != org.valvolix.roc.protocol.protobuf.LoginResponse.ErrorCode.Failed)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
             // Writes the error code as a plain varint. Names outside Success and Failed throw
             // after the header is already written.
             switch (obj.errorCode)
@@ -644,7 +644,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
     /// </summary>
     private static void Write(org.valvolix.roc.protocol.protobuf.LoginResponse.ErrorCode value, global::ProtoBuf.ProtoWriter dest)
     {
-        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
         switch (value)
         {
             case org.valvolix.roc.protocol.protobuf.LoginResponse.ErrorCode.Success:
@@ -692,7 +692,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
 
         if (obj.majorId != org.valvolix.roc.protocol.protobuf.MajorId.Response)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             switch (obj.majorId)
             {
                 case org.valvolix.roc.protocol.protobuf.MajorId.Request:
@@ -712,7 +712,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
         // LogoutRequest is this type's own minor id and is skipped.
         if (obj.minorId != org.valvolix.roc.protocol.protobuf.RocMinorId.LogoutRequest)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             switch (obj.minorId)
             {
                 case org.valvolix.roc.protocol.protobuf.RocMinorId.None:
@@ -794,7 +794,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
 
         if (obj.majorId != org.valvolix.roc.protocol.protobuf.MajorId.Response)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             switch (obj.majorId)
             {
                 case org.valvolix.roc.protocol.protobuf.MajorId.Request:
@@ -814,7 +814,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
         // LogoutResponse is this type's own minor id and is skipped.
         if (obj.minorId != org.valvolix.roc.protocol.protobuf.RocMinorId.LogoutResponse)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             switch (obj.minorId)
             {
                 case org.valvolix.roc.protocol.protobuf.RocMinorId.None:
@@ -859,7 +859,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
         // unnamed codes throw.
         if (obj.errorCode != org.valvolix.roc.protocol.protobuf.LogoutResponse.ErrorCode.Failed)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
             switch (obj.errorCode)
             {
                 case org.valvolix.roc.protocol.protobuf.LogoutResponse.ErrorCode.Success:
@@ -915,7 +915,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
     /// </summary>
     private static void Write(org.valvolix.roc.protocol.protobuf.LogoutResponse.ErrorCode value, global::ProtoBuf.ProtoWriter dest)
     {
-        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
         switch (value)
         {
             case org.valvolix.roc.protocol.protobuf.LogoutResponse.ErrorCode.Success:
@@ -960,7 +960,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
 
         if (obj.majorId != org.valvolix.roc.protocol.protobuf.MajorId.Response)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             switch (obj.majorId)
             {
                 case org.valvolix.roc.protocol.protobuf.MajorId.Request:
@@ -980,7 +980,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
         // GetOnlineUsersRequest is this type's own minor id and is skipped.
         if (obj.minorId != org.valvolix.roc.protocol.protobuf.RocMinorId.GetOnlineUsersRequest)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             switch (obj.minorId)
             {
                 case org.valvolix.roc.protocol.protobuf.RocMinorId.None:
@@ -1062,7 +1062,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
 
         if (obj.majorId != org.valvolix.roc.protocol.protobuf.MajorId.Response)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             switch (obj.majorId)
             {
                 case org.valvolix.roc.protocol.protobuf.MajorId.Request:
@@ -1082,7 +1082,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
         // GetOnlineUsersResponse is this type's own minor id and is skipped.
         if (obj.minorId != org.valvolix.roc.protocol.protobuf.RocMinorId.GetOnlineUsersResponse)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             switch (obj.minorId)
             {
                 case org.valvolix.roc.protocol.protobuf.RocMinorId.None:
@@ -1126,7 +1126,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
         // Only Success is sent explicitly. Failed is left off, and unnamed codes throw.
         if (obj.errorCode != org.valvolix.roc.protocol.protobuf.GetOnlineUsersResponse.ErrorCode.Failed)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
             switch (obj.errorCode)
             {
                 case org.valvolix.roc.protocol.protobuf.GetOnlineUsersResponse.ErrorCode.Success:
@@ -1208,7 +1208,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
     /// </summary>
     private static void Write(org.valvolix.roc.protocol.protobuf.GetOnlineUsersResponse.ErrorCode value, global::ProtoBuf.ProtoWriter dest)
     {
-        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
         switch (value)
         {
             case org.valvolix.roc.protocol.protobuf.GetOnlineUsersResponse.ErrorCode.Success:
@@ -1253,7 +1253,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
 
         if (obj.majorId != org.valvolix.roc.protocol.protobuf.MajorId.Response)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             switch (obj.majorId)
             {
                 case org.valvolix.roc.protocol.protobuf.MajorId.Request:
@@ -1273,7 +1273,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
         // GlobalChatRequest is this type's own minor id and is skipped.
         if (obj.minorId != org.valvolix.roc.protocol.protobuf.RocMinorId.GlobalChatRequest)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             switch (obj.minorId)
             {
                 case org.valvolix.roc.protocol.protobuf.RocMinorId.None:
@@ -1368,7 +1368,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
 
         if (obj.majorId != org.valvolix.roc.protocol.protobuf.MajorId.Response)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             switch (obj.majorId)
             {
                 case org.valvolix.roc.protocol.protobuf.MajorId.Request:
@@ -1388,7 +1388,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
         // GlobalChatNotify is this type's own minor id and is skipped.
         if (obj.minorId != org.valvolix.roc.protocol.protobuf.RocMinorId.GlobalChatNotify)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             switch (obj.minorId)
             {
                 case org.valvolix.roc.protocol.protobuf.RocMinorId.None:
@@ -1477,7 +1477,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
     /// </summary>
     private static void Write(org.valvolix.roc.protocol.protobuf.MajorId value, global::ProtoBuf.ProtoWriter dest)
     {
-        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
         switch (value)
         {
             case org.valvolix.roc.protocol.protobuf.MajorId.Request:
@@ -1523,7 +1523,7 @@ public sealed class RocSerializer : global::ProtoBuf.Meta.TypeModel
     /// </summary>
     private static void Write(org.valvolix.roc.protocol.protobuf.RocMinorId value, global::ProtoBuf.ProtoWriter dest)
     {
-        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
         switch (value)
         {
             case org.valvolix.roc.protocol.protobuf.RocMinorId.None:

@@ -1,0 +1,196 @@
+// Part of the NGUI replacement: stands in for NGUI's UICamera (the event system). There is no
+// pointer to raycast with; the player delivers taps and typing through Click and Type, which send
+// the NGUI messages (OnPress, OnSelect, OnClick) to the object as NGUI would.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+	/// <summary>State of the touch (or mouse button) that is being processed.</summary>
+	public class MouseOrTouch
+	{
+		public Vector2 pos;
+		public Vector2 lastPos;
+		public Vector2 delta;
+		public Vector2 totalDelta;
+		public Camera pressedCam;
+		public GameObject last;
+		public GameObject current;
+		public GameObject pressed;
+		public GameObject dragged;
+		public float pressTime = 0f;
+		public float clickTime = 0f;
+		public bool touchBegan = true;
+		public bool pressStarted = false;
+		public bool dragStarted = false;
+	}
+
+	/// <summary>Enabled event cameras.</summary>
+	public static List<UICamera> list = new List<UICamera>();
+
+	public static UICamera current = null;
+	public static Camera currentCamera = null;
+	public static MouseOrTouch currentTouch = null;
+	public static int currentTouchID = -100;
+	public static Vector2 lastTouchPosition = Vector2.zero;
+	public static RaycastHit lastHit;
+	public static GameObject hoveredObject;
+
+	static GameObject mSelected;
+	static readonly List<GameObject> mPressed = new List<GameObject>();
+
+	/// <summary>Layers whose objects this camera delivers events to.</summary>
+	public int eventReceiverMask = -1;
+
+	public Camera cachedCamera { get { return GetComponent<Camera>(); } }
+
+	public static UICamera first { get { return list.Count > 0 ? list[0] : null; } }
+
+	/// <summary>The object that has the focus (an input being typed into, the last tapped object).
+	/// Changing it sends OnSelect(false) to the old object and OnSelect(true) to the new one.</summary>
+	public static GameObject selectedObject
+	{
+		get
+		{
+			if (mSelected != null && !mSelected.activeInHierarchy) mSelected = null;
+			return mSelected;
+		}
+		set
+		{
+			if (mSelected == value) return;
+			GameObject old = mSelected;
+			mSelected = value;
+			if (old != null) Notify(old, "OnSelect", false);
+			if (value != null) Notify(value, "OnSelect", true);
+		}
+	}
+
+	public static bool inputHasFocus
+	{
+		get { GameObject go = selectedObject; return go != null && go.GetComponent<UIInput>() != null; }
+	}
+
+	/// <summary>True while a tap on the object is being delivered.</summary>
+	public static bool IsPressed(GameObject go) { return go != null && mPressed.Contains(go); }
+
+	/// <summary>Finds the UI object under a screen position. Nothing is rendered, so nothing is ever
+	/// hit: the game sees every screen point as off the UI.</summary>
+	public static bool Raycast(Vector3 inPos)
+	{
+		lastHit = new RaycastHit();
+		return false;
+	}
+
+	/// <summary>Sends an NGUI event to the object, if it is active.</summary>
+	public static void Notify(GameObject go, string funcName, object obj)
+	{
+		if (go == null || !go.activeInHierarchy) return;
+		if (obj == null) go.SendMessage(funcName, SendMessageOptions.DontRequireReceiver);
+		else go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+	}
+
+	/// <summary>Whether a tap on the object would reach it: it must be active in the hierarchy, a
+	/// collider on it must be enabled, and a UIButton on it must be enabled.</summary>
+	public static bool CanClick(GameObject go)
+	{
+		if (go == null || !go.activeInHierarchy) return false;
+		Collider col = go.GetComponent<Collider>();
+		if (col != null && !col.enabled) return false;
+		UIButton btn = go.GetComponent<UIButton>();
+		if (btn != null && !btn.isEnabled) return false;
+		return true;
+	}
+
+	/// <summary>The player's tap: delivers OnPress(true), selection, OnPress(false) and OnClick to
+	/// the object the way NGUI does for a touch that goes down and up on it, with current and
+	/// currentTouch set during the calls. The object's own handlers run, and UIButton, UIToggle,
+	/// UIButtonColor, UIDragScrollView ... on it react to the same messages. False when blocked.</summary>
+	public static bool Click(GameObject go)
+	{
+		if (!CanClick(go)) return false;
+
+		UICamera prevCam = current;
+		MouseOrTouch prevTouch = currentTouch;
+		int prevID = currentTouchID;
+		current = FindCameraFor(go);
+		currentCamera = current != null ? current.cachedCamera : null;
+		currentTouchID = -1;
+		MouseOrTouch touch = new MouseOrTouch();
+		touch.pos = touch.lastPos = lastTouchPosition;
+		touch.current = touch.last = touch.pressed = go;
+		touch.pressedCam = currentCamera;
+		touch.pressTime = touch.clickTime = RealTime.time;
+		touch.pressStarted = true;
+		currentTouch = touch;
+		hoveredObject = go;
+		mPressed.Add(go);
+		try
+		{
+			Notify(go, "OnPress", true);
+			selectedObject = go;
+			touch.touchBegan = false;
+			mPressed.Remove(go);
+			Notify(go, "OnPress", false);
+			Notify(go, "OnClick", null);
+		}
+		finally
+		{
+			mPressed.Remove(go);
+			currentTouch = prevTouch;
+			currentTouchID = prevID;
+			current = prevCam;
+			currentCamera = current != null ? current.cachedCamera : null;
+		}
+		return true;
+	}
+
+	/// <summary>The player's typing: selects the UIInput on the object (or below it), sets its text
+	/// as typing would (validation and character limit applied, onChange fired) and, when submit is
+	/// true, presses Enter (onSubmit fired, focus released). False when there is no usable input.</summary>
+	public static bool Type(GameObject go, string text, bool submit = true)
+	{
+		if (go == null || !go.activeInHierarchy) return false;
+		UIInput input = go.GetComponent<UIInput>();
+		if (input == null) input = go.GetComponentInChildren<UIInput>();
+		if (input == null || !input.enabled) return false;
+		Collider col = input.GetComponent<Collider>();
+		if (col != null && !col.enabled) return false;
+
+		UICamera prevCam = current;
+		current = FindCameraFor(input.gameObject);
+		currentCamera = current != null ? current.cachedCamera : null;
+		try
+		{
+			selectedObject = input.gameObject;
+			input.TypeText(text ?? "");
+			if (submit)
+			{
+				input.Submit();
+				if (selectedObject == input.gameObject) selectedObject = null;
+			}
+		}
+		finally
+		{
+			current = prevCam;
+			currentCamera = current != null ? current.cachedCamera : null;
+		}
+		return true;
+	}
+
+	/// <summary>The enabled event camera whose layer mask sees the object's layer (or any).</summary>
+	public static UICamera FindCameraFor(GameObject go)
+	{
+		for (int i = 0; i < list.Count; ++i)
+		{
+			UICamera cam = list[i];
+			if (cam == null || !cam.enabled) continue;
+			if (go != null && (cam.eventReceiverMask & (1 << go.layer)) == 0) continue;
+			return cam;
+		}
+		return list.Count > 0 ? list[0] : null;
+	}
+
+	protected virtual void Awake() { }
+	protected virtual void OnEnable() { if (!list.Contains(this)) list.Add(this); }
+	protected virtual void OnDisable() { list.Remove(this); }
+}

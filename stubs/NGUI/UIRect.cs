@@ -1,0 +1,75 @@
+// Part of the NGUI replacement: stands in for NGUI's UIRect (the base of widgets and panels:
+// cached GameObject/Transform, alpha and the anchor points).
+using System;
+using UnityEngine;
+
+public abstract class UIRect : MonoBehaviour
+{
+	[Serializable]
+	public class AnchorPoint
+	{
+		public Transform target;
+		public float relative = 0f;
+		public int absolute = 0;
+		public UIRect rect;
+		public Camera targetCam;
+
+		public AnchorPoint() { }
+		public AnchorPoint(float relative) { this.relative = relative; }
+
+		public void Set(float relative, float absolute)
+		{
+			this.relative = relative;
+			this.absolute = Mathf.FloorToInt(absolute + 0.5f);
+		}
+	}
+
+	public AnchorPoint leftAnchor = new AnchorPoint();
+	public AnchorPoint rightAnchor = new AnchorPoint(1f);
+	public AnchorPoint bottomAnchor = new AnchorPoint();
+	public AnchorPoint topAnchor = new AnchorPoint(1f);
+
+	protected bool mChanged = true;
+	protected bool mStarted = false;
+
+	public GameObject cachedGameObject { get { return gameObject; } }
+	public Transform cachedTransform { get { return transform; } }
+
+	/// <summary>True when an anchor target is set on any side.</summary>
+	public bool isAnchored
+	{
+		get { return leftAnchor.target != null || rightAnchor.target != null || bottomAnchor.target != null || topAnchor.target != null; }
+	}
+
+	public abstract float alpha { get; set; }
+
+	/// <summary>Alpha multiplied with the parents' (widgets and panels up the tree).</summary>
+	public virtual float finalAlpha
+	{
+		get
+		{
+			float a = alpha;
+			Transform p = cachedTransform.parent;
+			UIRect pr = p != null ? NGUITools.FindInParents<UIRect>(p) : null;
+			return pr != null ? a * pr.finalAlpha : a;
+		}
+	}
+
+	public UIRoot root { get { return NGUITools.FindInParents<UIRoot>(gameObject); } }
+
+	/// <summary>Marks the rect (and optionally everything below) as needing a refresh.</summary>
+	public virtual void Invalidate(bool includeChildren)
+	{
+		mChanged = true;
+		if (includeChildren)
+		{
+			UIRect[] rects = GetComponentsInChildren<UIRect>();
+			for (int i = 0; i < rects.Length; ++i) if (rects[i] != this) rects[i].mChanged = true;
+		}
+	}
+
+	protected virtual void Awake() { }
+	protected virtual void OnEnable() { mChanged = true; }
+	protected virtual void OnDisable() { }
+	protected virtual void Start() { mStarted = true; }
+}
