@@ -994,7 +994,7 @@ public sealed class AchievementPanel : NGUIExtraWidget
 			
 			// Entries with the PLAYER_LEVEL condition are checked against condParam1 instead of
 			// count.
-			if(kvp.Value.condType != (int)QuestAchievementInfo.CONDITION_CODE.PLAYER_LEVEL) {
+			if(kvp.Value.condType != (int)MOLQuest.AchievementConditionType.SUMMONER_LEVEL) {
 				if(itemDicState.ContainsKey(kvp.Value.id) && itemDicState[kvp.Value.id].Counter >= kvp.Value.count && itemDicState[kvp.Value.id].RewardTime == 0L) {
 					(Util.getChildBone(subFuncTab.tabs[type].CachedTr, "spr_mark", 0)).gameObject.SetActive(true);
 					
@@ -1509,7 +1509,7 @@ public sealed class AchievementPanel : NGUIExtraWidget
 		QuestAchievementInfoResponse message = msg as QuestAchievementInfoResponse;
 		if (message != null)
 		{
-			if (message.ErrorCode == ErrorCode.SUCCESS)
+			if (message.ErrorCode == QuestAchievementInfoErrorCode.OK)
 			{
 				//收到成就信息，显示
 				Util.gameMan.clearDoing(GameMan.DoingThing.ACHIEVEMENT_INFO);
@@ -1538,7 +1538,7 @@ public sealed class AchievementPanel : NGUIExtraWidget
 		QuestAchievementGetRewardResponse message = msg as QuestAchievementGetRewardResponse;
 		if (message != null)
 		{
-			if (message.ErrorCode == ErrorCode.SUCCESS)
+			if (message.ErrorCode == QuestAchievementGetRewardErrorCode.OK)
 			{
 				Util.gameMan.clearDoing(GameMan.DoingThing.ACHIEVEMENT_GET_REWARD);
 

@@ -1,14 +1,13 @@
 using UnityEngine;
 
 using Fenbemex.ExMethod.IOSSafeLinq;
-using Fenbemex.Coroutine;
+using Fenbemex;
 using Fenbemex.ExMethod.Collection;
 
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 using Org.ValvoLix.Roc;
 using MoeOfLegends;
 
-using MobInfoConfInfo = MobInfoConf.Info;
 
 
 public sealed class AlchemyPanel : NGUIExtraWidget

@@ -6,7 +6,6 @@ using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 using TokenType = MOLTokens.TokenType;
 using Fenbemex.ExMethod.Collection;
 
-using MobInfoConfInfo = MobInfoConf.Info;
 using MOLUtil = MoeOfLegends.Util;
 using MobResourceConfInfo = MobResourceConf.Info;
 using VipInfoConfInfo = PlayerVipConf.Info;
@@ -462,7 +461,7 @@ public sealed class AlchemyPanelSubPanel : NGUIExtraSubWidget
     requestAlchemyType = -1;
 
     // NO_MORE_COUNT still refreshes the counts, so the display matches the server's final use.
-    if (responseObj.ErrorCode == TokenAlchemyErrorCode.NONE || responseObj.ErrorCode == TokenAlchemyErrorCode.NO_MORE_COUNT)
+    if (responseObj.ErrorCode == TokenAlchemyErrorCode.OK || responseObj.ErrorCode == TokenAlchemyErrorCode.NO_MORE_COUNT)
     {
       var lastCount = (int)MOLUtil.gameMan.tokens.values[(int)tokenAlchemyType];
 

@@ -783,7 +783,7 @@ public sealed class BagSubPanel : NGUIExtraSubWidget, IWaterFallCreater
     {
         InventoryMoveResponse response = msg as InventoryMoveResponse;
         // Only a successful move notifies subscribers and clears the highlight.
-        if (response.ErrorCode == CommonResponse.Types.ErrorCode.SUCCESS)
+        if (response.ErrorCode == InventoryMoveErrorCode.OK)
         {
             if (onInventoryMovePri != null)
             {
@@ -799,7 +799,7 @@ public sealed class BagSubPanel : NGUIExtraSubWidget, IWaterFallCreater
     private bool onInventorySellResponse(byte majorId, int minorId, object msg)
     {
         InventorySellResponse response = msg as InventorySellResponse;
-        if (response.ErrorCode == CommonResponse.Types.ErrorCode.SUCCESS)
+        if (response.ErrorCode == InventorySellErrorCode.OK)
         {
             hideHighlightFrame();
         }
@@ -810,7 +810,7 @@ public sealed class BagSubPanel : NGUIExtraSubWidget, IWaterFallCreater
     private bool onInventoryUseResponse(byte majorId, int minorId, object msg)
     {
         InventoryUseResponse response = msg as InventoryUseResponse;
-        if (response.ErrorCode == CommonResponse.Types.ErrorCode.SUCCESS)
+        if (response.ErrorCode == InventoryUseErrorCode.OK)
         {
             hideHighlightFrame();
         }

@@ -457,7 +457,7 @@ public sealed class ChallengeBossPanel : NGUIExtraWidget
 
         if (response != null)
         {
-            if (response.ErrorCode == (int)ErrorCodeEnum.Code.OK)
+            if (response.ErrorCode == ChallengeTeamErrorCode.OK)
             {
                 // The panel is rebuilt so the counts are current and the just-challenged team
                 // stays selected.
@@ -483,7 +483,7 @@ public sealed class ChallengeBossPanel : NGUIExtraWidget
 
         if (response != null)
         {
-            if (response.ErrorCode == (int)ErrorCodeEnum.Code.OK)
+            if (response.ErrorCode == ChallengeMopUpErrorCode.OK)
             {
                 // Only Count of 1 or less opens the result panel and refreshes the count.
                 if (response.Count <= 1)

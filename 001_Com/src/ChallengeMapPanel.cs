@@ -276,7 +276,7 @@ public sealed class ChallengeMapPanel : NGUIExtraWidget {
     internal bool onChallengeTeamResponse(byte majorId, int minorId, object msg) {
         ChallengeTeamResponse response = msg as ChallengeTeamResponse;
         if(response != null) {
-            if(response.ErrorCode == ErrorCode.ERRORCODE_SUCCESS) {
+            if(response.ErrorCode == ChallengeTeamErrorCode.OK) {
                 Util.nguiExtraMan.hideWidget(this);
             }
         }

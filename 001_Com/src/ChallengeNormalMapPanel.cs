@@ -480,7 +480,7 @@ public sealed class ChallengeNormalMapPanel : NGUIExtraWidget
         // unlocked, the friend join panel opens instead.
         if (!GameMan.isFuncUnlock(42))
         {
-            if (Util.gameMan.tokens.values[(int)EMPTokenType.MP_PHYSICAL_POWER] < selectedChallengeTeamInfo.price)
+            if (Util.gameMan.tokens.values[(int)MOLTokens.TokenType.PHYSICAL_POWER] < selectedChallengeTeamInfo.price)
             {
                 Util.gameMan.tokens.onNoMorePhysicalPower();
                 return;
@@ -548,7 +548,7 @@ public sealed class ChallengeNormalMapPanel : NGUIExtraWidget
         {
             for (int i = 0, c = ntf.Tokens.Count; i < c; ++i)
             {
-                if (ntf.Tokens[i].Type == (int)EMPTokenType.MP_PHYSICAL_POWER)
+                if (ntf.Tokens[i].Type == (int)MOLTokens.TokenType.PHYSICAL_POWER)
                 {
                     break;
                 }

@@ -139,8 +139,8 @@ public sealed class ChallengeNormalPanel : NGUIExtraWidget
     private void refreshPhysicalPower()
     {
         // The stamina cap is fixed at 200 here; the slider value is current stamina over 200.
-        physicalPowerLab.text = string.Format("{0}/{1}", Util.gameMan.tokens.values[(int) TokenInfo.Type.PHYSICAL_POWER], 200L);
-        physicalPowerSdr.value = Util.gameMan.tokens.values[(int)TokenInfo.Type.PHYSICAL_POWER] / 200f;
+        physicalPowerLab.text = string.Format("{0}/{1}", Util.gameMan.tokens.values[(int) MOLTokens.TokenType.PHYSICAL_POWER], 200L);
+        physicalPowerSdr.value = Util.gameMan.tokens.values[(int)MOLTokens.TokenType.PHYSICAL_POWER] / 200f;
     }
 
     /// <summary>
@@ -286,7 +286,7 @@ public sealed class ChallengeNormalPanel : NGUIExtraWidget
             //行动力
             for (int i = 0, iMax = tokenNotify.Tokens.Count; i < iMax; ++i)
             {
-                if (tokenNotify.Tokens[i].Type == (int)TokenInfo.Type.PHYSICAL_POWER)
+                if (tokenNotify.Tokens[i].Type == (int)MOLTokens.TokenType.PHYSICAL_POWER)
                 {
                     refreshPhysicalPower();
                     break;
@@ -306,7 +306,7 @@ public sealed class ChallengeNormalPanel : NGUIExtraWidget
         ChallengeTeamResponse challengeTeamResponse = msg as ChallengeTeamResponse;
         if (challengeTeamResponse != null)
         {
-            if (challengeTeamResponse.ErrorCode == (int)ErrorCode.OK)
+            if (challengeTeamResponse.ErrorCode == ChallengeTeamErrorCode.OK)
             { 
                 // The panel hides only when the server accepts the challenge; failures leave it
                 // open.
@@ -326,7 +326,7 @@ public sealed class ChallengeNormalPanel : NGUIExtraWidget
         ChallengeMopUpResponse rsp = msg as ChallengeMopUpResponse;
         if (rsp != null)
         {
-            if (rsp.ErrorCode == (int)ErrorCode.OK)
+            if (rsp.ErrorCode == ChallengeMopUpErrorCode.OK)
             {
                 //加载战利品列表
                 

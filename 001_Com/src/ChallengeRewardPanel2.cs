@@ -192,7 +192,7 @@ public sealed class ChallengeRewardPanel2 : NGUIExtraWidget
         ChallengeStarRewardGetResponse rsp = msg as ChallengeStarRewardGetResponse;
         if (rsp != null)
         {
-            if (rsp.ErrorCode == (int)ErrorCode.OK)
+            if (rsp.ErrorCode == ChallengeStarRewardGetErrorCode.OK)
             {
                 // Only items whose claim button was pressed switch to taken, since the response
                 // does not say which tier it was.

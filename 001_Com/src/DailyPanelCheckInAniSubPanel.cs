@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GameStructure;
 using Fenbemex;
 using Fenbemex.ExMethod.Collection;
 using MoeOfLegends;

@@ -81,7 +81,7 @@ public sealed class DouB0Panel : NGUIExtraWidget
 		
 		// On any error code other than TEAM_SUCCESSED the panel stays open so the player can retry
 		// or leave.
-		if ((int)res.ErrorCode != (int)ChallengeErrorCode.TEAM_SUCCESSED) {
+		if ((int)res.ErrorCode != (int)ChallengeTeamErrorCode.OK) {
 			return true;
 		}
 		

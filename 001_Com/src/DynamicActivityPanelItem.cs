@@ -376,7 +376,7 @@ public sealed class DynamicActivityPanelItem : NGUIExtraWidget
 		if(rsMsg != null) {
 			var errorCode = rsMsg.ErrorCode;
 			// A failed claim leaves the UI unchanged but still returns true.
-			if(errorCode != ActivityGetRewardErrorCode.ACTIVITY_GET_REWARD_SUCCESS) {
+			if(errorCode != ActivityGetRewardErrorCode.OK) {
 				return true;
 			}
 			if(rsMsg.SubId == this.subActivityInfo.SubId) {

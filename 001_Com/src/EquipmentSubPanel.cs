@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using roc;  
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 
 public sealed class EquipmentSubPanel : NGUIExtraSubWidget {

@@ -128,9 +128,9 @@ public sealed class FightMopPanel : NGUIExtraWidget
 		expAnimSld.slider.value = 0;
 		// Slider fill is current experience over the level requirement, e.g. 300 of 1200 gives
 		// 0.25.
-		expAnimSld.setAnimTargetValue((float)Util.gameMan.tokens.values[(int)GameMan.TokenUID.EXP] / mobLevelupInfo.requireEXP, 3.0f);
+		expAnimSld.setAnimTargetValue((float)Util.gameMan.tokens.values[(int)MOLTokens.TokenType.EXP] / mobLevelupInfo.requireEXP, 3.0f);
 		// Remaining experience to the next level, e.g. 1200 - 300 = 900.
-		toNextLvExpLab.text = (mobLevelupInfo.requireEXP - Util.gameMan.tokens.values[(int)GameMan.TokenUID.EXP]).ToString();
+		toNextLvExpLab.text = (mobLevelupInfo.requireEXP - Util.gameMan.tokens.values[(int)MOLTokens.TokenType.EXP]).ToString();
 
 		closeBtn.CachedGo.SetActive(true);
 	}

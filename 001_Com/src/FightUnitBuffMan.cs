@@ -385,7 +385,7 @@ public class FightUnitBuffMan : MonoBehaviour
 
         unit.NamePanel.addBuff(addedBuff.fightBuffInfo);
 
-        if (unit.Team == Team.LEFT)
+        if (unit.Team == FightUnit2.TeamFlag.RED)
         {
             Util.gameMan.fightBarPanel.refreshSelfUnitMPBars(unit);
         }
@@ -425,7 +425,7 @@ public class FightUnitBuffMan : MonoBehaviour
 
         unit.NamePanel.removeBuff(buff.fightBuffInfo);
 
-        if (unit.Team == Team.LEFT)
+        if (unit.Team == FightUnit2.TeamFlag.RED)
         {
             Util.gameMan.fightBarPanel.refreshSelfUnitBuffIcons(unit);
         }

@@ -23,7 +23,7 @@ public class FightUnitSkillMan : MonoBehaviour
     /// <water->earth */>*
     /// </列表>
     /// </summary>
-    protected readonly Dictionary<int, HashSet<int>> restrainMap = new Dictionary<int, HashSet<int>>();
+    internal readonly Dictionary<int, HashSet<int>> restrainMap = new Dictionary<int, HashSet<int>>();
 
     /// <summary>
     /// <列表>

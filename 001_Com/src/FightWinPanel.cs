@@ -155,8 +155,8 @@ public sealed class FightWinPanel : NGUIExtraWidget
 				expAnimSld.slider.value = 0;
 				// Slider fill is current experience over the requirement for the hero's level,
 				// e.g. 300 / 1200 = 0.25.
-				expAnimSld.setAnimTargetValue((float)Util.gameMan.tokens.values[(int)GameMan.TokenUID.EXP] / mobLevelupInfo.requireEXP, 3.0f);
-				toNextLvExpLab.text = (mobLevelupInfo.requireEXP - Util.gameMan.tokens.values[(int)GameMan.TokenUID.EXP]).ToString();
+				expAnimSld.setAnimTargetValue((float)Util.gameMan.tokens.values[(int)MOLTokens.TokenType.EXP] / mobLevelupInfo.requireEXP, 3.0f);
+				toNextLvExpLab.text = (mobLevelupInfo.requireEXP - Util.gameMan.tokens.values[(int)MOLTokens.TokenType.EXP]).ToString();
 
 				closeBtn.CachedGo.SetActive(true);
 

@@ -68,7 +68,7 @@ public sealed class FirstRechargePanel : NGUIExtraWidget
 	{
 		// More than 300 total recharge switches the button to claim; the same threshold is used in
 		// the click handler and both must change together.
-		if(Util.gameMan.tokens.values[(int)GameMan.TokenUID.TOTAL_RMB_RECHARGE] > 300)
+		if(Util.gameMan.tokens.values[(int)MOLTokens.TokenType.SUM_RECHARGE] > 300)
 		{
 			todoRecharge.textLab.text = Util._("Get Reward");
 		}
@@ -186,7 +186,7 @@ public sealed class FirstRechargePanel : NGUIExtraWidget
 
 	private void onTodoRechargeButton(NGUIExtraControl sender)
 	{
-		if(Util.gameMan.tokens.values[(int)GameMan.TokenUID.TOTAL_RMB_RECHARGE] > 300)
+		if(Util.gameMan.tokens.values[(int)MOLTokens.TokenType.SUM_RECHARGE] > 300)
 		{
 			QuestAchievementGetRewardRequest request = new QuestAchievementGetRewardRequest();
 			request.AchievementCode = ACHI_CODE;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
-using Fenbemex.ExMethod.Translate;
 using MoeOfLegends;
 using Fenbemex;
 using Fenbemex.ExMethod.IOSSafeLinq;
@@ -9,7 +8,7 @@ using Org.ValvoLix.Roc;
 
 public sealed class FormationPanel : NGUIExtraWidget, IDynamicLoadMessage {
 	
-	public void setup(PetPanel2 petPanel, int formationType = (int)MOLPlayer.FormationType.Default) {
+	public void setup(PetPanel2 petPanel, int formationType = (int)MOLPlayer.FormationType.MAIN) {
 		this.petPanel = petPanel;
 		this.formationType = formationType; // 目前只作用在竞技场特殊设定的阵型格表
 
@@ -118,7 +117,7 @@ public sealed class FormationPanel : NGUIExtraWidget, IDynamicLoadMessage {
 		targetInx = -1;
 		mode = -1;
 
-		var tgtFs = this.formationType == (int)MOLPlayer.FormationType.Default
+		var tgtFs = this.formationType == (int)MOLPlayer.FormationType.MAIN
 			? Util.gameMan.player.formationSlots
 			: Util.gameMan.player.arenaFormationSlots;
 		// With no hero placed, the hint shows only right after one given guide step, and then
@@ -487,7 +486,7 @@ public sealed class FormationPanel : NGUIExtraWidget, IDynamicLoadMessage {
 
 	void refreshFormationSlots() {
 		for(int i = 0; i < this.slotBtns.Length; ++i) {
-			var fs = this.formationType == (int)MOLPlayer.FormationType.Default
+			var fs = this.formationType == (int)MOLPlayer.FormationType.MAIN
 				? Util.gameMan.player.formationSlots[i]
 				: Util.gameMan.player.arenaFormationSlots[i];
 			this.slotBtns[i].UserData = fs;
@@ -549,7 +548,7 @@ public sealed class FormationPanel : NGUIExtraWidget, IDynamicLoadMessage {
 	/// selected in the list.
 	/// </summary>
 	void refreshLeaderSkill() {
-		var fs = this.formationType == (int)MOLPlayer.FormationType.Default
+		var fs = this.formationType == (int)MOLPlayer.FormationType.MAIN
 			? Util.gameMan.player
 				.formationSlots
 				.Where(m => m.UnitId != null)
@@ -609,7 +608,7 @@ public sealed class FormationPanel : NGUIExtraWidget, IDynamicLoadMessage {
 	/// </summary>
 	void refreshLeaderSelect(PID selectId = null) {
 		FightFormationSlot tgtData = null;
-		var slots = formationType == (int)MOLPlayer.FormationType.Default
+		var slots = formationType == (int)MOLPlayer.FormationType.MAIN
 			? Util.gameMan.player.formationSlots.SkipWhere(m => m.UnitId == null)
 			: Util.gameMan.player.arenaFormationSlots.SkipWhere(m => m.UnitId == null);
 		if(selectId == null) {
@@ -845,7 +844,7 @@ public sealed class FormationPanel : NGUIExtraWidget, IDynamicLoadMessage {
 		// already in the formation also matches here, so both notices come from this one check.
 		if(sourceInv != null) {
 			// 类型相同的判断
-			FightFormationSlot formationTypeCheck = formationType == (int)MOLPlayer.FormationType.Default
+			FightFormationSlot formationTypeCheck = formationType == (int)MOLPlayer.FormationType.MAIN
 				? Util.gameMan.player.formationSlots
 					.Where(m => m.UnitId != null)
 					.FirstOrDefault(m => MOLStorage.getPetType(Util.gameMan.storage.findInventory(MOLStorage.SlotType.PET, p => p.Id.Compare(m.UnitId)).InvCode) ==
@@ -884,7 +883,7 @@ public sealed class FormationPanel : NGUIExtraWidget, IDynamicLoadMessage {
 		
 		bool showSameTypeNotice = false;
 		bool showDiffQualityOnly = false;
-		if(this.formationType == (int)MOLPlayer.FormationType.Default) {
+		if(this.formationType == (int)MOLPlayer.FormationType.MAIN) {
 			// 相同类型，不同品质
 			if(Util.gameMan.player.formationSlots[tarSlotIndex].UnitId != null) {
 				var sourceSlotId = Util.gameMan.player.formationSlots[tarSlotIndex].UnitId;
@@ -910,7 +909,7 @@ public sealed class FormationPanel : NGUIExtraWidget, IDynamicLoadMessage {
 		}
 		
 		// If there is already a pet of same type in other slot, show the notice.
-		if(this.formationType == (int)MOLPlayer.FormationType.Default) {
+		if(this.formationType == (int)MOLPlayer.FormationType.MAIN) {
 			if(Util.gameMan.player.formationSlots.Where(m => m.UnitId != null && !m.UnitId.Compare(unitId))
 				.Any(m => {
 					var s1 = Util.gameMan.storage.findInventory(MOLStorage.SlotType.PET, _m => _m.Id.Compare(m.UnitId));
@@ -1108,7 +1107,7 @@ public sealed class FormationPanel : NGUIExtraWidget, IDynamicLoadMessage {
 		// The message is not checked for null before use here.
 		if(ffslrr.ErrorCode == 0) {
 			UIAvatar avatar = petPanel.equipmentSubPanel.transform.FindAllChild<UIAvatar>();
-			FightFormationSlot slot = this.formationType == (int)MOLPlayer.FormationType.Default
+			FightFormationSlot slot = this.formationType == (int)MOLPlayer.FormationType.MAIN
 				? Util.gameMan.player
 					.formationSlots
 					.Where(m => m.UnitId != null)
@@ -1173,7 +1172,7 @@ public sealed class FormationPanel : NGUIExtraWidget, IDynamicLoadMessage {
 			petGroupPanel.refreshFormationTotalSkillInfo();
 			
 			// Notifies of other formation types redraw no slots.
-			if(ffn.FormationType == (int)MOLPlayer.FormationType.Default) {
+			if(ffn.FormationType == (int)MOLPlayer.FormationType.MAIN) {
 				for(int i = 0, iMax = ffn.Slots.Count; i < iMax; ++i) {
 					FightFormationSlot slot = ffn.Slots[i];
 					setSlotSpr(Util.gameMan.player.formationSlots[slot.SlotIndex]);
@@ -1181,7 +1180,7 @@ public sealed class FormationPanel : NGUIExtraWidget, IDynamicLoadMessage {
 					slotBtns[slot.SlotIndex].UserData = slot;
 					setSlotColor(Util.gameMan.player.formationSlots[slot.SlotIndex]);
 				}
-			} else if(ffn.FormationType == (int)MOLPlayer.FormationType.Arena) {
+			} else if(ffn.FormationType == (int)MOLPlayer.FormationType.ARENA) {
 				for(int i = 0, iMax = ffn.Slots.Count; i < iMax; ++i) {
 					FightFormationSlot slot = ffn.Slots[i];
 					setSlotSpr(Util.gameMan.player.arenaFormationSlots[slot.SlotIndex]);

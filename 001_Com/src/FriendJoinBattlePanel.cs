@@ -5,7 +5,6 @@ using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 using System.Collections.Generic;
 using Org.ValvoLix.Roc;
 using Fenbemex;
-using com.BradeRio.MoeOfLegends.GameServer.Protocol;
 using Fenbemex.ExMethod.Collection;
 using MoeOfLegends;
 
@@ -1034,7 +1033,7 @@ public sealed class FriendJoinBattlePanel : NGUIExtraWidget
 
         if (response != null)
         {
-            if (response.ErrorCode == CommonErrorCode.SUCCESS)
+            if (response.ErrorCode == ChallengeTeamErrorCode.OK)
             {
                 parent = null;
                 Util.nguiExtraMan.destroyWidget(this);
@@ -1051,7 +1050,7 @@ public sealed class FriendJoinBattlePanel : NGUIExtraWidget
     bool onFightGetFriendHelpResponse(byte majorId, int minorId, System.Object msg)
     {
         FightGetFriendHelpResponse response = msg as FightGetFriendHelpResponse;
-        if (response.ErrorCode == CommonErrorCode.SUCCESS)
+        if (response.ErrorCode == FightGetFriendHelpErrorCode.OK)
         {
             if (response.Friends != null)
             {

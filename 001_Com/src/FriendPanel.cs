@@ -1,18 +1,13 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Com.BradeRio.MoeOfLegends.Axon.FlowControlling;
 using
     Org.ValvoLix.Roc;
-using Org.ValvoLix.Roc.Unity3D;
 using Fenbemex.ExMethod.Collection;
 using Fenbemex.ExMethod.IOSSafeLinq;
 using global::Thrift.Protocol;
 using MoeOfLegends;
-using MoeOfLegends.Message.Data;
-using Com.BradeRio.MoeOfLegends.GameServer.Conf;
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
-using Org.ValvoLix.Util;
 
 public sealed class FriendPanel : NGUIExtraWidget
 {
@@ -563,7 +558,7 @@ public sealed class FriendPanel : NGUIExtraWidget
     {
         var fMsg = msg as FriendOperationResponse;
 
-        if (fMsg.ErrorCode == FriendOperationError.SUCCESS)
+        if (fMsg.ErrorCode == FriendOperationErrorCode.OK)
         {
             foreach (var btn in this.suggestFriendBtns)
             {
@@ -605,7 +600,7 @@ public sealed class FriendPanel : NGUIExtraWidget
 
         // An empty friend list jumps to the suggestion tab, but only if setup gave no tab. The
         // panel then ignores every later FriendInfoResponse.
-        if (fMsg.ErrorCode == FriendOperationError.SUCCESS && fMsg.Count == 0)
+        if (fMsg.ErrorCode == FriendInfoErrorCode.OK && fMsg.Count == 0)
         {
             if (setChangeFuncCallback == null)
             {

@@ -202,7 +202,7 @@ public class FriendQuickFormation : FriendQuickFormationBase {
         }
         // A pet taken from storage is refused if it is already in the normal formation.
         if (invInfo != null &&
-                Util.gameMan.player.isPetInFormation(invInfo.Id, FormationGroup.NORMAL))
+                Util.gameMan.player.isPetInFormation(invInfo.Id, (int)MOLPlayer.FormationType.MAIN))
         {
             Util.nguiExtraMan.uiNotice.showNotice(Util._("Pet is already in formation"), Color.clear, Color.clear);
             return;
@@ -217,7 +217,7 @@ public class FriendQuickFormation : FriendQuickFormationBase {
 
         FightChangeFormationRequest2 req = new FightChangeFormationRequest2();
         req.SlotIndex = (iconBtn.UserData as FightFormationSlot).SlotIndex;
-        req.FormationType = FormationGroup.NORMAL;
+        req.FormationType = (int)MOLPlayer.FormationType.MAIN;
         if (invInfo != null) {
             req.UnitId = invInfo.Id;
         }

@@ -154,7 +154,7 @@ public abstract class FriendQuickFormationBase : NGUIExtraWidget
 		if(isHero)
 		{
 			// Hero body resources are looked up by the hero's role quality first, then by clazz.
-			resInfo = MoeOfLegends.Util.confMan.mobResourceConf.getInfoById(Com.BradeRio.MoeOfLegends.GameServer.Protocol.MOLHero.roleBodyResIds[(int)MoeOfLegends.Util.gameMan.hero.getRoleQuality()][clazz]);
+			resInfo = MoeOfLegends.Util.confMan.mobResourceConf.getInfoById(MOLHero.roleBodyResIds[(int)MoeOfLegends.Util.gameMan.hero.getRoleQuality()][clazz]);
 		}
 		else
 		{
@@ -685,7 +685,7 @@ public abstract class FriendQuickFormationBase : NGUIExtraWidget
         Com.BradeRio.MoeOfLegends.GameServer.Protocol.FightChangeFormationResponse2 data = msg as Com.BradeRio.MoeOfLegends.GameServer.Protocol.FightChangeFormationResponse2;
         if (data != null)
         {
-            if (data.ErrorCode == Com.BradeRio.MoeOfLegends.GameServer.Protocol.MessageCode.Success)
+            if (data.ErrorCode == Com.BradeRio.MoeOfLegends.GameServer.Protocol.FightChangeFormationErrorCode2.OK)
             {
             }
         }

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using Org.ValvoLix.Roc;
-using Org.ValvoLix.Roc.Utility;
-using Org.ValvoLix.Roc.Miscellaneous;
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 using MoeOfLegends;
 

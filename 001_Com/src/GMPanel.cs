@@ -1,7 +1,5 @@
 using UnityEngine;
 using Org.ValvoLix.Roc;
-using Org.ValvoLix.Roc.Utility;
-using Org.ValvoLix.Roc.Miscellaneous;
 using MoeOfLegends;
 
 /// <summary>

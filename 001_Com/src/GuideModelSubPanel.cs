@@ -1,4 +1,3 @@
-using Fenbemex.ExMethod.Json;
 using MoeOfLegends;
 using System.Linq;
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
+using MoeOfLegends;
 
 /// <summary>
 /// One ranking row. setup must run before a click, because onItemClicked dereferences

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Org.ValvoLix.Roc;
 using MoeOfLegends;
+using static MoeOfLegends.Util;
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 
 /// <summary>
@@ -1663,7 +1664,7 @@ public sealed class LeaderboardPanel : NGUIExtraWidget
         ArenaSingleInfoResponse arenaInfo = msg as ArenaSingleInfoResponse;
         if (arenaInfo != null)
         {
-            if (arenaInfo.ErrorCode == ArenaErrorCode.NoError)
+            if (arenaInfo.ErrorCode == ArenaSingleInfoErrorCode.OK)
             {
                 mySingleArena = arenaInfo.SelfInfo;
 

@@ -194,7 +194,7 @@ public class LeaderboardPanel2 : NGUIExtraWidget {
 	private bool onResponseArenaSingleInfo(byte majorId, int minorId, object msg) {
 		
 		ArenaSingleInfoResponse response = msg as ArenaSingleInfoResponse;
-		if (response == null || response.ErrorCode != ErrorCode.SUCC) {
+		if (response == null || response.ErrorCode != ArenaSingleInfoErrorCode.OK) {
 			Debug.LogError("Receive an interrupted ArenaSingleInfoResponse message.");
 			return true;
 		}

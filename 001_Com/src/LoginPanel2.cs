@@ -1,5 +1,4 @@
 using MoeOfLegends;
-using MoeOfLegends.Protocol;
 using UnityEngine;
 
 public sealed class LoginPanel2 : NGUIExtraWidget

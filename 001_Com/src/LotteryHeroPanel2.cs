@@ -355,7 +355,7 @@ public sealed class LotteryHeroPanel2 : NGUIExtraWidget
             closeBtn.GetComponent<BoxCollider>().enabled = true;
             MoeOfLegends.Util.gameMan.clearDoing(GameMan.DoingThing.PET_LOTTERY);
 
-            if (response.ErrorCode == PetDrawErrorCode.SUCCESS)
+            if (response.ErrorCode == PetDrawErrorCode.OK)
             {
                 if (response.CountType == 0)
                 {

@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using MoeOfLegends;
-using MoeOfLegends.Protocol;
-using MoeOfLegends.Share.BasicConf;
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 using Fenbemex.ExMethod.IOSSafeLinq;
 

@@ -1,8 +1,6 @@
 using MoeOfLegends;
 using System.Collections.Generic;
 using UnityEngine;
-using GNE;
-using roc;
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 
 public partial class MOLGuide : MonoBehaviour {
@@ -367,7 +365,7 @@ public partial class MOLGuide : MonoBehaviour {
 						completePlayerGuide(CompletionType.GOTO_NPC);
 						// panel_first_recharge opens only while the ROC_TOKEN_NEW_RECHARGE value
 						// is at most 300; any other widget always opens.
-						if (widgetName!="panel_first_recharge" ||  Util.gameMan.tokens.values[(int)RocTokenType.ROC_TOKEN_NEW_RECHARGE] <=300)
+						if (widgetName!="panel_first_recharge" ||  Util.gameMan.tokens.values[(int)MOLTokens.TokenType.SUM_RECHARGE] <=300)
 							Util.nguiExtraMan.showWidget ("UI/" + widgetName, widgetName, "FunctionWidget");
 					}
 				}
@@ -448,7 +446,7 @@ public partial class MOLGuide : MonoBehaviour {
 	bool onPlayerEnterGameResponse(byte majorId, int minorId, object msg) {
 		PlayerEnterGameResponse playerEnterGameResponse = msg as PlayerEnterGameResponse;
 		if (playerEnterGameResponse != null) {
-			if (playerEnterGameResponse.ErrorCode == PlayerEnterGameErrorCode.SUCCESS) {
+			if (playerEnterGameResponse.ErrorCode == PlayerEnterGameErrorCode.OK) {
 				if (playerEnterGameResponse.EnterGameCount > 0) {
 					// An account that has entered the game before is treated as having at least
 					// passed SELECT_ROLE.
@@ -487,7 +485,7 @@ public partial class MOLGuide : MonoBehaviour {
 	bool onQuestGetRewardResponse(byte majorId, int minorId, object msg) {
 		QuestGetRewardResponse questGetRewardResponse = msg as QuestGetRewardResponse;
 		if (questGetRewardResponse != null) {
-			if (questGetRewardResponse.ErrorCode == QuestGetRewardErrorCode.SUCCESS) {
+			if (questGetRewardResponse.ErrorCode == QuestGetRewardErrorCode.OK) {
 				expirePlayerGuide ();
 				triggerPlayerGuide ();
 			}

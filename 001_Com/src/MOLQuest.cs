@@ -773,7 +773,7 @@ public class MOLQuest : MonoBehaviour
         if(null != resp)
         {
             // 过滤非 sender 的操作!!!
-            if (resp.CauseType == CauseType.OTHER_PLAYER)
+            if (resp.CauseType == InventoryCauseType.GM_SEND)
                 return true;
 
             bool bHasSpecialPet = false;

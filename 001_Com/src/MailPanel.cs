@@ -514,7 +514,7 @@ public sealed class MailPanel : NGUIExtraWidget
             // Cleared before the error check, so a failed list request does not keep the page
             // buttons locked until the 5 seconds run out.
             Util.gameMan.clearDoing(GameMan.DoingThing.MAIL_OPERATION);
-            if (response.ErrorCode == MailErrorCode.OK)
+            if (response.ErrorCode == MailGetListErrorCode.OK)
             {
                 this.mailList = response.MailList;
                 this.currentPage = response.PageNum;
@@ -545,11 +545,11 @@ public sealed class MailPanel : NGUIExtraWidget
                 {
                     break;
                 }
-            case MailReadErrorCode.MAIL_NOT_EXIST:
+            case MailReadErrorCode.INVALID_MAIL:
                 {
                     break;
                 }
-            case MailReadErrorCode.PERMISSION_DENIED:
+            case MailReadErrorCode.INTERNAL_FAIL:
                 {
                     break;
                 }
@@ -585,11 +585,11 @@ public sealed class MailPanel : NGUIExtraWidget
                     Util.nguiExtraMan.uiNotice.showNotice(Util._("You have attachment in the mail"), Color.clear, Color.clear);
                     break;
                 }
-            case MailDeleteErrorCode.NONE_MAIL:
+            case MailDeleteErrorCode.INVALID_MAIL:
                 {
                     break;
                 }
-            case MailDeleteErrorCode.NEED_SELECT:
+            case MailDeleteErrorCode.INTERNAL_FAIL:
                 {
                     break;
                 }

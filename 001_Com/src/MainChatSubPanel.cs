@@ -4,13 +4,9 @@ using System.Security.Cryptography.X509Certificates;
 using Fenbemex;
 using Fenbemex.ExMethod.IOSSafeLinq;
 using Fenbemex.ExMethod.Collection;
-using Fenbemex.ExMethod.ExceptionService;
-using Fenbemex.Etos;
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 using MoeOfLegends;
 using UnityEngine;
-using DG.Tweening;
-using FenbemexUnityBridge;
 
 
 /// <summary>

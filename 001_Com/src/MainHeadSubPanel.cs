@@ -253,7 +253,7 @@ public class MainHeadSubPanel : NGUIExtraSubWidget
 		FightChangeFormationResponse fightChangeFormationResponse = msg as FightChangeFormationResponse;
 		if (fightChangeFormationResponse != null)
 		{
-			if (fightChangeFormationResponse.ErrorCode == FightChangeFormationErrorCode.FightChangeFormationSucceeded)
+			if (fightChangeFormationResponse.ErrorCode == FightChangeFormationErrorCode.OK)
 			{
 				refreshCombatScore();
 			}

@@ -336,7 +336,7 @@ public sealed class MainIconSubPanel : NGUIExtraSubWidget
 		InventoryGetDurationGiftbagResponse inventoryGetDurationGiftbagResponse = msg as InventoryGetDurationGiftbagResponse;
 		if (inventoryGetDurationGiftbagResponse != null)
 		{
-			if (inventoryGetDurationGiftbagResponse.ErrorCode == InventoryGetDurationGiftbagErrorCode.InventoryGetDurationGiftbagSucceeded)
+			if (inventoryGetDurationGiftbagResponse.ErrorCode == InventoryGetDurationGiftbagErrorCode.OK)
 			{
 				nextGiftbagInfoIndex = -1;
 			}
@@ -380,7 +380,7 @@ public sealed class MainIconSubPanel : NGUIExtraSubWidget
 		PlayerGetCheckInInfoResponse playerGetCheckInInfoResponse = msg as PlayerGetCheckInInfoResponse;
 		if (playerGetCheckInInfoResponse != null)
 		{
-			if (playerGetCheckInInfoResponse.ErrorCode == PlayerGetCheckInInfoErrorCode.PlayerGetCheckInInfoSucceeded)
+			if (playerGetCheckInInfoResponse.ErrorCode == PlayerGetCheckInInfoErrorCode.OK)
 			{
 				refreshActivityAvailable();
 			}
@@ -397,7 +397,7 @@ public sealed class MainIconSubPanel : NGUIExtraSubWidget
 		ActivityInfoResponse activityInfoResponse = msg as ActivityInfoResponse;
 		if (activityInfoResponse != null)
 		{
-			if (activityInfoResponse.ErrorCode == ActivityInfoErrorCode.ActivityInfoSucceeded)
+			if (activityInfoResponse.ErrorCode == ActivityInfoErrorCode.OK)
 			{
 				refreshActivityAvailable();
 			}
@@ -414,7 +414,7 @@ public sealed class MainIconSubPanel : NGUIExtraSubWidget
 		ActivityGetRewardResponse activityGetRewardResponse = msg as ActivityGetRewardResponse;
 		if (activityGetRewardResponse != null)
 		{
-			if (activityGetRewardResponse.ErrorCode == ActivityGetRewardErrorCode.ActivityGetRewardSucceeded)
+			if (activityGetRewardResponse.ErrorCode == ActivityGetRewardErrorCode.OK)
 			{
 				refreshActivityAvailable();
 			}

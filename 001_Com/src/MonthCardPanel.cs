@@ -3,7 +3,6 @@ using System;
 using MoeOfLegends;
 using Org.ValvoLix.Roc;
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
-using Org.ValvoLix.Roc.Functional;
 
 public sealed class MonthCardPanel : NGUIExtraWidget
 {
@@ -158,7 +157,7 @@ public sealed class MonthCardPanel : NGUIExtraWidget
 		var response = msg as TokenMonthCardInfoResponse;
 		if (response != null)
 		{
-			if (response.ErrorCode == ECode.NONE && response.Cards != null)
+			if (response.ErrorCode == TokenMonthCardInfoErrorCode.OK && response.Cards != null)
 			{
 				detectionTabTip();
 					
@@ -213,7 +212,7 @@ public sealed class MonthCardPanel : NGUIExtraWidget
 		var response = msg as TokenMonthCardBuyResponse;
 		if (response != null)
 		{
-			if (response.ErrorCode == ECode.NONE)
+			if (response.ErrorCode == TokenMonthCardBuyErrorCode.OK)
 			{
 				var type = response.Type;
 				monthCards[type].buyBtn.CachedGo.SetActive(false);
@@ -243,7 +242,7 @@ public sealed class MonthCardPanel : NGUIExtraWidget
 		var response = msg as TokenMonthCardDrawResponse;
 		if (response != null)
 		{
-			if (response.ErrorCode == ECode.NONE)
+			if (response.ErrorCode == TokenMonthCardDrawErrorCode.OK)
 			{
 				var type = response.Type;
 				monthCards[type].buyBtn.CachedGo.SetActive(false);

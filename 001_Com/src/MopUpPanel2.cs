@@ -4,7 +4,7 @@ using Fenbemex.ExMethod.IOSSafeLinq;
 using Fenbemex.ExMethod.Collection;
 using MoeOfLegends;
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
-using Org.ValvoLix.Roc.ThriftSerializerPool;
+using Org.ValvoLix.Roc;
 using ButtonCallback = NGUIExtraNotice.ButtonCallback;
 public sealed class MopUpPanel2 : NGUIExtraWidget {
     //
@@ -536,7 +536,7 @@ public sealed class MopUpPanel2 : NGUIExtraWidget {
                 for (int i = 0, count = res.Inventories.Count; i < count; ++i)
                 {
                     Com.BradeRio.MoeOfLegends.GameServer.Protocol.InventoryInfo inv = res.Inventories[i];
-                    if (inv.Op == InventoryOperation.INSERT || inv.Op == InventoryOperation.MODIFY)
+                    if (inv.Op == InventoryOperation.ADD || inv.Op == InventoryOperation.MODIFY)
                     {
                         // Items placed in slot type 19 went to mail; the panel shows the mail
                         // button and remembers this so OnEnable restores it.

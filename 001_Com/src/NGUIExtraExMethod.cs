@@ -1,9 +1,7 @@
 using System;
 using System.Linq;
-using Fenbemex.Extension;
 using Fenbemex.ExMethod;
 using Fenbemex.ExMethod.Collection;
-using Fenbemex.Core;
 using UnityEngine;
 using Fenbemex.ExMethod.IOSSafeLinq;
 

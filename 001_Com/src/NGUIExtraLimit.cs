@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using MoeOfLegends.Util;
+using static MoeOfLegends.Util;
 
 [AddComponentMenu("NGUIExtra/Limit")]
 public class NGUIExtraLimit : NGUIExtraWidget {

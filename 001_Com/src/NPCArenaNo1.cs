@@ -43,7 +43,7 @@ public class NPCArenaNo1 : NPCBase {
 		PlayerWorshipResponse rsp = msg as PlayerWorshipResponse;
 		if (rsp != null) {
 			u.gameMan.clearDoing(GameMan.DoingThing.PLAYER_WORSHIP);
-			if (rsp.ErrorCode == ErrorCode.SUCCESS && 
+			if (rsp.ErrorCode == PlayerWorshipErrorCode.OK && 
 				u.sceneMan.CurrentSceneTypes[0] == SceneMan.SceneType.MainCity) {
 				if (CachedTr.childCount > 0) {
 					UnityEngine.Transform modelTr = CachedTr.GetChild(0);

@@ -146,7 +146,7 @@ public sealed class ObserveFriendInfoPanel:NGUIExtraWidget
         PlayerOtherRoleInfoResponse info = msg as PlayerOtherRoleInfoResponse;
 
         // Failed responses leave the panel as it was.
-        if (info.ErrorCode == ErrorCode.INFO_SUCCESSED) {
+        if (info.ErrorCode == PlayerOtherRoleInfoErrorCode.OK) {
             refresh (info);
         }
 

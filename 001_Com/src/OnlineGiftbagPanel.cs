@@ -4,12 +4,9 @@ using UnityEngine;
 
 using Org.ValvoLix.Roc;
 using MoeOfLegends;
-using Tween = MoeOfLegends.Tween;
 
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 
-using TooltipInfo = MoeOfLegends.TooltipManager.TooltipInfo;
-using MOLStorage = MoeOfLegends.Storage;
 
 
 /// <summary>

@@ -4,10 +4,7 @@ using UnityEngine;
 
 using Org.ValvoLix.Roc;
 using MoeOfLegends;
-using TooltipInfo = MoeOfLegends.TooltipManager.TooltipInfo;
-using MOLStorage = MoeOfLegends.Storage;
 
-using Tween = MoeOfLegends.Tween;
 
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 

@@ -4,7 +4,6 @@ using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 using System.Collections.Generic;
 using System;
 using System.Linq;
-using Fenbemex.ExMethod.Mixed;
 
 
 public sealed class PetIconChoosePanel : NGUIExtraWidget

@@ -474,7 +474,7 @@ public sealed class PetLevelupSubPanel2 : NGUIExtraSubWidget, IDynamicLoadMessag
 		}
 		if (Util.gameMan.cooldowns.isTired(CooldownType.PET_TRAIN))
 		{
-			CooldownPriceConf.Info infoByCdType = Util.confMan.cdPriceConf.getInfoByCdType(CooldownType.PET_TRAIN);
+			CooldownPriceConf.Info infoByCdType = Util.confMan.cdPriceConf.getInfoByCdType((int)CooldownType.PET_TRAIN);
 			// The gold cost is charged per started minute of remaining cooldown. For example,
 			// 61000 ms is about 1.02 minutes, which rounds up to 2, so the cost is 2 × clearPrice.
 			float num = (float)Math.Ceiling((decimal)((float)Util.gameMan.cooldowns.getCooldown(CooldownType.PET_TRAIN) / 1000f / 60f));

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
-using Com.BradeRio.MoeOfLegends.GameServer.Constant;
 using MoeOfLegends;
-using idbg;
 using Org.ValvoLix.Roc;
 using Fenbemex.ExMethod;
 using Fenbemex.ExMethod.Collection;
@@ -493,7 +491,7 @@ public sealed class PetPanel2 : NGUIExtraWidget
       req.SlotIndex = slot.SlotIndex;
       // A null UnitId asks the server to empty this PVP slot.
       req.UnitId = null;
-      req.FormationType = FormationType.PVP;
+      req.FormationType = (int)MOLPlayer.FormationType.ARENA;
 
       Util.gameMan.msgMan.send(req.MajorId, req.MinorId, req, ThriftSerializerPool.getInstance().getSerializer<FightChangeFormationRequest2>());
       Util.gameMan.setDoing(GameMan.DoingThing.FORMATION_CHANGE, 5f);
@@ -560,7 +558,7 @@ public sealed class PetPanel2 : NGUIExtraWidget
     AreaMineAttackResponse res = msg as AreaMineAttackResponse;
     if (res != null)
     {
-      if (res.ErrorCode == ErrorCode.SUCCEED)
+      if (res.ErrorCode == AreaMineAttackErrorCode.OK)
       {
         Util.nguiExtraMan.destroyWidget(this);
       }

@@ -1,17 +1,9 @@
 using System;
-using l10n;
 using UnityEngine;
 using Org.ValvoLix.Roc;
-using Org.ValvoLix.Gearman;
-using Com.BradeRio.MoeOfLegends.Util;
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
-using JsonFx.Serialization;
 using Pathfinding.Serialization.JsonFx;
-using RSG;
-using Org.ValvoLix.Roc.Connection;
-using Com.BradeRio.MoeOfLegends.GameServer.Utils;
  
-using Org.ValvoLix.Roc.Eventing;
 
 public class PpMan : MonoBehaviour
 {

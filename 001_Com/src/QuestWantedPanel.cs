@@ -305,7 +305,7 @@ public sealed class QuestWantedPanel : NGUIExtraWidget
         QuestWantedInfoResponse resp = msg as QuestWantedInfoResponse;
         if (resp != null)
         {
-            if ((int)resp.ErrorCode == (int)EC.OK)
+            if ((int)resp.ErrorCode == (int)QuestWantedInfoErrorCode.OK)
             {
                 refreshQuests(resp.AcceptableQuests, resp.AcceptedQuest);
                 finishedCount = resp.FinishedCount ;
@@ -350,7 +350,7 @@ public sealed class QuestWantedPanel : NGUIExtraWidget
         QuestGetRewardResponse resp = msg as QuestGetRewardResponse;
         if (resp != null)
         {
-            if ((int)resp.ErrorCode == (int)EC.OK)
+            if ((int)resp.ErrorCode == (int)QuestGetRewardErrorCode.OK)
             {
                 // Counted locally and capped at the daily maximum so the "left" figure never drops
                 // below 0.

@@ -212,7 +212,7 @@ public sealed class QuickEquipSubPanel : NGUIExtraSubWidget
     bool onInventorySynthesisResponse(byte majorId, int minorId, object msg)
     {
         InventorySynthesisResponse resp = msg as InventorySynthesisResponse;
-        if (resp.ErrorCode == EC.OK)
+        if (resp.ErrorCode == InventorySynthesisErrorCode.OK)
         {
             refreshFitEquip((MOLStorage.SlotType)currSelectionSlotType);
         }

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using MoeOfLegends;
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
-using Type = Com.BradeRio.MoeOfLegends.GameServer.Protocol.Type;
 using Org.ValvoLix.Roc;
 using Fenbemex.ExMethod.Collection;
 using Fenbemex.ExMethod.IOSSafeLinq;
@@ -386,7 +385,7 @@ public class RechargePanel : NGUIExtraWidget
 			return true;
 		}
 		
-		if(qair.ErrorCode == QuestAchievementInfoErrorCode.NONE)
+		if(qair.ErrorCode == QuestAchievementInfoErrorCode.OK)
 		{
 			if (Util.gameMan.quest.achievements.ContainsKey(20000001))
 			{
@@ -423,7 +422,7 @@ public class RechargePanel : NGUIExtraWidget
 		
 		switch (pbdr.ErrorCode)
 		{
-		case TokenRechargeInfoErrorCode.NONE:
+		case TokenRechargeInfoErrorCode.OK:
 			refreshData(pbdr.RechargeInfos);
 			break;
 		default:

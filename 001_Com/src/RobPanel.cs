@@ -518,7 +518,7 @@ public sealed class RobPanel : NGUIExtraWidget
 		AreaRobListResponse resp = msg as AreaRobListResponse;
         if (resp != null)
 		{
-            if (resp.ErrorCode == (int)MOLErrCode.E_OK)
+            if (resp.ErrorCode == AreaRobListErrorCode.OK)
             {
                 // 最多显示三个
                 if (resp.Targets != null && resp.Targets.Count > 0)
@@ -591,7 +591,7 @@ public sealed class RobPanel : NGUIExtraWidget
         AreaRobAttackResponse resp = msg as AreaRobAttackResponse;
         if (resp != null)
         {
-            if (resp.ErrorCode == (int)MOLErrCode.E_OK)
+            if (resp.ErrorCode == AreaRobAttackErrorCode.OK)
             {
                 // After a successful attack the panel is rebuilt, and the rebuilt panel shows the
                 // stored raid result.

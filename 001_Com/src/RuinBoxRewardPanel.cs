@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 using Fenbemex.ExMethod;
 using Fenbemex.ExMethod.IOSSafeLinq;
-using Fenbemex.ExMethod.More;
 using MoeOfLegends;
 using Org.ValvoLix.Roc;
 using UnityEngine;

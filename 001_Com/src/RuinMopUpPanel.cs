@@ -234,7 +234,7 @@ public class RuinMopUpPanel : NGUIExtraWidget
             // a blank line.
             if (labDetailContent.text != string.Empty)
                 tmpBuilder.AppendLine();
-            if (mopUpResp.ErrorCode == RuinMopUpErrorCode.SUCCESS)
+            if (mopUpResp.ErrorCode == RuinMopUpErrorCode.OK)
             {
                 tmpBuilder.Append(string.Format(Util._("The {0} floor [FDE51F]Reward:[-] "), mopUpResp.Floor));
                 // The cleared floor becomes lastFloor and picks the next preview, which refreshes

@@ -94,7 +94,7 @@ public class RuinPanel : NGUIExtraWidget
 		this.bubblePMObj.PlayMakerFSM.Fsm.GetFsmString ("currentText6").Value = StringUtil._ ("Digging deeper, reward will be better~");
 		this.bubblePMObj.PlayMakerFSM.Fsm.GetFsmString ("currentText7").Value = StringUtil._ ("I heard that here can dig out gem~");
 		// The coin count is shown from the local token cache and kept current by onTokenNotify.
-		this.haveTokenLab.text = StringUtil.gameMan.tokens.values [(int)GameMan.Tokens.Type.RUIN_COIN].ToString ();
+		this.haveTokenLab.text = StringUtil.gameMan.tokens.values [(int)MOLTokens.TokenType.RUIN_COINS].ToString ();
 		this.resetPriceLab.text = RESET_PRICE.ToString ();
 		if (this.payChallengeCount < this.maxVipCount) {
 			this.resetBtn.Enable = true;
@@ -740,7 +740,7 @@ public class RuinPanel : NGUIExtraWidget
 
 			// Gold is checked on the client before sending. With less than RESET_PRICE, the
 			// recharge panel opens and no request is sent.
-			if (StringUtil.gameMan.tokens.values[(int)GameMan.Tokens.Type.GOLD] < RESET_PRICE) {
+			if (StringUtil.gameMan.tokens.values[(int)MOLTokens.TokenType.GOLD_COIN] < RESET_PRICE) {
 				StringUtil.gameMan.tokens.onNoMoreGoldCoins (delegate(NGUIExtraWidget w) {
 					(w as RechargePanel).setVipBtn (false);
 				});
@@ -776,7 +776,7 @@ public class RuinPanel : NGUIExtraWidget
 			Debug.LogError ("Receive corrupted RuinGetInfoResponse.");
 			return true;
 		}
-		if (packet.ErrorCode != MOLErrorCode.NONE) {
+		if (packet.ErrorCode != RuinGetInfoErrorCode.OK) {
 			return true;
 		}
 		// All floor state comes from the server on each refresh. The panel keeps no local progress
@@ -879,7 +879,7 @@ public class RuinPanel : NGUIExtraWidget
 			Debug.LogError ("Receive corrupted RuinFightResponse.");
 			return true;
 		}
-		if (packet.ErrorCode != MOLErrorCode.NONE) {
+		if (packet.ErrorCode != RuinFightErrorCode.OK) {
 			return true;
 		}
 
@@ -898,7 +898,7 @@ public class RuinPanel : NGUIExtraWidget
 			Debug.LogError ("Receive corrupted RuinTransportResponse.");
 			return true;
 		}
-		if (packet.ErrorCode != MOLErrorCode.NONE) {
+		if (packet.ErrorCode != RuinTransportErrorCode.OK) {
 			return true;
 		}
 		this.goNextBtn.CachedGo.SetActive (false);
@@ -920,7 +920,7 @@ public class RuinPanel : NGUIExtraWidget
 			Debug.LogError ("Receive corrupted RuinResetResponse.");
 			return true;
 		}
-		if (packet.ErrorCode != MOLErrorCode.NONE) {
+		if (packet.ErrorCode != RuinResetErrorCode.OK) {
 			return true;
 		}
 		StringUtil.nguiExtraMan.uiNotice.showNotice (StringUtil._ ("Ruin has been reset to the first floor"));
@@ -936,7 +936,7 @@ public class RuinPanel : NGUIExtraWidget
 			Debug.LogError ("Receive corrupted TokenNotify.");
 			return true;
 		}
-		this.haveTokenLab.text = StringUtil.gameMan.tokens.values [(int)GameMan.Tokens.Type.RUIN_COIN].ToString ();
+		this.haveTokenLab.text = StringUtil.gameMan.tokens.values [(int)MOLTokens.TokenType.RUIN_COINS].ToString ();
 		return true;
 	}
 
@@ -954,7 +954,7 @@ public class RuinPanel : NGUIExtraWidget
 		if (this.labDetailContent.text != string.Empty) {
 			sb.AppendLine ();
 		}
-		if (packet.ErrorCode == RuinMopUpErrorCode.NONE) {
+		if (packet.ErrorCode == RuinMopUpErrorCode.OK) {
 			sb.Append (string.Format (StringUtil._ ("The {0} floor [FDE51F]Reward:[-] "), packet.Floor));
 			if (packet.LootInfoList == null
 			    || packet.LootInfoList.Count == 0) {

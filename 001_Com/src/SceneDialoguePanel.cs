@@ -1,12 +1,7 @@
-using Go = TelrivanTween.Go;
-using GoTweenConfig = TelrivanTween.GoTweenConfig;
-using GoShakeType = TelrivanTween.GoShakeType;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using MoeOfLegends;
-using roc;
-using roc.item;
 
 /// <summary>
 /// Overlay that shows one dialogue entry at a time. It advances on a click, on skip, or after five

@@ -216,7 +216,7 @@ public sealed class SendFlowerPanel : NGUIExtraWidget
 		{
 			switch(response.ErrorCode)
 			{
-			case PlayerSendFlowerErrorCode.SUCC:
+			case PlayerSendFlowerErrorCode.OK:
 				// The effect shown depends on the type the server returns: type 1 and type 2 get
 				// different effects, other types get none. The panel closes on any success.
 				if (response.Type == 1)

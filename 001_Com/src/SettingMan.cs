@@ -1,5 +1,4 @@
 using UnityEngine;
-using roc;
 using MoeOfLegends;
 
 /// <summary>

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Pathfinding.Serialization.JsonFx;
 using MoeOfLegends;
-using MoeOfLegends.Flow;
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
-using Com.BradeRio.MoeOfLegends.GameServer.Util;
 
 /// <summary>
 /// Lists the challenge chapters for the current weekday as buttons, the enemy teams of the selected
@@ -216,7 +214,7 @@ public sealed class ShootWildPanel : NGUIExtraWidget
 	{
 		ChallengeTeamResponse response = msg as ChallengeTeamResponse;
 		if (response != null) {
-			if ((int)response.ErrorCode == (int)ClientError.NO_ERROR)
+			if ((int)response.ErrorCode == (int)ChallengeTeamErrorCode.OK)
 			{
 					//remove off shoot wild panel
 					Util.nguiExtraMan.destroyWidget (this);

@@ -1,10 +1,8 @@
 using System;
 using UnityEngine;
 using Pathfinding.Serialization.JsonFx;
-using PlayMaker;
 using MoeOfLegends;
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
-using Com.BradeRio.MoeOfLegends.GameServer.Util;
 
 /// <summary>
 /// A shop entry showing price, discount, up to two purchase conditions and the remaining sale time.

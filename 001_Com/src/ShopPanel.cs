@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 using MoeOfLegends;
-using MOLStorage;
+using static MOLStorage;
 using Org.ValvoLix.Roc;
 using UnityEngine;
 

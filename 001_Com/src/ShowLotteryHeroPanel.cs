@@ -3,10 +3,8 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Com.BradeRio.MoeOfLegends.GameClient.Protocol;
-using Com.BradeRio.MoeOfLegends.GameClient.Protocol.InternalExchange;
+using MoeOfLegends;
 using PumpkinProtocols = Com.BradeRio.MoeOfLegends.GameServer.Protocol;
-using MapXnParser;
 
 #endregion
 

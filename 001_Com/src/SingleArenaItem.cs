@@ -3,8 +3,7 @@
 using UnityEngine;
 using System;
 using PumpkinProtocols = Com.BradeRio.MoeOfLegends.GameServer.Protocol;
-using Com.BradeRio.MoeOfLegends.GameClient.Protocol;
-using Com.BradeRio.MoeOfLegends.GameClient.Protocol.InternalExchange;
+using MoeOfLegends;
 using Fenbemex;
 
 #endregion

@@ -1,6 +1,5 @@
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 using Fenbemex.ExMethod.Collection;
-using Fenbemex.ExMethod.Math;
 using MoeOfLegends;
 using Org.ValvoLix.Roc;
 using System;
@@ -140,7 +139,7 @@ public sealed class SingleArenaPanel : NGUIExtraWidget {
 
     void sendClearCDRequest() {
         CooldownClearRequest req = new CooldownClearRequest();
-        req.Type = 5;
+        req.Type = (CooldownType)5;
         Util.gameMan.msgMan.send(req.MajorId, req.MinorId,
             req,
             ThriftSerializerPool.getInstance().getSerializer<CooldownClearRequest>());

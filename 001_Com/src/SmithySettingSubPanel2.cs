@@ -1,12 +1,10 @@
 using Fenbemex.ExMethod.Collection;
 using Fenbemex.ExMethod.IOSSafeLinq;
-using Fenbemex.ExType.Composite;
-using Fenbemex.Unity3d;
+using MoeOfLegends;
 using Org.ValvoLix.Roc;
 using System;
 using UnityEngine;
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
-using Fenbemex.ExMethod.Collection.Option;
 
 /// <summary>
 /// Smithy sub-panel for setting gems. The equipment frame's UserData holds the chosen

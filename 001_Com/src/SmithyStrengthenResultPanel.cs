@@ -1,6 +1,5 @@
 using UnityEngine;
 using Fenbemex.ExMethod.Collection;
-using Fenbemex.ExMethod.EasyTweenSpace;
 using Fenbemex.ExMethod.IOSSafeLinq;
 using MoeOfLegends;
 

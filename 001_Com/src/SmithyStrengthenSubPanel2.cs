@@ -813,8 +813,8 @@ public sealed class SmithyStrengthenSubPanel2 : NGUIExtraSubWidget, IDynamicLoad
 
         int price = this.calcStrengthenCost(invInfo.InvCode, invInfo.Star);
 
-        int[] currAttributes = new int[(int)HeroProp.HeroPropMax];
-        int[] nextAttributes = new int[(int)HeroProp.HeroPropMax];
+        int[] currAttributes = new int[(int)MOLHero.AttributeType.MAX];
+        int[] nextAttributes = new int[(int)MOLHero.AttributeType.MAX];
 
         MOLStorage.getEquipBaseAttributes(equipInfo, ref currAttributes);
         // This fills the strengthen bonus for the current star. It is added to the base attributes
@@ -919,8 +919,8 @@ public sealed class SmithyStrengthenSubPanel2 : NGUIExtraSubWidget, IDynamicLoad
         }
 
 
-        int[] nextstrengthenAttributes = new int[(int)HeroProp.HeroPropMax];
-        int[] subAttributes = new int[(int)HeroProp.HeroPropMax];
+        int[] nextstrengthenAttributes = new int[(int)MOLHero.AttributeType.MAX];
+        int[] subAttributes = new int[(int)MOLHero.AttributeType.MAX];
 
         if (invInfo.Star < equipInfo.maxStrengthenLevel)
         {
@@ -1050,8 +1050,8 @@ public sealed class SmithyStrengthenSubPanel2 : NGUIExtraSubWidget, IDynamicLoad
         InvBaseConf.Info baseInfo = Util.confMan.invBaseConf.getInfoById(invInfo.InvCode);
         InvEquipConf.Info equipInfo = Util.confMan.invEquipConf.getInfoById(invInfo.InvCode);
 
-        int[] nextAttributes = new int[(int)HeroProp.HeroPropMax];
-        int[] currAttributes = new int[(int)HeroProp.HeroPropMax];
+        int[] nextAttributes = new int[(int)MOLHero.AttributeType.MAX];
+        int[] currAttributes = new int[(int)MOLHero.AttributeType.MAX];
 
 
         MOLStorage.getEquipStrengthenAttributes(invInfo, baseInfo, equipInfo, (int)invInfo.Star, ref nextAttributes);
@@ -1686,7 +1686,7 @@ public sealed class SmithyStrengthenSubPanel2 : NGUIExtraSubWidget, IDynamicLoad
         }
 
         //增强是否成功.
-        if ((int)rep.ErrorCode != (int)OpResultCode.OPRC_Sucess)
+        if ((int)rep.ErrorCode != (int)InventoryStrengthenErrorCode.OK)
         {
             Debug.LogError("Error Code: " + rep.ErrorCode);
             this.closeModelAni();
@@ -1806,7 +1806,7 @@ public sealed class SmithyStrengthenSubPanel2 : NGUIExtraSubWidget, IDynamicLoad
             return false;
         }
 
-        if ((int)rep.ErrorCode != (int)OpResultCode.OPRC_Sucess)
+        if ((int)rep.ErrorCode != (int)InventorySellErrorCode.OK)
         {
             // A failed sell is only logged. The UI still shows success and refreshes.
             Debug.LogError("Error Code: " + rep.ErrorCode);

@@ -1,4 +1,3 @@
-using Fenbemex.ExMethod.HeapStack;
 using Fenbemex.ExMethod.Collection;
 
 /// <summary>

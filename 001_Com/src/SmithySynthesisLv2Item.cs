@@ -1,5 +1,4 @@
 using System;
-using Fenbemex.ExMethod.HeapStack;
 using Fenbemex.ExMethod.Collection;
 using Fenbemex.ExMethod.IOSSafeLinq;
 

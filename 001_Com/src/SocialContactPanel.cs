@@ -1,5 +1,4 @@
 using UnityEngine;
-using Fenbemex.ExMethod.HeapStack;
 
 public sealed class SocialContactPanel : NGUIExtraWidget
 {

@@ -1,5 +1,4 @@
 using System;
-using Fenbemex.ExMethod.HeapStack;
 
 /// <summary>
 /// Shows three sample rewards from a fixed loot entry.

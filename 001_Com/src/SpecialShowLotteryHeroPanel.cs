@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using MoeOfLegends;
-using MoeOfLegends.Common;
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 
 /// <summary>

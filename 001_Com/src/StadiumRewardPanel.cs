@@ -3,7 +3,6 @@ using UnityEngine;
 using Org.ValvoLix.Roc;
 
 using MoeOfLegends;
-using MoeOfLegends.Common;
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 
 public delegate void callBackGetStadiumRewardOpenBox();
@@ -110,7 +109,7 @@ public sealed class StadiumRewardPanel : NGUIExtraWidget
 		ArenaSingleGetRewardResponse response = msg as ArenaSingleGetRewardResponse;
 		if(response != null)
 		{
-			if((OperationCode)response.ErrorCode == OperationCode.OC_SUCCESS)
+			if(response.ErrorCode == ArenaSingleGetRewardErrorCode.OK)
 			{
 				Util.gameMan.leaderboard.canGetRewardFlag = false;
 				// openBoxCallBack is invoked without a null check, so setup must have been given a

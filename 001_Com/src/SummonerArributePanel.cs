@@ -4,8 +4,6 @@ using UnityEngine;
 
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 using MoeOfLegends;
-using MoeOfLegends.Common;
-using MoeOfLegends.Protocol;
 
 /// <summary>
 /// Read-only view of the player's currencies, combat score, level and experience, filled once when

@@ -3,7 +3,7 @@ using MoeOfLegends;
 using Fenbemex.ExMethod.Collection;
 using Fenbemex.ExMethod.IOSSafeLinq;
 using UnityEngine;
-using CallBackAndUserData =  System.Collections.Generic.KeyValuePair<MoeOfLegends.ResourceMan.LoadingCallback ,object>;
+using CallBackAndUserData =  System.Collections.Generic.KeyValuePair<ResourceMan.LoadingCallback ,object>;
 
 public sealed class SynthesisCategory : NGUIExtraWidget 
 {

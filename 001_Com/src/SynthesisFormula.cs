@@ -858,7 +858,7 @@ public sealed class SynthesisFormula : NGUIExtraWidget
                             {
                                 if (isCancel)
                                 {
-                                    if (GameMan.isFuncUnlock((int)FunctionOpenConf.FuncId.Sendflower))
+                                    if (GameMan.isFuncUnlock((int)GameMan.FuncId.SEND_FLOWER))
                                     {
                                         if (Util.sceneMan.CurrentSceneTypes[0] == SceneMan.SceneType.MainCity)
                                         {
@@ -1096,7 +1096,7 @@ public sealed class SynthesisFormula : NGUIExtraWidget
             return false;
         }
         var response = msg as ShopBuyGoodsResponse;
-        if (response.ErrorCode != ErrorCodeEnum.AllOk)
+        if (response.ErrorCode != ShopBuyGoodsErrorCode.OK)
         {
             return false;
         }

@@ -248,7 +248,7 @@ public sealed class TreasureCardsPanel : NGUIExtraWidget {
 				long price = LOOT_PRICE[(int)treasureCardsType][lootedCount];
 				tipLab.text = string.Format(Util._("Pay [f5d53e]{0}[-] gold icons to flip another card."), price);
 			} else {
-				if(treasureCardsType == TreasureCardsType.COMMONER && Util.gameMan.hero.level < 10) {
+				if(treasureCardsType == TreasureCardsType.CHALLENGE_NORMAL && Util.gameMan.hero.level < 10) {
 					tipLab.text = Util._("Want to draw more cards? Take it easy. It will be available soon.");
 				} else {
 					tipLab.text = Util._("There is no more loot count.");
@@ -359,7 +359,7 @@ public sealed class TreasureCardsPanel : NGUIExtraWidget {
 			// confirmation.
 			if(lootedCount > 0) {
 				long price = LOOT_PRICE[(int)treasureCardsType][lootedCount];
-				if(Util.gameMan.tokens.values[(int)Tokens.Type.GOLD_COIN] < price) {
+				if(Util.gameMan.tokens.values[(int)MOLTokens.TokenType.GOLD_COIN] < price) {
 				Util.gameMan.tokens.onNoMoreGoldCoins((w) => {
 					(w as RechargePanel).setVipBtn(false);
 				});

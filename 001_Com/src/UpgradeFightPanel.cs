@@ -786,7 +786,7 @@ public sealed class UpgradeFightPanel : NGUIExtraWidget
         Com.BradeRio.MoeOfLegends.GameServer.Protocol.PetUpgradeResponse respone = msg as Com.BradeRio.MoeOfLegends.GameServer.Protocol.PetUpgradeResponse;
         if (respone != null)
         {
-            if (respone.ErrorCode == Com.BradeRio.MoeOfLegends.GameServer.Protocol.PetUpgradeResponse.ErrorCodes.OK)
+            if (respone.ErrorCode == Com.BradeRio.MoeOfLegends.GameServer.Protocol.PetUpgradeErrorCode.OK)
             {
                 // Destroy self if upgraded successfully.
                 MoeOfLegends.Util.nguiExtraMan.destroyWidget(this);

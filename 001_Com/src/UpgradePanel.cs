@@ -103,20 +103,20 @@ public class UpgradePanel : NGUIExtraWidget
 			lastlevelLab.text = (curLv - 1).ToString();
 			currentLevelLab.text = curLv.ToString();
 
-			lastHPLab.text = lastAttributes[(int)HeroUpgradeConf.ATTS.MAX_HP].ToString();
-			currentHPLab.text = curAttributes[(int)HeroUpgradeConf.ATTS.MAX_HP].ToString();
+			lastHPLab.text = lastAttributes[(int)MOLHero.AttributeType.HP].ToString();
+			currentHPLab.text = curAttributes[(int)MOLHero.AttributeType.HP].ToString();
 
-			lastPhysicalAttackLab.text = lastAttributes[(int)HeroUpgradeConf.ATTS.PHYSICAL_ATTACK].ToString();
-			currentPhysicalAttackLab.text = curAttributes[(int)HeroUpgradeConf.ATTS.PHYSICAL_ATTACK].ToString();
+			lastPhysicalAttackLab.text = lastAttributes[(int)MOLHero.AttributeType.PHYSICAL_DAMAGE].ToString();
+			currentPhysicalAttackLab.text = curAttributes[(int)MOLHero.AttributeType.PHYSICAL_DAMAGE].ToString();
 
-			lastMagicalAttackLab.text = lastAttributes[(int)HeroUpgradeConf.ATTS.MAGICAL_ATTACK].ToString();
-			currentMagicalAttackLab.text = curAttributes[(int)HeroUpgradeConf.ATTS.MAGICAL_ATTACK].ToString();
+			lastMagicalAttackLab.text = lastAttributes[(int)MOLHero.AttributeType.MAGICAL_DAMAGE].ToString();
+			currentMagicalAttackLab.text = curAttributes[(int)MOLHero.AttributeType.MAGICAL_DAMAGE].ToString();
 
-			lastPhysicalDefenseLab.text = lastAttributes[(int)HeroUpgradeConf.ATTS.PHYSICAL_DEFENSE].ToString();
-			currentPhysicalDefenseLab.text = curAttributes[(int)HeroUpgradeConf.ATTS.PHYSICAL_DEFENSE].ToString();
+			lastPhysicalDefenseLab.text = lastAttributes[(int)MOLHero.AttributeType.PHYSICAL_DEFENSE].ToString();
+			currentPhysicalDefenseLab.text = curAttributes[(int)MOLHero.AttributeType.PHYSICAL_DEFENSE].ToString();
 
-			lastMagicalDefenseLab.text = lastAttributes[(int)HeroUpgradeConf.ATTS.MAGICAL_DEFENSE].ToString();
-			currentMagicalDefenseLab.text = curAttributes[(int)HeroUpgradeConf.ATTS.MAGICAL_DEFENSE].ToString();
+			lastMagicalDefenseLab.text = lastAttributes[(int)MOLHero.AttributeType.MAGICAL_DEFENSE].ToString();
+			currentMagicalDefenseLab.text = curAttributes[(int)MOLHero.AttributeType.MAGICAL_DEFENSE].ToString();
 
 			itemLevel.ResetToBeginning();
 			itemLevel.PlayForward();

@@ -220,25 +220,25 @@ public sealed class VipPanel : NGUIExtraWidget
 			{
 				// Progress is total recharge over the threshold of the next level, e.g. 300 of 500
 				// shows "300/500" and a slider at 0.6.
-				this.yourVipExpLab.text = string.Format("{0}/{1}",Util.gameMan.tokens.values[(int)PlayerAttributeType.TOTAL_RECHARGE],Util.confMan.playerVipConf.getInfoByVip(this.yourCurrentVipLevel + 1).recharge);
-				this.vipExpSld.value = (float)(Util.gameMan.tokens.values[(int)PlayerAttributeType.TOTAL_RECHARGE])/(float)( Util.confMan.playerVipConf.getInfoByVip(this.yourCurrentVipLevel + 1).recharge );
+				this.yourVipExpLab.text = string.Format("{0}/{1}",Util.gameMan.tokens.values[(int)MOLTokens.TokenType.SUM_RECHARGE],Util.confMan.playerVipConf.getInfoByVip(this.yourCurrentVipLevel + 1).recharge);
+				this.vipExpSld.value = (float)(Util.gameMan.tokens.values[(int)MOLTokens.TokenType.SUM_RECHARGE])/(float)( Util.confMan.playerVipConf.getInfoByVip(this.yourCurrentVipLevel + 1).recharge );
 				this.currentVipLevelExplanLab.text = Util.confMan.playerVipConf.getInfoByVip(this.yourCurrentVipLevel).title;
 				vip = Util.confMan.playerVipConf.getInfoByVip(this.yourCurrentVipLevel + 1);
 			}else
 			{
 				// At the top level the bar measures against the level's own threshold, so it fills
 				// once that is reached.
-				this.yourVipExpLab.text = string.Format("{0}/{1}",Util.gameMan.tokens.values[(int)PlayerAttributeType.TOTAL_RECHARGE],Util.confMan.playerVipConf.getInfoByVip(this.yourCurrentVipLevel).recharge);
-				this.vipExpSld.value = (float)(Util.gameMan.tokens.values[(int)PlayerAttributeType.TOTAL_RECHARGE])/(float)( Util.confMan.playerVipConf.getInfoByVip(this.yourCurrentVipLevel).recharge );
+				this.yourVipExpLab.text = string.Format("{0}/{1}",Util.gameMan.tokens.values[(int)MOLTokens.TokenType.SUM_RECHARGE],Util.confMan.playerVipConf.getInfoByVip(this.yourCurrentVipLevel).recharge);
+				this.vipExpSld.value = (float)(Util.gameMan.tokens.values[(int)MOLTokens.TokenType.SUM_RECHARGE])/(float)( Util.confMan.playerVipConf.getInfoByVip(this.yourCurrentVipLevel).recharge );
 				this.currentVipLevelExplanLab.text = Util.confMan.playerVipConf.getInfoByVip(this.yourCurrentVipLevel).title;
 				vip = Util.confMan.playerVipConf.getInfoByVip(this.yourCurrentVipLevel);
 			}
 			// vip is the next level's config below 15 and the current one at 15, so the "already
 			// max" text also appears if recharge has met the next threshold before the level
 			// updates.
-			if(Util.gameMan.tokens.values[(int)PlayerAttributeType.TOTAL_RECHARGE] < vip.recharge)
+			if(Util.gameMan.tokens.values[(int)MOLTokens.TokenType.SUM_RECHARGE] < vip.recharge)
 			{
-				this.nextVipPayExplanLab.text = string.Format(Util._("You just recharge[ffd906]{0}[-]golden,will upgrade to next level"),(vip.recharge - Util.gameMan.tokens.values[(int)PlayerAttributeType.TOTAL_RECHARGE]).ToString());
+				this.nextVipPayExplanLab.text = string.Format(Util._("You just recharge[ffd906]{0}[-]golden,will upgrade to next level"),(vip.recharge - Util.gameMan.tokens.values[(int)MOLTokens.TokenType.SUM_RECHARGE]).ToString());
 			}else
 			{
 				this.nextVipPayExplanLab.text = Util._("Already got max level");

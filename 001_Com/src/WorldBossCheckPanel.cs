@@ -22,7 +22,7 @@ public sealed class WorldBossCheckPanel : NGUIExtraWidget
                 // && binds tighter than ||: the boss counts as dead on success with HP at or below
                 // zero, or whenever the fight has ended; then its reward is requested, otherwise
                 // the boss fight screen opens.
-                if(res.ErrorCode == WorldBossInfoErrorCode.SUCCESS && res.RemainingHP <= 0 || 
+                if(res.ErrorCode == WorldBossInfoErrorCode.OK && res.RemainingHP <= 0 || 
                     res.ErrorCode == WorldBossInfoErrorCode.IS_ENDED)
                 {
                     Util.nguiExtraMan.uiNotice.showNotice(Util._("The world boss is dead"), Color.clear, Color.clear);

@@ -1,4 +1,3 @@
-using MoeOfLegends.Resource;
 
 /// <summary>
 /// One row of the boss damage ranking; setup fills a real entry, setBlank a placeholder with "--"

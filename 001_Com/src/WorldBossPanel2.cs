@@ -601,7 +601,7 @@ public sealed class WorldBossPanel2 : NGUIExtraWidget
 			if(Util.gameMan.isDoing(GameMan.DoingThing.WORLD_BOSS_OPERATION)) return;
 			// The gold check here is done on the client. Whether the reborn goes through is
 			// decided by the server's response.
-			if(Util.gameMan.tokens.values[(int)GameMan.TokenValueType.GOLD_COIN] < REBORN_PRICE){
+			if(Util.gameMan.tokens.values[(int)MOLTokens.TokenType.GOLD_COIN] < REBORN_PRICE){
 				Util.gameMan.tokens.onNoMoreGoldCoins(delegate(NGUIExtraWidget w)
 												      {
 													      (w as RechargePanel).setVipBtn(false);
@@ -624,7 +624,7 @@ public sealed class WorldBossPanel2 : NGUIExtraWidget
 
 	private void onBtnAddBuffClicked(NGUIExtraControl sender){
 		if(Util.gameMan.isDoing(GameMan.DoingThing.WORLD_BOSS_OPERATION)) return;
-		if(Util.gameMan.tokens.values[(int)GameMan.TokenValueType.GOLD_COIN] < BUFF_PRICE){
+		if(Util.gameMan.tokens.values[(int)MOLTokens.TokenType.GOLD_COIN] < BUFF_PRICE){
 			Util.gameMan.tokens.onNoMoreGoldCoins(delegate(NGUIExtraWidget w){
 				(w as RechargePanel).setVipBtn(false);
 			});
@@ -739,7 +739,7 @@ public sealed class WorldBossPanel2 : NGUIExtraWidget
 				toggle.value = false;
 				return;
 			}
-			if(Util.gameMan.tokens.values[(int)GameMan.TokenValueType.GOLD_COIN] < REBORN_PRICE){
+			if(Util.gameMan.tokens.values[(int)MOLTokens.TokenType.GOLD_COIN] < REBORN_PRICE){
 				Util.gameMan.player.IsWorldBossAutoReborn = false;
 				toggle.value = false;
 				Util.gameMan.tokens.onNoMoreGoldCoins(delegate(NGUIExtraWidget w){
@@ -792,7 +792,7 @@ public sealed class WorldBossPanel2 : NGUIExtraWidget
 	private	bool onWorldBossInfoResponse(byte majorId, int minorId, object msg){
 		WorldBossInfoResponse response = msg as WorldBossInfoResponse;
 		if(response != null){
-			if(response.ErrorCode == WorldBossInfoErrorCode.NONE){
+			if(response.ErrorCode == WorldBossInfoErrorCode.OK){
 				worldBossCode = response.WorldBossCode;
 				// A boss with no health left closes the panel and asks for the reward. The code
 				// after this still runs on the same response.
@@ -906,7 +906,7 @@ public sealed class WorldBossPanel2 : NGUIExtraWidget
 	private bool onWorldBossFightResponse(byte majorId, int minorId, object msg){
 		WorldBossFightResponse response = msg as WorldBossFightResponse;
 		if(response != null){
-			if(response.ErrorCode == WorldBossFightErrorCode.NONE){
+			if(response.ErrorCode == WorldBossFightErrorCode.OK){
 				// A successful fight replaces this panel with the check panel. The tween that led
 				// here has already finished.
 				Util.nguiExtraMan.destroyWidget(this);
@@ -922,7 +922,7 @@ public sealed class WorldBossPanel2 : NGUIExtraWidget
 	private bool onWorldBossAddBuffResponse(byte majorId, int minorId, object msg){
 		WorldBossAddBuffResponse response = msg as WorldBossAddBuffResponse;
 		if(response != null){
-			if(response.ErrorCode == WorldBossAddBuffErrorCode.NONE){
+			if(response.ErrorCode == WorldBossAddBuffErrorCode.OK){
 				HeroBuffInfo heroBuff = Util.gameMan.hero.getBuffByCode(10000000);
 
 				// Each buff stack is shown as +10% damage, so three stacks show 30.
@@ -955,7 +955,7 @@ public sealed class WorldBossPanel2 : NGUIExtraWidget
 	private bool onWorldBossRebornResponse(byte majorId, int minorId, object msg){
 		WorldBossRebornResponse response = msg as WorldBossRebornResponse;
 		if(response != null){
-			if(response.ErrorCode == WorldBossRebornErrorCode.NONE){
+			if(response.ErrorCode == WorldBossRebornErrorCode.OK){
 				// A successful reborn ends the countdown at once and restores the challenge
 				// button, as the countdown does when it reaches zero.
 				rebornTime = 0L;

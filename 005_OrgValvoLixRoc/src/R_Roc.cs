@@ -257,6 +257,12 @@ public sealed class MessageMan
         this.inputMagicNumber = inputMagicNumber;
     }
 
+    /// The form most callers use: the message's own MajorId/MinorId enums, uncast.
+    public void send<T>(IConvertible majorId, IConvertible minorId, T message, IMessageSerializer<T> serializer) where T : class
+    {
+        send((byte)majorId.ToInt32(null), minorId.ToInt32(null), message, serializer);
+    }
+
     public void send<T>(byte majorId, int minorId, T message, IMessageSerializer<T> serializer) where T : class
     {
         MessagePackage msgPackage = pack<T> (majorId, minorId, message, serializer);

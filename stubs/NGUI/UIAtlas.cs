@@ -21,19 +21,16 @@ public class UIAtlas : MonoBehaviour
 
 	public Material spriteMaterial;
 	public Texture texture;
-	public float pixelSize = 1f;
-	public UIAtlas replacement;
 
 	public List<UISpriteData> spriteList
 	{
-		get { return replacement != null ? replacement.spriteList : mSprites; }
-		set { if (replacement != null) replacement.spriteList = value; else mSprites = value; }
+		get { return mSprites; }
+		set { mSprites = value; }
 	}
 
 	/// <summary>The named sprite; a blank atlas makes up an empty entry for any name.</summary>
 	public UISpriteData GetSprite(string name)
 	{
-		if (replacement != null) return replacement.GetSprite(name);
 		if (string.IsNullOrEmpty(name)) return null;
 		if (mSprites == null) mSprites = new List<UISpriteData>();
 		for (int i = 0; i < mSprites.Count; ++i)
@@ -44,17 +41,6 @@ public class UIAtlas : MonoBehaviour
 		return sd;
 	}
 
-	public BetterList<string> GetListOfSprites() { return GetListOfSprites(null); }
-
-	/// <summary>Names of the known sprites, those containing 'match' when it is given.</summary>
-	public BetterList<string> GetListOfSprites(string match)
-	{
-		BetterList<string> list = new BetterList<string>();
-		foreach (UISpriteData sd in spriteList)
-			if (sd != null && (string.IsNullOrEmpty(match) || sd.name.IndexOf(match, StringComparison.OrdinalIgnoreCase) >= 0))
-				list.Add(sd.name);
-		return list;
-	}
 }
 
 public class UIFont : MonoBehaviour
@@ -65,14 +51,11 @@ public class UIFont : MonoBehaviour
 	public Material material;
 	public Font dynamicFont;
 	public int defaultSize = 16;
-	public UIFont replacement;
 
 	/// <summary>Name of the atlas sprite that holds the glyphs.</summary>
 	public string spriteName
 	{
-		get { return replacement != null ? replacement.spriteName : (mSpriteName ?? ""); }
+		get { return mSpriteName ?? ""; }
 		set { mSpriteName = value ?? ""; }
 	}
-
-	public bool isDynamic { get { return dynamicFont != null; } }
 }

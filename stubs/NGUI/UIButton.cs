@@ -13,7 +13,6 @@ public class UIButtonColor : MonoBehaviour
 	public Color disabledColor = Color.grey;
 	public float duration = 0.2f;
 
-	protected Color mStartingColor;
 	protected Color mDefaultColor;
 	protected bool mInitDone = false;
 	protected UIWidget mWidget;
@@ -51,9 +50,8 @@ public class UIButtonColor : MonoBehaviour
 		if (mWidget != null)
 		{
 			mDefaultColor = mWidget.color;
-			mStartingColor = mDefaultColor;
 		}
-		else mDefaultColor = mStartingColor = Color.white;
+		else mDefaultColor = Color.white;
 	}
 
 	protected virtual void Awake() { if (!mInitDone) OnInit(); }
@@ -91,7 +89,6 @@ public class UIButtonColor : MonoBehaviour
 		}
 	}
 
-	public void ResetDefaultColor() { defaultColor = mStartingColor; }
 }
 
 public class UIButton : UIButtonColor

@@ -10,19 +10,10 @@ public class UICamera : MonoBehaviour
 	public class MouseOrTouch
 	{
 		public Vector2 pos;
-		public Vector2 lastPos;
 		public Vector2 delta;
-		public Vector2 totalDelta;
-		public Camera pressedCam;
-		public GameObject last;
 		public GameObject current;
 		public GameObject pressed;
-		public GameObject dragged;
 		public float pressTime = 0f;
-		public float clickTime = 0f;
-		public bool touchBegan = true;
-		public bool pressStarted = false;
-		public bool dragStarted = false;
 	}
 
 	/// <summary>Enabled event cameras.</summary>
@@ -44,8 +35,6 @@ public class UICamera : MonoBehaviour
 
 	public Camera cachedCamera { get { return GetComponent<Camera>(); } }
 
-	public static UICamera first { get { return list.Count > 0 ? list[0] : null; } }
-
 	/// <summary>The object that has the focus (an input being typed into, the last tapped object).
 	/// Changing it sends OnSelect(false) to the old object and OnSelect(true) to the new one.</summary>
 	public static GameObject selectedObject
@@ -63,11 +52,6 @@ public class UICamera : MonoBehaviour
 			if (old != null) Notify(old, "OnSelect", false);
 			if (value != null) Notify(value, "OnSelect", true);
 		}
-	}
-
-	public static bool inputHasFocus
-	{
-		get { GameObject go = selectedObject; return go != null && go.GetComponent<UIInput>() != null; }
 	}
 
 	/// <summary>True while a tap on the object is being delivered.</summary>
@@ -116,11 +100,9 @@ public class UICamera : MonoBehaviour
 		currentCamera = current != null ? current.cachedCamera : null;
 		currentTouchID = -1;
 		MouseOrTouch touch = new MouseOrTouch();
-		touch.pos = touch.lastPos = lastTouchPosition;
-		touch.current = touch.last = touch.pressed = go;
-		touch.pressedCam = currentCamera;
-		touch.pressTime = touch.clickTime = RealTime.time;
-		touch.pressStarted = true;
+		touch.pos = lastTouchPosition;
+		touch.current = touch.pressed = go;
+		touch.pressTime = RealTime.time;
 		currentTouch = touch;
 		hoveredObject = go;
 		mPressed.Add(go);
@@ -128,7 +110,6 @@ public class UICamera : MonoBehaviour
 		{
 			Notify(go, "OnPress", true);
 			selectedObject = go;
-			touch.touchBegan = false;
 			mPressed.Remove(go);
 			Notify(go, "OnPress", false);
 			Notify(go, "OnClick", null);

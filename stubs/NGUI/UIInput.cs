@@ -9,7 +9,6 @@ public class UIInput : MonoBehaviour
 	public enum InputType { Standard, AutoCorrect, Password }
 	public enum Validation { None, Integer, Float, Alphanumeric, Username, Name }
 	public enum KeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
-	public enum OnReturnKey { Default, Submit, NewLine }
 
 	/// <summary>The input whose onChange/onSubmit is running.</summary>
 	public static UIInput current;
@@ -18,12 +17,9 @@ public class UIInput : MonoBehaviour
 
 	public UILabel label;
 	public InputType inputType = InputType.Standard;
-	public OnReturnKey onReturnKey = OnReturnKey.Default;
 	public KeyboardType keyboardType = KeyboardType.Default;
 	public Validation validation = Validation.None;
 	public int characterLimit = 0;
-	public string savedAs;
-	public GameObject selectOnTab;
 	public Color activeTextColor = Color.white;
 	public List<EventDelegate> onSubmit = new List<EventDelegate>();
 	public List<EventDelegate> onChange = new List<EventDelegate>();
@@ -59,7 +55,6 @@ public class UIInput : MonoBehaviour
 			if (value == null) value = "";
 			if (mValue == value) return;
 			mValue = value;
-			if (!string.IsNullOrEmpty(savedAs)) PlayerPrefs.SetString(savedAs, mValue);
 			UpdateLabel();
 			ExecuteOnChange();
 		}
@@ -82,7 +77,6 @@ public class UIInput : MonoBehaviour
 		mDoInit = false;
 		if (string.IsNullOrEmpty(mDefaultText)) mDefaultText = label.text;
 		mDefaultColor = label.color;
-		if (!string.IsNullOrEmpty(savedAs) && PlayerPrefs.HasKey(savedAs)) mValue = PlayerPrefs.GetString(savedAs);
 		if (!string.IsNullOrEmpty(mValue)) UpdateLabel();
 	}
 

@@ -15,7 +15,6 @@ public class UILabel : UIWidget
 	[SerializeField] int mMaxLineCount = 0;
 	[SerializeField] Effect mEffectStyle = Effect.None;
 	[SerializeField] Color mEffectColor = Color.black;
-	[SerializeField] Vector2 mEffectDistance = Vector2.one;
 	[SerializeField] Overflow mOverflow = Overflow.ShrinkContent;
 	[SerializeField] bool mApplyGradient = false;
 	[SerializeField] Color mGradientTop = Color.white;
@@ -85,12 +84,6 @@ public class UILabel : UIWidget
 	{
 		get { return mEffectColor; }
 		set { if (mEffectColor != value) { mEffectColor = value; mChanged = true; } }
-	}
-
-	public Vector2 effectDistance
-	{
-		get { return mEffectDistance; }
-		set { mEffectDistance = value; mChanged = true; }
 	}
 
 	public bool applyGradient

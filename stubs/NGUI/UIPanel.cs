@@ -20,8 +20,6 @@ public class UIPanel : UIRect
 	[SerializeField] Vector2 mClipSoftness = new Vector2(4f, 4f);
 	[SerializeField] Vector2 mClipOffset = Vector2.zero;
 
-	public int sortingOrder = 0;
-
 	public override float alpha
 	{
 		get { return mAlpha; }
@@ -101,17 +99,6 @@ public class UIPanel : UIRect
 		baseClipRegion = new Vector4(x + width * 0.5f, y + height * 0.5f, width, height);
 	}
 
-	/// <summary>Corners of the clip region in panel space: bottom-left, top-left, top-right, bottom-right.</summary>
-	public Vector3[] localCorners
-	{
-		get
-		{
-			Vector4 c = finalClipRegion;
-			float x0 = c.x - c.z * 0.5f, y0 = c.y - c.w * 0.5f, x1 = x0 + c.z, y1 = y0 + c.w;
-			return new Vector3[] { new Vector3(x0, y0, 0f), new Vector3(x0, y1, 0f), new Vector3(x1, y1, 0f), new Vector3(x1, y0, 0f) };
-		}
-	}
-
 	/// <summary>Offset that moves content with the given bounds (panel space) into the clip region.</summary>
 	public Vector3 CalculateConstrainOffset(Vector2 min, Vector2 max)
 	{
@@ -128,9 +115,6 @@ public class UIPanel : UIRect
 		if (bmax < cmax) return cmax - bmax;
 		return 0f;
 	}
-
-	/// <summary>Marks the widgets as changed (they are redrawn by NGUI; here nothing is drawn).</summary>
-	public void Refresh() { Invalidate(true); }
 
 	protected override void OnEnable()
 	{

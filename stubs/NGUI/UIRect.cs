@@ -11,17 +11,9 @@ public abstract class UIRect : MonoBehaviour
 		public Transform target;
 		public float relative = 0f;
 		public int absolute = 0;
-		public UIRect rect;
-		public Camera targetCam;
 
 		public AnchorPoint() { }
 		public AnchorPoint(float relative) { this.relative = relative; }
-
-		public void Set(float relative, float absolute)
-		{
-			this.relative = relative;
-			this.absolute = Mathf.FloorToInt(absolute + 0.5f);
-		}
 	}
 
 	public AnchorPoint leftAnchor = new AnchorPoint();
@@ -30,30 +22,11 @@ public abstract class UIRect : MonoBehaviour
 	public AnchorPoint topAnchor = new AnchorPoint(1f);
 
 	protected bool mChanged = true;
-	protected bool mStarted = false;
 
 	public GameObject cachedGameObject { get { return gameObject; } }
 	public Transform cachedTransform { get { return transform; } }
 
-	/// <summary>True when an anchor target is set on any side.</summary>
-	public bool isAnchored
-	{
-		get { return leftAnchor.target != null || rightAnchor.target != null || bottomAnchor.target != null || topAnchor.target != null; }
-	}
-
 	public abstract float alpha { get; set; }
-
-	/// <summary>Alpha multiplied with the parents' (widgets and panels up the tree).</summary>
-	public virtual float finalAlpha
-	{
-		get
-		{
-			float a = alpha;
-			Transform p = cachedTransform.parent;
-			UIRect pr = p != null ? NGUITools.FindInParents<UIRect>(p) : null;
-			return pr != null ? a * pr.finalAlpha : a;
-		}
-	}
 
 	public UIRoot root { get { return NGUITools.FindInParents<UIRoot>(gameObject); } }
 
@@ -71,5 +44,4 @@ public abstract class UIRect : MonoBehaviour
 	protected virtual void Awake() { }
 	protected virtual void OnEnable() { mChanged = true; }
 	protected virtual void OnDisable() { }
-	protected virtual void Start() { mStarted = true; }
 }

@@ -7,27 +7,20 @@ public class UIScrollView : MonoBehaviour
 {
 	public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
 	public enum DragEffect { None, Momentum, MomentumAndSpring }
-	public enum ShowCondition { Always, OnlyIfNeeded, WhenDragging }
 
 	public delegate void OnDragNotification();
 
 	public Movement movement = Movement.Horizontal;
 	public DragEffect dragEffect = DragEffect.MomentumAndSpring;
 	public bool restrictWithinPanel = true;
-	public bool disableDragIfFits = false;
-	public bool smoothDragStart = true;
-	public bool iOSDragEmulation = true;
 	public float scrollWheelFactor = 0.25f;
-	public float momentumAmount = 35f;
 	public UIProgressBar horizontalScrollBar;
 	public UIProgressBar verticalScrollBar;
-	public ShowCondition showScrollBars = ShowCondition.OnlyIfNeeded;
 	public Vector2 customMovement = new Vector2(1f, 0f);
 	public UIWidget.Pivot contentPivot = UIWidget.Pivot.TopLeft;
 
 	public OnDragNotification onDragStarted;
 	public OnDragNotification onDragFinished;
-	public OnDragNotification onMomentumMove;
 	public OnDragNotification onStoppedMoving;
 
 	/// <summary>Set by UICenterOnChild when one drives this view.</summary>
@@ -38,8 +31,6 @@ public class UIScrollView : MonoBehaviour
 	protected bool mDragStarted = false;
 
 	public UIPanel panel { get { return GetComponent<UIPanel>(); } }
-
-	public bool isDragging { get { return mPressed && mDragStarted; } }
 
 	public Vector3 currentMomentum { get { return mMomentum; } set { mMomentum = value; } }
 
@@ -55,9 +46,6 @@ public class UIScrollView : MonoBehaviour
 	{
 		get { return movement == Movement.Vertical || movement == Movement.Unrestricted || (movement == Movement.Custom && customMovement.y != 0f); }
 	}
-
-	/// <summary>Content is recomputed on every read here, so this only exists for callers.</summary>
-	public void InvalidateBounds() { }
 
 	/// <summary>Stops a running SpringPanel on this view.</summary>
 	public void DisableSpring()
@@ -79,14 +67,6 @@ public class UIScrollView : MonoBehaviour
 			p.clipOffset = co;
 		}
 		UpdateScrollbars();
-	}
-
-	/// <summary>Moves the content by a world-space offset.</summary>
-	public void MoveAbsolute(Vector3 absolute)
-	{
-		Vector3 a = transform.InverseTransformPoint(absolute);
-		Vector3 b = transform.InverseTransformPoint(Vector3.zero);
-		MoveRelative(a - b);
 	}
 
 	/// <summary>Scrolls so that the clip region sits at the given fraction (0..1) of the content,

@@ -6,13 +6,11 @@ public abstract class UIBasicSprite : UIWidget
 {
 	public enum Type { Simple, Sliced, Tiled, Filled, Advanced }
 	public enum FillDirection { Horizontal, Vertical, Radial90, Radial180, Radial360 }
-	public enum Flip { Nothing, Horizontally, Vertically, Both }
 
 	[SerializeField] protected Type mType = Type.Simple;
 	[SerializeField] protected FillDirection mFillDirection = FillDirection.Radial360;
 	[SerializeField] protected float mFillAmount = 1f;
 	[SerializeField] protected bool mInvert = false;
-	[SerializeField] protected Flip mFlip = Flip.Nothing;
 
 	public virtual Type type
 	{
@@ -41,12 +39,6 @@ public abstract class UIBasicSprite : UIWidget
 	{
 		get { return mInvert; }
 		set { if (mInvert != value) { mInvert = value; mChanged = true; } }
-	}
-
-	public Flip flip
-	{
-		get { return mFlip; }
-		set { if (mFlip != value) { mFlip = value; mChanged = true; } }
 	}
 }
 

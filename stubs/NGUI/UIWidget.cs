@@ -13,8 +13,6 @@ public class UIWidget : UIRect
 	[SerializeField] protected int mDepth = 0;
 	[SerializeField] protected Material mMat;
 
-	public bool autoResizeBoxCollider = false;
-
 	public Color color
 	{
 		get { return mColor; }
@@ -65,20 +63,7 @@ public class UIWidget : UIRect
 		OnDimensionsChanged();
 	}
 
-	protected virtual void OnDimensionsChanged()
-	{
-		if (autoResizeBoxCollider) ResizeCollider();
-	}
-
-	/// <summary>Sizes a BoxCollider on this object to the widget rectangle.</summary>
-	public void ResizeCollider()
-	{
-		BoxCollider box = GetComponent<BoxCollider>();
-		if (box == null) return;
-		Vector4 d = drawingDimensions;
-		box.center = new Vector3((d.x + d.z) * 0.5f, (d.y + d.w) * 0.5f, box.center.z);
-		box.size = new Vector3(d.z - d.x, d.w - d.y, box.size.z);
-	}
+	protected virtual void OnDimensionsChanged() { }
 
 	public Vector2 pivotOffset { get { return NGUIMath.GetPivotOffset(pivot); } }
 
@@ -104,17 +89,6 @@ public class UIWidget : UIRect
 		}
 	}
 
-	public virtual Vector3[] worldCorners
-	{
-		get
-		{
-			Vector3[] c = localCorners;
-			Transform t = cachedTransform;
-			for (int i = 0; i < 4; ++i) c[i] = t.TransformPoint(c[i]);
-			return c;
-		}
-	}
-
 	public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
 
 	public virtual Material material
@@ -127,8 +101,6 @@ public class UIWidget : UIRect
 
 	/// <summary>The panel this widget belongs to.</summary>
 	public UIPanel panel { get { return NGUITools.FindInParents<UIPanel>(gameObject); } }
-
-	public bool hasChanged { get { return mChanged; } }
 
 	public void MarkAsChanged() { mChanged = true; }
 

@@ -3,7 +3,7 @@
 // object with a length (1 second unless its asset says otherwise). Animation keeps real timing on
 // the game clock: a state plays for length/speed seconds unless it loops, queued clips follow when
 // the playing ones end, and IsPlaying/isPlaying report it. Nothing is posed and no animation
-// events fire.
+// events fire (an Animator's events are stand-in data of its layout, see Animator).
 using System;
 using System.Collections.Generic;
 
@@ -210,12 +210,59 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Animator controllers are art, so there is no state machine. What the game relies
+    /// on is kept: bool parameters, and the animation events of the controller's clips, which a
+    /// layout gives in `events` (stand-in data, not Unity API): each names a trigger ("enable": the
+    /// default state starts when the Animator is enabled; "param=true" / "param=false": a SetBool
+    /// that changes the parameter to that value starts a transition), a time in seconds after it,
+    /// and the method that SendMessage calls on the GameObject then. A new trigger, or disabling,
+    /// drops the events still pending, as a state change cuts its clip short.</summary>
     public sealed class Animator : Behaviour
     {
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        [Serializable]
+        public class ClipEvent
+        {
+            public string when = "enable";
+            public float time;
+            public string function = "";
+        }
 
-        /// <summary>Parameters are kept; there is no state machine to drive (controllers are art).</summary>
-        public void SetBool(string name, bool value) { bools[name] = value; }
+        public List<ClipEvent> events = new List<ClipEvent>();
+        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        readonly List<KeyValuePair<float, string>> pending = new List<KeyValuePair<float, string>>();
+
+        public void SetBool(string name, bool value)
+        {
+            bool old = GetBool(name);
+            bools[name] = value;
+            if (old != value) Trigger(name + "=" + (value ? "true" : "false"));
+        }
+
         public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
+
+        void OnEnable() { Trigger("enable"); }
+        void OnDisable() { pending.Clear(); }
+
+        void Update()
+        {
+            while (pending.Count > 0 && pending[0].Key <= Time.time)
+            {
+                string function = pending[0].Value;
+                pending.RemoveAt(0);
+                gameObject.SendMessage(function);
+            }
+        }
+
+        void Trigger(string when)
+        {
+            pending.Clear();
+            foreach (ClipEvent e in events)
+            {
+                if (e == null || !string.Equals(e.when, when, StringComparison.OrdinalIgnoreCase)) continue;
+                float due = Time.time + e.time;
+                int at = pending.FindIndex(p => p.Key > due);
+                pending.Insert(at < 0 ? pending.Count : at, new KeyValuePair<float, string>(due, e.function));
+            }
+        }
     }
 }

@@ -41,8 +41,8 @@ namespace UnityEngine
 
         protected Texture() { }
 
-        public virtual int width { get { return m_Width; } set { m_Width = value; } }
-        public virtual int height { get { return m_Height; } set { m_Height = value; } }
+        public int width { get { return m_Width; } set { m_Width = value; } }
+        public int height { get { return m_Height; } set { m_Height = value; } }
     }
 
     public sealed class Texture2D : Texture
@@ -83,7 +83,8 @@ namespace UnityEngine
 
     public class SkinnedMeshRenderer : Renderer
     {
-        public Mesh sharedMesh { get; set; }
+        [SerializeField] Mesh m_Mesh;
+        public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; } }
     }
 
     public class TrailRenderer : Renderer { }

@@ -1,0 +1,283 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
+using MoeOfLegends;
+using Org.ValvoLix.Roc;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Battle playback (job 31): FightScene2 built from a FightBeginNotify2 with one red and one blue
+    /// unit. The fight classes run the rounds; the test only plays the part of the units' PlayMaker
+    /// FSM, which is engine data and absent (FightFsmStandIn).
+    /// </summary>
+    public class FightTests : IDisposable
+    {
+        private const int RED_HERO = 91000001;
+        private const int BLUE_HERO = 91000002;
+        private const int MOB_RES = 92000001;
+        private const int NORMAL_SKILL = 93000010;   // ends in 0: a normal attack, shown without a name
+        private const int SPECIAL_SKILL = 93000021;  // costs 100 MP, never affordable here
+        private const int SKILL_RES = 94000001;
+
+        private readonly string resDir = Path.Combine(Path.GetTempPath(), "fight_tests_" + Guid.NewGuid().ToString("N"));
+
+        [Fact]
+        public void twoUnitFightPlaysItsRoundsToTheEndAndSendsTheEndRequestOnce()
+        {
+            bootFightWorld();
+
+            Util.sceneMan.push(SceneMan.SceneType.Fight2, twoUnitNotify());
+            FightScene2 scene = Util.sceneMan.CurrentScenes[0].scene as FightScene2;
+            Assert.NotNull(scene);
+
+            // The wave loads and waits for the player; the fight bar's continue button begins it.
+            Assert.True(runUntil(() => scene.State == FightScene2.FightState.PAUSING, 30f), "the wave never got ready");
+            scene.beginFight();
+            Assert.True(runUntil(() => scene.State == FightScene2.FightState.FINISHED, 120f), "the fight never finished");
+            // The result panel plays its effect and reports the end again: still one request.
+            EngineLoop.Run(5f);
+
+            FightUnit2 red = scene.RedTeam[0, 0];
+            FightUnit2 blue = scene.BlueTeam[0, 0];
+            Assert.Equal(0L, blue.HP);
+            Assert.True(red.HP > 0);
+            // 250 HP against 90..109 damage a hit: three hits at least, one a round.
+            Assert.True(scene.RoundMan.CurrentRound >= 3);
+            Assert.True(scene.TotalSelfDamage >= 250);
+
+            List<MessageMan.MessageBlock> endRequests = Util.gameMan.msgMan.OuputMessageDeque
+                .Where(b => b.msgPackage.minorId == (int)GameServerMinorId.FIGHT_END_REQ2).ToList();
+            Assert.Single(endRequests);
+            FightEndRequest2 request = Util.gameMan.msgMan.unpack<FightEndRequest2>(endRequests[0].msgPackage,
+                ThriftSerializerPool.getInstance().getSerializer<FightEndRequest2>().deserialize);
+            Assert.True(request.IsWin);
+            Assert.Equal(scene.TotalSelfDamage, request.TotalDamage);
+        }
+
+        public void Dispose()
+        {
+            EngineLoop.Reset();
+            try { Directory.Delete(resDir, true); } catch (IOException) { }
+        }
+
+        private static FightBeginNotify2 twoUnitNotify()
+        {
+            FightInfo2 info = new FightInfo2();
+            info.FightReason = FightReason2.ARENA;   // no class advantage, no party, the default fight scene
+            info.MobPartyCode = 0;
+            info.RedWaves = new List<FightWave2> { wave(fighter(RED_HERO, 0, 1000, 100)) };
+            info.BlueWaves = new List<FightWave2> { wave(fighter(BLUE_HERO, 1, 250, 100)) };
+            FightBeginNotify2 notify = new FightBeginNotify2();
+            notify.Info = info;
+            return notify;
+        }
+
+        private static FightWave2 wave(Fighter2 fighter)
+        {
+            FightWave2 w = new FightWave2();
+            w.Fighters = new List<Fighter2> { fighter };
+            return w;
+        }
+
+        private static Fighter2 fighter(int heroCode, int clazz, long hp, long physicalDamage)
+        {
+            FighterAppearance2 appearance = new FighterAppearance2();
+            appearance.HeroCode = heroCode;
+            appearance.Clazz = clazz;
+            appearance.Level = 1;
+            appearance.HP = hp;
+            appearance.MaxHP = hp;
+            appearance.MP = 0;
+            appearance.MaxMP = 100;
+            List<long> attributes = Enumerable.Repeat(0L, (int)MOLHero.AttributeType.MAX).ToList();
+            attributes[(int)MOLHero.AttributeType.PHYSICAL_DAMAGE] = physicalDamage;
+            attributes[(int)MOLHero.AttributeType.HP] = hp;
+            Fighter2 f = new Fighter2();
+            f.Attributes = attributes;
+            f.Buffs = new List<FighterBuff2>();
+            f.Appearance = appearance;
+            f.SlotIndex = 0;
+            f.NormalSkillLv = 1;
+            f.SpecialSkillLv = 1;
+            f.PassiveSkillLv = 0;
+            return f;
+        }
+
+        private static bool runUntil(Func<bool> condition, float seconds)
+        {
+            for (float t = 0f; t < seconds && !condition(); t += EngineLoop.FrameLength) {
+                EngineLoop.Step();
+            }
+            return condition();
+        }
+
+        /// <summary>
+        /// The first scene, the persistent fight panels as after entering the game, the
+        /// configuration rows of the two heroes and the fight scene, and the asset bundles they load
+        /// (stand-in bundle files on a file:// resource server).
+        /// </summary>
+        private void bootFightWorld()
+        {
+            EngineLoop.Reset();
+            Util.nguiExtraMan = new NGUIExtraMan();
+            // The first scene as the start builds it: UI root and cameras, the managers, the
+            // loading and mask panels.
+            Player.FirstScene.build(new string[0]);
+            EngineLoop.Step();
+            Assert.NotNull(Util.gameMan);
+            Assert.NotNull(Util.sceneMan);
+            Assert.NotNull(Util.confMan);
+            Assert.NotNull(Util.resMan);
+            Assert.NotNull(Util.gameMan.loadingPanel);
+            if (Camera.main == null) {
+                GameObject mainCam = new GameObject("Main Camera");
+                mainCam.tag = "MainCamera";
+                mainCam.AddComponent<Camera>();
+            }
+
+            Util.settingMan.enableFightAuto = false;
+            Util.settingMan.enableFightForward = false;
+            Util.gameMan.hero.level = 1;
+
+            loadConfs();
+            writeBundles();
+            Util.resMan.ResourceServerList.Clear();
+            Util.resMan.ResourceServerList.Add("file:///" + resDir.Replace('\\', '/').TrimEnd('/') + "/");
+
+            Util.nguiExtraMan.showWidget("UI/panel_fight_bar", "panel_fight_bar");
+            Util.nguiExtraMan.showWidget("UI/panel_nameboard", "panel_nameboard");
+            Util.nguiExtraMan.showWidget("UI/panel_numboard", "panel_numboard");
+            EngineLoop.Step();
+            Assert.NotNull(Util.gameMan.fightBarPanel);
+            Assert.NotNull(Util.gameMan.nameboardPanel);
+            Assert.NotNull(Util.gameMan.numboardPanel);
+
+            new GameObject("fight_fsm_stand_in").AddComponent<FightFsmStandIn>();
+        }
+
+        private static void loadConfs()
+        {
+            ConfMan conf = Util.confMan;
+            conf.mobHeroConf.loadFromJson("[" +
+                hero(RED_HERO, 0) + "," + hero(BLUE_HERO, 1) + "]");
+            conf.mobResourceConf.loadFromJson("[{\"id\":" + MOB_RES + ",\"filename\":\"fight_test_mob.unity3d\",\"objectName\":\"fight_test_mob\"," +
+                "\"animFilename\":\"fight_test_mob_anim.unity3d\",\"fxFilename\":\"fight_test_fx.unity3d\"}]");
+            conf.skillActionConf.loadFromJson("[" + skill(NORMAL_SKILL, 0) + "," + skill(SPECIAL_SKILL, -100) + "]");
+            conf.skillResourceConf.loadFromJson("[{\"id\":" + SKILL_RES + ",\"type\":" + (int)FightUnitSkillMan.AttackType.DIRECT +
+                ",\"attackAnim\":\"attack\",\"handFX\":\"\",\"castFX\":\"\",\"throwFX\":\"\",\"hitFX\":\"\",\"shockTime\":0,\"isHideScene\":0}]");
+            conf.sceneResourceConf.loadFromJson("[{\"id\":" + FightScene2.DEFAULT_FIGHT_RESOURCE_ID + ",\"sceneFilename\":\"fight_test.unity3d\"," +
+                "\"doodadsFilename\":\"fight_test_doodads.unity3d\",\"envFilename\":\"fight_test_env.unity3d\"," +
+                "\"dummyFilename\":\"fight_test_dummy.unity3d\",\"bgmFilename\":\"fight_test_bgm.unity3d\"}]");
+        }
+
+        private static string hero(int id, int clazz)
+        {
+            return "{\"id\":" + id + ",\"name\":\"hero" + id + "\",\"clazz\":" + clazz + ",\"type\":1,\"level\":1,\"initMP\":0," +
+                "\"resId\":" + MOB_RES + ",\"normalSkillId\":" + NORMAL_SKILL + ",\"specialSkillId\":" + SPECIAL_SKILL + "," +
+                "\"physicalDamage\":100,\"HP\":250,\"iconFilename\":\"\",\"iconSpriteName\":\"\"}";
+        }
+
+        /// <summary>
+        /// One effect: always, the first living enemy of the front row, physical damage at 100%.
+        /// The other four effects are switched off with a trigger of -1.
+        /// </summary>
+        private static string skill(int id, int changeMP)
+        {
+            return "{\"id\":" + id + ",\"level\":1,\"resId\":" + SKILL_RES + ",\"name\":\"skill" + id + "\",\"desc\":\"\"," +
+                "\"iconFileName\":\"\",\"iconSpriteName\":\"\",\"changeMP\":" + changeMP + ",\"stopWorldTimeMillis\":0," +
+                "\"trigger1Cond\":0,\"effect1Target\":" + (int)FightEffect.TargetType.NEW_FRONT_SINGLE + ",\"effect1Type\":0," +
+                "\"effect1Param1\":10000,\"effect1Param2\":0,\"effect1Param3\":1,\"effect1Param4\":0," +
+                "\"trigger2Cond\":-1,\"trigger3Cond\":-1,\"trigger4Cond\":-1,\"trigger5Cond\":-1}";
+        }
+
+        private void writeBundles()
+        {
+            string plain = "{\"name\":\"{0}\",\"type\":\"GameObject\",\"layout\":{\"name\":\"{0}\"}}";
+            writeBundle("prefabs/scenes/fight_test_terrain.unity3d", "[" + plain.Replace("{0}", "fight_test_terrain") + "]");
+            writeBundle("prefabs/scenes/fight_test_doodads.unity3d", "[" + plain.Replace("{0}", "fight_test_doodads") + "]");
+            writeBundle("prefabs/scenes/fight_test_env.unity3d", "[" + plain.Replace("{0}", "fight_test_env") + "]");
+            writeBundle("prefabs/scenes/fight_test_bgm.unity3d", "[" + plain.Replace("{0}", "fight_test_bgm") + "]");
+            writeBundle("prefabs/scenes/fight_test_dummy.unity3d",
+                "[{\"name\":\"fight_test_dummy\",\"type\":\"GameObject\",\"layout\":{\"name\":\"fight_test_dummy\",\"children\":[" +
+                "{\"name\":\"red_slot_0\",\"localPosition\":[-10,0,0],\"localEulerAngles\":[0,90,0]}," +
+                "{\"name\":\"blue_slot_0\",\"localPosition\":[10,0,0],\"localEulerAngles\":[0,-90,0]}," +
+                "{\"name\":\"red_center\",\"localPosition\":[-10,0,0]},{\"name\":\"blue_center\",\"localPosition\":[10,0,0]}," +
+                "{\"name\":\"center\"}]}}]");
+            writeBundle("prefabs/characters/fight_test_mob.unity3d",
+                "[{\"name\":\"fight_test_mob\",\"type\":\"MOLMob\",\"layout\":{\"name\":\"fight_test_mob\"," +
+                "\"components\":[\"Animation\",\"CharacterController\",\"MOLMob\"]," +
+                "\"children\":[{\"name\":\"name\",\"localPosition\":[0,3,0]},{\"name\":\"hit\",\"localPosition\":[0,1,0]}," +
+                "{\"name\":\"left_hand\"},{\"name\":\"right_hand\"}]}}]");
+            writeBundle("prefabs/animations/fight_test_mob_anim.unity3d",
+                "[{\"name\":\"idle2\",\"type\":\"AnimationClip\",\"fields\":{\"length\":1}}," +
+                "{\"name\":\"wound\",\"type\":\"AnimationClip\",\"fields\":{\"length\":0.5}}," +
+                "{\"name\":\"attack\",\"type\":\"AnimationClip\",\"fields\":{\"length\":0.8}}]");
+            string fx = "[" + plain.Replace("{0}", "fx_empty") + "]";
+            writeBundle("prefabs/fx/buff_fx.unity3d", fx);
+            writeBundle("prefabs/fx/common_fx.unity3d", fx);
+            writeBundle("prefabs/fx/fight_test_fx.unity3d", fx);
+            writeBundle("prefabs/fx/ui_fight_fx.unity3d", "[" + plain.Replace("{0}", "fx_zhandoukaishi") + "," +
+                plain.Replace("{0}", "fx_zhandoushengli") + "," + plain.Replace("{0}", "fx_zhandoushibai") + "]");
+        }
+
+        private void writeBundle(string path, string json)
+        {
+            string file = Path.Combine(resDir, path);
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, json);
+        }
+    }
+
+    /// <summary>
+    /// Plays the part of the fight units' PlayMaker FSM (an engine asset, absent here): a unit that
+    /// runs or drops in is placed and initialised; an attack plays at once, sending the animation
+    /// events the FSM sends (begin, attack, end) back to idle; a wound returns to idle; the dead stay
+    /// dead.
+    /// </summary>
+    public class FightFsmStandIn : MonoBehaviour
+    {
+        internal void Update()
+        {
+            SceneMan.SceneDef sceneDef = Util.sceneMan.CurrentScenes[0];
+            FightScene2 scene = sceneDef != null ? sceneDef.scene as FightScene2 : null;
+            if (scene == null) {
+                return;
+            }
+            foreach (FightUnit2[,] team in new[] { scene.RedTeam, scene.BlueTeam }) {
+                foreach (FightUnit2 unit in team) {
+                    if (unit != null && unit.PlayMakerObj != null) {
+                        play(unit);
+                    }
+                }
+            }
+        }
+
+        private static void play(FightUnit2 unit)
+        {
+            HutongGames.PlayMaker.Fsm fsm = unit.PlayMakerObj.PlayMakerFSM.Fsm;
+            switch (fsm.ActiveStateName) {
+            case "run in":
+            case "drop in":
+                unit.CachedTr.position = unit.OriginalPosition;
+                fsm.GetFsmBool("isInitialized").Value = true;
+                fsm.Reinitialize();
+                break;
+            case "wound":
+                fsm.Reinitialize();
+                break;
+            case "run to target":
+            case "attack target":
+                fsm.Reinitialize();
+                unit.gameObject.SendMessage("onBeginAttackEvent");
+                unit.gameObject.SendMessage("onAnimationAttackEvent");
+                unit.gameObject.SendMessage("onEndAttackEvent");
+                break;
+            }
+        }
+    }
+}
