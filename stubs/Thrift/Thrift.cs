@@ -7,10 +7,19 @@ using System.Text;
 
 namespace Thrift
 {
+    /// Thrift's base exception; it also makes `using Thrift;` resolve in the generated files.
+    public class TException : Exception
+    {
+        public TException(string message) : base(message) {}
+    }
 }
 
 namespace Thrift.Collections
 {
+    /// Nothing from Thrift.Collections is called; this marker lets `using Thrift.Collections;` resolve.
+    public static class TCollections
+    {
+    }
 }
 
 namespace Thrift.Transport
@@ -25,7 +34,7 @@ namespace Thrift.Transport
             int got = 0;
             while (got < len) {
                 int n = Read(buf, off + got, len - got);
-                if (n <= 0) throw new EndOfStreamException("Cannot read, remote side has closed");
+                if (n <= 0) throw new TException("Cannot read, remote side has closed");
                 got += n;
             }
         }
