@@ -180,7 +180,7 @@ public sealed class BattleReportPanel : NGUIExtraWidget
 		return;
 	}
 
-	internal Boolean onBattleReportGetResponse (Byte majorId, Int32 minorId, Object msg)
+	internal Boolean onBattleReportGetResponse (Byte majorId, Int32 minorId, object msg)
 	{
 		BattleReportGetResponse battleReportGetResponse = msg as BattleReportGetResponse;
 		if (battleReportGetResponse != null) {
@@ -195,7 +195,7 @@ public sealed class BattleReportPanel : NGUIExtraWidget
 		return true;
 	}
 
-	internal Boolean onAreaRobAttackResponse (Byte majorId, Int32 minorId, Object msg)
+	internal Boolean onAreaRobAttackResponse (Byte majorId, Int32 minorId, object msg)
 	{
 		AreaRobAttackResponse areaRobAttackResponse = msg as AreaRobAttackResponse;
 		if (areaRobAttackResponse != null) {

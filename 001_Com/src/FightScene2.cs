@@ -425,6 +425,7 @@ public sealed class FightScene2 : SceneBase, IScene {
 		fighter.Buffs = new List<FighterBuff2>();
 		fighter.Appearance = appearance;
 		fighter.SlotIndex = slot;
+		// The server sends no fighter for a summon, so its skills are at the base level.
 		fighter.NormalSkillLv = 1;
 		fighter.SpecialSkillLv = 1;
 		fighter.PassiveSkillLv = 1;
@@ -809,9 +810,10 @@ public sealed class FightScene2 : SceneBase, IScene {
 	// Helpers
 	//--------------------------------------------------
 	private void createFightObjects() {
-		// The units spawn their skill fx from this pool.
+		// The units spawn their skill fx from this pool; a SpawnPool registers under its object's
+		// name without the trailing "Pool".
 		if (!PoolManager.Pools.ContainsKey(FIGHT_FX_POOL_NAME)) {
-			fxPoolGo = PoolManager.Pools.Create(FIGHT_FX_POOL_NAME).gameObject;
+			fxPoolGo = new GameObject(FIGHT_FX_POOL_NAME + "Pool", typeof(SpawnPool));
 		}
 
 		GameObject roundManGo = new GameObject("round_man", typeof(FightRoundMan));

@@ -1,6 +1,5 @@
 using UnityEngine;
 using PathologicalGames;
-using MoeOfLegends;
 
 /// <summary>
 /// Projectile of a ranged (THROW) skill. FightUnitResourceLoader clones it from

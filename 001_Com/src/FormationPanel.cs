@@ -1260,7 +1260,7 @@ public sealed class FormationPanel : NGUIExtraWidget, IDynamicLoadMessage {
 	GameObject labGroupGo;				// 设置含有扫荡界面的隐藏
 	bool isChanged = false;
 	public System.Action<bool> onPanelClose;
-	public Fenbemex.NGUIExtraAnimNumLabel csAnimNumLab;	// 总的综合值
+	public NGUIExtraAnimNumLabel csAnimNumLab;	// 总的综合值
 	
 	#region 新手指引逻辑用的变量
 	EventFlow guideAniEf = new EventFlow();

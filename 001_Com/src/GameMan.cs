@@ -363,6 +363,11 @@ public sealed class GameMan : MonoBehaviour
             GameObject dispatcherGo = new GameObject("game_msg_dispatcher");
             gameMsgDispatcher = dispatcherGo.AddComponent<SocketMessageDispatcher>();
         }
+        // A dispatcher placed in the scene may not have woken yet; it keeps a MessageMan it finds.
+        if (gameMsgDispatcher.msgMan == null) {
+            gameMsgDispatcher.msgMan = new MessageMan();
+            gameMsgDispatcher.msgMan.Dispatcher = gameMsgDispatcher;
+        }
         gameMsgDispatcher.errorReceiver = this.gameObject;
         toggleNetworkMessages(true);
     }
@@ -387,6 +392,9 @@ public sealed class GameMan : MonoBehaviour
     #endregion
 
     #region Dispatcher messages (sent by SendMessage to errorReceiver)
+    /// <summary>
+    /// The dispatcher gave up reconnecting: the session is over.
+    /// </summary>
     private void onNetworkFault(string info) {
         Debug.LogWarning("Network fault: " + info);
         if (Util.nguiExtraMan.uiNotice != null) {
@@ -396,14 +404,6 @@ public sealed class GameMan : MonoBehaviour
         } else {
             logout();
         }
-    }
-
-    private void onBeginReconnect(string info) {
-        Debug.Log("Reconnecting: " + info);
-    }
-
-    private void onEndReconnect(string info) {
-        Debug.Log("Reconnected: " + info);
     }
     #endregion
 

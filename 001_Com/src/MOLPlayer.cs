@@ -971,7 +971,7 @@ public class MOLPlayer : MonoBehaviour
         // runs after the friend list has been fetched.
         Util.gameMan.friend.fetchFriends(friends => 
         {
-            if (friends != null && friends[(int)FriendManagement.GroupType.NORMAL] != null && friends[(int)FriendManagement.GroupType.NORMAL].Values.Any(m => { return m.RoleName == response.RoleName; })) {
+            if (friends != null && friends[(int)MOLFriend.Status.NORMAL] != null && friends[(int)MOLFriend.Status.NORMAL].Values.Any(m => { return m.RoleName == response.RoleName; })) {
                 return;
             }
             Util.gameMan.friend.nearFriendAdd = response.RoleName;
@@ -1694,12 +1694,12 @@ public class MOLPlayer : MonoBehaviour
                     // open the gold recharge prompt.
                     switch (rsp.Type)
                     {
-                        case (byte)CheckInRewardConf.CheckInRewardType.SILVER_COINS:
+                        case (byte)MOLTokens.TokenType.SILVER_COIN:
                             {
                                 Util.gameMan.tokens.onNoMoreSilverCoins(null);
                                 break;
                             }
-                        case (byte)CheckInRewardConf.CheckInRewardType.GOLD_COINS:
+                        case (byte)MOLTokens.TokenType.GOLD_COIN:
                             {
                                 Util.gameMan.tokens.onNoMoreGoldCoins((NGUIExtraWidget w) =>
                                 {
@@ -1707,7 +1707,7 @@ public class MOLPlayer : MonoBehaviour
                                 });
                                 break;
                             }
-                        case (byte)CheckInRewardConf.CheckInRewardType.BIND_GOLD_COINS:
+                        case (byte)MOLTokens.TokenType.TICKET:
                             {
                                 Util.gameMan.tokens.onNoMoreGoldCoins((NGUIExtraWidget w) =>
                                 {

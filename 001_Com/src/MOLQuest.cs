@@ -574,7 +574,7 @@ public class MOLQuest : MonoBehaviour
                     // The completion panel shows only on exact equality with condCount. A counter
                     // that goes past the target shows the progress notice instead.
                     if(q.Counter == info.condCount) {
-                        QuestCompletePanel panel = Util.nguiExtraMan.showWidget("UI/panel_quest_complete", "panel_quest_complete") as QuestCompletePanel;
+                        AchievementCompletePanel panel = Util.nguiExtraMan.showWidget("UI/panel_quest_complete", "panel_quest_complete") as AchievementCompletePanel;
                         panel.setup(info.name);
                     }
                     else {

@@ -9,7 +9,7 @@ using Fenbemex.ExMethod.IOSSafeLinq;
 	/// Helpers that read a button's UserData with a fallback, and that show or re-space tabs in an
 	/// NGUIExtraTab strip.
 	/// </summary>
-	public static class NGUIExtraExMethod{
+	public static partial class NGUIExtraExMethod{
 		public static T2 UserDataTryConvert<T1,T2>(this NGUIExtraButton obj,Func<T1,T2> onComplete,Func<T2> onLost) where T1:struct
 		{
 			if(obj.UserData is T1)

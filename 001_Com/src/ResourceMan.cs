@@ -650,7 +650,7 @@ public class ResourceMan : MonoBehaviour
                     ? Application.dataPath.Substring(0, Application.dataPath.LastIndexOf("/Data"))
                     : Application.dataPath;
                 const string packageDir = "packages";
-                var prefix = Util.settingMan.platform == Platform.IOS ?
+                var prefix = Util.settingMan.platform == SettingMan.Platform.IOS ?
                     string.Format("/{0}_ios/", packageDir) : string.Format("!/assets/{0}_android/", packageDir);
                 var loadPath = applicationDir + prefix;
                 var unescapedURL = finalUrl.Substring(8);

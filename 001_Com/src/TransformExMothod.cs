@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Fenbemex.ExMethod.Collection;
 
-public static class TransformExMothod
+public static partial class TransformExMothod
 {
     static EnumerableToEnumerableT<Transform> mToEbleT;
     static TransformExMothod()
