@@ -827,7 +827,7 @@ public sealed class AchievementPanel : NGUIExtraWidget
 
 		//确认是否是代币
 		List<InvLootConf.Info> confL = Util.confMan.invLootConf.getInfoById(conf.lootId);
-		if(confL[0].invId % 10 == (int)InvAttachConf.CATEGORY_CODE.EXP){
+		if(confL[0].invId % 10 == (int)MOLTokens.TokenType.EXP){
 			achievementItems.setToken(false, conf.lootId);
 		}
 		else {
@@ -894,7 +894,7 @@ public sealed class AchievementPanel : NGUIExtraWidget
 
 				//确认是否是代币
 				List<InvLootConf.Info> confL = Util.confMan.invLootConf.getInfoById(conf.lootId);
-				if(confL[0].invId % 10 == (int)InvAttachConf.CATEGORY_CODE.EXP){
+				if(confL[0].invId % 10 == (int)MOLTokens.TokenType.EXP){
 					itemList[index].setToken(false, conf.lootId);
 				}
 				else {
@@ -949,7 +949,7 @@ public sealed class AchievementPanel : NGUIExtraWidget
 				
 				//确认是否是代币
 				List<InvLootConf.Info> confL = Util.confMan.invLootConf.getInfoById(conf.lootId);
-				if(confL[0].invId % 10 == (int)InvAttachConf.CATEGORY_CODE.EXP){
+				if(confL[0].invId % 10 == (int)MOLTokens.TokenType.EXP){
 					itemList[index].setToken(false, conf.lootId);
 				}
 				else {

@@ -3,6 +3,7 @@ using UnityEngine;
 using TokenAlchemyConfInfo = TokenAlchemyConf.Info;
 
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
+using Org.ValvoLix.Roc;
 using TokenType = MOLTokens.TokenType;
 using Fenbemex.ExMethod.Collection;
 
@@ -184,7 +185,7 @@ public sealed class AlchemyPanelSubPanel : NGUIExtraSubWidget
     {
       // When the row is missing, currTokenConfInfo keeps its old value, which may be null.
       Debug.LogError("Not find alchemy table data: roleLv: " + infoJoin.roleLevel + " times: " + infoJoin.times + " tokenType: " + infoJoin.tokenType);
-      Debug.LogError("Times max: " + MOLTokens.MAX_VALUE[(int)(TokenType.USED_SILVER_CRIT_COUNT)]);
+      Debug.LogError("Times max: " + MOLTokens.MAX_VALUE[(int)(TokenType.USED_GATHER_SILVER_COIN_COUNT)]);
       Debug.LogError("TokenType: " + tokenType);
     }
 

@@ -212,7 +212,7 @@ public sealed class ChallengeNormalMapPointList : NGUIExtraSubWidget
             QuestBaseConf.Info wantedQuestConfInfo = minWantedQuestCode == int.MaxValue ? null : Util.confMan.questBaseConf.getInfoById(minWantedQuestCode);
             // The main quest takes precedence: a stage that is both the main and the wanted quest
             // target shows only the main quest state.
-            if (mainQuestConfInfo != null && mainQuestConfInfo.condType == QuestBaseConf.Info.CondType.KILL_MOB && teamInfo[i].partyId == mainQuestConfInfo.condParam1)
+            if (mainQuestConfInfo != null && mainQuestConfInfo.condType == (int)MOLQuest.ConditionType.CHALLENGE_TEAM && teamInfo[i].partyId == mainQuestConfInfo.condParam1)
             {
                 //存在主线任务  并且主线任务为挑战任务
                 QuestInfo mainQuest = Util.gameMan.quest.minMainQuest();
@@ -232,7 +232,7 @@ public sealed class ChallengeNormalMapPointList : NGUIExtraSubWidget
                     Points[i].hideMainFlag(true, teamInfo[i].requireLevel);
                 }
             }
-            else if (wantedQuestConfInfo != null && wantedQuestConfInfo.condType == QuestBaseConf.Info.CondType.KILL_MOB && teamInfo[i].partyId == wantedQuestConfInfo.condParam1)
+            else if (wantedQuestConfInfo != null && wantedQuestConfInfo.condType == (int)MOLQuest.ConditionType.CHALLENGE_TEAM && teamInfo[i].partyId == wantedQuestConfInfo.condParam1)
             {
                 //存在通缉任务  并且通缉任务为挑战任务
                 QuestInfo wantedQuest = Util.gameMan.quest.minWantedQuest();

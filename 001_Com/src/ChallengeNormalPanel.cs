@@ -241,7 +241,7 @@ public sealed class ChallengeNormalPanel : NGUIExtraWidget
             }
 
             //是否是主线任务
-            if (mainQuestConfInfo != null && mainQuestConfInfo.condType == QuestBaseConf.Info.CondType.KILL_MOB && info.partyId == mainQuestConfInfo.condParam1)
+            if (mainQuestConfInfo != null && mainQuestConfInfo.condType == (int)MOLQuest.ConditionType.CHALLENGE_TEAM && info.partyId == mainQuestConfInfo.condParam1)
             {
                 item.showCurrentTaskFlag();
             }

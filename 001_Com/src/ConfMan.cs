@@ -32,7 +32,7 @@ public class ConfMan : MonoBehaviour
             // In a standalone player dataPath ends in "/Data"; that suffix is cut so packaged
             // paths resolve from the folder above it. Other dataPath values are used unchanged.
             string p = Application.dataPath.EndsWith("/Data") ? Application.dataPath.Substring(0, Application.dataPath.LastIndexOf("/Data")) : Application.dataPath;
-            string initPath = p + (MoeOfLegends.Util.settingMan.platform == SettingMan.Platform.ios_phone ? ("/packages_ios/") : ("!/assets/packages_android/"));
+            string initPath = p + (MoeOfLegends.Util.settingMan.platform == SettingMan.Platform.IOS ? ("/packages_ios/") : ("!/assets/packages_android/"));
 
             Debug.Log("initPath: " + initPath);
             Debug.Log("resURL: " + resURL);

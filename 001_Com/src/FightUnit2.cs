@@ -422,7 +422,7 @@ public class FightUnit2 : MonoBehaviour
 			
 			// Percentages always scale the unbuffed base value, so several buffs add up instead of
 			// compounding.
-			if( (int)FightEffect.BuffType.RELATIVE_ATTR == pair.Value.fightBuffInfo.type && pair.Value.fightBuffInfo.param1 == (int)attrType )
+			if( (int)FightEffect.BuffType.SELF_MODIFY_SELF_ATTRIBUTE == pair.Value.fightBuffInfo.type && pair.Value.fightBuffInfo.param1 == (int)attrType )
 			{
 				// Flat part is param2 per stack; the relative part is in ten-thousandths of the
 				// base attribute. Example: base 2000, param2 50, param3 500, count 2 gives 100 +
@@ -430,7 +430,7 @@ public class FightUnit2 : MonoBehaviour
 				result += pair.Value.fightBuffInfo.param2 * pair.Value.count + attrValue * pair.Value.fightBuffInfo.param3 * pair.Value.count / 10000;
 			}
 			
-			if( (int)FightEffect.BuffType.PAS_RELATIVE_ENEMY_CHG_ATTR == pair.Value.fightBuffInfo.type )
+			if( (int)FightEffect.BuffType.SELF_ALL_ATTRIBUTES_BY_PRECENT == pair.Value.fightBuffInfo.type )
 			{
 				result += attrValue * pair.Value.fightBuffInfo.param1 * pair.Value.count / 10000;
 			}
@@ -452,7 +452,7 @@ public class FightUnit2 : MonoBehaviour
 					continue;
 				}
 				
-				if( (int)FightEffect.BuffType.RELATIVE_ENEMY_ATTR == pair.Value.fightBuffInfo.type && pair.Value.fightBuffInfo.param1 == (int)attrType )
+				if( (int)FightEffect.BuffType.SELF_MODIFY_TARGET_ATTRIBUTE == pair.Value.fightBuffInfo.type && pair.Value.fightBuffInfo.param1 == (int)attrType )
 				{
 					result += pair.Value.fightBuffInfo.param2 * pair.Value.count + attrValue * pair.Value.fightBuffInfo.param3 * pair.Value.count / 10000;
 				}

@@ -177,7 +177,7 @@ public class FightUnitBuffMan : MonoBehaviour
                 continue;
             }
 
-            if (kvPair.Value.fightBuffInfo.type == (int)FightEffect.BuffType.SKILL_EFFECT)
+            if (kvPair.Value.fightBuffInfo.type == (int)FightEffect.BuffType.SELF_SKILL_ID_MODIFY_EFFECT)
             {
                 bool match = false;
                 if (kvPair.Value.fightBuffInfo.param1 <= 0)
@@ -290,8 +290,8 @@ public class FightUnitBuffMan : MonoBehaviour
 
         if (unit.MobHeroInfo.type == 2) /* Defenser */
         {
-            if (fightBuffInfo.type == (int)FightEffect.BuffType.STUN
-                || fightBuffInfo.type == (int)FightEffect.BuffType.DISARM)
+            if (fightBuffInfo.type == (int)FightEffect.BuffType.SELF_STUN
+                || fightBuffInfo.type == (int)FightEffect.BuffType.SELF_SILENCE)
             {
                 unit.playTextFx(Util._("Immunity"));
                 return;
@@ -527,7 +527,7 @@ public class FightUnitBuffMan : MonoBehaviour
         foreach (KeyValuePair<int, Buff> kvPair in this.Buffs)
         {
             /*-- Blood Shield. --*/
-            if (kvPair.Value.fightBuffInfo.type == (int)FightEffect.BuffType.ABSORB_BLOOD)
+            if (kvPair.Value.fightBuffInfo.type == (int)FightEffect.BuffType.TARGET_ABSORB_DAMAGE_BY_HP)
             {
                 // The shield capacity is param2 plus MaxHP times param3 over 10000. For example,
                 // param2 = 100 with MaxHP 5000 and param3 = 2000 gives 100 + 1000 = 1100.

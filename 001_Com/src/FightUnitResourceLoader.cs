@@ -222,7 +222,7 @@ public class FightUnitResourceLoader : MonoBehaviour
 
         for (int i = 0; i < effect.GetLength(0); ++i)
         {
-            if (effect[i, 0] == (int)FightEffect.BuffType.BUFF)
+            if (effect[i, 0] == (int)FightEffect.EffectType.ADD_BUFF)
             {
                 FightBuffConf.Info fightBuffInfo = Util.confMan.fightBuffConf.getInfoById(effect[i, 1]);
 

@@ -18,8 +18,8 @@ public sealed class FriendPanel : NGUIExtraWidget
     /// Read from MOLTokens.MAX_VALUE once, when the panel is created; later changes to that table
     /// are not seen.
     /// </summary>
-    private readonly int FRIEND_RECEIVE_POWER_LIMIT = (int)MOLTokens.MAX_VALUE[(int)MOLTokens.Type.FRIEND_RECEIVE_POWER];
-    private readonly int FRIEND_GIVE_POWER_LIMIT = (int)MOLTokens.MAX_VALUE[(int)MOLTokens.Type.FRIEND_GIVE_POWER];
+    private readonly int FRIEND_RECEIVE_POWER_LIMIT = (int)MOLTokens.MAX_VALUE[(int)MOLTokens.TokenType.DRAW_PHYSICAL_POWER];
+    private readonly int FRIEND_GIVE_POWER_LIMIT = (int)MOLTokens.MAX_VALUE[(int)MOLTokens.TokenType.SEND_PHYSICAL_POWER];
     private const int FRIEND_LIMIT = 30;
     private const int BLACK_LIST_LIMIT = 30;
     /// <summary>
@@ -346,8 +346,8 @@ public sealed class FriendPanel : NGUIExtraWidget
         blackListLab.text = string.Format(Util._("[904a27]Black List Limit: {0}/{1}[-]"), blackListCnt, BLACK_LIST_LIMIT);
         // The friend cap comes from the player's VIP level, not from FRIEND_LIMIT.
         friendLimitLab.text = string.Format(Util._("[904a27]Friend Limit: {0}/{1}[-]"), friendCnt, vipInfo.friendCount);
-        var giveInt = (int)Util.gameMan.tokens.values[(int)MOLTokens.Type.FRIEND_GIVE_POWER];
-        var receiveInt = (int)Util.gameMan.tokens.values[(int)MOLTokens.Type.FRIEND_RECEIVE_POWER];
+        var giveInt = (int)Util.gameMan.tokens.values[(int)MOLTokens.TokenType.SEND_PHYSICAL_POWER];
+        var receiveInt = (int)Util.gameMan.tokens.values[(int)MOLTokens.TokenType.DRAW_PHYSICAL_POWER];
         receiveLimitLab.text = string.Format(Util._("[904a27]Receive Limit:[-] [7aed67]{0}/{1}[-]"), receiveInt, FRIEND_RECEIVE_POWER_LIMIT);
         giveLimitLab.text = string.Format(Util._("[904a27]Give Limit:[-] [f46b54]{0}/{1}[-]"), giveInt, FRIEND_GIVE_POWER_LIMIT);
     }

@@ -59,7 +59,7 @@ public sealed class GetFreePhysicalPowerPanel : NGUIExtraWidget
 	/// </summary>
 	public void detectionTabTip()
 	{
-		NGUIExtraTab.Tab tab = this.funcTab.tabs [0];
+		NGUIExtraControl tab = this.funcTab.tabs [0];
 		Util.getChildBone (tab.CachedTr, "spr_mark").gameObject.SetActive(Util.gameMan.quest.canGetActivityReward() || Util.gameMan.quest.isActivityConditionCompleted);
 
 		tab = this.funcTab.tabs [1];

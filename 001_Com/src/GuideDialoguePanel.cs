@@ -4,7 +4,7 @@ using MoeOfLegends;
 /// Tutorial dialogue. It shows lines one at a time with a name and a character model, and finishes
 /// the player guide after the last line.
 /// </summary>
-public sealed class GuideDialoguePanel : NGUIExtraWidget {
+public sealed partial class GuideDialoguePanel : NGUIExtraWidget {
     public NGUIExtraControl continueCtrl;
     public NGUIExtraControl skipCtrl;
     public UILabel dialogueLab;

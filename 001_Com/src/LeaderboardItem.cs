@@ -53,25 +53,25 @@ public sealed class LeaderboardItem : NGUIExtraSubWidget {
 				// When a title is shown, the name moves up 14 units to make room for it. Otherwise
 				// it sits at the origin.
 				if ( startRank == 0 ) {
-					if ( type == ( int )ClientMessage.GET_LEADERBOARD_GAMESCORE_REQ ) {
+					if ( type == ( int )MOLLeaderboard.BoardType.DAILY_CS ) {
 						rankingNameLab.text = honourFight [ ranking ];
 					}
 					// A type matching none of these checks leaves rankingNameLab with its previous
 					// text while it is still activated below.
-					if ( type == ( int )ClientMessage.GET_LEADERBOARD_LEVEL_REQ ) {
+					if ( type == ( int )MOLLeaderboard.BoardType.DAILY_LEVEL ) {
 						rankingNameLab.text = honourLevel [ ranking ];
 					}
-					if ( type == ( int )ClientMessage.GET_LEADERBOARD_STADIUM_REQ ) {
+					if ( type == ( int )MOLLeaderboard.BoardType.SINGLE_ARENA ) {
 						rankingNameLab.text = honourStadium [ ranking ];
 					}
-					if ( type == ( int )ClientMessage.GET_LEADERBOARD_SPACE_REQ ) {
+					if ( type == ( int )MOLLeaderboard.BoardType.RUIN_FLOOR ) {
 						rankingNameLab.text = honourRemains [ ranking ];
 					}
 					// Total and daily flower lists share the same titles.
-					if ( type == ( int )ClientMessage.GET_LEADERBOARD_TOTAL_FLOWER_REQ ) {
+					if ( type == ( int )MOLLeaderboard.BoardType.DAILY_FLOWER_MALE ) {
 						rankingNameLab.text = honourFlower [ ranking ];
 					}
-					if ( type == ( int )ClientMessage.GET_LEADERBOARD_DAILY_FLOWER_REQ ) {
+					if ( type == ( int )MOLLeaderboard.BoardType.DAILY_FLOWER_FEMALE ) {
 						rankingNameLab.text = honourFlower [ ranking ];
 					}
 					nameLab.transform.localPosition = new Vector3 ( 0, 14, 0 );
@@ -87,22 +87,22 @@ public sealed class LeaderboardItem : NGUIExtraSubWidget {
 				nameLab.text = leaderboardInfo.Name;
 
 				if ( startRank == 0 ) {
-					if ( type == ( int )ClientMessage.GET_LEADERBOARD_GAMESCORE_REQ ) {
+					if ( type == ( int )MOLLeaderboard.BoardType.DAILY_CS ) {
 						rankingNameLab.text = honourFight [ ranking ];
 					}
-					if ( type == ( int )ClientMessage.GET_LEADERBOARD_LEVEL_REQ ) {
+					if ( type == ( int )MOLLeaderboard.BoardType.DAILY_LEVEL ) {
 						rankingNameLab.text = honourLevel [ ranking ];
 					}
-					if ( type == ( int )ClientMessage.GET_LEADERBOARD_STADIUM_REQ ) {
+					if ( type == ( int )MOLLeaderboard.BoardType.SINGLE_ARENA ) {
 						rankingNameLab.text = honourStadium [ ranking ];
 					}
-					if ( type == ( int )ClientMessage.GET_LEADERBOARD_SPACE_REQ ) {
+					if ( type == ( int )MOLLeaderboard.BoardType.RUIN_FLOOR ) {
 						rankingNameLab.text = honourRemains [ ranking ];
 					}
-					if ( type == ( int )ClientMessage.GET_LEADERBOARD_TOTAL_FLOWER_REQ ) {
+					if ( type == ( int )MOLLeaderboard.BoardType.DAILY_FLOWER_MALE ) {
 						rankingNameLab.text = honourFlower [ ranking ];
 					}
-					if ( type == ( int )ClientMessage.GET_LEADERBOARD_DAILY_FLOWER_REQ ) {
+					if ( type == ( int )MOLLeaderboard.BoardType.DAILY_FLOWER_FEMALE ) {
 						rankingNameLab.text = honourFlower [ ranking ];
 					}
 
@@ -119,22 +119,22 @@ public sealed class LeaderboardItem : NGUIExtraSubWidget {
 				nameLab.text = leaderboardInfo.Name;
 
 				if ( startRank == 0 ) {
-					if ( type == ( int )ClientMessage.GET_LEADERBOARD_GAMESCORE_REQ ) {
+					if ( type == ( int )MOLLeaderboard.BoardType.DAILY_CS ) {
 						rankingNameLab.text = honourFight [ ranking ];
 					}
-					if ( type == ( int )ClientMessage.GET_LEADERBOARD_LEVEL_REQ ) {
+					if ( type == ( int )MOLLeaderboard.BoardType.DAILY_LEVEL ) {
 						rankingNameLab.text = honourLevel [ ranking ];
 					}
-					if ( type == ( int )ClientMessage.GET_LEADERBOARD_STADIUM_REQ ) {
+					if ( type == ( int )MOLLeaderboard.BoardType.SINGLE_ARENA ) {
 						rankingNameLab.text = honourStadium [ ranking ];
 					}
-					if ( type == ( int )ClientMessage.GET_LEADERBOARD_SPACE_REQ ) {
+					if ( type == ( int )MOLLeaderboard.BoardType.RUIN_FLOOR ) {
 						rankingNameLab.text = honourRemains [ ranking ];
 					}
-					if ( type == ( int )ClientMessage.GET_LEADERBOARD_TOTAL_FLOWER_REQ ) {
+					if ( type == ( int )MOLLeaderboard.BoardType.DAILY_FLOWER_MALE ) {
 						rankingNameLab.text = honourFlower [ ranking ];
 					}
-					if ( type == ( int )ClientMessage.GET_LEADERBOARD_DAILY_FLOWER_REQ ) {
+					if ( type == ( int )MOLLeaderboard.BoardType.DAILY_FLOWER_FEMALE ) {
 						rankingNameLab.text = honourFlower [ ranking ];
 					}
 					nameLab.transform.localPosition = new Vector3 ( 0, 14, 0 );
@@ -160,23 +160,23 @@ public sealed class LeaderboardItem : NGUIExtraSubWidget {
 		// stored -1200 shows as 1200. Level and stadium lists read other fields, and unknown types
 		// show Value unchanged.
 		switch ( this.type ) {
-			case ( int )ClientMessage.GET_LEADERBOARD_GAMESCORE_REQ://战力排行榜
+			case ( int )MOLLeaderboard.BoardType.DAILY_CS://战力排行榜
 				valueLab.text = ( -leaderboardInfo.Value ).ToString ( );
 
 				break;
-			case ( int )ClientMessage.GET_LEADERBOARD_LEVEL_REQ://等级排行榜
+			case ( int )MOLLeaderboard.BoardType.DAILY_LEVEL://等级排行榜
 				valueLab.text = leaderboardInfo.Level.ToString ( );
 				break;
-			case ( int )ClientMessage.GET_LEADERBOARD_SPACE_REQ://梦境寻宝排行榜  
+			case ( int )MOLLeaderboard.BoardType.RUIN_FLOOR://梦境寻宝排行榜  
 				valueLab.text = ( -leaderboardInfo.Value ).ToString ( );
 				break;
-			case ( int )ClientMessage.GET_LEADERBOARD_STADIUM_REQ://竞技场排行榜   
+			case ( int )MOLLeaderboard.BoardType.SINGLE_ARENA://竞技场排行榜   
 				valueLab.text = leaderboardInfo.Cs.ToString ( );
 				break;
-			case ( int )ClientMessage.GET_LEADERBOARD_TOTAL_FLOWER_REQ://鲜花排行榜   
+			case ( int )MOLLeaderboard.BoardType.DAILY_FLOWER_MALE://鲜花排行榜   
 				valueLab.text = ( -leaderboardInfo.Value ).ToString ( );
 				break;
-			case ( int )ClientMessage.GET_LEADERBOARD_DAILY_FLOWER_REQ://鲜花排行榜   
+			case ( int )MOLLeaderboard.BoardType.DAILY_FLOWER_FEMALE://鲜花排行榜   
 				valueLab.text = ( -leaderboardInfo.Value ).ToString ( );
 				break;
 			default:

@@ -912,7 +912,7 @@ public sealed class LeaderboardPanel : NGUIExtraWidget
         {
             LeaderboardInfo lbInfo = leaderboardItems[selectedIndex].getLeaderboardInfo();
             ChatPanel panel = Util.gameMan.mainPanel.chatPanel.openChatPanel(false);
-            panel.funcTab.soloDisplay((int)ChatTabs.PRIVATE);
+            panel.funcTab.soloDisplay(0);
             panel.intoPrivateCh(lbInfo.Name);
         }
     }

@@ -57,16 +57,16 @@ public sealed class LeaderboardRecordSubPanel : NGUIExtraSubWidget {
 		for (int i = 0, count = Math.Min(3, records.Count); i < count; i++) {
 			rankBtns[i].txtLayers[0].text = records[i].Name;
 			switch (type) {
-				case (int)MOLLeaderboard.BoardType.BATTLE:
+				case (int)MOLLeaderboard.BoardType.DAILY_CS:
 					rankBtns[i].txtLayers[1].text = string.Format(Util._("CS: [EEDF60]{0}[-]"), -records[i].Value);
 					break;
-				case (int)MOLLeaderboard.BoardType.LEVEL:
+				case (int)MOLLeaderboard.BoardType.DAILY_LEVEL:
 					rankBtns[i].txtLayers[1].text = string.Format(Util._("Lv. [EEDF60]{0}[-]"), records[i].Level);
 					break;
-				case (int)MOLLeaderboard.BoardType.TOWER:
+				case (int)MOLLeaderboard.BoardType.RUIN_FLOOR:
 					rankBtns[i].txtLayers[1].text = string.Format(Util._("Max Floor: [EEDF60]{0}[-]"), -records[i].Value);
 					break;
-				case (int)MOLLeaderboard.BoardType.RANK:
+				case (int)MOLLeaderboard.BoardType.SINGLE_ARENA:
 					// Value is zero-based here, so a stored 0 is shown as rank 1.
 					rankBtns[i].txtLayers[1].text = string.Format(Util._("Rank: [EEDF60]{0}[-]"), records[i].Value + 1);
 					break;

@@ -55,7 +55,7 @@ public sealed class LoggingInPanel : NGUIExtraWidget {
 	protected override void pushed(bool isIn) {
 		base.pushed(isIn);
 		string modelPath = Util.srvMan.currentServerInfo.resURL;
-		if (Util.settingMan.platform == SettingMan.Platform.UNITY_EDITOR) {
+		if (Util.settingMan.platform == SettingMan.Platform.PC) {
 			modelPath = "file:///" + Application.persistentDataPath + "/Resources/";
 		} else if (Util.settingMan.platform == SettingMan.Platform.ANDROID) {
 			modelPath = "file:///" + Application.persistentDataPath + "/Resources/";

@@ -316,7 +316,7 @@ public sealed class LotteryHeroActivityPanel : NGUIExtraWidget
         long gianGoldCoins = 0;
         // Draw count mod 10 gives the place in a ten-draw cycle. A result of 9, or -1 when the
         // count is zero, shows the purple-card text instead of a count.
-        gianGoldCoins = (Util.gameMan.tokens.values[(int)MOLTokens.TokenType.PET_LOTTERY_TIMES] -1 ) % 10;
+        gianGoldCoins = (Util.gameMan.tokens.values[(int)MOLTokens.TokenType.GOLD_DRAW_PET_COUNT] -1 ) % 10;
         if (gianGoldCoins!=9 && gianGoldCoins != -1)
         {
             // With the value at 3, this shows 7 draws left.

@@ -205,7 +205,7 @@ public sealed class MainFunctionSubPanel : NGUIExtraSubWidget {
     private void onWidgetDestroy(NGUIExtraWidget widget) {
         if(widget.name == "panel_summoner_upgrade" || widget.name == "panel_quest2") {
             // 新用户引导时, 不要触发该function
-            if (!Util.gameMan.guide.IsPlayerGuideShown || Util.gameMan.guide.TriggeredPlayerGuideInfo.type == (int)GuideType.INTERFACE_GUIDE) {
+            if (!Util.gameMan.guide.IsPlayerGuideShown || Util.gameMan.guide.TriggeredPlayerGuideInfo.type == 1) {
                 this.runIconLerp();
             }
         }

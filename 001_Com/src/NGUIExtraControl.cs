@@ -9,7 +9,7 @@ using UnityEngine;
 /// handled now.
 /// </summary>
 [AddComponentMenu("NGUIExtra/Control")]
-public class NGUIExtraControl : NGUIExtraComponent
+public partial class NGUIExtraControl : NGUIExtraComponent
 {
 	public delegate void HoverCallback(NGUIExtraControl sender, bool isOver);
 

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 [AddComponentMenu("NGUIExtra/IconButton")]
-public class NGUIExtraIconButton : NGUIExtraButton
+public partial class NGUIExtraIconButton : NGUIExtraButton
 {
 	[Serializable]
 	public class OverLayer

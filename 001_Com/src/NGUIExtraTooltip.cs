@@ -6,7 +6,7 @@ using Fenbemex.ExMethod.Collection;
 /// Holds the pooled tooltip popups and hides them whenever a mouse button or touch is released.
 /// </summary>
 [AddComponentMenu("NGUIExtra/Tooltip")]
-public class NGUIExtraTooltip : NGUIExtraWidget
+public partial class NGUIExtraTooltip : NGUIExtraWidget
 {
 	public NGUIExtraCursor cursor;
 	public NGUIExtraTooltipItem[] tooltips;

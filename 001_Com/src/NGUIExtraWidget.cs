@@ -4,7 +4,7 @@ using UnityEngine;
 using GoEase = GoEaseType;
 
 [AddComponentMenu("NGUIExtra/Widget")]
-public class NGUIExtraWidget : NGUIExtraSubWidget
+public partial class NGUIExtraWidget : NGUIExtraSubWidget
 {
 	public UIRoot uiRoot;
 	public UICamera uiCamera;

@@ -8,7 +8,7 @@ using Org.ValvoLix.Roc;
 //////////////////////////////////////////////////
 // NPC - Base
 //////////////////////////////////////////////////
-public class NPCBase : MonoBehaviour {
+public partial class NPCBase : MonoBehaviour {
     //--------------------------------------------------
     // 来自Inspector面板的变量
     //--------------------------------------------------

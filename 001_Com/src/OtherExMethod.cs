@@ -197,6 +197,11 @@ public static class OtherExMethod
         return Util.confMan.invBaseConf.getInfoById(inv.InvCode);
     }
 
+    public static InvEquipConf.Info toInvEquipInfo(this InventoryInfo inv)
+    {
+        return Util.confMan.invEquipConf.getInfoById(inv.InvCode);
+    }
+
     /// <summary>
     /// Worn by the hero or a pet (an equipment slot).
     /// </summary>
@@ -287,6 +292,18 @@ public static class OtherExMethod
             return str;
         }
         return str.Substring(0, str.Length - 1);
+    }
+
+    /// <summary>
+    /// The last length characters (the whole string when it is shorter).
+    /// </summary>
+    public static string LastSubString(this string str, int length = 1)
+    {
+        if (str == null || str.Length <= length)
+        {
+            return str;
+        }
+        return str.Substring(str.Length - length);
     }
     #endregion
 

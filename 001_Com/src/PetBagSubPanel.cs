@@ -97,7 +97,7 @@ public sealed class PetBagSubPanel : NGUIExtraSubWidget
 			for (int index = replaceCurrPetInvs.Count; index < invBtns.Length; index++)
 			{
 				MOLStorage.resetInventoryButton(invBtns[index]);
-				if (startInx + index >= Util.gameMan.storage.capacities[(int)StorageSlotsProfile.PET])
+				if (startInx + index >= Util.gameMan.storage.capacities[(int)MOLStorage.SlotCapacityType.PET])
 				{
 					invBtns[index].contentSpr.atlas = invBtns[index].frameSpr.atlas;
 					invBtns[index].contentSpr.spriteName = "ui_spr_suo";
@@ -120,7 +120,7 @@ public sealed class PetBagSubPanel : NGUIExtraSubWidget
 			for (int index = 0; index < invBtns.Length; index++)
 			{
 				MOLStorage.resetInventoryButton(invBtns[index]);
-				if (startInx + index >= Util.gameMan.storage.capacities[(int)StorageSlotsProfile.PET])
+				if (startInx + index >= Util.gameMan.storage.capacities[(int)MOLStorage.SlotCapacityType.PET])
 				{
 					invBtns[index].contentSpr.atlas = invBtns[index].frameSpr.atlas;
 					invBtns[index].contentSpr.spriteName = "ui_spr_suo";
@@ -165,7 +165,7 @@ public sealed class PetBagSubPanel : NGUIExtraSubWidget
 			refresh(invs);
 			// The page count is the maximum pet capacity divided by the buttons per page, with any
 			// remainder dropped.
-			pageLab.text = string.Format("{0}/{1}", currentPage + 1, MOLStorage.MAX_VALUE[(int)StorageSlotsProfile.PET] / invBtns.Length);
+			pageLab.text = string.Format("{0}/{1}", currentPage + 1, MOLStorage.MAX_VALUE[(int)MOLStorage.SlotCapacityType.PET] / invBtns.Length);
 		}
 	}
 
@@ -174,14 +174,14 @@ public sealed class PetBagSubPanel : NGUIExtraSubWidget
 		int oldPage = currentPage++;
 		// Clamp to the last page. The page count comes from the maximum capacity, not the current
 		// one, so locked pages can still be browsed.
-		if (currentPage >= MOLStorage.MAX_VALUE[(int)StorageSlotsProfile.PET] / invBtns.Length)
+		if (currentPage >= MOLStorage.MAX_VALUE[(int)MOLStorage.SlotCapacityType.PET] / invBtns.Length)
 		{
-			currentPage = MOLStorage.MAX_VALUE[(int)StorageSlotsProfile.PET] / invBtns.Length - 1;
+			currentPage = MOLStorage.MAX_VALUE[(int)MOLStorage.SlotCapacityType.PET] / invBtns.Length - 1;
 		}
 		if (oldPage != currentPage)
 		{
 			refresh(invs);
-			pageLab.text = string.Format("{0}/{1}", currentPage + 1, MOLStorage.MAX_VALUE[(int)StorageSlotsProfile.PET] / invBtns.Length);
+			pageLab.text = string.Format("{0}/{1}", currentPage + 1, MOLStorage.MAX_VALUE[(int)MOLStorage.SlotCapacityType.PET] / invBtns.Length);
 		}
 	}
 
@@ -200,7 +200,7 @@ public sealed class PetBagSubPanel : NGUIExtraSubWidget
 			// One notify can carry capacities for several bag types.
 			for (int index = 0, max = notice.Capacities.Count; index < max; index++)   // 袋子可能不止一个
 			{
-				if (notice.Capacities[index].SlotType == (int)StorageSlotsProfile.PET) 
+				if (notice.Capacities[index].SlotType == (int)MOLStorage.SlotCapacityType.PET) 
 				{
 					refresh(invs);
 					break;

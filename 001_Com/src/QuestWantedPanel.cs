@@ -101,7 +101,7 @@ public sealed class QuestWantedPanel : NGUIExtraWidget
         questMarkTr.gameObject.SetActive( MoeOfLegends.Util.gameMan.quest.isAchievementCompleted );
 
         Transform wantedMarkTr = MoeOfLegends.Util.getChildBone(funcTab.tabs[2].CachedTr, "spr_mark");
-        wantedMarkTr.gameObject.SetActive(MoeOfLegends.Util.gameMan.quest.canGetQuestReward(MOLQuest.QuestType.WANTED));
+        wantedMarkTr.gameObject.SetActive(MoeOfLegends.Util.gameMan.quest.canGetQuestReward((int)MOLQuest.QuestType.WANTED));
     }
 
     private void sendQuestWantedInfoRequest(bool isForceRefresh = false)

@@ -64,7 +64,7 @@ public sealed class QuickEquipSubPanel : NGUIExtraSubWidget
         foreach (var item in allInvs)
         {
             InvBaseConf.Info baseInfo = Util.confMan.invBaseConf.getInfoById(item.Value.InvCode);
-            if (baseInfo.type == (int)MOLGlossary.ItemType.EQUIPMENT)
+            if (baseInfo.type == (int)MOLStorage.InventoryType.EQUIPMENT)
             {
                 InvEquipConf.Info equipInfo = Util.confMan.invEquipConf.getInfoById(item.Value.InvCode);
                 if (equipInfo.slotType == (int)slotType)

@@ -69,7 +69,7 @@ public sealed class RecommendedEquipSubPanel
 			.Where((m)=> Util.confMan.invBaseConf.getUniqueIdMap().ContainsKey(m.invId))
 				.Where((m)=> m.roleLevel == Math.Max(1, roleLv/10*10))
 				.ConvertAll((m)=> Util.confMan.invBaseConf.getInfoById(m.invId))
-				.Where((m)=> m.type == InvBaseConf.Type.EQUIPMENT)
+				.Where((m)=> m.type == (int)MOLStorage.InventoryType.EQUIPMENT)
 				.Where((m)=> m.requireLevel <= roleLv)
 				.Where((m)=> m.id/100000 != 999)
 				.Where((m)=> Util.confMan.invEquipConf.getUniqueIdMap().ContainsKey(m.id))
@@ -228,7 +228,7 @@ public sealed class RecommendedEquipSubPanel
 				Util.resMan.loadResource("prefabs/icons/" + info.iconFileName, 
 						info.iconFileName.Replace(".unity3d", string.Empty),
 				        typeof(UIAtlas), 
-						ResourceMan.LoadPriority.HIGH,
+						0,
 				        Util.onUISpriteLoaded, 
 				        new Util.UISpriteLoadedUserData(btn.contentSpr, info.iconSpriteName),
 				        "Icon");
@@ -369,7 +369,7 @@ public sealed class RecommendedEquipSubPanel
 				                  new InvMaterialTraceConf.JoinKey(invId, invCodeLv)
 				              );
 				
-				          if(invMtrlTraceInfo.traceType == InvMaterialTraceConf.TraceType.CHALLENGE)
+				          if(invMtrlTraceInfo.traceType == 0)
 				          {
 				              var challengeTeamInfo = Util.confMan.challengeTeamConf.getInfoByPartyId(invMtrlTraceInfo.traceParam);
 				              var mobPartyInfo = Util.confMan.mobPartyConf.getInfoById(challengeTeamInfo.partyId);
@@ -423,9 +423,9 @@ public sealed class RecommendedEquipSubPanel
 				          else
 				          {
 				              var invShopInfo = Util.confMan.invShopConf.getInfoById(invMtrlTraceInfo.traceParam);
-				              if(invShopInfo.priceTokenType == ShopConf.PriceToken.HONOR)
+				              if(invShopInfo.priceTokenType == (int)MOLTokens.TokenType.HONOR)
 				              {
-				                  if(Util.gameMan.tokens.values[(int)RoleTokenType.HONOR] < invShopInfo.price)
+				                  if(Util.gameMan.tokens.values[(int)MOLTokens.TokenType.HONOR] < invShopInfo.price)
 				                  {
 				                      // This stays true unless the callback that sets it to false
 				                      // runs. The closing callback checks it, so it opens the
@@ -435,7 +435,7 @@ public sealed class RecommendedEquipSubPanel
 				                                                                         string.Format(Util._("The item need {0} honor" + 
 				                                                                                              " (currently has {1} points),attack and arena can earn great amount of honor"),
 				                                                                                       invShopInfo.price, 
-				                                                                                       Util.gameMan.tokens.values[(int)RoleTokenType.HONOR]),
+				                                                                                       Util.gameMan.tokens.values[(int)MOLTokens.TokenType.HONOR]),
                                                                                        true,
 				                                                                       true,
 				                                                                       Color.clear, Color.clear,
@@ -455,7 +455,7 @@ public sealed class RecommendedEquipSubPanel
 					                                  hidePanelArr.SkipWhere((m)=> m == null)
 					                                      .ForEach((m)=> Util.nguiExtraMan.destroyWidget(m.GetComponent<NGUIExtraWidget>()));
 					                                  var scene = Util.sceneMan.CurrentScenes[0].scene as MainScene;
-					                                  scene.gotoNPC((int)NpcType.PVP, ()=> Util.nguiExtraMan.showWidget("UI/panel_single_arena", "panel_single_arena", "FunctionWidget"));
+					                                  scene.gotoNPC(4, ()=> Util.nguiExtraMan.showWidget("UI/panel_single_arena", "panel_single_arena", "FunctionWidget"));
 				                                  }
 				                              	  else
 				                              	  {
@@ -485,13 +485,13 @@ public sealed class RecommendedEquipSubPanel
 				                                  hidePanelArr.SkipWhere((m)=> m == null)
 				                                  	.ForEach((m)=> Util.nguiExtraMan.destroyWidget(m.GetComponent<NGUIExtraWidget>()));
 					                              Util.nguiExtraMan.showWidgetWithLoading("UI/panel_leaderboard2", "panel_leaderboard2", 
-					                                     (w) => (w as LeaderboardPanel2).setup((int)LeaderboardPanel2.Type.FLOWER, parentPanel, true), "FunctionWidget");
+					                                     (w) => (w as LeaderboardPanel2).setup(4, parentPanel, true), "FunctionWidget");
 	
 				                          	  }
 				                          	  else
 				                          	  {
 				                              	Util.nguiExtraMan.showWidgetWithLoading("UI/panel_leaderboard2", "panel_leaderboard2", 
-												    (w) => (w as LeaderboardPanel2).setup((int)LeaderboardPanel2.Type.FLOWER, parentPanel, true), "FunctionWidget");
+												    (w) => (w as LeaderboardPanel2).setup(4, parentPanel, true), "FunctionWidget");
                                           	  }
 				                          }
 				                                                                   }, null, string.Empty);
@@ -519,11 +519,11 @@ public sealed class RecommendedEquipSubPanel
 				
 				
 				              }
-				              else if(invShopInfo.priceTokenType == ShopConf.PriceToken.RUIN_TOKEN)
+				              else if(invShopInfo.priceTokenType == (int)MOLTokens.TokenType.RUIN_COINS)
 				              {
 				                  var notice = Util.nguiExtraMan.uiNotice.showPrompt(
 				                      string.Format(Util._("The item need {0} ruin token (currently has {1} points),explore ruin can earn great amount of ruin token"),
-				                                    invShopInfo.price, Util.gameMan.tokens.values[(int)RoleTokenType.RUIN]),
+				                                    invShopInfo.price, Util.gameMan.tokens.values[(int)MOLTokens.TokenType.RUIN_COINS]),
                                       false,
 				                      true,
 				                      Color.clear, Color.clear,
@@ -540,7 +540,7 @@ public sealed class RecommendedEquipSubPanel
 				                                  Util.nguiExtraMan.destroyWidget(parentPanel.GetComponent<NGUIExtraWidget>());
 				                                      hidePanelArr.SkipWhere((m)=> m == null)
 				                                          .ForEach((m)=> Util.nguiExtraMan.destroyWidget(m.GetComponent<NGUIExtraWidget>()));
-				                                      scene.gotoNPC((int)NpcType.RUIN, ()=> Util.nguiExtraMan.showWidget("UI/panel_ruin", "panel_ruin", "FunctionWidget"));
+				                                      scene.gotoNPC(5, ()=> Util.nguiExtraMan.showWidget("UI/panel_ruin", "panel_ruin", "FunctionWidget"));
 				                                  }
 				                          	  else
 				                          	  {

@@ -278,15 +278,15 @@ public sealed class RobPanel : NGUIExtraWidget
 		
 		PlayerVipConf.Info currVipInfo = Util.confMan.playerVipConf.getInfoByVip(Util.gameMan.tokens.getVipLevel());
 		
-		if (Util.gameMan.tokens.values[(int)MOLTokens.Id.ROB_COUNT] < MOLTokens.MAX_VALUE[(int)MOLTokens.Id.ROB_COUNT])
+		if (Util.gameMan.tokens.values[(int)MOLTokens.TokenType.AREA_ROB_COUNT] < MOLTokens.MAX_VALUE[(int)MOLTokens.TokenType.AREA_ROB_COUNT])
 		{
-			if (Util.gameMan.tokens.values[(int)MOLTokens.Id.MY_BUY_ROB_COUNT] >= currTimes)
+			if (Util.gameMan.tokens.values[(int)MOLTokens.TokenType.USED_GATHER_AREA_ROB_COUNT_COUNT] >= currTimes)
 			{
 				Util.nguiExtraMan.uiNotice.showNotice(Util._("You can't buy more rob count today"), Color.clear, Color.clear);
 				return;
 			}
 
-			if (Util.gameMan.tokens.values[(int)MOLTokens.Id.MY_BUY_ROB_COUNT] >= currVipInfo.buyRobCount)
+			if (Util.gameMan.tokens.values[(int)MOLTokens.TokenType.USED_GATHER_AREA_ROB_COUNT_COUNT] >= currVipInfo.buyRobCount)
 			{
 				Util.nguiExtraMan.uiNotice.showPrompt(string.Format(Util._("I'm sorry, today you buy rob count has run out, immediately recharge VIP{0} immediately increase the upper limit {1}!"), nextVip, nextVipInfo.buyRobCount), false, true, Color.clear, Color.clear,
 				(userData) =>
@@ -299,15 +299,15 @@ public sealed class RobPanel : NGUIExtraWidget
 
 		// The price is looked up by hero level, purchases made so far and token type, so each
 		// purchase can cost more than the one before.
-		if (Util.gameMan.tokens.values[(int)MOLTokens.Id.ROB_COUNT] < MOLTokens.MAX_VALUE[(int)MOLTokens.Id.ROB_COUNT])
+		if (Util.gameMan.tokens.values[(int)MOLTokens.TokenType.AREA_ROB_COUNT] < MOLTokens.MAX_VALUE[(int)MOLTokens.TokenType.AREA_ROB_COUNT])
 		{
-            TokenAlchemyConf.Info info = Util.confMan.tokenAlchemyConf.getInfoByJoin(new TokenAlchemyConf.JoinKey(Util.gameMan.hero.level, (int)Util.gameMan.tokens.values[(int)MOLTokens.Id.MY_BUY_ROB_COUNT],(int)MOLTokens.Id.ROB_COUNT));
+            TokenAlchemyConf.Info info = Util.confMan.tokenAlchemyConf.getInfoByJoin(new TokenAlchemyConf.JoinKey(Util.gameMan.hero.level, (int)Util.gameMan.tokens.values[(int)MOLTokens.TokenType.USED_GATHER_AREA_ROB_COUNT_COUNT],(int)MOLTokens.TokenType.AREA_ROB_COUNT));
 		
 			Util.nguiExtraMan.uiNotice.showPrompt(string.Format(Util._("Pay {0} gold coins to get more rob count."), info.price), false, true, Color.clear, Color.clear,
 			(userData) =>
 			{
 				TokenAlchemyRequest req = new TokenAlchemyRequest();
-				req.TokenType = (int)MOLTokens.Id.ROB_COUNT;
+				req.TokenType = (int)MOLTokens.TokenType.AREA_ROB_COUNT;
 				Util.gameMan.msgMan.send((byte)req.MajorId, (int)req.MinorId, req, ThriftSerializerPool.getInstance().getSerializer<TokenAlchemyRequest>());				
 			});
 		}
@@ -372,7 +372,7 @@ public sealed class RobPanel : NGUIExtraWidget
 			return;
 		}
 		
-		if (Util.gameMan.tokens.values[(int)MOLTokens.Id.ROB_COUNT] <= 0)
+		if (Util.gameMan.tokens.values[(int)MOLTokens.TokenType.AREA_ROB_COUNT] <= 0)
 		{
 			onBtnIncreaseRobCountClicked(increaseRobCountBtn);
 			return;

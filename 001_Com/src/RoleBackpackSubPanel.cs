@@ -338,10 +338,10 @@ public sealed class RoleBackpackSubPanel : NGUIExtraSubWidget
 					MOLStorage.setupInventoryTip(tipIdx, null, string.Empty,
 						equippedInv, equippedInvBaseInfo);
 					Util.nguiExtraMan.uiTooltip.tooltips[tipIdx].showAtWithoutAutoPose(posOnScreen);
-					Util.resMan.loadResource(string.Format(ResDir.PREFAB_ICONS + equippedInvBaseInfo.iconFileName),
-						equippedInvBaseInfo.iconFileName.Replace(ResDir.UNITY3D, string.Empty), typeof(UIAtlas), 0,
+					Util.resMan.loadResource(string.Format("prefabs/icons/" + equippedInvBaseInfo.iconFileName),
+						equippedInvBaseInfo.iconFileName.Replace(".unity3d", string.Empty), typeof(UIAtlas), 0,
 						Util.onUISpriteLoaded, new Util.UISpriteLoadedUserData(Util.nguiExtraMan.uiTooltip.tooltips[tipIdx].iconSpr, equippedInvBaseInfo.iconSpriteName),
-						CacheGroup.ICON);
+						"Icon");
 
 					++tipIdx;
 				}

@@ -8,7 +8,7 @@ using MoeOfLegends;
 /// Keeps one stack of scenes per slot. The top of each stack is the active scene. Slot indexes
 /// follow sceneStackArray (0 NGUI, 1 2D, 2 3D).
 /// </summary>
-public sealed class SceneMan : MonoBehaviour
+public sealed partial class SceneMan : MonoBehaviour
 {
     public bool isUseFixedUpdate = true;
 

@@ -315,7 +315,7 @@ public class ShopPanel : NGUIExtraWidget
 							// opens without the shop on top of it.
 							Util.nguiExtraMan.destroyWidget(this);
 							MainScene mainScene = Util.sceneMan.CurrentScenes[0].scene as MainScene;
-							mainScene.gotoNPC((int)MapInfo.NpcId.RUIN, delegate()
+							mainScene.gotoNPC(5, delegate()
                             {
 								Util.nguiExtraMan.showWidget("UI/panel_ruin", "panel_ruin", "FunctionWidget");
 							});
@@ -378,7 +378,7 @@ public class ShopPanel : NGUIExtraWidget
 		
 		// A refresh needs at least 50 gold coins. Below that, the player is sent to recharge with
 		// the VIP button hidden.
-		if (Util.gameMan.tokens.values[(int)Token.TOKEN_ID_GOLD_COIN] < 50)
+		if (Util.gameMan.tokens.values[(int)MOLTokens.TokenType.GOLD_COIN] < 50)
 		{
 			Util.gameMan.tokens.onNoMoreGoldCoins(delegate(NGUIExtraWidget w)
 			{
@@ -508,7 +508,7 @@ public class ShopPanel : NGUIExtraWidget
 				}
 				case 7:	// 需要VIP层级
 				{
-					if (Util.gameMan.tokens.values[(int)Token.TOKEN_ID_VIP_LEVEL] < condInfo.parameter)
+					if (Util.gameMan.tokens.getVipLevel() < condInfo.parameter)
 					{
 						Util.nguiExtraMan.uiNotice.showNotice(Util._("You need higher VIP level"));
 						return;
@@ -573,7 +573,7 @@ public class ShopPanel : NGUIExtraWidget
 				break;
 			}
 			tokenSpr.spriteName = "ui_sprscale_jingbi";
-			tokenValue = Util.gameMan.tokens.values[(int)Token.TOKEN_ID_GOLD_COIN];
+			tokenValue = Util.gameMan.tokens.values[(int)MOLTokens.TokenType.GOLD_COIN];
 			haveTokenLab.text = tokenValue.ToString();
 			goldFuncTab.onBtnTabClicked(goldFuncTab.tabs[goldFuncTab.SelectedIndex]);
 			
@@ -587,7 +587,7 @@ public class ShopPanel : NGUIExtraWidget
 			ruinFuncTab.CachedGo.SetActive(false);
 			currentShopType = (int)ShopType.HONOR_0;
 			tokenSpr.spriteName = "ui_spr_rongyu";
-			tokenValue = Util.gameMan.tokens.values[(int)Token.TOKEN_ID_ARENA_COIN];
+			tokenValue = Util.gameMan.tokens.values[(int)MOLTokens.TokenType.HONOR];
 			// Large balances are shown in units of ten thousand. For example, 123456 shows as
 			// "12W"; values up to 100000 are shown in full.
 			haveTokenLab.text = (tokenValue > 100000) ? string.Format(Util._("{0:0}W"), Mathf.FloorToInt(tokenValue / 10000.0f)) : tokenValue.ToString();
@@ -602,7 +602,7 @@ public class ShopPanel : NGUIExtraWidget
 			ruinFuncTab.CachedGo.SetActive(true);
 			currentShopType = (int)ShopType.RUIN_0;
 			tokenSpr.spriteName = "ui_spr_yijibi";
-			tokenValue = Util.gameMan.tokens.values[(int)Token.TOKEN_ID_RUIN_POINT];
+			tokenValue = Util.gameMan.tokens.values[(int)MOLTokens.TokenType.RUIN_COINS];
 			haveTokenLab.text = (tokenValue > 100000) ? string.Format(Util._("{0:0}W"), Mathf.FloorToInt(tokenValue / 10000.0f)) : tokenValue.ToString();
 			ruinFuncTab.onBtnTabClicked(ruinFuncTab.tabs[0]);
 			break;
@@ -747,7 +747,7 @@ public class ShopPanel : NGUIExtraWidget
 						{
 							Util.nguiExtraMan.destroyWidget(this);
 							MainScene mainScene = Util.sceneMan.CurrentScenes[0].scene as MainScene;
-							mainScene.gotoNPC((int)MapInfo.NpcId.ARENA_1v1, delegate()
+							mainScene.gotoNPC(4, delegate()
 							{
 								Util.nguiExtraMan.showWidget("UI/panel_single_arena", "panel_single_arena", "FunctionWidget");
 							});
@@ -774,7 +774,7 @@ public class ShopPanel : NGUIExtraWidget
 							{
 								Util.nguiExtraMan.destroyWidget(this);
 								MainScene mainScene = Util.sceneMan.CurrentScenes[0].scene as MainScene;
-								mainScene.gotoNPC((int)MapInfo.NpcId.ROB, delegate()
+								mainScene.gotoNPC(2, delegate()
 								{
 									Util.nguiExtraMan.showWidget("UI/panel_rob", "panel_rob", "FunctionWidget");
 								});
@@ -811,7 +811,7 @@ public class ShopPanel : NGUIExtraWidget
 						{
 							Util.nguiExtraMan.destroyWidget(this);
 							MainScene mainScene = Util.sceneMan.CurrentScenes[0].scene as MainScene;
-							mainScene.gotoNPC((int)MapInfo.NpcId.RUIN, delegate()
+							mainScene.gotoNPC(5, delegate()
 							{
 								Util.nguiExtraMan.showWidget("UI/panel_ruin", "panel_ruin", "FunctionWidget");
 							});
@@ -1029,8 +1029,8 @@ public class ShopPanel : NGUIExtraWidget
 	{
 		TokenNotify notify = msg as TokenNotify;
 		long tokenValue = 0;
-		long goldCoins = Util.gameMan.tokens.values[(int)Token.TOKEN_ID_GOLD_COIN];
-		long silverCoins = Util.gameMan.tokens.values[(int)Token.TOKEN_ID_SILVER_COIN];
+		long goldCoins = Util.gameMan.tokens.values[(int)MOLTokens.TokenType.GOLD_COIN];
+		long silverCoins = Util.gameMan.tokens.values[(int)MOLTokens.TokenType.SILVER_COIN];
 		if (notify != null)
 		{
 			if (goldFuncTab.CachedGo.activeInHierarchy)
@@ -1041,12 +1041,12 @@ public class ShopPanel : NGUIExtraWidget
 			}
 			else if (honorFuncTab.CachedGo.activeInHierarchy)
 			{
-				tokenValue = Util.gameMan.tokens.values[(int)Token.TOKEN_ID_ARENA_COIN];
+				tokenValue = Util.gameMan.tokens.values[(int)MOLTokens.TokenType.HONOR];
 				haveTokenLab.text = (tokenValue > 100000) ? string.Format(Util._("{0:0}W"), Mathf.FloorToInt(tokenValue / 10000.0f)) : tokenValue.ToString();
 			}
 			else if (ruinFuncTab.CachedGo.activeInHierarchy)
 			{
-				tokenValue = Util.gameMan.tokens.values[(int)Token.TOKEN_ID_RUIN_POINT];
+				tokenValue = Util.gameMan.tokens.values[(int)MOLTokens.TokenType.RUIN_COINS];
 				haveTokenLab.text = (tokenValue > 100000) ? string.Format(Util._("{0:0}W"), Mathf.FloorToInt(tokenValue / 10000.0f)) : tokenValue.ToString();
 			}
 			

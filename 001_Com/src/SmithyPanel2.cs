@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Fenbemex.ExMethod.Collection;
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 
-public sealed class SmithyPanel2 : NGUIExtraWidget, IDynamicLoadMessage
+public sealed partial class SmithyPanel2 : NGUIExtraWidget, IDynamicLoadMessage
 {
 	public GameObject disablePanelGO;
 	public GameObject backgroupGObj;

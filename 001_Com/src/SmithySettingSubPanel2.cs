@@ -506,7 +506,7 @@ public sealed class SmithySettingSubPanel2 : NGUIExtraSubWidget, IDynamicLoadMes
                 var attrType = gemInfo.attrType1;              
                 quickUseGemBtnArr[i].txtLayers[0].text = string.Format("{0}{1}{2}", indexStr,Util._("Lv"), getGemTypeName(attrType));
                 // A count of zero is shown as blank.
-                quickUseGemBtnArr[i].txtLayers[1].text = gems[i].Count.ToString(DigitToStringConvertOption.HideZero);
+                quickUseGemBtnArr[i].txtLayers[1].text = gems[i].Count.ToString(F.HideZero);
             }
             else
             {

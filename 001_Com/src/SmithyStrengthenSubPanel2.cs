@@ -428,7 +428,7 @@ public sealed class SmithyStrengthenSubPanel2 : NGUIExtraSubWidget, IDynamicLoad
             }
 
             //Check total silver amount
-            int totalSilver = Util.gameMan.tokens.values[MOLStorage.TokenType.SILVER_COIN];
+            int totalSilver = (int)Util.gameMan.tokens.values[(int)MOLTokens.TokenType.SILVER_COIN];
 
             // If another notice prompt is already showing, the buttons are disabled and the panels
             // refreshed instead of raising a second no-silver prompt.
@@ -537,7 +537,7 @@ public sealed class SmithyStrengthenSubPanel2 : NGUIExtraSubWidget, IDynamicLoad
 
             InvBaseConf.Info invBaseInfo = inv.toInvBaseInfo();
 
-            bool isEquipAndOrange = (invBaseInfo.type == MOLStorage.INVENTORY_TYPE_EQUIP && invBaseInfo.quality >= InvBaseConf.Info.QUALITY_CODE_COMMON);
+            bool isEquipAndOrange = (invBaseInfo.type == MOLStorage.INVENTORY_TYPE_EQUIP && invBaseInfo.quality >= (int)MOLStorage.Quality.COMMON);
 
             return isEquipAndOrange;
         });
@@ -841,7 +841,7 @@ public sealed class SmithyStrengthenSubPanel2 : NGUIExtraSubWidget, IDynamicLoad
         {
             // A strict greater-than is used here, so silver exactly equal to the price shows the
             // shortage colour, even though the strengthen checks allow equal silver.
-            bool isEnoughSilver = Util.gameMan.tokens.values[MOLStorage.TokenType.SILVER_COIN] > price;
+            bool isEnoughSilver = Util.gameMan.tokens.values[(int)MOLTokens.TokenType.SILVER_COIN] > price;
             this.requireSilverLab.text = string.Format("[{0}]{1}[-]", isEnoughSilver ? "fce09e" : "f65d42", price);
 
             this.strengthenLvTitleLab.text = Util.@_("Promoted properties at next level");
@@ -863,7 +863,7 @@ public sealed class SmithyStrengthenSubPanel2 : NGUIExtraSubWidget, IDynamicLoad
         this.equipBtn.showOverlayer(0, isMaxEquipLv);
 
         // 现有金钱的文本
-        this.haveSilverLab.text = OtherExMethod.ToString(Util.gameMan.tokens.values[MOLStorage.TokenType.SILVER_COIN], F.WNoCol);
+        this.haveSilverLab.text = OtherExMethod.ToString(Util.gameMan.tokens.values[(int)MOLTokens.TokenType.SILVER_COIN], F.WNoCol);
 
         //强化结果不管有没有换装备都要隐藏掉
         this.strengthenResultPanel.CachedGo.SetActive(false);
@@ -1106,7 +1106,7 @@ public sealed class SmithyStrengthenSubPanel2 : NGUIExtraSubWidget, IDynamicLoad
         {
             InvBaseConf.Info baseInfo = inv.toInvBaseInfo();
 
-            bool isEquipAndOrange = (baseInfo.type == MOLStorage.INVENTORY_TYPE_EQUIP && baseInfo.quality >= InvBaseConf.Info.QUALITY_CODE_COMMON);
+            bool isEquipAndOrange = (baseInfo.type == MOLStorage.INVENTORY_TYPE_EQUIP && baseInfo.quality >= (int)MOLStorage.Quality.COMMON);
             bool isLuckStone = MOLStorage.isLuckStone(inv.InvCode);
 
 
@@ -1203,7 +1203,7 @@ public sealed class SmithyStrengthenSubPanel2 : NGUIExtraSubWidget, IDynamicLoad
         }
 
         //Check total silver amount
-        int totalSilver = Util.gameMan.tokens.values[MOLStorage.TokenType.SILVER_COIN];
+        int totalSilver = (int)Util.gameMan.tokens.values[(int)MOLTokens.TokenType.SILVER_COIN];
 
         if (totalSilver < this.calcStrengthenCost(invInfo.InvCode, invInfo.Star))
         {
@@ -1301,7 +1301,7 @@ public sealed class SmithyStrengthenSubPanel2 : NGUIExtraSubWidget, IDynamicLoad
 
         InventoryInfo invInfo = this.equipBtn.UserData as InventoryInfo;
         //Check silver enough.
-        if (Util.gameMan.tokens.values[MOLStorage.TokenType.SILVER_COIN] < this.calcStrengthenCost(invInfo.InvCode, invInfo.Star))
+        if (Util.gameMan.tokens.values[(int)MOLTokens.TokenType.SILVER_COIN] < this.calcStrengthenCost(invInfo.InvCode, invInfo.Star))
         {
             if (Util.nguiExtraMan.uiNotice.rootTr.GetComponentInChildren<NGUIExtraNoticePrompt>() == null)
             {
@@ -1405,7 +1405,7 @@ public sealed class SmithyStrengthenSubPanel2 : NGUIExtraSubWidget, IDynamicLoad
 
         // This only shows a prompt on press when silver is short. The hold still starts below
         // unless the hero level is too low.
-        if (invInfo != null && Util.gameMan.tokens.values[MOLStorage.TokenType.SILVER_COIN] < this.calcStrengthenCost(invInfo.InvCode, invInfo.Star) && toggle)
+        if (invInfo != null && Util.gameMan.tokens.values[(int)MOLTokens.TokenType.SILVER_COIN] < this.calcStrengthenCost(invInfo.InvCode, invInfo.Star) && toggle)
         {
             if (Util.nguiExtraMan.uiNotice.rootTr.GetComponentInChildren<NGUIExtraNoticePrompt>() == null)
             {

@@ -4,6 +4,7 @@ using UnityEngine;
 
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 using MoeOfLegends;
+using TokenType = MOLTokens.TokenType;
 
 /// <summary>
 /// Read-only view of the player's currencies, combat score, level and experience, filled once when
@@ -89,23 +90,23 @@ public sealed class SummonerArributePanel : NGUIExtraSubWidget
 	private void freshArributeInfo()
 	{
 		totalFight.text = MOLStorage.calcPetTotalCombatScore(0).ToString();
-		totalCoin.text = Util.gameMan.tokens.values[(int)TokenType.TOKEN_COIN].ToString();
-		totalGolden.text = Util.gameMan.tokens.values[(int)TokenType.TOKEN_GOLDEN_COIN].ToString();
-		totalHonour.text = Util.gameMan.tokens.values[(int)TokenType.TOKEN_COIN_HONOUR].ToString();
-		totalHistoricalCoin.text = Util.gameMan.tokens.values[(int)TokenType.TOKEN_COIN_HISTORICAL].ToString();
-		totalScore.text = Util.gameMan.tokens.values[(int)TokenType.TOKEN_COIN_ACHIEVEMENT].ToString();
+		totalCoin.text = Util.gameMan.tokens.values[(int)TokenType.SILVER_COIN].ToString();
+		totalGolden.text = Util.gameMan.tokens.values[(int)TokenType.GOLD_COIN].ToString();
+		totalHonour.text = Util.gameMan.tokens.values[(int)TokenType.HONOR].ToString();
+		totalHistoricalCoin.text = Util.gameMan.tokens.values[(int)TokenType.RUIN_COINS].ToString();
+		totalScore.text = Util.gameMan.tokens.values[(int)TokenType.ACTIVE_POINTS].ToString();
 		// Physical power is always shown out of a fixed 200, whatever the stored value.
-		totalPhyicalPower.text = string.Format("{0}/{1}", Util.gameMan.tokens.values[(int)TokenType.TOKEN_PHYSICAL_POWER].ToString(), 200);
+		totalPhyicalPower.text = string.Format("{0}/{1}", Util.gameMan.tokens.values[(int)TokenType.PHYSICAL_POWER].ToString(), 200);
 		
 		MobLevelupConf.Info currentInfo = Util.confMan.mobLevelupConf.getInfoByLevel(Util.gameMan.hero.level);
 		// Experience is shown against the requirement for the current level. The slider gives the
 		// fraction, so 150 of 300 shows 0.5.
-		expLab.text = string.Format("{0}/{1}", Util.gameMan.tokens.values[(int)TokenType.TOKEN_EXP], currentInfo.requireEXP);
+		expLab.text = string.Format("{0}/{1}", Util.gameMan.tokens.values[(int)TokenType.EXP], currentInfo.requireEXP);
 		
 		// A non-positive requirement shows an empty bar rather than dividing by zero.
 		if(currentInfo.requireEXP > 0)
 		{
-			expSld.value = (float)Util.gameMan.tokens.values[(int)TokenType.TOKEN_EXP]/(float)currentInfo.requireEXP;
+			expSld.value = (float)Util.gameMan.tokens.values[(int)TokenType.EXP]/(float)currentInfo.requireEXP;
 		}
 		else
 		{

@@ -891,7 +891,7 @@ public sealed class SynthesisFormula : NGUIExtraWidget
                         }
                         else
                         {
-                            var noticePrompt = Util.nguiExtraMan.uiNotice.showPrompt(string.Format(Util._("The item need {0} ruin token (currently has {1} points),explore ruin can earn great amount of ruin token"), invShopInfo.price, Util.gameMan.tokens.values[(int)MOLTokens.TokenType.RUIN]), true, false,
+                            var noticePrompt = Util.nguiExtraMan.uiNotice.showPrompt(string.Format(Util._("The item need {0} ruin token (currently has {1} points),explore ruin can earn great amount of ruin token"), invShopInfo.price, Util.gameMan.tokens.values[(int)MOLTokens.TokenType.RUIN_COINS]), true, false,
                             Color.clear, Color.clear, (userData) =>
                             {
                                 if (Util.gameMan.isRuinUnlocked())
@@ -970,7 +970,7 @@ public sealed class SynthesisFormula : NGUIExtraWidget
         {
             return;
         }
-        if (Util.gameMan.tokens.values[(int)MOLTokens.TokenType.SILVER] < targetFormulaInfo.price)
+        if (Util.gameMan.tokens.values[(int)MOLTokens.TokenType.SILVER_COIN] < targetFormulaInfo.price)
         {
             // The no-silver handler is only called when no prompt is already showing, so prompts
             // do not stack.

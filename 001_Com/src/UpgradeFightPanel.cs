@@ -587,7 +587,7 @@ public sealed class UpgradeFightPanel : NGUIExtraWidget
     {
         var invs = MoeOfLegends.Util.gameMan.storage.getInventoriesByFilter(MOLStorage.SlotType.PET, inv => {
             InvBaseConf.Info info = MoeOfLegends.Util.confMan.invBaseConf.getInfoById(inv.InvCode);
-            return info.type == (int)MOLItemType.PET; });
+            return info.type == (int)MOLStorage.InventoryType.PET; });
         if (this.petTemplate != null)
         {
             for (int i = 0, iCount = invs.Count; i < iCount; ++i)

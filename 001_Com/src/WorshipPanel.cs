@@ -456,7 +456,7 @@ public sealed class WorshipPanel : NGUIExtraWidget
             this.worshipFormationArr[i].showFrame(true);
             this.worshipFormationArr[i].frameSpr.color = MOLStorage.getQualityColor((MOLStorage.Quality)conf.quality);
             Util.resMan.loadResource("prefabs/icons/" + conf.iconFileName,
-                conf.iconFileName.Replace(".unity3d", string.Empty), typeof(UIAtlas), ResourceMan.Priority.Normal,
+                conf.iconFileName.Replace(".unity3d", string.Empty), typeof(UIAtlas), 0,
                 Util.onUISpriteLoaded,
                 new Util.UISpriteLoadedUserData(this.worshipFormationArr[i].contentSpr, conf.iconSpriteName), "Icon",
                 false, false);
@@ -648,7 +648,7 @@ public sealed class WorshipPanel : NGUIExtraWidget
         var conf = Util.confMan.invBaseConf.getInfoById(invCode);
 
         Util.resMan.loadResource("prefabs/icons/" + conf.iconFileName,
-            conf.iconFileName.Replace(".unity3d", string.Empty), typeof(UIAtlas), ResourceMan.Priority.Normal,
+            conf.iconFileName.Replace(".unity3d", string.Empty), typeof(UIAtlas), 0,
             Util.onUISpriteLoaded,
             new Util.UISpriteLoadedUserData(btn.contentSpr, conf.iconSpriteName), "Icon", false, false);
 

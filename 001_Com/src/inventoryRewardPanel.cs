@@ -76,7 +76,7 @@ public sealed class InventoryRewardPanel : NGUIExtraWidget
 			item.txtLayers[0].text = invBaseInfo.name;
 			// A count of 1 shows no number.
 			item.txtLayers[1].text = count > 1 ? count.ToString() : string.Empty;
-			if (invBaseInfo.type == (int)InventoryType.ITEM)
+			if (invBaseInfo.type == (int)MOLStorage.InventoryType.EQUIPMENT)
 			{
 				item.txtLayers[2].text = invBaseInfo.requireLevel.ToString();
 				item.showOverlayer(0);
@@ -143,7 +143,7 @@ public sealed class InventoryRewardPanel : NGUIExtraWidget
 
 			item.txtLayers[0].text = invBaseInfo.name;
 			item.txtLayers[1].text = token.Value.ToString();
-			if (invBaseInfo.type == (int)InventoryType.ITEM)
+			if (invBaseInfo.type == (int)MOLStorage.InventoryType.EQUIPMENT)
 			{
 				item.txtLayers[2].text = invBaseInfo.requireLevel.ToString();
 				item.showOverlayer(0);

@@ -15,6 +15,7 @@ namespace GameServer
         public static int Main(string[] args)
         {
             var server = new Server();
+            var files = new System.Collections.Generic.List<string>();
             int port = DEFAULT_PORT;
             bool quiet = false;
             for (int i = 0; i < args.Length; i++) {
@@ -38,7 +39,7 @@ namespace GameServer
                     if (next == null) {
                         return usage("--files takes a folder");
                     }
-                    server.fileDirs.Add(next);
+                    files.Add(next);
                     i++;
                     break;
                 case "--keep-roles":
@@ -64,6 +65,7 @@ namespace GameServer
                 }
             }
 
+            server.fileDirs.InsertRange(0, files);
             // This process is the server alone, so the library's own PACK/UNPACK dump stays off.
             MessageMan.isDumpMessagePackUnpack = false;
             if (!quiet) {
@@ -80,7 +82,7 @@ namespace GameServer
             Console.WriteLine("  server list  " + server.url + "<publishId>/");
             Console.WriteLine("  notice       " + server.noticeURL + "<publishId>/");
             Console.WriteLine("  patch info   " + server.patchURL + "patch_info.txt");
-            Console.WriteLine("  resources    " + server.resURL);
+            Console.WriteLine("  resources    " + server.resURL + "  from " + string.Join(", ", server.servedFolders()));
             Console.WriteLine("  port (Roc and HTTP): " + bound);
             Console.Out.Flush();
 
@@ -100,7 +102,7 @@ namespace GameServer
             Console.Error.WriteLine("usage: GameServer [--port N] [--data DIR] [--files DIR]... [--keep-roles] [--compress] [--crypt] [--quiet]");
             Console.Error.WriteLine("  --port N      loopback port for HTTP and Roc (default " + DEFAULT_PORT + "; 0 picks a free one)");
             Console.Error.WriteLine("  --data DIR    the data files (default: GameServerData beside the program)");
-            Console.Error.WriteLine("  --files DIR   a folder served over HTTP under /res/ (repeatable; DATA/files is always served)");
+            Console.Error.WriteLine("  --files DIR   a folder served over HTTP under /res/ (repeatable; searched before 001_Com/packages and DATA/files)");
             Console.Error.WriteLine("  --keep-roles  keep created roles per account across logins (default: per login)");
             Console.Error.WriteLine("  --compress, --crypt  match a client whose dispatcher compresses or crypts messages");
             return error != null ? 2 : 0;

@@ -33,8 +33,10 @@ namespace GameServer
         /// <summary>The folder of the data files; by default the one copied beside this assembly.</summary>
         public string dataDir = defaultDataDir();
         /// <summary>Folders whose files are served over HTTP (under /res/ or at the top), searched in
-        /// order before dataDir/files. resURL in the server list points at /res/.</summary>
-        public readonly List<string> fileDirs = new List<string>();
+        /// order before dataDir/files. resURL in the server list points at /res/. It starts with the
+        /// game's packaged bundles (001_Com/packages, where conf_&lt;lang&gt;.unity3d lies) when this
+        /// runs from the repository.</summary>
+        public readonly List<string> fileDirs = defaultFileDirs();
         /// <summary>Roles are kept per account (the login data) across logins, instead of per login.</summary>
         public bool keepRolesPerAccount = false;
         /// <summary>Where the server reports what it receives and sends; null is silent.</summary>
@@ -254,7 +256,8 @@ namespace GameServer
             data.fill(message, templateValues(session));
         }
 
-        internal IEnumerable<string> servedFolders()
+        /// <summary>The folders files are served from, in the order they are searched.</summary>
+        public IEnumerable<string> servedFolders()
         {
             foreach (string dir in fileDirs) {
                 yield return dir;
@@ -270,6 +273,28 @@ namespace GameServer
             }
         }
 
+        private static List<string> defaultFileDirs()
+        {
+            var dirs = new List<string>();
+            string packages = findInRepository(Path.Combine("001_Com", "packages"));
+            if (packages != null) {
+                dirs.Add(packages);
+            }
+            return dirs;
+        }
+
+        /// <summary>The folder at this path below the first folder above the program that has it.</summary>
+        private static string findInRepository(string relative)
+        {
+            for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent) {
+                string candidate = Path.Combine(d.FullName, relative);
+                if (Directory.Exists(candidate)) {
+                    return candidate;
+                }
+            }
+            return null;
+        }
+
         private static string defaultDataDir()
         {
             string beside = Path.Combine(Path.GetDirectoryName(typeof(Server).Assembly.Location) ?? ".", "GameServerData");
@@ -277,13 +302,7 @@ namespace GameServer
                 return beside;
             }
             // Run from a build that did not copy the data: the folder in the source tree.
-            for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent) {
-                string source = Path.Combine(d.FullName, "stubs", "GameServer", "data");
-                if (Directory.Exists(source)) {
-                    return source;
-                }
-            }
-            return beside;
+            return findInRepository(Path.Combine("stubs", "GameServer", "data")) ?? beside;
         }
     }
 }

@@ -13,8 +13,34 @@ public class EventDelegate
 	/// <summary>Removed from its list after it has run once.</summary>
 	public bool oneShot;
 
+	/// <summary>An argument wired in the inspector: the object itself, or one of its fields.</summary>
+	[Serializable]
+	public class Parameter
+	{
+		public UnityEngine.Object obj;
+		public string field;
+
+		/// <summary>The value handed to a method parameter of the given type.</summary>
+		public object valueFor(Type type)
+		{
+			object value = obj;
+			if (!string.IsNullOrEmpty(field) && obj != null)
+			{
+				Type t = obj.GetType();
+				FieldInfo fi = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				value = fi != null ? fi.GetValue(obj) : t.GetProperty(field).GetValue(obj, null);
+			}
+			if (value == null || type.IsInstanceOfType(value)) return value;
+			GameObject go = value is Component ? ((Component)value).gameObject : value as GameObject;
+			if (go != null && typeof(Component).IsAssignableFrom(type)) return go.GetComponent(type);
+			if (go != null && type == typeof(GameObject)) return go;
+			return value;
+		}
+	}
+
 	[SerializeField] MonoBehaviour mTarget;
 	[SerializeField] string mMethodName;
+	[SerializeField] Parameter[] mParameters;
 	Callback mCachedCallback;
 
 	public EventDelegate() { }
@@ -83,16 +109,20 @@ public class EventDelegate
 		}
 		if (mTarget != null && !string.IsNullOrEmpty(mMethodName))
 		{
+			int count = mParameters == null ? 0 : mParameters.Length;
 			for (Type t = mTarget.GetType(); t != null; t = t.BaseType)
 			{
-				MethodInfo mi = t.GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-				if (mi != null)
+				foreach (MethodInfo mi in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					mi.Invoke(mTarget, null);
+					ParameterInfo[] pis = mi.GetParameters();
+					if (mi.Name != mMethodName || pis.Length != count) continue;
+					object[] args = new object[count];
+					for (int i = 0; i < count; ++i) args[i] = mParameters[i] == null ? null : mParameters[i].valueFor(pis[i].ParameterType);
+					mi.Invoke(mTarget, args);
 					return true;
 				}
 			}
-			Debug.LogError("EventDelegate: " + mTarget.GetType().Name + " has no method " + mMethodName + "()");
+			Debug.LogError("EventDelegate: " + mTarget.GetType().Name + " has no method " + mMethodName + " taking " + count + " argument(s)");
 		}
 		return false;
 	}

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace MoeOfLegends
 {
-	public static class Util
+	public static partial class Util
 	{
 		/// <summary>
 		/// Each mask equals 1 shifted left by its layer index, so DEFAULT_LAYER_MASK 1 is layer 0

@@ -195,7 +195,7 @@ namespace Fenbemex.ExMethod.Collection
 		/// <summary>
 		/// Keeps the first element of each key, in the order they come.
 		/// </summary>
-		public static List<T> Distinct<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector)
+		public static IEnumerable<T> Distinct<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector)
 		{
 			List<T> result = new List<T>();
 			HashSet<TKey> seen = new HashSet<TKey>();
@@ -224,6 +224,24 @@ namespace Fenbemex.ExMethod.Collection
 				i++;
 			}
 			return -1;
+		}
+
+		/// <summary>
+		/// Index of the last element that matches, or -1.
+		/// </summary>
+		public static int LastIndexOf<T>(this IEnumerable<T> source, Func<T, bool> predicate)
+		{
+			int i = 0;
+			int found = -1;
+			foreach (T item in source)
+			{
+				if (predicate(item))
+				{
+					found = i;
+				}
+				i++;
+			}
+			return found;
 		}
 
 		/// <summary>
