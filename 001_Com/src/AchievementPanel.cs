@@ -1499,6 +1499,34 @@ public sealed class AchievementPanel : NGUIExtraWidget
 
 
 	#region 网络
+	protected override void initialize()
+	{
+		base.initialize();
+		registerNetworkMessage();
+	}
+
+	protected override void terminate()
+	{
+		unregisterNetworkMessage();
+		base.terminate();
+	}
+
+	private void registerNetworkMessage()
+	{
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_ACHIEVEMENT_INFO_RES, this.onQuestAchievementResponse, ThriftSerializerPool.getInstance().getSerializer<QuestAchievementInfoResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_ACHIEVEMENT_GET_REWARD_RES, this.onQuestAchievementGetRewardResponse, ThriftSerializerPool.getInstance().getSerializer<QuestAchievementGetRewardResponse>().deserialize);
+	}
+
+	private void unregisterNetworkMessage()
+	{
+		if (Util.gameMan == null || Util.gameMan.msgMan == null)
+		{
+			return;
+		}
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_ACHIEVEMENT_INFO_RES, this.onQuestAchievementResponse, ThriftSerializerPool.getInstance().getSerializer<QuestAchievementInfoResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_ACHIEVEMENT_GET_REWARD_RES, this.onQuestAchievementGetRewardResponse, ThriftSerializerPool.getInstance().getSerializer<QuestAchievementGetRewardResponse>().deserialize, true);
+	}
+
 	/// <summary>
 	/// Handles the progress reply. It only acts when the reply parsed and reports SUCCESS. Any
 	/// other error code is dropped without logging, and the busy flag set in starting stays until

@@ -400,6 +400,33 @@ public sealed class ActivityPanel : NGUIExtraWidget
 	#endregion
 	
 	#region erlang handler
+	protected override void initialize() {
+		base.initialize();
+		registerNetworkMessage();
+	}
+
+	protected override void terminate() {
+		unregisterNetworkMessage();
+		base.terminate();
+	}
+
+	private void registerNetworkMessage() {
+		Util.gameMan.msgMan.addMessageCallback((byte)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMajorId.MOL, (int)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMinorId.ACTIVITY_INFO_RES, this.onActivityInfoResponse, ThriftSerializerPool.getInstance().getSerializer<Com.BradeRio.MoeOfLegends.GameServer.Protocol.ActivityInfoResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMajorId.MOL, (int)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMinorId.ACTIVITY_GET_REWARD_RES, this.onActivityGetRewardResponse, ThriftSerializerPool.getInstance().getSerializer<Com.BradeRio.MoeOfLegends.GameServer.Protocol.ActivityGetRewardResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMajorId.MOL, (int)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMinorId.QUEST_ACHIEVEMENT_INFO_RES, this.onQuestAchievementResponse, ThriftSerializerPool.getInstance().getSerializer<Com.BradeRio.MoeOfLegends.GameServer.Protocol.QuestAchievementInfoResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMajorId.MOL, (int)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMinorId.QUEST_ACHIEVEMENT_GET_REWARD_RES, this.onQuestAchievementGetRewardResponse, ThriftSerializerPool.getInstance().getSerializer<Com.BradeRio.MoeOfLegends.GameServer.Protocol.QuestAchievementGetRewardResponse>().deserialize);
+	}
+
+	private void unregisterNetworkMessage() {
+		if (Util.gameMan == null || Util.gameMan.msgMan == null) {
+			return;
+		}
+		Util.gameMan.msgMan.removeMessageCallback((byte)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMajorId.MOL, (int)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMinorId.ACTIVITY_INFO_RES, this.onActivityInfoResponse, ThriftSerializerPool.getInstance().getSerializer<Com.BradeRio.MoeOfLegends.GameServer.Protocol.ActivityInfoResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMajorId.MOL, (int)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMinorId.ACTIVITY_GET_REWARD_RES, this.onActivityGetRewardResponse, ThriftSerializerPool.getInstance().getSerializer<Com.BradeRio.MoeOfLegends.GameServer.Protocol.ActivityGetRewardResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMajorId.MOL, (int)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMinorId.QUEST_ACHIEVEMENT_INFO_RES, this.onQuestAchievementResponse, ThriftSerializerPool.getInstance().getSerializer<Com.BradeRio.MoeOfLegends.GameServer.Protocol.QuestAchievementInfoResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMajorId.MOL, (int)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMinorId.QUEST_ACHIEVEMENT_GET_REWARD_RES, this.onQuestAchievementGetRewardResponse, ThriftSerializerPool.getInstance().getSerializer<Com.BradeRio.MoeOfLegends.GameServer.Protocol.QuestAchievementGetRewardResponse>().deserialize, true);
+	}
+
 	private bool onActivityInfoResponse(byte majorId, int minorId, object msg) {
 		var responseObj = msg as Com.BradeRio.MoeOfLegends.GameServer.Protocol.ActivityInfoResponse;
 

@@ -226,6 +226,32 @@ public sealed class AlchemyPanel : NGUIExtraWidget
     MoeOfLegends.Util.nguiExtraMan.destroyWidget(this);
   }
 
+  protected override void initialize()
+  {
+    base.initialize();
+    registerNetworkMessage();
+  }
+
+  protected override void terminate()
+  {
+    unregisterNetworkMessage();
+    base.terminate();
+  }
+
+  private void registerNetworkMessage()
+  {
+    MoeOfLegends.Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize);
+  }
+
+  private void unregisterNetworkMessage()
+  {
+    if (MoeOfLegends.Util.gameMan == null || MoeOfLegends.Util.gameMan.msgMan == null)
+    {
+      return;
+    }
+    MoeOfLegends.Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize, true);
+  }
+
   bool onTokenNotify(byte majorId, int minorId, object msg)
   {
     silverLabel.text = MoeOfLegends.Util.gameMan.tokens.values[(int)MOLTokens.TokenType.SILVER_COIN].ToString();

@@ -437,6 +437,34 @@ public sealed class AlchemyPanelSubPanel : NGUIExtraSubWidget
     }
   }
 
+  protected override void initialize()
+  {
+    base.initialize();
+    registerNetworkMessage();
+  }
+
+  protected override void terminate()
+  {
+    unregisterNetworkMessage();
+    base.terminate();
+  }
+
+  private void registerNetworkMessage()
+  {
+    MoeOfLegends.Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotifyResponse, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize);
+    MoeOfLegends.Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_ALCHEMY_RES, this.onTokenAlchemyResponse, ThriftSerializerPool.getInstance().getSerializer<TokenAlchemyResponse>().deserialize);
+  }
+
+  private void unregisterNetworkMessage()
+  {
+    if (MoeOfLegends.Util.gameMan == null || MoeOfLegends.Util.gameMan.msgMan == null)
+    {
+      return;
+    }
+    MoeOfLegends.Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotifyResponse, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize, true);
+    MoeOfLegends.Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_ALCHEMY_RES, this.onTokenAlchemyResponse, ThriftSerializerPool.getInstance().getSerializer<TokenAlchemyResponse>().deserialize, true);
+  }
+
   bool onTokenNotifyResponse(byte majorId, int minorId, object msg)
   {
     var tokenNotifyObj = msg as TokenNotify;

@@ -48,6 +48,7 @@ public sealed class AttributeSubPanel : NGUIExtraSubWidget
 	protected override void initialize()
 	{
 		base.initialize();
+		registerNetworkMessage();
 
         for (int i = 0; i <= 6; i++)
         {
@@ -140,6 +141,26 @@ public sealed class AttributeSubPanel : NGUIExtraSubWidget
 
         this.levelLab.text = string.Format("Lv.{0}", Util.gameMan.hero.level.ToString());
     }
+
+	protected override void terminate()
+	{
+		unregisterNetworkMessage();
+		base.terminate();
+	}
+
+	private void registerNetworkMessage()
+	{
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_NTF, this.onInventoryNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventoryNotify>().deserialize);
+	}
+
+	private void unregisterNetworkMessage()
+	{
+		if (Util.gameMan == null || Util.gameMan.msgMan == null)
+		{
+			return;
+		}
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_NTF, this.onInventoryNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventoryNotify>().deserialize, true);
+	}
 
 	internal bool onInventoryNotify(byte majorId, int minorId, object msg)
 	{

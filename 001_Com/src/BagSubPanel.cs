@@ -521,6 +521,7 @@ public sealed class BagSubPanel : NGUIExtraSubWidget, IWaterFallCreater
     protected override void initialize()
     {
         base.initialize();
+        registerNetworkMessage();
 
         if (invBtnTemplate == null)
         {
@@ -754,6 +755,32 @@ public sealed class BagSubPanel : NGUIExtraSubWidget, IWaterFallCreater
     #endregion
 
     #region handler
+    protected override void terminate()
+    {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage()
+    {
+        MoeOfLegends.Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_CAPACITY_NTF, this.onInventoryCapacityNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventoryCapacityNotify>().deserialize);
+        MoeOfLegends.Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_MOVE_RES, this.onInventoryMoveResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventoryMoveResponse>().deserialize);
+        MoeOfLegends.Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_SELL_RES, this.onInventorySellResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventorySellResponse>().deserialize);
+        MoeOfLegends.Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_USE_RES, this.onInventoryUseResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventoryUseResponse>().deserialize);
+    }
+
+    private void unregisterNetworkMessage()
+    {
+        if (MoeOfLegends.Util.gameMan == null || MoeOfLegends.Util.gameMan.msgMan == null)
+        {
+            return;
+        }
+        MoeOfLegends.Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_CAPACITY_NTF, this.onInventoryCapacityNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventoryCapacityNotify>().deserialize, true);
+        MoeOfLegends.Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_MOVE_RES, this.onInventoryMoveResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventoryMoveResponse>().deserialize, true);
+        MoeOfLegends.Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_SELL_RES, this.onInventorySellResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventorySellResponse>().deserialize, true);
+        MoeOfLegends.Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_USE_RES, this.onInventoryUseResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventoryUseResponse>().deserialize, true);
+    }
+
     private bool onInventoryCapacityNotify(byte majorId, int minorId, object msg)
     {
         InventoryCapacityNotify notify = msg as InventoryCapacityNotify;

@@ -425,6 +425,36 @@ public sealed class ChallengeBossPanel : NGUIExtraWidget
         }
     }
 
+    protected override void initialize()
+    {
+        base.initialize();
+        registerNetworkMessage();
+    }
+
+    protected override void terminate()
+    {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage()
+    {
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.CHALLENGE_TEAM_RES, this.onChallengeTeamResponse, ThriftSerializerPool.getInstance().getSerializer<ChallengeTeamResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.CHALLENGE_MOP_UP_RES, this.onChallengeMopUpResponse, ThriftSerializerPool.getInstance().getSerializer<ChallengeMopUpResponse>().deserialize);
+    }
+
+    private void unregisterNetworkMessage()
+    {
+        if (Util.gameMan == null || Util.gameMan.msgMan == null)
+        {
+            return;
+        }
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.CHALLENGE_TEAM_RES, this.onChallengeTeamResponse, ThriftSerializerPool.getInstance().getSerializer<ChallengeTeamResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.CHALLENGE_MOP_UP_RES, this.onChallengeMopUpResponse, ThriftSerializerPool.getInstance().getSerializer<ChallengeMopUpResponse>().deserialize, true);
+    }
+
     /// <summary>
     /// Only refreshes the count label when the notice includes token type 7; always returns true.
     /// </summary>

@@ -270,6 +270,27 @@ public sealed class ChallengeMapPanel : NGUIExtraWidget {
 		}
 	}
 
+    protected override void initialize() {
+        base.initialize();
+        registerNetworkMessage();
+    }
+
+    protected override void terminate() {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage() {
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.CHALLENGE_TEAM_RES, this.onChallengeTeamResponse, ThriftSerializerPool.getInstance().getSerializer<ChallengeTeamResponse>().deserialize);
+    }
+
+    private void unregisterNetworkMessage() {
+        if (Util.gameMan == null || Util.gameMan.msgMan == null) {
+            return;
+        }
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.CHALLENGE_TEAM_RES, this.onChallengeTeamResponse, ThriftSerializerPool.getInstance().getSerializer<ChallengeTeamResponse>().deserialize, true);
+    }
+
     /// <summary>
     /// The map hides only on success; on failure it stays open. Always returns true.
     /// </summary>

@@ -541,6 +541,38 @@ public sealed class ChallengeNormalMapPanel : NGUIExtraWidget
         rewardPanel.setup(challengeChapter, currentNormalMap.getSumStar(), takeStarRewardStates);
     }
 
+    protected override void initialize()
+    {
+        base.initialize();
+        registerNetworkMessage();
+    }
+
+    protected override void terminate()
+    {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage()
+    {
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.CHALLENGE_TEAM_RES, this.onChallengeTeamResponse, ThriftSerializerPool.getInstance().getSerializer<ChallengeTeamResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.CHALLENGE_STAR_REWARD_INFO_RES, this.onChallengeStarRewardInfoResponse, ThriftSerializerPool.getInstance().getSerializer<ChallengeStarRewardInfoResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.CHALLENGE_STAR_REWARD_GET_RES, this.onChallengeStarRewardGetResponse, ThriftSerializerPool.getInstance().getSerializer<ChallengeStarRewardGetResponse>().deserialize);
+    }
+
+    private void unregisterNetworkMessage()
+    {
+        if (Util.gameMan == null || Util.gameMan.msgMan == null)
+        {
+            return;
+        }
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.CHALLENGE_TEAM_RES, this.onChallengeTeamResponse, ThriftSerializerPool.getInstance().getSerializer<ChallengeTeamResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.CHALLENGE_STAR_REWARD_INFO_RES, this.onChallengeStarRewardInfoResponse, ThriftSerializerPool.getInstance().getSerializer<ChallengeStarRewardInfoResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.CHALLENGE_STAR_REWARD_GET_RES, this.onChallengeStarRewardGetResponse, ThriftSerializerPool.getInstance().getSerializer<ChallengeStarRewardGetResponse>().deserialize, true);
+    }
+
     internal bool onTokenNotify(byte majorId, int minorId, object msg)
     {
         TokenNotify ntf = msg as TokenNotify;

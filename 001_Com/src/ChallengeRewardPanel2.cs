@@ -187,6 +187,32 @@ public sealed class ChallengeRewardPanel2 : NGUIExtraWidget
         Util.nguiExtraMan.destroyWidget(this);
     }
 
+    protected override void initialize()
+    {
+        base.initialize();
+        registerNetworkMessage();
+    }
+
+    protected override void terminate()
+    {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage()
+    {
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.CHALLENGE_STAR_REWARD_GET_RES, this.onChallengeStarGetRespone, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<ChallengeStarRewardGetResponse>().deserialize);
+    }
+
+    private void unregisterNetworkMessage()
+    {
+        if (Util.gameMan == null || Util.gameMan.msgMan == null)
+        {
+            return;
+        }
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.CHALLENGE_STAR_REWARD_GET_RES, this.onChallengeStarGetRespone, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<ChallengeStarRewardGetResponse>().deserialize, true);
+    }
+
     internal bool onChallengeStarGetRespone(byte majorId, int minorId, object msg)
     {
         ChallengeStarRewardGetResponse rsp = msg as ChallengeStarRewardGetResponse;

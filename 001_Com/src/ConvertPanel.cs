@@ -98,6 +98,32 @@ public sealed class ConvertPanel : NGUIExtraWidget
 
 	}
 
+	protected override void initialize ()
+	{
+		base.initialize ();
+		registerNetworkMessage ();
+	}
+
+	protected override void terminate ()
+	{
+		unregisterNetworkMessage ();
+		base.terminate ();
+	}
+
+	private void registerNetworkMessage ()
+	{
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_GET_EXCHANGE_GIFTBAG_RES, this.onInventoryGetExchangeGiftbagResponse, ThriftSerializerPool.getInstance().getSerializer<InventoryGetExchangeGiftbagResponse>().deserialize);
+	}
+
+	private void unregisterNetworkMessage ()
+	{
+		if (Util.gameMan == null || Util.gameMan.msgMan == null)
+		{
+			return;
+		}
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_GET_EXCHANGE_GIFTBAG_RES, this.onInventoryGetExchangeGiftbagResponse, ThriftSerializerPool.getInstance().getSerializer<InventoryGetExchangeGiftbagResponse>().deserialize, true);
+	}
+
 	/// <summary>
 	/// This handler always returns true, even for a reply it cannot read. The busy flag is cleared
 	/// only when the reply parses, otherwise it stays set until the timeout.

@@ -611,6 +611,32 @@ public sealed class CreateRole2Panel : NGUIExtraWidget
     #endregion event handler
 
     #region gameserver message handler
+    protected override void initialize()
+    {
+        base.initialize();
+        registerNetworkMessage();
+    }
+
+    protected override void terminate()
+    {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage()
+    {
+        MoeOfLegends.Util.gameMan.msgMan.addMessageCallback((byte)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMajorId.MOL, (int)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMinorId.PLAYER_CREATE_ROLE_RES, this.onPlayerCreateRoleResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<Com.BradeRio.MoeOfLegends.GameServer.Protocol.PlayerCreateRoleResponse>().deserialize);
+    }
+
+    private void unregisterNetworkMessage()
+    {
+        if (MoeOfLegends.Util.gameMan == null || MoeOfLegends.Util.gameMan.msgMan == null)
+        {
+            return;
+        }
+        MoeOfLegends.Util.gameMan.msgMan.removeMessageCallback((byte)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMajorId.MOL, (int)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMinorId.PLAYER_CREATE_ROLE_RES, this.onPlayerCreateRoleResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<Com.BradeRio.MoeOfLegends.GameServer.Protocol.PlayerCreateRoleResponse>().deserialize, true);
+    }
+
     /// <summary>
     /// Handles the server reply to the create request. On OK it asks to enter the game with the
     /// returned player id and closes this panel. Every error path re-enables the button's collider

@@ -83,6 +83,32 @@ public sealed class DailyPanel : NGUIExtraWidget
     #endregion event handler
 
     #region game server message handler
+    protected override void initialize()
+    {
+        base.initialize();
+        registerNetworkMessage();
+    }
+
+    protected override void terminate()
+    {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage()
+    {
+        MoeOfLegends.Util.gameMan.msgMan.addMessageCallback((byte)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMajorId.MOL, (int)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMinorId.PLAYER_GET_CHECK_IN_INFO_RES, this.onPlayerGetCheckInInfoResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<Com.BradeRio.MoeOfLegends.GameServer.Protocol.PlayerGetCheckInInfoResponse>().deserialize);
+    }
+
+    private void unregisterNetworkMessage()
+    {
+        if (MoeOfLegends.Util.gameMan == null || MoeOfLegends.Util.gameMan.msgMan == null)
+        {
+            return;
+        }
+        MoeOfLegends.Util.gameMan.msgMan.removeMessageCallback((byte)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMajorId.MOL, (int)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMinorId.PLAYER_GET_CHECK_IN_INFO_RES, this.onPlayerGetCheckInInfoResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<Com.BradeRio.MoeOfLegends.GameServer.Protocol.PlayerGetCheckInInfoResponse>().deserialize, true);
+    }
+
     /// <summary>
     /// Passes the reply on to whoever subscribed. A reply of another type arrives as null.
     /// </summary>

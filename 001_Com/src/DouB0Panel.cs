@@ -69,6 +69,32 @@ public sealed class DouB0Panel : NGUIExtraWidget
 		Util.gameMan.setDoing (GameMan.DoingThing.CHALLENGE_TEAM, 5f);
 	}
 
+	protected override void initialize()
+	{
+		base.initialize();
+		registerNetworkMessage();
+	}
+
+	protected override void terminate()
+	{
+		unregisterNetworkMessage();
+		base.terminate();
+	}
+
+	private void registerNetworkMessage()
+	{
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.CHALLENGE_TEAM_RES, this.onChallengeTeamResponse, ThriftSerializerPool.getInstance().getSerializer<ChallengeTeamResponse>().deserialize);
+	}
+
+	private void unregisterNetworkMessage()
+	{
+		if (Util.gameMan == null || Util.gameMan.msgMan == null)
+		{
+			return;
+		}
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.CHALLENGE_TEAM_RES, this.onChallengeTeamResponse, ThriftSerializerPool.getInstance().getSerializer<ChallengeTeamResponse>().deserialize, true);
+	}
+
 	internal bool onChallengeTeamResponse(byte majorId, int minorId, object msg)
 	{
 		var res																			=msg as ChallengeTeamResponse;

@@ -370,6 +370,32 @@ public sealed class DynamicActivityPanelItem : NGUIExtraWidget
 		Util.nguiExtraMan.destroyWidget(this);
 	}
 	
+	protected override void initialize()
+	{
+		base.initialize();
+		registerNetworkMessage();
+	}
+
+	protected override void terminate()
+	{
+		unregisterNetworkMessage();
+		base.terminate();
+	}
+
+	private void registerNetworkMessage()
+	{
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.ACTIVITY_GET_REWARD_RES, this.onActivityGetRewardResponse, ThriftSerializerPool.getInstance().getSerializer<ActivityGetRewardResponse>().deserialize);
+	}
+
+	private void unregisterNetworkMessage()
+	{
+		if (Util.gameMan == null || Util.gameMan.msgMan == null)
+		{
+			return;
+		}
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.ACTIVITY_GET_REWARD_RES, this.onActivityGetRewardResponse, ThriftSerializerPool.getInstance().getSerializer<ActivityGetRewardResponse>().deserialize, true);
+	}
+
 	private bool onActivityGetRewardResponse(byte majorId, int minorId, object msg)
 	{
 		var rsMsg = msg as ActivityGetRewardResponse;

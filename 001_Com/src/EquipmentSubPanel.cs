@@ -67,7 +67,7 @@ public sealed class EquipmentSubPanel : NGUIExtraSubWidget {
   }
 
   public void setupRecommendedEquipSubPanel(
-      NGUIExtraWidget parent, GameObject[] otherHidePanel) {
+      NGUIExtraWidget parent, params GameObject[] otherHidePanel) {
     recommendedEquipSubPanel.setup(this, parent, otherHidePanel);
   }
 
@@ -151,6 +151,7 @@ public sealed class EquipmentSubPanel : NGUIExtraSubWidget {
 
   override protected void initialize() {
     base.initialize();
+    registerNetworkMessage();
     if(recommendedEquipSubPanel == null) {
       recommendedEquipSubPanel = getChildControl<RecommendedEquipSubPanel>("commend_equip");
     }
@@ -653,6 +654,23 @@ public sealed class EquipmentSubPanel : NGUIExtraSubWidget {
   int level = 0;
   MOLStorage.Quality quality = MOLStorage.Quality.WHITE;
   int invNtfRefreshCounter = 0;
+
+  protected override void terminate() {
+    unregisterNetworkMessage();
+    base.terminate();
+  }
+
+  private void registerNetworkMessage() {
+    MoeOfLegends.Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_NTF, this.onInventoryNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventoryNotify>().deserialize);
+  }
+
+  private void unregisterNetworkMessage() {
+    if (MoeOfLegends.Util.gameMan == null || MoeOfLegends.Util.gameMan.msgMan == null) {
+      return;
+    }
+    MoeOfLegends.Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_NTF, this.onInventoryNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventoryNotify>().deserialize, true);
+  }
+
   /// <summary>
   /// Handles inventory notifies from the server. Slots refresh only for entries equipped on this
   /// unit. The name, score and avatar refresh only when this pet's level rose or its quality

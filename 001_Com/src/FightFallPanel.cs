@@ -225,7 +225,7 @@ public sealed class FightFallPanel : NGUIExtraWidget
 		}
 
 		// The pet panel needs setup before it is used.
-		Util.nguiExtraMan.showWidgetWithLoading("UI/panel_pet2", "panel_pet2", w => (w as PetPanel2).setup());
+		Util.nguiExtraMan.showWidgetWithLoading("UI/panel_pet2", "panel_pet2", w => (w as PetPanel2).setup(3));
 	}
 
 	private void onBtnSynthesisClicked(NGUIExtraControl sender)
@@ -239,7 +239,7 @@ public sealed class FightFallPanel : NGUIExtraWidget
 		Util.nguiExtraMan.showWidgetWithLoading("UI/panel_smithy2", "panel_smithy2", w =>
 		{
 			SmithyPanel2 panel = w as SmithyPanel2;
-			panel.setup();
+			panel.setup(3);
 			panel.displayTipGetBtn = false;
 			// Tip-get buttons are turned off on the panel and both synthesis sub parts before the
 			// sub panel's setup runs, so setup sees the flags.

@@ -488,6 +488,14 @@ public sealed class FightScene2 : SceneBase, IScene {
 	//--------------------------------------------------
 	// Network
 	//--------------------------------------------------
+	internal static void registerNetworkMessage() {
+		u.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FIGHT_BEGIN_NTF2, onFightBeginNotify2, ThriftSerializerPool.getInstance().getSerializer<FightBeginNotify2>().deserialize);
+	}
+
+	internal static void unregisterNetworkMessage() {
+		u.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FIGHT_BEGIN_NTF2, onFightBeginNotify2, ThriftSerializerPool.getInstance().getSerializer<FightBeginNotify2>().deserialize, true);
+	}
+
 	/// <summary>
 	/// The server begins a fight: the fight scene is pushed over the current scene with the notify
 	/// as its user data; the result panels pop it. A notify that comes during a fight is ignored by

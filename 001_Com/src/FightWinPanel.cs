@@ -180,6 +180,32 @@ public sealed class FightWinPanel : NGUIExtraWidget
 	/*
 	** Private static Methods
 	*/
+	protected override void initialize()
+	{
+		base.initialize();
+		registerNetworkMessage();
+	}
+
+	protected override void terminate()
+	{
+		unregisterNetworkMessage();
+		base.terminate();
+	}
+
+	private void registerNetworkMessage()
+	{
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.CHALLENGE_EXPLOIT_NTF, this.onChallengeExploitNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<ChallengeExploitNotify>().deserialize);
+	}
+
+	private void unregisterNetworkMessage()
+	{
+		if (Util.gameMan == null || Util.gameMan.msgMan == null)
+		{
+			return;
+		}
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.CHALLENGE_EXPLOIT_NTF, this.onChallengeExploitNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<ChallengeExploitNotify>().deserialize, true);
+	}
+
 	internal bool onChallengeExploitNotify(byte majorId, int minorId, object msg)
 	{
 		ChallengeExploitNotify notify = msg as ChallengeExploitNotify;

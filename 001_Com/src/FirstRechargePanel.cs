@@ -215,6 +215,32 @@ public sealed class FirstRechargePanel : NGUIExtraWidget
 	/*
 	** Message Handler Methods
 	*/
+	protected override void initialize()
+	{
+		base.initialize();
+		registerNetworkMessage();
+	}
+
+	protected override void terminate()
+	{
+		unregisterNetworkMessage();
+		base.terminate();
+	}
+
+	private void registerNetworkMessage()
+	{
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_ACHIEVEMENT_GET_REWARD_RES, this.onQuestAchievementGetRewardResponse, ThriftSerializerPool.getInstance().getSerializer<QuestAchievementGetRewardResponse>().deserialize);
+	}
+
+	private void unregisterNetworkMessage()
+	{
+		if (Util.gameMan == null || Util.gameMan.msgMan == null)
+		{
+			return;
+		}
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_ACHIEVEMENT_GET_REWARD_RES, this.onQuestAchievementGetRewardResponse, ThriftSerializerPool.getInstance().getSerializer<QuestAchievementGetRewardResponse>().deserialize, true);
+	}
+
 	private bool onQuestAchievementGetRewardResponse(byte majorId, int minorId, object msg)
 	{
 		QuestAchievementGetRewardResponse response = msg as QuestAchievementGetRewardResponse;

@@ -1013,6 +1013,37 @@ public sealed class FormationPanel : NGUIExtraWidget, IDynamicLoadMessage {
 		Util.gameMan.msgMan.send((byte)ffslr.MajorId, (int)ffslr.MinorId, ffslr, ThriftSerializerPool.getInstance().getSerializer<FightFormationSetLeaderRequest>(null));
 	}
 
+	protected override void initialize() {
+		base.initialize();
+		registerNetworkMessage();
+	}
+
+	protected override void terminate() {
+		unregisterNetworkMessage();
+		base.terminate();
+	}
+
+	private void registerNetworkMessage() {
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_NTF, this.onInventoryNotify, ThriftSerializerPool.getInstance().getSerializer<InventoryNotify>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FIGHT_FORMATION_NTF, this.onFightFormationNotify, ThriftSerializerPool.getInstance().getSerializer<FightFormationNotify>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FIGHT_CHANGE_FORMATION_RES, this.onFightChangeFormationResponse, ThriftSerializerPool.getInstance().getSerializer<FightChangeFormationResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FIGHT_FORMATION_SET_LEADER_RES, this.onFightFormationSetLeader, ThriftSerializerPool.getInstance().getSerializer<FightFormationSetLeaderResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FIGHT_CHANGE_FORMATION_RES2, this.onFightChangeFormationResponse2, ThriftSerializerPool.getInstance().getSerializer<FightChangeFormationResponse2>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FIGHT_FORMATION_NTF2, this.onFightFormationNotify2, ThriftSerializerPool.getInstance().getSerializer<FightFormationNotify2>().deserialize);
+	}
+
+	private void unregisterNetworkMessage() {
+		if (Util.gameMan == null || Util.gameMan.msgMan == null) {
+			return;
+		}
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_NTF, this.onInventoryNotify, ThriftSerializerPool.getInstance().getSerializer<InventoryNotify>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FIGHT_FORMATION_NTF, this.onFightFormationNotify, ThriftSerializerPool.getInstance().getSerializer<FightFormationNotify>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FIGHT_CHANGE_FORMATION_RES, this.onFightChangeFormationResponse, ThriftSerializerPool.getInstance().getSerializer<FightChangeFormationResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FIGHT_FORMATION_SET_LEADER_RES, this.onFightFormationSetLeader, ThriftSerializerPool.getInstance().getSerializer<FightFormationSetLeaderResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FIGHT_CHANGE_FORMATION_RES2, this.onFightChangeFormationResponse2, ThriftSerializerPool.getInstance().getSerializer<FightChangeFormationResponse2>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FIGHT_FORMATION_NTF2, this.onFightFormationNotify2, ThriftSerializerPool.getInstance().getSerializer<FightFormationNotify2>().deserialize, true);
+	}
+
 	internal bool onInventoryNotify(byte majorId, int minorId, object msg) {
 		var ufa = msg as InventoryNotify;
 		if(ufa != null && ufa.Inventories != null && ufa.Inventories.Count > 0) {

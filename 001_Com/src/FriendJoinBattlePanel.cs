@@ -1023,6 +1023,34 @@ public sealed class FriendJoinBattlePanel : NGUIExtraWidget
         }
     }
 
+    protected override void initialize()
+    {
+        base.initialize();
+        registerNetworkMessage();
+    }
+
+    protected override void terminate()
+    {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage()
+    {
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.CHALLENGE_TEAM_RES, this.onChallengeTeamResponse, ThriftSerializerPool.getInstance().getSerializer<ChallengeTeamResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FIGHT_GET_FRIEND_HELP_RES, this.onFightGetFriendHelpResponse, ThriftSerializerPool.getInstance().getSerializer<FightGetFriendHelpResponse>().deserialize);
+    }
+
+    private void unregisterNetworkMessage()
+    {
+        if (Util.gameMan == null || Util.gameMan.msgMan == null)
+        {
+            return;
+        }
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.CHALLENGE_TEAM_RES, this.onChallengeTeamResponse, ThriftSerializerPool.getInstance().getSerializer<ChallengeTeamResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FIGHT_GET_FRIEND_HELP_RES, this.onFightGetFriendHelpResponse, ThriftSerializerPool.getInstance().getSerializer<FightGetFriendHelpResponse>().deserialize, true);
+    }
+
     /// <summary>
     /// On success, parent is cleared before the widget is destroyed, so closing() does not show the
     /// parent again while the battle starts.

@@ -92,6 +92,7 @@ public sealed class FriendPanel : NGUIExtraWidget
     protected override void initialize()
     {
         base.initialize();
+        registerNetworkMessage();
 
         // Fields assigned in the inspector take precedence; a child lookup by name runs only when
         // a field is unset.
@@ -552,6 +553,34 @@ public sealed class FriendPanel : NGUIExtraWidget
     private void onBtnRefreshSuggestClicked(NGUIExtraControl sender)
     {
         this.sendFriendSuggestionInfoRequest();
+    }
+
+    protected override void terminate()
+    {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage()
+    {
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FRIEND_OPERATION_RES, this.onFriendOperationResponse, ThriftSerializerPool.getInstance().getSerializer<FriendOperationResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FRIEND_INFO_RES, this.onFriendInfoResponse, ThriftSerializerPool.getInstance().getSerializer<FriendInfoResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FRIEND_NTF, this.onFriendNotify, ThriftSerializerPool.getInstance().getSerializer<FriendNotify>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FRIEND_SUGGESTION_NTF, this.onFriendSuggestionNotify, ThriftSerializerPool.getInstance().getSerializer<FriendSuggestionNotify>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize);
+    }
+
+    private void unregisterNetworkMessage()
+    {
+        if (Util.gameMan == null || Util.gameMan.msgMan == null)
+        {
+            return;
+        }
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FRIEND_OPERATION_RES, this.onFriendOperationResponse, ThriftSerializerPool.getInstance().getSerializer<FriendOperationResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FRIEND_INFO_RES, this.onFriendInfoResponse, ThriftSerializerPool.getInstance().getSerializer<FriendInfoResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FRIEND_NTF, this.onFriendNotify, ThriftSerializerPool.getInstance().getSerializer<FriendNotify>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FRIEND_SUGGESTION_NTF, this.onFriendSuggestionNotify, ThriftSerializerPool.getInstance().getSerializer<FriendSuggestionNotify>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize, true);
     }
 
     private bool onFriendOperationResponse(byte majorId, int minorId, object msg)

@@ -43,9 +43,9 @@ public class FriendQuickFormation : FriendQuickFormationBase {
                 setSlotTargetType(selfAvatarTrs[i].parent, (int)Util.gameMan.hero.clazz);
             }
             else {
-                setSlotSpr(i, false);
+                setSlotSpr(i, false, 0, 0, true);
                 setSlotColor(i, true);
-				setSlotAvatar(i, false);
+				setSlotAvatar(i, false, 0, 0, true);
                 setSlotTargetType(selfAvatarTrs[i].parent, -1, true);
             }
         }

@@ -122,7 +122,7 @@ public abstract class FriendQuickFormationBase : NGUIExtraWidget
 
 
 	//设置格子的角色模型的方法
-	protected void setSlotAvatar(int inx,bool isHero,int clazz,int invCode,bool isEmptySlot)
+	protected void setSlotAvatar(int inx,bool isHero,int clazz,int invCode,bool isEmptySlot = false)
 	{
 
 		//先清除，再添加
@@ -168,7 +168,7 @@ public abstract class FriendQuickFormationBase : NGUIExtraWidget
 	}
 	
 	//设置格子的角色表情的方法
-	protected void setSlotSpr(int inx,bool isHero,int clazz,int invCode,bool isEmptySlot)
+	protected void setSlotSpr(int inx,bool isHero,int clazz,int invCode,bool isEmptySlot = false)
 	{
 		if(isEmptySlot)
 		{
@@ -191,7 +191,7 @@ public abstract class FriendQuickFormationBase : NGUIExtraWidget
 	}
 	
 	//设置格子角色的图片设置方法当前版本是放在士兵图片框内的小图标（用于区分士兵属性）
-	protected void setSlotTargetType(UnityEngine.Transform tfm,int clazz,bool isEmptySlot)
+	protected void setSlotTargetType(UnityEngine.Transform tfm,int clazz,bool isEmptySlot = false)
 	{
 		Transform sprType = tfm.ToEnumerableT().FirstOrDefault(m => m.name == "spr_type");
 		if (sprType != null)
@@ -401,7 +401,7 @@ public abstract class FriendQuickFormationBase : NGUIExtraWidget
 		for(int i=0; i<selfSlotBtnArr.Length; i++)
 		{
 			var slot = selfSlotBtnArr[i].UserData as Com.BradeRio.MoeOfLegends.GameServer.Protocol.FightFormationSlot;
-			var typeSpr = this.getChildControl<UISprite>("spr_type", selfSlotBtnArr[i].transform);
+			var typeSpr = this.getChildControl<UISprite>("spr_type", 0, selfSlotBtnArr[i].transform);
 			typeSpr.cachedGameObject.SetActive(false);
 			if(slot.UnitId == null)
 			{
@@ -445,8 +445,8 @@ public abstract class FriendQuickFormationBase : NGUIExtraWidget
 
 		for(int i=0; i<enemySlotBtnArr.Length; i++)
 		{
-			var tween = this.getChildControl<UITweener>("spr_background", enemySlotBtnArr[i].CachedTr);
-			var spr = this.getChildControl<UISprite>("spr_type", enemySlotBtnArr[i].CachedTr);
+			var tween = this.getChildControl<UITweener>("spr_background", 0, enemySlotBtnArr[i].CachedTr);
+			var spr = this.getChildControl<UISprite>("spr_type", 0, enemySlotBtnArr[i].CachedTr);
 
 			// An id of 0 marks an empty enemy slot; -1 is still stored so saveEnemyClazz stays
 			// aligned with the slot index.
@@ -460,7 +460,7 @@ public abstract class FriendQuickFormationBase : NGUIExtraWidget
 			else
 			{
 				tween.Play(true);
-				var avatarTrs = this.getChildControl<UnityEngine.Transform>("avatar", enemySlotBtnArr[i].CachedTr);
+				var avatarTrs = this.getChildControl<UnityEngine.Transform>("avatar", 0, enemySlotBtnArr[i].CachedTr);
 				((UnityEngine.Component)enemySlotBtnArr[i]).gameObject.SetActive(true);
 				((UnityEngine.Component)avatarTrs).gameObject.SetActive(true);
 				MobHeroConf.Info mobHeroInfo = MoeOfLegends.Util.confMan.mobHeroConf.getInfoById(enemyArr[i]);
@@ -658,6 +658,34 @@ public abstract class FriendQuickFormationBase : NGUIExtraWidget
 				UnityEngine.Debug.LogError(string.Format("The asset \"{0}\" from \"{1}\" is null.", objectName, url));
 			}
 		}
+	}
+
+	protected override void initialize()
+	{
+		base.initialize();
+		registerNetworkMessage();
+	}
+
+	protected override void terminate()
+	{
+		unregisterNetworkMessage();
+		base.terminate();
+	}
+
+	private void registerNetworkMessage()
+	{
+		MoeOfLegends.Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FIGHT_FORMATION_NTF, this.onFightFormationNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<Com.BradeRio.MoeOfLegends.GameServer.Protocol.FightFormationNotify>().deserialize);
+		MoeOfLegends.Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FIGHT_CHANGE_FORMATION_RES2, this.onFightChangeFormationResponse2, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<Com.BradeRio.MoeOfLegends.GameServer.Protocol.FightChangeFormationResponse2>().deserialize);
+	}
+
+	private void unregisterNetworkMessage()
+	{
+		if (MoeOfLegends.Util.gameMan == null || MoeOfLegends.Util.gameMan.msgMan == null)
+		{
+			return;
+		}
+		MoeOfLegends.Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FIGHT_FORMATION_NTF, this.onFightFormationNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<Com.BradeRio.MoeOfLegends.GameServer.Protocol.FightFormationNotify>().deserialize, true);
+		MoeOfLegends.Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FIGHT_CHANGE_FORMATION_RES2, this.onFightChangeFormationResponse2, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<Com.BradeRio.MoeOfLegends.GameServer.Protocol.FightChangeFormationResponse2>().deserialize, true);
 	}
 
 	/// <summary>

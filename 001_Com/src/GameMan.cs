@@ -385,6 +385,10 @@ public sealed class GameMan : MonoBehaviour
     }
 
     internal void OnDestroy() {
+        // The dispatcher may have gone first when the scene closes; its handler table goes with it.
+        if (msgMan != null) {
+            toggleNetworkMessages(false);
+        }
         if (Util.gameMan == this) {
             Util.gameMan = null;
         }
@@ -422,6 +426,31 @@ public sealed class GameMan : MonoBehaviour
             toggleMessage(isRegister, (byte)org.valvolix.roc.protocol.protobuf.MajorId.MAJOR_ID_ROC, (int)org.valvolix.roc.protocol.protobuf.RocMinorId.MINOR_ID_ROC_LOGIN_RES, onLoginResponse,
                 ProtobufSerializerPool.getInstance().getSerializer<org.valvolix.roc.protocol.protobuf.LoginResponse>().deserialize);
             break;
+        }
+        // The managers' game messages. The storage goes first: the other handlers of an inventory
+        // notify read the storage it has updated.
+        if (isRegister) {
+            storage.registerNetworkMessage();
+            tokens.registerNetworkMessage();
+            player.registerNetworkMessage();
+            hero.registerNetworkMessage();
+            quest.registerNetworkMessage();
+            friend.registerNetworkMessage();
+            guide.registerNetworkMessage();
+            leaderboard.registerNetworkMessage();
+            cooldowns.registerNetworkMessage();
+            FightScene2.registerNetworkMessage();
+        } else {
+            storage.unregisterNetworkMessage();
+            tokens.unregisterNetworkMessage();
+            player.unregisterNetworkMessage();
+            hero.unregisterNetworkMessage();
+            quest.unregisterNetworkMessage();
+            friend.unregisterNetworkMessage();
+            guide.unregisterNetworkMessage();
+            leaderboard.unregisterNetworkMessage();
+            cooldowns.unregisterNetworkMessage();
+            FightScene2.unregisterNetworkMessage();
         }
     }
 

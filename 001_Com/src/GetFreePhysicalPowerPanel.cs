@@ -138,6 +138,27 @@ public sealed class GetFreePhysicalPowerPanel : NGUIExtraWidget
 		}
 	}
 
+	protected override void initialize() {
+		base.initialize();
+		registerNetworkMessage();
+	}
+
+	protected override void terminate() {
+		unregisterNetworkMessage();
+		base.terminate();
+	}
+
+	private void registerNetworkMessage() {
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_GET_PHYSICAL_POWER_RES, this.onGetPhysicalPowerResponse, ThriftSerializerPool.getInstance().getSerializer<TokenGetPhysicalPowerResponse>().deserialize);
+	}
+
+	private void unregisterNetworkMessage() {
+		if (Util.gameMan == null || Util.gameMan.msgMan == null) {
+			return;
+		}
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_GET_PHYSICAL_POWER_RES, this.onGetPhysicalPowerResponse, ThriftSerializerPool.getInstance().getSerializer<TokenGetPhysicalPowerResponse>().deserialize, true);
+	}
+
 	private bool onGetPhysicalPowerResponse(byte majorId, int minorId, object msg) {
 		TokenGetPhysicalPowerResponse response = msg as TokenGetPhysicalPowerResponse;
 		if (response != null) {

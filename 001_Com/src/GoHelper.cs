@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
 /// Starts GoKit tweens on behalf of an owner (a widget, or any object such as a BubbleEffect) and

@@ -16,7 +16,7 @@ public class HovSliderFerry
     /// <summary>
     /// How far (in local x) a node travels when it slides out or in.
     /// </summary>
-    public const float SLIDE_DISTANCE = 1000f;
+    private const float SLIDE_DISTANCE = 1000f;
 
     private enum Phase
     {

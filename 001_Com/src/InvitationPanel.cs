@@ -119,6 +119,7 @@ public sealed class InvitationPanel : NGUIExtraSubWidget
     {
         // Base initialisation runs first, before the children are looked up below.
         base.initialize();
+        registerNetworkMessage();
 
         if (shareCodeLab == null) shareCodeLab = transform.FindAllChild<UILabel>("lab_left_bottom_code_value");
         if (scrollView == null) scrollView = transform.FindAllChild<UIScrollView>("reward_scroll_view");
@@ -308,6 +309,32 @@ public sealed class InvitationPanel : NGUIExtraSubWidget
         Util.nguiExtraMan.uiNotice.showNotice(msg, Color.clear, Color.clear);
     }
 
+
+    protected override void terminate()
+    {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage()
+    {
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_INVITATION_REMOVE_RES, this.onPlayerInvitationRemoveResponse, ThriftSerializerPool.getInstance().getSerializer<PlayerInvitationRemoveResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_INVITATION_INFO_RES, this.onPlayerInvitationInfoResponse, ThriftSerializerPool.getInstance().getSerializer<PlayerInvitationInfoResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_INVITATION_GET_REWARD_RES, this.onPlayerInvitationGetRewardResponse, ThriftSerializerPool.getInstance().getSerializer<PlayerInvitationGetRewardResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_INVITATION_BIND_RES, this.onPlayerInvitationBindResponse, ThriftSerializerPool.getInstance().getSerializer<PlayerInvitationBindResponse>().deserialize);
+    }
+
+    private void unregisterNetworkMessage()
+    {
+        if (Util.gameMan == null || Util.gameMan.msgMan == null)
+        {
+            return;
+        }
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_INVITATION_REMOVE_RES, this.onPlayerInvitationRemoveResponse, ThriftSerializerPool.getInstance().getSerializer<PlayerInvitationRemoveResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_INVITATION_INFO_RES, this.onPlayerInvitationInfoResponse, ThriftSerializerPool.getInstance().getSerializer<PlayerInvitationInfoResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_INVITATION_GET_REWARD_RES, this.onPlayerInvitationGetRewardResponse, ThriftSerializerPool.getInstance().getSerializer<PlayerInvitationGetRewardResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_INVITATION_BIND_RES, this.onPlayerInvitationBindResponse, ThriftSerializerPool.getInstance().getSerializer<PlayerInvitationBindResponse>().deserialize, true);
+    }
 
     /// <summary>
     /// 删除好友返回

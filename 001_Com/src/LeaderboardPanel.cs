@@ -1659,6 +1659,32 @@ public sealed class LeaderboardPanel : NGUIExtraWidget
 
     #region [net message process]
 
+    protected override void initialize()
+    {
+        base.initialize();
+        registerNetworkMessage();
+    }
+
+    protected override void terminate()
+    {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage()
+    {
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.ARENA_SINGLE_INFO_RES, this.onArenaSingleInfoResponse, ThriftSerializerPool.getInstance().getSerializer<ArenaSingleInfoResponse>().deserialize);
+    }
+
+    private void unregisterNetworkMessage()
+    {
+        if (Util.gameMan == null || Util.gameMan.msgMan == null)
+        {
+            return;
+        }
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.ARENA_SINGLE_INFO_RES, this.onArenaSingleInfoResponse, ThriftSerializerPool.getInstance().getSerializer<ArenaSingleInfoResponse>().deserialize, true);
+    }
+
     internal bool onArenaSingleInfoResponse(byte majorId, int minorId, object msg)
     {
         ArenaSingleInfoResponse arenaInfo = msg as ArenaSingleInfoResponse;

@@ -191,6 +191,27 @@ public class LeaderboardPanel2 : NGUIExtraWidget {
 
 	#region for net
 
+	protected override void initialize() {
+		base.initialize();
+		registerNetworkMessage();
+	}
+
+	protected override void terminate() {
+		unregisterNetworkMessage();
+		base.terminate();
+	}
+
+	private void registerNetworkMessage() {
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.ARENA_SINGLE_INFO_RES, this.onResponseArenaSingleInfo, ThriftSerializerPool.getInstance().getSerializer<ArenaSingleInfoResponse>().deserialize);
+	}
+
+	private void unregisterNetworkMessage() {
+		if (Util.gameMan == null || Util.gameMan.msgMan == null) {
+			return;
+		}
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.ARENA_SINGLE_INFO_RES, this.onResponseArenaSingleInfo, ThriftSerializerPool.getInstance().getSerializer<ArenaSingleInfoResponse>().deserialize, true);
+	}
+
 	private bool onResponseArenaSingleInfo(byte majorId, int minorId, object msg) {
 		
 		ArenaSingleInfoResponse response = msg as ArenaSingleInfoResponse;

@@ -120,6 +120,29 @@ public sealed class LoggingInPanel : NGUIExtraWidget {
 		Application.OpenURL("https://play.google.com/store/apps/details?id=YOUR_APP_ID");
 	}
 	
+	protected override void initialize() {
+		base.initialize();
+		registerNetworkMessage();
+	}
+
+	protected override void terminate() {
+		unregisterNetworkMessage();
+		base.terminate();
+	}
+
+	private void registerNetworkMessage() {
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_GET_ROLE_LIST_RES, this.onPlayerGetRoleListResponse, ThriftSerializerPool.getInstance().getSerializer<PlayerGetRoleListResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_ENTER_GAME_RES, this.onPlayerEnterGameResponse, ThriftSerializerPool.getInstance().getSerializer<PlayerEnterGameResponse>().deserialize);
+	}
+
+	private void unregisterNetworkMessage() {
+		if (Util.gameMan == null || Util.gameMan.msgMan == null) {
+			return;
+		}
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_GET_ROLE_LIST_RES, this.onPlayerGetRoleListResponse, ThriftSerializerPool.getInstance().getSerializer<PlayerGetRoleListResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_ENTER_GAME_RES, this.onPlayerEnterGameResponse, ThriftSerializerPool.getInstance().getSerializer<PlayerEnterGameResponse>().deserialize, true);
+	}
+
 	/// <summary>
 	/// Returns false on role list errors and true otherwise, including when the message is not a
 	/// role list response.

@@ -493,6 +493,32 @@ public sealed class LotteryHeroActivityPanel : NGUIExtraWidget
         return true;
     }
     // ----------------------------------------------------------------------------
+    protected override void initialize()
+    {
+        base.initialize();
+        registerNetworkMessage();
+    }
+
+    protected override void terminate()
+    {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage()
+    {
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PET_DRAW_RES, this.onLotteryPetResponse, ThriftSerializerPool.getInstance().getSerializer<PetDrawResponse>().deserialize);
+    }
+
+    private void unregisterNetworkMessage()
+    {
+        if (Util.gameMan == null || Util.gameMan.msgMan == null)
+        {
+            return;
+        }
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PET_DRAW_RES, this.onLotteryPetResponse, ThriftSerializerPool.getInstance().getSerializer<PetDrawResponse>().deserialize, true);
+    }
+
     /// <summary>
     /// 赏金猎人开启请求
     /// </summary>

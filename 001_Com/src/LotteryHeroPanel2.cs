@@ -345,6 +345,34 @@ public sealed class LotteryHeroPanel2 : NGUIExtraWidget
         MoeOfLegends.Util.gameMan.setDoing(GameMan.DoingThing.PET_LOTTERY, 5f);
     }
 
+    protected override void initialize()
+    {
+        base.initialize();
+        registerNetworkMessage();
+    }
+
+    protected override void terminate()
+    {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage()
+    {
+        MoeOfLegends.Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PET_DRAW_RES, this.onLotteryPetResponse, ThriftSerializerPool.getInstance().getSerializer<PetDrawResponse>().deserialize);
+        MoeOfLegends.Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize);
+    }
+
+    private void unregisterNetworkMessage()
+    {
+        if (MoeOfLegends.Util.gameMan == null || MoeOfLegends.Util.gameMan.msgMan == null)
+        {
+            return;
+        }
+        MoeOfLegends.Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PET_DRAW_RES, this.onLotteryPetResponse, ThriftSerializerPool.getInstance().getSerializer<PetDrawResponse>().deserialize, true);
+        MoeOfLegends.Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize, true);
+    }
+
     private bool onLotteryPetResponse(byte majorId, int minorId, object msg)
     {
         PetDrawResponse response = msg as PetDrawResponse;

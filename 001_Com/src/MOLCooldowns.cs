@@ -104,6 +104,14 @@ public class MOLCooldowns : MonoBehaviour {
 		}
 	}
 
+	internal void registerNetworkMessage() {
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.COOLDOWN_NTF, this.onCooldownNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<CooldownNotify>().deserialize);
+	}
+
+	internal void unregisterNetworkMessage() {
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.COOLDOWN_NTF, this.onCooldownNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<CooldownNotify>().deserialize, true);
+	}
+
 	internal bool onCooldownNotify(byte majorId, int minorId, object msg) {
 		CooldownNotify msgObj = msg as CooldownNotify;
 		if (msgObj != null && msgObj.Cooldowns != null) {

@@ -2,13 +2,11 @@ using UnityEngine;
 
 /// <summary>
 /// Marks one environment (its lights and effects) of a scene's environment prefab; a prefab may
-/// carry several, one per variant. apply makes this one the scene's environment: it is shown,
-/// the other environments under the same parent are hidden, and it becomes MOLEnvInfo.current.
+/// carry several, one per variant. apply makes this one the scene's environment: it is shown and
+/// the other environments under the same parent are hidden.
 /// </summary>
 public class MOLEnvInfo : MonoBehaviour
 {
-	public static MOLEnvInfo current { get; private set; }
-
 	public void apply()
 	{
 		Transform parent = transform.parent;
@@ -24,6 +22,5 @@ public class MOLEnvInfo : MonoBehaviour
 			}
 		}
 		gameObject.SetActive(true);
-		current = this;
 	}
 }

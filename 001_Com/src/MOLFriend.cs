@@ -141,6 +141,22 @@ public class MOLFriend : MonoBehaviour {
 		}
 	}
 
+	internal void registerNetworkMessage() {
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_INVITATION_INFO_RES, this.onPlayerInvitationInfoResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<PlayerInvitationInfoResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FRIEND_NTF, this.onFriendNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<FriendNotify>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FRIEND_OPERATION_RES, this.onFriendOperationResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<FriendOperationResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FRIEND_SEND_PHYSICAL_POWER_RES, this.onFriendSendPhysicalPowerResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<FriendSendPhysicalPowerResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FRIEND_DRAW_PHYSICAL_POWER_RES, this.onFriendDrawPhysicalPowerResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<FriendDrawPhysicalPowerResponse>().deserialize);
+	}
+
+	internal void unregisterNetworkMessage() {
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_INVITATION_INFO_RES, this.onPlayerInvitationInfoResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<PlayerInvitationInfoResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FRIEND_NTF, this.onFriendNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<FriendNotify>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FRIEND_OPERATION_RES, this.onFriendOperationResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<FriendOperationResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FRIEND_SEND_PHYSICAL_POWER_RES, this.onFriendSendPhysicalPowerResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<FriendSendPhysicalPowerResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FRIEND_DRAW_PHYSICAL_POWER_RES, this.onFriendDrawPhysicalPowerResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<FriendDrawPhysicalPowerResponse>().deserialize, true);
+	}
+
 	private bool onPlayerInvitationInfoResponse(byte majorId, int minorId, object msg) {
 		PlayerInvitationInfoResponse rsp = msg as PlayerInvitationInfoResponse;
 		// The flag is reset on every reply, so it reflects only the latest invitation info.

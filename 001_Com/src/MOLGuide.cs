@@ -443,6 +443,26 @@ public partial class MOLGuide : MonoBehaviour {
 #endregion
 
 #region Network Callbacks
+	internal void registerNetworkMessage() {
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_ENTER_GAME_RES, this.onPlayerEnterGameResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<PlayerEnterGameResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.HERO_INFO_NTF, this.onHeroInfoNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<HeroInfoNotify>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_GET_REWARD_RES, this.onQuestGetRewardResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<QuestGetRewardResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TREASURE_CARDS_LOOT_RES, this.onTreasureCardsLootResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<TreasureCardsLootResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FIGHT_CHANGE_FORMATION_RES2, this.onFightChangeFormationResponse2, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<FightChangeFormationResponse2>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_MOVE_RES, this.onInventoryMoveResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventoryMoveResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_STRENGTHEN_RES, this.onInventoryStrengthenResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventoryStrengthenResponse>().deserialize);
+	}
+
+	internal void unregisterNetworkMessage() {
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_ENTER_GAME_RES, this.onPlayerEnterGameResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<PlayerEnterGameResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.HERO_INFO_NTF, this.onHeroInfoNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<HeroInfoNotify>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_GET_REWARD_RES, this.onQuestGetRewardResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<QuestGetRewardResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TREASURE_CARDS_LOOT_RES, this.onTreasureCardsLootResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<TreasureCardsLootResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FIGHT_CHANGE_FORMATION_RES2, this.onFightChangeFormationResponse2, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<FightChangeFormationResponse2>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_MOVE_RES, this.onInventoryMoveResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventoryMoveResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_STRENGTHEN_RES, this.onInventoryStrengthenResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventoryStrengthenResponse>().deserialize, true);
+	}
+
 	bool onPlayerEnterGameResponse(byte majorId, int minorId, object msg) {
 		PlayerEnterGameResponse playerEnterGameResponse = msg as PlayerEnterGameResponse;
 		if (playerEnterGameResponse != null) {

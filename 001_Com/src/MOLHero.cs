@@ -575,6 +575,20 @@ public sealed class MOLHero : MonoBehaviour {
         }
     }
 
+    internal void registerNetworkMessage() {
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.HERO_NTF, this.onHeroNotify, ThriftSerializerPool.getInstance().getSerializer<HeroNotify>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.HERO_INFO_NTF, this.onHeroInfoNotify, ThriftSerializerPool.getInstance().getSerializer<HeroInfoNotify>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.HERO_BUFF_NTF, this.onHeroBuffNotify, ThriftSerializerPool.getInstance().getSerializer<HeroBuffNotify>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.WORLD_BOSS_ADD_BUFF_RES, this.onWorldBossAddBuffResponse, ThriftSerializerPool.getInstance().getSerializer<WorldBossAddBuffResponse>().deserialize);
+    }
+
+    internal void unregisterNetworkMessage() {
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.HERO_NTF, this.onHeroNotify, ThriftSerializerPool.getInstance().getSerializer<HeroNotify>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.HERO_INFO_NTF, this.onHeroInfoNotify, ThriftSerializerPool.getInstance().getSerializer<HeroInfoNotify>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.HERO_BUFF_NTF, this.onHeroBuffNotify, ThriftSerializerPool.getInstance().getSerializer<HeroBuffNotify>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.WORLD_BOSS_ADD_BUFF_RES, this.onWorldBossAddBuffResponse, ThriftSerializerPool.getInstance().getSerializer<WorldBossAddBuffResponse>().deserialize, true);
+    }
+
     internal bool onHeroNotify(Byte majorId, int minorId, object msg) {
         HeroNotify msgRec = msg as HeroNotify;
         if (msgRec != null) {

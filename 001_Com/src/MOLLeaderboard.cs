@@ -157,6 +157,19 @@ public class MOLLeaderboard : UnityEngine.MonoBehaviour
             MoeOfLegends.Util.gameMan.msgMan.send<LeaderboardRequest>((byte)msg.MajorId, (int)msg.MinorId, msg, ThriftSerializerPool.getInstance().getSerializer<LeaderboardRequest>(null));
         }
     }
+
+    internal void registerNetworkMessage()
+    {
+        MoeOfLegends.Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.LEADERBOARD_RES, this.onLeaderboardResponse, ThriftSerializerPool.getInstance().getSerializer<LeaderboardResponse>().deserialize);
+        MoeOfLegends.Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.ARENA_SINGLE_INFO_RES, this.onArenaSingleInfoResponse, ThriftSerializerPool.getInstance().getSerializer<ArenaSingleInfoResponse>().deserialize);
+    }
+
+    internal void unregisterNetworkMessage()
+    {
+        MoeOfLegends.Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.LEADERBOARD_RES, this.onLeaderboardResponse, ThriftSerializerPool.getInstance().getSerializer<LeaderboardResponse>().deserialize, true);
+        MoeOfLegends.Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.ARENA_SINGLE_INFO_RES, this.onArenaSingleInfoResponse, ThriftSerializerPool.getInstance().getSerializer<ArenaSingleInfoResponse>().deserialize, true);
+    }
+
     /// <summary>
     /// Stores the board with a fresh expiry, then hands the same list to every waiting callback and
     /// removes the queue so the next request sends again.

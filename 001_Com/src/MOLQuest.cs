@@ -483,6 +483,42 @@ public class MOLQuest : MonoBehaviour
     {
     }
 
+    internal void registerNetworkMessage()
+    {
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_ENTER_GAME_RES, this.onPlayerEnterGameResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<PlayerEnterGameResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_NTF, this.onQuestNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<QuestNotify>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_ACHIEVEMENT_NTF, this.onQuestAchievementNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<QuestAchievementNotify>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.ACTIVITY_INFO_RES, this.onActivityInfoResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<ActivityInfoResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.ACTIVITY_NTF, this.onActivityConditionNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<ActivityConditionNotify>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.HERO_INFO_NTF, this.onHeroInfoNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<HeroInfoNotify>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.HERO_NTF, this.onHeroNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<HeroNotify>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_NTF, this.onInventoryNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventoryNotify>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_WANTED_INFO_RES, this.onQuestWantedInfoResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<QuestWantedInfoResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_WANTED_ACCEPT_RES, this.onQuestWantedAcceptResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<QuestWantedAcceptResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_WANTED_ABANDON_RES, this.onQuestWantedAbandonResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<QuestWantedAbandonResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_GET_REWARD_RES, this.onQuestGetRewardResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<QuestGetRewardResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_ACHIEVEMENT_GET_REWARD_RES, this.onQuestAchievementGetRewardResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<QuestAchievementGetRewardResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.ACTIVITY_GET_REWARD_RES, this.onActivityGetRewardResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<ActivityGetRewardResponse>().deserialize);
+    }
+
+    internal void unregisterNetworkMessage()
+    {
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_ENTER_GAME_RES, this.onPlayerEnterGameResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<PlayerEnterGameResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_NTF, this.onQuestNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<QuestNotify>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_ACHIEVEMENT_NTF, this.onQuestAchievementNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<QuestAchievementNotify>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.ACTIVITY_INFO_RES, this.onActivityInfoResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<ActivityInfoResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.ACTIVITY_NTF, this.onActivityConditionNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<ActivityConditionNotify>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.HERO_INFO_NTF, this.onHeroInfoNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<HeroInfoNotify>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.HERO_NTF, this.onHeroNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<HeroNotify>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_NTF, this.onInventoryNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventoryNotify>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_WANTED_INFO_RES, this.onQuestWantedInfoResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<QuestWantedInfoResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_WANTED_ACCEPT_RES, this.onQuestWantedAcceptResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<QuestWantedAcceptResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_WANTED_ABANDON_RES, this.onQuestWantedAbandonResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<QuestWantedAbandonResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_GET_REWARD_RES, this.onQuestGetRewardResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<QuestGetRewardResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_ACHIEVEMENT_GET_REWARD_RES, this.onQuestAchievementGetRewardResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<QuestAchievementGetRewardResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.ACTIVITY_GET_REWARD_RES, this.onActivityGetRewardResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<ActivityGetRewardResponse>().deserialize, true);
+    }
+
     internal bool onPlayerEnterGameResponse(
         System.Byte majorId,
         System.Int32 minorId,

@@ -436,6 +436,24 @@ public class MOLStorage {
     // Message handlers.
     // ------------------------------------------------------------------------------------------
 
+    internal void registerNetworkMessage() {
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_NTF, this.onInventoryNotify, ThriftSerializerPool.getInstance().getSerializer<InventoryNotify>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_CAPACITY_NTF, this.onInventoryCapacityNotify, ThriftSerializerPool.getInstance().getSerializer<InventoryCapacityNotify>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_MOVE_RES, this.onInventoryMoveResponse, ThriftSerializerPool.getInstance().getSerializer<InventoryMoveResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_SELL_RES, this.onInventorySellResponse, ThriftSerializerPool.getInstance().getSerializer<InventorySellResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_USE_RES, this.onInventoryUseResponse, ThriftSerializerPool.getInstance().getSerializer<InventoryUseResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_BUY_SLOT_CAPACITY_RES, this.onInventoryBuySlotCapacityResponse, ThriftSerializerPool.getInstance().getSerializer<InventoryBuySlotCapacityResponse>().deserialize);
+    }
+
+    internal void unregisterNetworkMessage() {
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_NTF, this.onInventoryNotify, ThriftSerializerPool.getInstance().getSerializer<InventoryNotify>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_CAPACITY_NTF, this.onInventoryCapacityNotify, ThriftSerializerPool.getInstance().getSerializer<InventoryCapacityNotify>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_MOVE_RES, this.onInventoryMoveResponse, ThriftSerializerPool.getInstance().getSerializer<InventoryMoveResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_SELL_RES, this.onInventorySellResponse, ThriftSerializerPool.getInstance().getSerializer<InventorySellResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_USE_RES, this.onInventoryUseResponse, ThriftSerializerPool.getInstance().getSerializer<InventoryUseResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_BUY_SLOT_CAPACITY_RES, this.onInventoryBuySlotCapacityResponse, ThriftSerializerPool.getInstance().getSerializer<InventoryBuySlotCapacityResponse>().deserialize, true);
+    }
+
     internal bool onInventoryNotify(byte majorId, int minorId, object msg) {
         InventoryNotify msgObj = msg as InventoryNotify;
         if (msgObj != null && msgObj.Inventories != null) {

@@ -767,6 +767,26 @@ public class MOLTokens : MonoBehaviour {
 		return null;
 	}
 
+	internal void registerNetworkMessage() {
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<Com.BradeRio.MoeOfLegends.GameServer.Protocol.TokenNotify>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_ALCHEMY_RES, this.onTokenAlchemyResponse, ThriftSerializerPool.getInstance().getSerializer<TokenAlchemyResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_MONTH_CARD_INFO_RES, this.onTokenMonthCardInfoResponse, ThriftSerializerPool.getInstance().getSerializer<TokenMonthCardInfoResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_MONTH_CARD_BUY_RES, this.onTokenMonthCardBuyResponse, ThriftSerializerPool.getInstance().getSerializer<TokenMonthCardBuyResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_MONTH_CARD_DRAW_RES, this.onTokenMonthCardDrawResponse, ThriftSerializerPool.getInstance().getSerializer<TokenMonthCardDrawResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_GET_PHYSICAL_POWER_RES, this.onTokenGetPhysicalPowerResponse, ThriftSerializerPool.getInstance().getSerializer<TokenGetPhysicalPowerResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_RECHARGE_RESULT_NTF, this.onTokenRechargeResultNotify, ThriftSerializerPool.getInstance().getSerializer<TokenRechargeResultNotify>().deserialize);
+	}
+
+	internal void unregisterNetworkMessage() {
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<Com.BradeRio.MoeOfLegends.GameServer.Protocol.TokenNotify>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_ALCHEMY_RES, this.onTokenAlchemyResponse, ThriftSerializerPool.getInstance().getSerializer<TokenAlchemyResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_MONTH_CARD_INFO_RES, this.onTokenMonthCardInfoResponse, ThriftSerializerPool.getInstance().getSerializer<TokenMonthCardInfoResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_MONTH_CARD_BUY_RES, this.onTokenMonthCardBuyResponse, ThriftSerializerPool.getInstance().getSerializer<TokenMonthCardBuyResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_MONTH_CARD_DRAW_RES, this.onTokenMonthCardDrawResponse, ThriftSerializerPool.getInstance().getSerializer<TokenMonthCardDrawResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_GET_PHYSICAL_POWER_RES, this.onTokenGetPhysicalPowerResponse, ThriftSerializerPool.getInstance().getSerializer<TokenGetPhysicalPowerResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_RECHARGE_RESULT_NTF, this.onTokenRechargeResultNotify, ThriftSerializerPool.getInstance().getSerializer<TokenRechargeResultNotify>().deserialize, true);
+	}
+
 	internal bool onTokenNotify(byte majorId, int minorId, object msg) {
 		Com.BradeRio.MoeOfLegends.GameServer.Protocol.TokenNotify msgObj = msg as Com.BradeRio.MoeOfLegends.GameServer.Protocol.TokenNotify;
 		if (msgObj != null && msgObj.Tokens != null && msgObj.Tokens.Count > 0) {

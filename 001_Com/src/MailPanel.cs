@@ -503,6 +503,38 @@ public sealed class MailPanel : NGUIExtraWidget
         }
     }
 
+    protected override void initialize()
+    {
+        base.initialize();
+        registerNetworkMessage();
+    }
+
+    protected override void terminate()
+    {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage()
+    {
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.MAIL_GET_LIST_RES, this.onMailGetListResponse, ThriftSerializerPool.getInstance().getSerializer<MailGetListResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.MAIL_READ_RES, this.onMailReadResponse, ThriftSerializerPool.getInstance().getSerializer<MailReadResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.MAIL_DELETE_RES, this.onMailDeleteResponse, ThriftSerializerPool.getInstance().getSerializer<MailDeleteResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_MOVE_RES, this.onInventoryMoveResponse, ThriftSerializerPool.getInstance().getSerializer<InventoryMoveResponse>().deserialize);
+    }
+
+    private void unregisterNetworkMessage()
+    {
+        if (Util.gameMan == null || Util.gameMan.msgMan == null)
+        {
+            return;
+        }
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.MAIL_GET_LIST_RES, this.onMailGetListResponse, ThriftSerializerPool.getInstance().getSerializer<MailGetListResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.MAIL_READ_RES, this.onMailReadResponse, ThriftSerializerPool.getInstance().getSerializer<MailReadResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.MAIL_DELETE_RES, this.onMailDeleteResponse, ThriftSerializerPool.getInstance().getSerializer<MailDeleteResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_MOVE_RES, this.onInventoryMoveResponse, ThriftSerializerPool.getInstance().getSerializer<InventoryMoveResponse>().deserialize, true);
+    }
+
     /// <summary>
     /// Returns true even when the response cannot be cast.
     /// </summary>

@@ -72,6 +72,31 @@ public sealed class MainChatSubPanel : NGUIExtraSubWidget {
         this.openChatPanel(false);
     }
 
+    protected override void initialize() {
+        base.initialize();
+        registerNetworkMessage();
+    }
+
+    protected override void terminate() {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage() {
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.CHAT_NTF, this.onChatNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<ChatNotify>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_NTF, this.onInventoryNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventoryNotify>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.MAIL_NEW_NTF, this.onMailNewNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<MailNewNotify>().deserialize);
+    }
+
+    private void unregisterNetworkMessage() {
+        if (Util.gameMan == null || Util.gameMan.msgMan == null) {
+            return;
+        }
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.CHAT_NTF, this.onChatNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<ChatNotify>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_NTF, this.onInventoryNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventoryNotify>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.MAIL_NEW_NTF, this.onMailNewNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<MailNewNotify>().deserialize, true);
+    }
+
     /// <summary>
     /// Always returns true; a payload that is not ChatNotify is only logged.
     /// </summary>

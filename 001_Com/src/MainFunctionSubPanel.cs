@@ -222,7 +222,7 @@ public sealed class MainFunctionSubPanel : NGUIExtraSubWidget {
     private void onBtnLeaderboardClicked(NGUIExtraControl sender) {
         Util.nguiExtraMan.showWidgetWithLoading("UI/panel_leaderboard2", "panel_leaderboard2", w => {
             var panel = w as LeaderboardPanel2;
-            panel.setup(2);
+            panel.setup(2, null);
         }, "FunctionWidget");
     }
 
@@ -259,6 +259,29 @@ public sealed class MainFunctionSubPanel : NGUIExtraSubWidget {
 
 
     #region Notify
+
+    protected override void initialize() {
+        base.initialize();
+        registerNetworkMessage();
+    }
+
+    protected override void terminate() {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage() {
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.HERO_INFO_NTF, this.onHeroInfoNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<HeroInfoNotify>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_GET_REWARD_RES, this.onQuestGetRewardResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<QuestGetRewardResponse>().deserialize);
+    }
+
+    private void unregisterNetworkMessage() {
+        if (Util.gameMan == null || Util.gameMan.msgMan == null) {
+            return;
+        }
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.HERO_INFO_NTF, this.onHeroInfoNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<HeroInfoNotify>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_GET_REWARD_RES, this.onQuestGetRewardResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<QuestGetRewardResponse>().deserialize, true);
+    }
 
     private bool onHeroInfoNotify(byte majorId, int minorId, object msg) {
         HeroInfoNotify _msg = msg as HeroInfoNotify;

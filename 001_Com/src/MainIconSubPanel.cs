@@ -261,7 +261,7 @@ public sealed class MainIconSubPanel : NGUIExtraSubWidget
 			// the claim flag, since this test is strict.
 			if (remainingTime < 0)
 			{
-				onlineGiftbagPanel.refresh(nextGiftbagInfoIndex, isCanGetNow: true);
+				onlineGiftbagPanel.refresh(nextGiftbagInfoIndex, isComplete: true);
 			}
 			else
 			{
@@ -317,6 +317,46 @@ public sealed class MainIconSubPanel : NGUIExtraSubWidget
 		{
 			Util.nguiExtraMan.showWidgetWithLoading("UI/panel_main_task_track", "panel_main_task_track");
 		}
+	}
+
+	protected override void initialize()
+	{
+		base.initialize();
+		registerNetworkMessage();
+	}
+
+	protected override void terminate()
+	{
+		unregisterNetworkMessage();
+		base.terminate();
+	}
+
+	private void registerNetworkMessage()
+	{
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_ACHIEVEMENT_NTF, this.onQuestAchievementNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<QuestAchievementNotify>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_CHECK_IN_RES, this.onPlayerCheckInResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<PlayerCheckInResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_GET_DURATION_GIFTBAG_RES, this.onInventoryGetDurationGiftbagResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventoryGetDurationGiftbagResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.HERO_INFO_NTF, this.onHeroInfoNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<HeroInfoNotify>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_NTF, this.onQuestNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<QuestNotify>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_GET_CHECK_IN_INFO_RES, this.onPlayerGetCheckInInfoResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<PlayerGetCheckInInfoResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.ACTIVITY_INFO_RES, this.onActivityInfoResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<ActivityInfoResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.ACTIVITY_GET_REWARD_RES, this.onActivityGetRewardResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<ActivityGetRewardResponse>().deserialize);
+	}
+
+	private void unregisterNetworkMessage()
+	{
+		if (Util.gameMan == null || Util.gameMan.msgMan == null)
+		{
+			return;
+		}
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_ACHIEVEMENT_NTF, this.onQuestAchievementNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<QuestAchievementNotify>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_CHECK_IN_RES, this.onPlayerCheckInResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<PlayerCheckInResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_GET_DURATION_GIFTBAG_RES, this.onInventoryGetDurationGiftbagResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventoryGetDurationGiftbagResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.HERO_INFO_NTF, this.onHeroInfoNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<HeroInfoNotify>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_NTF, this.onQuestNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<QuestNotify>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_GET_CHECK_IN_INFO_RES, this.onPlayerGetCheckInInfoResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<PlayerGetCheckInInfoResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.ACTIVITY_INFO_RES, this.onActivityInfoResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<ActivityInfoResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.ACTIVITY_GET_REWARD_RES, this.onActivityGetRewardResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<ActivityGetRewardResponse>().deserialize, true);
 	}
 
 	private bool onQuestAchievementNotify(byte majorId, int minorId, object msg)

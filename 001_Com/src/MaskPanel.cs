@@ -33,6 +33,32 @@ public sealed class MaskPanel : NGUIExtraWidget
     #endregion
 
     #region Game Event
+    protected override void initialize()
+    {
+        base.initialize();
+        registerNetworkMessage();
+    }
+
+    protected override void terminate()
+    {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage()
+    {
+        MoeOfLegends.Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FIGHT_BEGIN_NTF2, this.onFightBeginNotify2, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<FightBeginNotify2>().deserialize);
+    }
+
+    private void unregisterNetworkMessage()
+    {
+        if (MoeOfLegends.Util.gameMan == null || MoeOfLegends.Util.gameMan.msgMan == null)
+        {
+            return;
+        }
+        MoeOfLegends.Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.FIGHT_BEGIN_NTF2, this.onFightBeginNotify2, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<FightBeginNotify2>().deserialize, true);
+    }
+
     internal bool onFightBeginNotify2(byte majorId, int minorId, object msg)
     {
         FightBeginNotify2 fightBeginNotify = msg as FightBeginNotify2;

@@ -838,6 +838,44 @@ public class MineMapPanel : NGUIExtraWidget
         panel.setup(0, this, true);
     }
 
+    protected override void initialize()
+    {
+        base.initialize();
+        registerNetworkMessage();
+    }
+
+    protected override void terminate()
+    {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage()
+    {
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.AREA_MINE_LIST_RES, this.onAreaMineListResponse, ThriftSerializerPool.getInstance().getSerializer<AreaMineListResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.AREA_MINE_ATTACK_RES, this.onAreaMineAttackResponse, ThriftSerializerPool.getInstance().getSerializer<AreaMineAttackResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.AREA_MINE_NTF, this.onAreaMineNotify, ThriftSerializerPool.getInstance().getSerializer<AreaMineNotify>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.AREA_MINE_ABANDON_RES, this.onAreaMineAbandonResponse, ThriftSerializerPool.getInstance().getSerializer<AreaMineAbandonResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.AREA_MINE_SETTLE_RES, this.onAreaMineSettleResponse, ThriftSerializerPool.getInstance().getSerializer<AreaMineSettleResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.AREA_MINE_HIDE_RES, this.onAreaMineHideResponse, ThriftSerializerPool.getInstance().getSerializer<AreaMineHideResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.AREA_MINE_GOLD_DOUBLE_RES, this.onAreaMineGoldDoubleResponse, ThriftSerializerPool.getInstance().getSerializer<AreaMineGoldDoubleResponse>().deserialize);
+    }
+
+    private void unregisterNetworkMessage()
+    {
+        if (Util.gameMan == null || Util.gameMan.msgMan == null)
+        {
+            return;
+        }
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.AREA_MINE_LIST_RES, this.onAreaMineListResponse, ThriftSerializerPool.getInstance().getSerializer<AreaMineListResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.AREA_MINE_ATTACK_RES, this.onAreaMineAttackResponse, ThriftSerializerPool.getInstance().getSerializer<AreaMineAttackResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.AREA_MINE_NTF, this.onAreaMineNotify, ThriftSerializerPool.getInstance().getSerializer<AreaMineNotify>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.AREA_MINE_ABANDON_RES, this.onAreaMineAbandonResponse, ThriftSerializerPool.getInstance().getSerializer<AreaMineAbandonResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.AREA_MINE_SETTLE_RES, this.onAreaMineSettleResponse, ThriftSerializerPool.getInstance().getSerializer<AreaMineSettleResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.AREA_MINE_HIDE_RES, this.onAreaMineHideResponse, ThriftSerializerPool.getInstance().getSerializer<AreaMineHideResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.AREA_MINE_GOLD_DOUBLE_RES, this.onAreaMineGoldDoubleResponse, ThriftSerializerPool.getInstance().getSerializer<AreaMineGoldDoubleResponse>().deserialize, true);
+    }
+
     /// <summary>
     /// Applies a list reply. A page turn plays the open animation first; a plain load unlocks the
     /// page at once.

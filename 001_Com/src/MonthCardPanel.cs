@@ -152,6 +152,36 @@ public sealed class MonthCardPanel : NGUIExtraWidget
 		}
     }
 	
+	protected override void initialize()
+	{
+		base.initialize();
+		registerNetworkMessage();
+	}
+
+	protected override void terminate()
+	{
+		unregisterNetworkMessage();
+		base.terminate();
+	}
+
+	private void registerNetworkMessage()
+	{
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_MONTH_CARD_INFO_RES, this.onTokenMonthCardInfoResponse, ThriftSerializerPool.getInstance().getSerializer<TokenMonthCardInfoResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_MONTH_CARD_BUY_RES, this.onTokenMonthCardBuyResponse, ThriftSerializerPool.getInstance().getSerializer<TokenMonthCardBuyResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_MONTH_CARD_DRAW_RES, this.onTokenMonthCardDrawResponse, ThriftSerializerPool.getInstance().getSerializer<TokenMonthCardDrawResponse>().deserialize);
+	}
+
+	private void unregisterNetworkMessage()
+	{
+		if (Util.gameMan == null || Util.gameMan.msgMan == null)
+		{
+			return;
+		}
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_MONTH_CARD_INFO_RES, this.onTokenMonthCardInfoResponse, ThriftSerializerPool.getInstance().getSerializer<TokenMonthCardInfoResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_MONTH_CARD_BUY_RES, this.onTokenMonthCardBuyResponse, ThriftSerializerPool.getInstance().getSerializer<TokenMonthCardBuyResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_MONTH_CARD_DRAW_RES, this.onTokenMonthCardDrawResponse, ThriftSerializerPool.getInstance().getSerializer<TokenMonthCardDrawResponse>().deserialize, true);
+	}
+
 	bool onTokenMonthCardInfoResponse(byte majorId, int minorId, object msg)
 	{
 		var response = msg as TokenMonthCardInfoResponse;

@@ -38,7 +38,7 @@ public class NGUIExtraButton:NGUIExtraControl {
         }
     }
     
-	public void showFrame(bool show){
+	public void showFrame(bool show = true){
         if(frameSpr != null){
             frameSpr.gameObject.SetActive(show);
 		}

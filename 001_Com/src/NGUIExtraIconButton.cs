@@ -18,7 +18,7 @@ public partial class NGUIExtraIconButton : NGUIExtraButton
 
 	public UILabel[] txtLayers;
 
-	public void showContent(bool show)
+	public void showContent(bool show = true)
 	{
 		if (this.contentSpr != null)
 		{
@@ -29,7 +29,7 @@ public partial class NGUIExtraIconButton : NGUIExtraButton
 	/// <summary>
 	/// A negative index throws. Out-of-range and empty slots are ignored.
 	/// </summary>
-	public void showOverlayer(int index, bool show)
+	public void showOverlayer(int index, bool show = true)
 	{
 		if (index < this.overLayers.Length && this.overLayers[index] != null && this.overLayers[index].spr != null)
 		{

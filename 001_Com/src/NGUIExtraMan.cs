@@ -364,7 +364,7 @@ public sealed class NGUIExtraMan
         return widget;
     }
 
-    public void showWidgetWithLoading(string resPath, string objName, Action<NGUIExtraWidget> onResult, string groupName = null, int depthOffset = 0)
+    public void showWidgetWithLoading(string resPath, string objName, Action<NGUIExtraWidget> onResult = null, string groupName = null, int depthOffset = 0)
     {
         // The second check uses Unity's overloaded bool, so a destroyed loading panel is treated
         // as missing.
@@ -556,7 +556,7 @@ public sealed class NGUIExtraMan
         }
     }
 
-    public void delayShowWidget(string resPath, string widgetName, Action<NGUIExtraWidget> initAct, string groupName = null, int depthOffset = 0)
+    public void delayShowWidget(string resPath, string widgetName, Action<NGUIExtraWidget> initAct = null, string groupName = null, int depthOffset = 0)
     {
         delayShowWidgets.Add(new DelayShowWidgetInfo(resPath, widgetName, initAct, groupName, depthOffset));
     }

@@ -54,7 +54,7 @@ public class NGUIExtraNotice : NGUIExtraWidget
         return null;
     }
 
-    public NGUIExtraNoticeBoard showNotice(string msg, Color textColor, Color textBackgroundColor)
+    public NGUIExtraNoticeBoard showNotice(string msg, Color textColor = default, Color textBackgroundColor = default)
     {
         // Notices arriving within 4 seconds of a board's start time are added as new lines to that
         // board instead of opening a new one.

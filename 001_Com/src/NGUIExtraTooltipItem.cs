@@ -128,7 +128,7 @@ public class NGUIExtraTooltipItem : NGUIExtraSubWidget
 		return this;
 	}
 
-    public void showWithMouse(Vector2 offset, Vector2 requireSize, bool useScreenSpace = false)
+    public void showWithMouse(Vector2 offset = default, Vector2 requireSize = default, bool useScreenSpace = false)
     {
         layout();
 

@@ -35,6 +35,19 @@ public class NPCArenaNo1 : NPCBase {
 		return true;
 	}
 
+	protected override void registerNetworkMessage() {
+		base.registerNetworkMessage();
+		u.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_WORSHIP_RES, this.onPlayerWorshipResponse, ThriftSerializerPool.getInstance().getSerializer<PlayerWorshipResponse>().deserialize);
+	}
+
+	protected override void unregisterNetworkMessage() {
+		base.unregisterNetworkMessage();
+		if (u.gameMan == null || u.gameMan.msgMan == null) {
+			return;
+		}
+		u.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_WORSHIP_RES, this.onPlayerWorshipResponse, ThriftSerializerPool.getInstance().getSerializer<PlayerWorshipResponse>().deserialize, true);
+	}
+
 	/// <summary>
 	/// Clears the PLAYER_WORSHIP flag whatever the error code. Animation plays only on success and
 	/// while the town is still the current scene.

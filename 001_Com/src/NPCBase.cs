@@ -92,6 +92,9 @@ public partial class NPCBase : MonoBehaviour {
     // Unity回调方法
     //--------------------------------------------------
     #region Unity modular callback
+    protected virtual void Awake() {
+        registerNetworkMessage();
+    }
     protected virtual void OnEnable() {
         // The clip check matters because OnEnable can run before the animations are added in
         // onAnimationDownloaded.
@@ -112,6 +115,7 @@ public partial class NPCBase : MonoBehaviour {
         }
     }
     protected virtual void OnDestroy() {
+        unregisterNetworkMessage();
         if (namePanel != null && namePanel.CachedGo) {
             Destroy(namePanel.CachedGo);
         }
@@ -241,6 +245,19 @@ public partial class NPCBase : MonoBehaviour {
                 Debug.LogError("The asset \"" + objectName + "\" from \"" + url + "\" is null.");
             }
         }
+    }
+
+    protected virtual void registerNetworkMessage() {
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.HERO_INFO_NTF, this.onHeroInfoNotify, ThriftSerializerPool.getInstance().getSerializer<HeroInfoNotify>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_GET_REWARD_RES, this.onQuestGetRewardResponse, ThriftSerializerPool.getInstance().getSerializer<QuestGetRewardResponse>().deserialize);
+    }
+
+    protected virtual void unregisterNetworkMessage() {
+        if (Util.gameMan == null || Util.gameMan.msgMan == null) {
+            return;
+        }
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.HERO_INFO_NTF, this.onHeroInfoNotify, ThriftSerializerPool.getInstance().getSerializer<HeroInfoNotify>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_GET_REWARD_RES, this.onQuestGetRewardResponse, ThriftSerializerPool.getInstance().getSerializer<QuestGetRewardResponse>().deserialize, true);
     }
 
     /// <summary>

@@ -83,6 +83,32 @@ public sealed class ObservePlayerInfoPanel:NGUIExtraWidget
         Util.nguiExtraMan.destroyWidget (this);
     }
 
+    protected override void initialize ()
+    {
+        base.initialize ();
+        registerNetworkMessage ();
+    }
+
+    protected override void terminate ()
+    {
+        unregisterNetworkMessage ();
+        base.terminate ();
+    }
+
+    private void registerNetworkMessage ()
+    {
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_OTHER_ROLE_INFO_RES, this.onPlayerOtherRoleInfoResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<PlayerOtherRoleInfoResponse>().deserialize);
+    }
+
+    private void unregisterNetworkMessage ()
+    {
+        if (Util.gameMan == null || Util.gameMan.msgMan == null)
+        {
+            return;
+        }
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_OTHER_ROLE_INFO_RES, this.onPlayerOtherRoleInfoResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<PlayerOtherRoleInfoResponse>().deserialize, true);
+    }
+
     private bool onPlayerOtherRoleInfoResponse (byte majorId, int minorId, object msg)
     {
         PlayerOtherRoleInfoResponse info = msg as PlayerOtherRoleInfoResponse;

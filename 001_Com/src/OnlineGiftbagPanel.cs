@@ -69,7 +69,7 @@ public sealed class OnlineGiftbagPanel : NGUIExtraWidget
 	/// isComplete true shows the claim view, whose close button sends the claim. false shows the
 	/// waiting view with the countdown. bagLootInx indexes the id-sorted entry list.
 	/// </summary>
-	public void refresh(int bagLootInx, bool isComplete = true)
+	public void refresh(int bagLootInx, bool isComplete = false)
 	{
 		this.bagLootInx = bagLootInx;
 

@@ -119,7 +119,7 @@ public static class OtherExMethod
     }
 
     /// <summary>
-    /// W/WNoCol: from 100000 on, whole ten-thousands with a "W" (wan) unit, e.g. 1234567 gives
+    /// W/WNoCol: above 100000, whole ten-thousands with a "W" (wan) unit, e.g. 1234567 gives
     /// "123W"; W colours the unit. Time: milliseconds as hh:mm:ss, hours counting whole days.
     /// HideZero / HideOne: that value gives an empty string. Char26: 0 is "a", 25 "z", 26 "aa".
     /// Zero3: at least three digits, e.g. "007". Roman: Roman numerals for 1 to 3999.
@@ -130,7 +130,7 @@ public static class OtherExMethod
         {
             case F.W:
             case F.WNoCol:
-                if (Math.Abs(value) < 100000)
+                if (Math.Abs(value) <= 100000)
                 {
                     return value.ToString();
                 }

@@ -140,6 +140,7 @@ public sealed class PetBagSubPanel : NGUIExtraSubWidget
 	protected override void initialize()
 	{
 		base.initialize();
+		registerNetworkMessage();
 
 		if (prevBtn == null)
 			prevBtn = getChildControl<NGUIExtraButton>("btn_prevpage");
@@ -188,6 +189,26 @@ public sealed class PetBagSubPanel : NGUIExtraSubWidget
 	#endregion
 
 	#region Server Event Handler
+	protected override void terminate()
+	{
+		unregisterNetworkMessage();
+		base.terminate();
+	}
+
+	private void registerNetworkMessage()
+	{
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_CAPACITY_NTF, this.onInventoryCapacityNotify, ThriftSerializerPool.getInstance().getSerializer<InventoryCapacityNotify>().deserialize);
+	}
+
+	private void unregisterNetworkMessage()
+	{
+		if (Util.gameMan == null || Util.gameMan.msgMan == null)
+		{
+			return;
+		}
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_CAPACITY_NTF, this.onInventoryCapacityNotify, ThriftSerializerPool.getInstance().getSerializer<InventoryCapacityNotify>().deserialize, true);
+	}
+
 	/// <summary>
 	/// A full refresh happens only when a pet capacity entry is present. Returning true in every
 	/// case, including after logging a bad message, reports the message as handled.

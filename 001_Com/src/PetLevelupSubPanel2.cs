@@ -332,6 +332,7 @@ public sealed class PetLevelupSubPanel2 : NGUIExtraSubWidget, IDynamicLoadMessag
 	protected override void initialize()
 	{
 		base.initialize();
+		registerNetworkMessage();
 		if (this.gainExpLab == null)
 		{
 			this.gainExpLab = base.getChildControl<UILabel>("lab_gain_exp", 0, null, false);
@@ -503,6 +504,32 @@ public sealed class PetLevelupSubPanel2 : NGUIExtraSubWidget, IDynamicLoadMessag
 		// The PET_TRAIN flag set here blocks repeat sends until the response arrives or the 5f
 		// passes.
 		Util.gameMan.setDoing(GameMan.DoingThing.PET_TRAIN, 5f);
+	}
+
+	protected override void terminate()
+	{
+		unregisterNetworkMessage();
+		base.terminate();
+	}
+
+	private void registerNetworkMessage()
+	{
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_NTF, this.onInventoryNotify, ThriftSerializerPool.getInstance().getSerializer<InventoryNotify>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PET_LEVELUP_RES, this.onPetLevelupResponse, ThriftSerializerPool.getInstance().getSerializer<PetLevelupResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.COOLDOWN_NTF, this.onCooldownNotify, ThriftSerializerPool.getInstance().getSerializer<CooldownNotify>().deserialize);
+	}
+
+	private void unregisterNetworkMessage()
+	{
+		if (Util.gameMan == null || Util.gameMan.msgMan == null)
+		{
+			return;
+		}
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_NTF, this.onInventoryNotify, ThriftSerializerPool.getInstance().getSerializer<InventoryNotify>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PET_LEVELUP_RES, this.onPetLevelupResponse, ThriftSerializerPool.getInstance().getSerializer<PetLevelupResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.COOLDOWN_NTF, this.onCooldownNotify, ThriftSerializerPool.getInstance().getSerializer<CooldownNotify>().deserialize, true);
 	}
 
 	private bool onInventoryNotify(byte majorId, int minorId, object msg)

@@ -655,7 +655,7 @@ public sealed class PetMapSubPanel : NGUIExtraSubWidget, IDynamicLoadMessage
         // Only the first '|' field of the skill's learn description is shown in the tooltip.
         string[] desc = userData.Item2.desc.Split('|');
 
-        Util.nguiExtraMan.uiTooltip.tooltips[0].setTitle(btn.contentSpr.atlas, btn.contentSpr.spriteName, userData.Item1.name).setText(desc[0]);
+        Util.nguiExtraMan.uiTooltip.tooltips[0].setTitle(btn.contentSpr.atlas, btn.contentSpr.spriteName, userData.Item1.name, string.Empty).setText(desc[0]);
         Util.nguiExtraMan.uiTooltip.tooltips[0].showWithMouse(Vector2.zero, Vector2.zero);
     }
 

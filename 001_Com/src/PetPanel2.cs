@@ -553,6 +553,32 @@ public sealed class PetPanel2 : NGUIExtraWidget
     lastSelectedPID = iconChoosePanel.currSelectedInv.Id;
   }
 
+  protected override void initialize()
+  {
+    base.initialize();
+    registerNetworkMessage();
+  }
+
+  protected override void terminate()
+  {
+    unregisterNetworkMessage();
+    base.terminate();
+  }
+
+  private void registerNetworkMessage()
+  {
+    Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.AREA_MINE_ATTACK_RES, this.onAreaMineAttackResponse, ThriftSerializerPool.getInstance().getSerializer<AreaMineAttackResponse>().deserialize);
+  }
+
+  private void unregisterNetworkMessage()
+  {
+    if (Util.gameMan == null || Util.gameMan.msgMan == null)
+    {
+      return;
+    }
+    Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.AREA_MINE_ATTACK_RES, this.onAreaMineAttackResponse, ThriftSerializerPool.getInstance().getSerializer<AreaMineAttackResponse>().deserialize, true);
+  }
+
   private bool onAreaMineAttackResponse(byte majorId, int minorId, object msg)
   {
     AreaMineAttackResponse res = msg as AreaMineAttackResponse;

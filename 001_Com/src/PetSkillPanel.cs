@@ -151,6 +151,36 @@ public sealed class PetSkillPanel
         refresh(petPanel.iconChoosePanel.currSelectedInv);
     }
 
+    protected override void initialize()
+    {
+        base.initialize();
+        registerNetworkMessage();
+    }
+
+    protected override void terminate()
+    {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage()
+    {
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PET_SKILL_LEARN_RES, this.onPetSkillLearnResponse, ThriftSerializerPool.getInstance().getSerializer<PetSkillLearnResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PET_SKILL_RESET_RES, this.onPetSkillResetResponse, ThriftSerializerPool.getInstance().getSerializer<PetSkillResetResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_NTF, this.onInventoryNotify, ThriftSerializerPool.getInstance().getSerializer<InventoryNotify>().deserialize);
+    }
+
+    private void unregisterNetworkMessage()
+    {
+        if (Util.gameMan == null || Util.gameMan.msgMan == null)
+        {
+            return;
+        }
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PET_SKILL_LEARN_RES, this.onPetSkillLearnResponse, ThriftSerializerPool.getInstance().getSerializer<PetSkillLearnResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PET_SKILL_RESET_RES, this.onPetSkillResetResponse, ThriftSerializerPool.getInstance().getSerializer<PetSkillResetResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_NTF, this.onInventoryNotify, ThriftSerializerPool.getInstance().getSerializer<InventoryNotify>().deserialize, true);
+    }
+
     private bool onPetSkillLearnResponse(byte majorId, int minorId, object msg)
     {
         PetSkillLearnResponse response = msg as PetSkillLearnResponse;

@@ -180,6 +180,7 @@ public sealed class PetUpgradeSubPanel2 : NGUIExtraSubWidget, IDynamicLoadMessag
     protected override void initialize()
     {
         base.initialize();
+        registerNetworkMessage();
 
         attrAddLabArr = new UILabel[7];
         for (int i = 0; i < attrAddLabArr.Length; i++)
@@ -867,6 +868,28 @@ public sealed class PetUpgradeSubPanel2 : NGUIExtraSubWidget, IDynamicLoadMessag
         expSld.previewValue = 0;
     }
 
+    protected override void terminate()
+    {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage()
+    {
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_NTF, this.onInventoryNotify, ThriftSerializerPool.getInstance().getSerializer<InventoryNotify>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PET_UPGRADE_RES, this.onPetUpgradeResponse, ThriftSerializerPool.getInstance().getSerializer<PetUpgradeResponse>().deserialize);
+    }
+
+    private void unregisterNetworkMessage()
+    {
+        if (Util.gameMan == null || Util.gameMan.msgMan == null)
+        {
+            return;
+        }
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_NTF, this.onInventoryNotify, ThriftSerializerPool.getInstance().getSerializer<InventoryNotify>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PET_UPGRADE_RES, this.onPetUpgradeResponse, ThriftSerializerPool.getInstance().getSerializer<PetUpgradeResponse>().deserialize, true);
+    }
+
     internal bool onInventoryNotify(byte majorId, int minorId, object msg)
     {
         // Notifications are ignored while the panel is hidden. Returning false reports that they
@@ -897,7 +920,7 @@ public sealed class PetUpgradeSubPanel2 : NGUIExtraSubWidget, IDynamicLoadMessag
                 expSld.setAnimTargetValue((selectedStar + (float)getPetStarDisplayValue(invForCurrRefresh)) / getExpSegementInfo(invForCurrRefresh), 0.5f, GoEaseType.OutCubic, true);
                 expSld.previewValue = 0;
             }
-            petPanel.iconChoosePanel.refreshIcons(inv: invForCurrRefresh, forceRefrshIcon: false, isRefreshPanel: false);
+            petPanel.iconChoosePanel.refreshIcons(invForCurrRefresh, false, false);
             // isUpQua is passed as selectChange, so a quality change records the new quality in
             // lastPetUpgrade.
             refresh(invForCurrRefresh, true, true, isUpQua);

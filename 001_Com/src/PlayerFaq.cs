@@ -14,7 +14,7 @@ public static class PlayerFaq
     /// <summary>
     /// PlayerFaqConf.Info.condType values.
     /// </summary>
-    public enum CondType
+    private enum CondType
     {
         GUIDE = 1,
         LEVEL = 2,

@@ -67,6 +67,30 @@ public class PpMan : MonoBehaviour
         lastPrice = price;
     }
 
+    private void Awake()
+    {
+        registerNetworkMessage();
+    }
+
+    private void OnDestroy()
+    {
+        unregisterNetworkMessage();
+    }
+
+    private static void registerNetworkMessage()
+    {
+        MoeOfLegends.Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_ORDER_RES, onTokenOrderResponse, ThriftSerializerPool.getInstance().getSerializer<TokenOrderResponse>().deserialize);
+    }
+
+    private static void unregisterNetworkMessage()
+    {
+        if (MoeOfLegends.Util.gameMan == null || MoeOfLegends.Util.gameMan.msgMan == null)
+        {
+            return;
+        }
+        MoeOfLegends.Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_ORDER_RES, onTokenOrderResponse, ThriftSerializerPool.getInstance().getSerializer<TokenOrderResponse>().deserialize, true);
+    }
+
     private static bool onTokenOrderResponse(byte majorId, int minorId, System.Object msg)
     {
         var m = msg as TokenOrderResponse;

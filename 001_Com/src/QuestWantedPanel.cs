@@ -300,6 +300,34 @@ public sealed class QuestWantedPanel : NGUIExtraWidget
 	}
     #endregion
     #region Message Handlers
+    protected override void initialize()
+    {
+        base.initialize();
+        registerNetworkMessage();
+    }
+
+    protected override void terminate()
+    {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage()
+    {
+        MoeOfLegends.Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_WANTED_INFO_RES, this.onQuestWantedInfoResponse, ThriftSerializerPool.getInstance().getSerializer<QuestWantedInfoResponse>().deserialize);
+        MoeOfLegends.Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_GET_REWARD_RES, this.onQuestGetRewardResponse, ThriftSerializerPool.getInstance().getSerializer<QuestGetRewardResponse>().deserialize);
+    }
+
+    private void unregisterNetworkMessage()
+    {
+        if (MoeOfLegends.Util.gameMan == null || MoeOfLegends.Util.gameMan.msgMan == null)
+        {
+            return;
+        }
+        MoeOfLegends.Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_WANTED_INFO_RES, this.onQuestWantedInfoResponse, ThriftSerializerPool.getInstance().getSerializer<QuestWantedInfoResponse>().deserialize, true);
+        MoeOfLegends.Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_GET_REWARD_RES, this.onQuestGetRewardResponse, ThriftSerializerPool.getInstance().getSerializer<QuestGetRewardResponse>().deserialize, true);
+    }
+
     private bool onQuestWantedInfoResponse(byte majorId, int minorId, object msg)
     {
         QuestWantedInfoResponse resp = msg as QuestWantedInfoResponse;

@@ -199,6 +199,34 @@ public sealed class QuickEquipSubPanel : NGUIExtraSubWidget
         reset();
     }
     
+    protected override void initialize()
+    {
+        base.initialize();
+        registerNetworkMessage();
+    }
+
+    protected override void terminate()
+    {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage()
+    {
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_MOVE_RES, this.onInventoryMoveResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventoryMoveResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_SYNTHESIS_RES, this.onInventorySynthesisResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventorySynthesisResponse>().deserialize);
+    }
+
+    private void unregisterNetworkMessage()
+    {
+        if (Util.gameMan == null || Util.gameMan.msgMan == null)
+        {
+            return;
+        }
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_MOVE_RES, this.onInventoryMoveResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventoryMoveResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_SYNTHESIS_RES, this.onInventorySynthesisResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventorySynthesisResponse>().deserialize, true);
+    }
+
     bool onInventoryMoveResponse(byte majorId, int minorId, object msg)
     {
         // Any inventory move closes the panel, since the slot it was opened for may now be filled.

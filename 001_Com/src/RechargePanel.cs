@@ -248,15 +248,15 @@ public class RechargePanel : NGUIExtraWidget
 		{
 			Util.nguiExtraMan.uiNotice.showPrompt(
 				Util._("You have new check in reward. Do you want to go to it?"),
-				isCancelable: false
-				, leftButtonCallback: userData =>
+				false, true, Color.clear, Color.clear
+				, userData =>
 				{
 				Util.nguiExtraMan.destroyWidget(this);
-				Util.nguiExtraMan.showWidget(path: "UI/panel_daily"
-				                             , instanceName: "panel_daily"
-				                             , strDefaultLayer: "FunctionWidget"
+				Util.nguiExtraMan.showWidget("UI/panel_daily"
+				                             , "panel_daily"
+				                             , "FunctionWidget"
 				                             );
-				}, rightButtonCallback: userData =>
+				}, onBtnCancelClicked: userData =>
 				{
 				Util.nguiExtraMan.destroyWidget(this);
 				}
@@ -308,7 +308,7 @@ public class RechargePanel : NGUIExtraWidget
 		TokenRechargeInfo info = sender.UserData as TokenRechargeInfo;
 		// Integer division drops the hundredths, so a price of 1299 is passed as 12. The package
 		// id is the button's index in goodsBtnArray.
-		PpMan.buy(id: goodsBtnArray.IndexOf(sender), price: info.Price / 100);
+		PpMan.buy(goodsBtnArray.IndexOf(sender), price: info.Price / 100);
 	}
 	
 	//点击头像按键
@@ -327,17 +327,17 @@ public class RechargePanel : NGUIExtraWidget
 		{
 			Util.nguiExtraMan.uiNotice.showPrompt(
 				Util._("You have new check in reward. Do you want to go to it?"),
-				isCancelable: false,
-				leftButtonCallback: userData =>
+				false, true, Color.clear, Color.clear,
+				userData =>
 				{
 					Util.nguiExtraMan.destroyWidget(this);
-					Util.nguiExtraMan.showWidget(path: "UI/panel_daily",
-					                             instanceName: "panel_daily",
-					                             strDefaultLayer: "FunctionWidget",
-					                             strDefaultPanel: 0
+					Util.nguiExtraMan.showWidget("UI/panel_daily",
+					                             "panel_daily",
+					                             "FunctionWidget",
+					                             0
 					                             );
 				},
-				rightButtonCallback: userData =>
+				onBtnCancelClicked: userData =>
 				{
 					// The VIP screen is shown before this one is destroyed so it can be told it
 					// was opened from here.
@@ -361,21 +361,51 @@ public class RechargePanel : NGUIExtraWidget
 	void onFirstRechargeBtn(NGUIExtraControl sender)
 	{
 		ActivityPanel newG = Util.nguiExtraMan.showWidget(
-			path: "UI/panel_activity",
-			instanceName: "panel_activity",
-			strDefaultLayer: "FunctionWidget") as ActivityPanel;
+			"UI/panel_activity",
+			"panel_activity",
+			"FunctionWidget") as ActivityPanel;
 		newG.setParent(this);
 	}
 	
 	void onBtnMonthCardClicked(NGUIExtraControl sender)
 	{
 		MonthCardPanel newG = Util.nguiExtraMan.showWidget(
-			path: "UI/panel_month_card",
-			instanceName: "panel_month_card",
-			strDefaultLayer: "FunctionWidget") as MonthCardPanel;
+			"UI/panel_month_card",
+			"panel_month_card",
+			"FunctionWidget") as MonthCardPanel;
 		newG.setParent(this);
 	}
 	
+	protected override void initialize()
+	{
+		base.initialize();
+		registerNetworkMessage();
+	}
+
+	protected override void terminate()
+	{
+		unregisterNetworkMessage();
+		base.terminate();
+	}
+
+	private void registerNetworkMessage()
+	{
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_ACHIEVEMENT_INFO_RES, this.onQuestAchievementInfoResponse, ThriftSerializerPool.getInstance().getSerializer<QuestAchievementInfoResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_RECHARGE_INFO_RES, this.onTokenRechargeInfoResponse, ThriftSerializerPool.getInstance().getSerializer<TokenRechargeInfoResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize);
+	}
+
+	private void unregisterNetworkMessage()
+	{
+		if (Util.gameMan == null || Util.gameMan.msgMan == null)
+		{
+			return;
+		}
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.QUEST_ACHIEVEMENT_INFO_RES, this.onQuestAchievementInfoResponse, ThriftSerializerPool.getInstance().getSerializer<QuestAchievementInfoResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_RECHARGE_INFO_RES, this.onTokenRechargeInfoResponse, ThriftSerializerPool.getInstance().getSerializer<TokenRechargeInfoResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize, true);
+	}
+
 	bool onQuestAchievementInfoResponse(byte majorId, int minorId, object msg)
 	{
 		QuestAchievementInfoResponse qair = msg as QuestAchievementInfoResponse;
@@ -396,9 +426,9 @@ public class RechargePanel : NGUIExtraWidget
 				if (first_recharge.RewardTime == 0 && Util.gameMan.tokens.values[TOKEN_SUM_RECHARGE] > 300)
 				{
 					Util.nguiExtraMan.showWidgetWithLoading(
-						path: "UI/panel_first_recharge",
-						instanceName: "panel_first_recharge",
-						action: (w) =>
+						"UI/panel_first_recharge",
+						"panel_first_recharge",
+						(w) =>
 						{
 							(w as FirstRechargePanel).setup(this);
 						}
@@ -451,9 +481,9 @@ public class RechargePanel : NGUIExtraWidget
 			if (tn.Tokens.Any(m => m.Type == TOKEN_SUM_RECHARGE && m.Value > 0) && oldSumRecharge <= 300)
 			{
 				Util.nguiExtraMan.showWidgetWithLoading(
-					path: "UI/panel_first_recharge",
-					instanceName: "panel_first_recharge",
-					action: (w) =>
+					"UI/panel_first_recharge",
+					"panel_first_recharge",
+					(w) =>
 				{
 					(w as FirstRechargePanel).setup(this);
 				}

@@ -498,6 +498,36 @@ public sealed class RobPanel : NGUIExtraWidget
         RandMessage();
     }
 	
+	protected override void initialize()
+	{
+		base.initialize();
+		registerNetworkMessage();
+	}
+
+	protected override void terminate()
+	{
+		unregisterNetworkMessage();
+		base.terminate();
+	}
+
+	private void registerNetworkMessage()
+	{
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.AREA_ROB_LIST_RES, this.onAreaRobListResponse, ThriftSerializerPool.getInstance().getSerializer<AreaRobListResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.AREA_ROB_ATTACK_RES, this.onAreaRobAttackResponse, ThriftSerializerPool.getInstance().getSerializer<AreaRobAttackResponse>().deserialize);
+	}
+
+	private void unregisterNetworkMessage()
+	{
+		if (Util.gameMan == null || Util.gameMan.msgMan == null)
+		{
+			return;
+		}
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.AREA_ROB_LIST_RES, this.onAreaRobListResponse, ThriftSerializerPool.getInstance().getSerializer<AreaRobListResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.AREA_ROB_ATTACK_RES, this.onAreaRobAttackResponse, ThriftSerializerPool.getInstance().getSerializer<AreaRobAttackResponse>().deserialize, true);
+	}
+
 	private bool onTokenNotify(byte majorId, int minorId, object msg)
 	{
 		TokenNotify notify = msg as TokenNotify;

@@ -60,6 +60,7 @@ public sealed class RoleBackpackSubPanel : NGUIExtraSubWidget
 	protected override void initialize()
 	{
 		base.initialize();
+		registerNetworkMessage();
 
 		if (bagPanelPoint == null)
 		{
@@ -81,6 +82,7 @@ public sealed class RoleBackpackSubPanel : NGUIExtraSubWidget
 
 	protected override void terminate()
 	{
+		unregisterNetworkMessage();
 		base.terminate();
 	}
 
@@ -588,6 +590,20 @@ public sealed class RoleBackpackSubPanel : NGUIExtraSubWidget
 
 
 	//----------------------------NETWORK-------------------------------
+	private void registerNetworkMessage()
+	{
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_NTF, this.onInventoryNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventoryNotify>().deserialize);
+	}
+
+	private void unregisterNetworkMessage()
+	{
+		if (Util.gameMan == null || Util.gameMan.msgMan == null)
+		{
+			return;
+		}
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_NTF, this.onInventoryNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventoryNotify>().deserialize, true);
+	}
+
 	internal bool onInventoryNotify(byte majorId, int minorId, object msg)
 	{
 		// Returning false while the panel is inactive means the notification isn't handled here.

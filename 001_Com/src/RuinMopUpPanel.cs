@@ -224,6 +224,32 @@ public class RuinMopUpPanel : NGUIExtraWidget
     //=====================================================================================
     //消息事件
     //=====================================================================================
+    protected override void initialize()
+    {
+        base.initialize();
+        registerNetworkMessage();
+    }
+
+    protected override void terminate()
+    {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage()
+    {
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_MOP_UP_RES, this.onRuinMopUpResponse, ThriftSerializerPool.getInstance().getSerializer<RuinMopUpResponse>().deserialize);
+    }
+
+    private void unregisterNetworkMessage()
+    {
+        if (Util.gameMan == null || Util.gameMan.msgMan == null)
+        {
+            return;
+        }
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_MOP_UP_RES, this.onRuinMopUpResponse, ThriftSerializerPool.getInstance().getSerializer<RuinMopUpResponse>().deserialize, true);
+    }
+
     internal bool onRuinMopUpResponse(byte majorId, int minorId, object msg)
     {
         RuinMopUpResponse mopUpResp = msg as RuinMopUpResponse;

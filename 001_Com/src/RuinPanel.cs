@@ -187,9 +187,9 @@ public class RuinPanel : NGUIExtraWidget
 			// 生命值条
 			UISlider sld = go.GetComponent<UISlider> ();
 			// 名字
-			UILabel lab_name = this.getChildControl<UILabel> ("lab_name", group: go.transform);
+			UILabel lab_name = this.getChildControl<UILabel> ("lab_name", root: go.transform);
 			// 血量
-			UILabel lab_hp = this.getChildControl<UILabel> ("lab_hp", group: go.transform);
+			UILabel lab_hp = this.getChildControl<UILabel> ("lab_hp", root: go.transform);
 
 			if (ruinPetInfo == null) {
 				sld.value = 1;
@@ -767,6 +767,42 @@ public class RuinPanel : NGUIExtraWidget
 	#endregion
 	#endregion
 	#region 网络协议处理
+
+	protected override void initialize ()
+	{
+		base.initialize ();
+		registerNetworkMessage ();
+	}
+
+	protected override void terminate ()
+	{
+		unregisterNetworkMessage ();
+		base.terminate ();
+	}
+
+	private void registerNetworkMessage ()
+	{
+		StringUtil.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_GET_INFO_RES, this.onRuinGetInfoResponse, ThriftSerializerPool.getInstance().getSerializer<RuinGetInfoResponse>().deserialize);
+		StringUtil.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_FIGHT_RES, this.onRuinFightResponse, ThriftSerializerPool.getInstance().getSerializer<RuinFightResponse>().deserialize);
+		StringUtil.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_TRANSPORT_RES, this.onRuinTransportResponse, ThriftSerializerPool.getInstance().getSerializer<RuinTransportResponse>().deserialize);
+		StringUtil.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_RESET_RES, this.onRuinResetResponse, ThriftSerializerPool.getInstance().getSerializer<RuinResetResponse>().deserialize);
+		StringUtil.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize);
+		StringUtil.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_MOP_UP_RES, this.onRuinMopUpResponse, ThriftSerializerPool.getInstance().getSerializer<RuinMopUpResponse>().deserialize);
+	}
+
+	private void unregisterNetworkMessage ()
+	{
+		if (StringUtil.gameMan == null || StringUtil.gameMan.msgMan == null)
+		{
+			return;
+		}
+		StringUtil.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_GET_INFO_RES, this.onRuinGetInfoResponse, ThriftSerializerPool.getInstance().getSerializer<RuinGetInfoResponse>().deserialize, true);
+		StringUtil.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_FIGHT_RES, this.onRuinFightResponse, ThriftSerializerPool.getInstance().getSerializer<RuinFightResponse>().deserialize, true);
+		StringUtil.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_TRANSPORT_RES, this.onRuinTransportResponse, ThriftSerializerPool.getInstance().getSerializer<RuinTransportResponse>().deserialize, true);
+		StringUtil.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_RESET_RES, this.onRuinResetResponse, ThriftSerializerPool.getInstance().getSerializer<RuinResetResponse>().deserialize, true);
+		StringUtil.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize, true);
+		StringUtil.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_MOP_UP_RES, this.onRuinMopUpResponse, ThriftSerializerPool.getInstance().getSerializer<RuinMopUpResponse>().deserialize, true);
+	}
 
 	private bool onRuinGetInfoResponse (
 		byte majorId, int minorId, object msg)

@@ -268,6 +268,27 @@ public class SceneSelfHero : SceneHero
     #endregion
 
     #region Handlers
+    protected override void initialize() {
+        base.initialize();
+        registerNetworkMessage();
+    }
+
+    protected override void terminate() {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage() {
+        Util.gameMan.msgMan.addMessageCallback((byte)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMajorId.MOL, (int)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMinorId.HERO_INFO_NTF, this.onHeroInfoNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<Schema.HeroInfoNotify>().deserialize);
+    }
+
+    private void unregisterNetworkMessage() {
+        if (Util.gameMan == null || Util.gameMan.msgMan == null) {
+            return;
+        }
+        Util.gameMan.msgMan.removeMessageCallback((byte)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMajorId.MOL, (int)Com.BradeRio.MoeOfLegends.GameServer.Protocol.GameServerMinorId.HERO_INFO_NTF, this.onHeroInfoNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<Schema.HeroInfoNotify>().deserialize, true);
+    }
+
     internal bool onHeroInfoNotify(byte majorId, int minorId, object msg) {
         Schema.HeroInfoNotify heroInfoNotify = msg as Schema.HeroInfoNotify;
         if (heroInfoNotify != null) {

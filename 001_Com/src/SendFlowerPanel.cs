@@ -208,6 +208,32 @@ public sealed class SendFlowerPanel : NGUIExtraWidget
 		Util.gameMan.setDoing(GameMan.DoingThing.SEND_FLOWER, 5.0f);
 	}
 	
+	protected override void initialize()
+	{
+		base.initialize();
+		registerNetworkMessage();
+	}
+
+	protected override void terminate()
+	{
+		unregisterNetworkMessage();
+		base.terminate();
+	}
+
+	private void registerNetworkMessage()
+	{
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_SEND_FLOWER_RES, this.onPlayerSendFlowerResponse, ThriftSerializerPool.getInstance().getSerializer<PlayerSendFlowerResponse>().deserialize);
+	}
+
+	private void unregisterNetworkMessage()
+	{
+		if (Util.gameMan == null || Util.gameMan.msgMan == null)
+		{
+			return;
+		}
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_SEND_FLOWER_RES, this.onPlayerSendFlowerResponse, ThriftSerializerPool.getInstance().getSerializer<PlayerSendFlowerResponse>().deserialize, true);
+	}
+
 	private bool onPlayerSendFlowerResponse(byte majorId, int minorId, object msg)
 	{
 		PlayerSendFlowerResponse response = msg as PlayerSendFlowerResponse;

@@ -102,6 +102,32 @@ public sealed class ShootWildItem : NGUIExtraSubWidget
 		friendDlg.inviteFriendBtn.CachedGo.SetActive(false);
 	}
 
+	protected override void initialize()
+	{
+		base.initialize();
+		registerNetworkMessage();
+	}
+
+	protected override void terminate()
+	{
+		unregisterNetworkMessage();
+		base.terminate();
+	}
+
+	private void registerNetworkMessage()
+	{
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize);
+	}
+
+	private void unregisterNetworkMessage()
+	{
+		if (Util.gameMan == null || Util.gameMan.msgMan == null)
+		{
+			return;
+		}
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize, true);
+	}
+
 	private bool onTokenNotify(byte majorId, int minorId, object msg)
 	{
 		TokenNotify notify = msg as TokenNotify;

@@ -210,6 +210,34 @@ public sealed class ShootWildPanel : NGUIExtraWidget
 		}
 	}
 
+	protected override void initialize ()
+	{
+		base.initialize ();
+		registerNetworkMessage ();
+	}
+
+	protected override void terminate ()
+	{
+		unregisterNetworkMessage ();
+		base.terminate ();
+	}
+
+	private void registerNetworkMessage ()
+	{
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.CHALLENGE_TEAM_RES, this.onChallengeTeamResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<ChallengeTeamResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_WEEK_CHALLENGE_COUNT_NTF, this.onPlayerWeekChallengeCountNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<PlayerWeekChallengeCountNotify>().deserialize);
+	}
+
+	private void unregisterNetworkMessage ()
+	{
+		if (Util.gameMan == null || Util.gameMan.msgMan == null)
+		{
+			return;
+		}
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.CHALLENGE_TEAM_RES, this.onChallengeTeamResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<ChallengeTeamResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_WEEK_CHALLENGE_COUNT_NTF, this.onPlayerWeekChallengeCountNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<PlayerWeekChallengeCountNotify>().deserialize, true);
+	}
+
 	internal bool onChallengeTeamResponse (byte majorId, int minorId, object msg)
 	{
 		ChallengeTeamResponse response = msg as ChallengeTeamResponse;

@@ -859,6 +859,38 @@ public class ShopPanel : NGUIExtraWidget
 		Util.gameMan.tokens.gotoRecharge(null, null, true);
 	}
 	
+	protected override void initialize()
+	{
+		base.initialize();
+		registerNetworkMessage();
+	}
+
+	protected override void terminate()
+	{
+		unregisterNetworkMessage();
+		base.terminate();
+	}
+
+	private void registerNetworkMessage()
+	{
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.SHOP_LIST_TIME_LIMITED_GOODS_RES, this.onShopListTimeLimitedGoodsResponse, ThriftSerializerPool.getInstance().getSerializer<ShopListTimeLimitedGoodsResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.SHOP_LIST_GOODS_STOCK_RES, this.onShopListGoodsStockResponse, ThriftSerializerPool.getInstance().getSerializer<ShopListGoodsStockResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.SHOP_BUY_GOODS_RES, this.onShopBuyGoodsResponse, ThriftSerializerPool.getInstance().getSerializer<ShopBuyGoodsResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize);
+	}
+
+	private void unregisterNetworkMessage()
+	{
+		if (Util.gameMan == null || Util.gameMan.msgMan == null)
+		{
+			return;
+		}
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.SHOP_LIST_TIME_LIMITED_GOODS_RES, this.onShopListTimeLimitedGoodsResponse, ThriftSerializerPool.getInstance().getSerializer<ShopListTimeLimitedGoodsResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.SHOP_LIST_GOODS_STOCK_RES, this.onShopListGoodsStockResponse, ThriftSerializerPool.getInstance().getSerializer<ShopListGoodsStockResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.SHOP_BUY_GOODS_RES, this.onShopBuyGoodsResponse, ThriftSerializerPool.getInstance().getSerializer<ShopBuyGoodsResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize, true);
+	}
+
 	internal bool onShopListTimeLimitedGoodsResponse(byte majorId, int minorId, object msg)
 	{
 		ShopListTimeLimitedGoodsResponse response = msg as ShopListTimeLimitedGoodsResponse;

@@ -491,6 +491,34 @@ public sealed partial class SmithyPanel2 : NGUIExtraWidget, IDynamicLoadMessage
 
 
 
+	protected override void initialize()
+	{
+		base.initialize();
+		registerNetworkMessage();
+	}
+
+	protected override void terminate()
+	{
+		unregisterNetworkMessage();
+		base.terminate();
+	}
+
+	private void registerNetworkMessage()
+	{
+		MoeOfLegends.Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.SHOP_BUY_GOODS_RES, this.onShopBuyGoodsResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<ShopBuyGoodsResponse>().deserialize);
+		MoeOfLegends.Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_NTF, this.onInventoryNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventoryNotify>().deserialize);
+	}
+
+	private void unregisterNetworkMessage()
+	{
+		if (MoeOfLegends.Util.gameMan == null || MoeOfLegends.Util.gameMan.msgMan == null)
+		{
+			return;
+		}
+		MoeOfLegends.Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.SHOP_BUY_GOODS_RES, this.onShopBuyGoodsResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<ShopBuyGoodsResponse>().deserialize, true);
+		MoeOfLegends.Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_NTF, this.onInventoryNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<InventoryNotify>().deserialize, true);
+	}
+
 	/// <summary>
 	/// Returning true marks the message as handled.
 	/// </summary>

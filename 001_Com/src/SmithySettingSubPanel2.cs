@@ -144,6 +144,7 @@ public sealed class SmithySettingSubPanel2 : NGUIExtraSubWidget, IDynamicLoadMes
     protected override void initialize()
     {
         base.initialize();
+        registerNetworkMessage();
 
         if (gemCSLab == null)
             gemCSLab = this.getChildControl<UILabel>("lab_gem_cs");
@@ -1076,6 +1077,32 @@ public sealed class SmithySettingSubPanel2 : NGUIExtraSubWidget, IDynamicLoadMes
     #endregion
 
     #region - Message Handlers -
+    protected override void terminate()
+    {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage()
+    {
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_SETTING_GEM_RES, this.onInventorySettingGemResponse, ThriftSerializerPool.getInstance().getSerializer<InventorySettingGemResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_UNSETTING_GEM_RES, this.onInventoryUnsettingGemResponse, ThriftSerializerPool.getInstance().getSerializer<InventoryUnsettingGemResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_PUNCH_RES, this.onInventoryPunchResponse, ThriftSerializerPool.getInstance().getSerializer<InventoryPunchResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_NTF, this.onInventoryNotify, ThriftSerializerPool.getInstance().getSerializer<InventoryNotify>().deserialize);
+    }
+
+    private void unregisterNetworkMessage()
+    {
+        if (Util.gameMan == null || Util.gameMan.msgMan == null)
+        {
+            return;
+        }
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_SETTING_GEM_RES, this.onInventorySettingGemResponse, ThriftSerializerPool.getInstance().getSerializer<InventorySettingGemResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_UNSETTING_GEM_RES, this.onInventoryUnsettingGemResponse, ThriftSerializerPool.getInstance().getSerializer<InventoryUnsettingGemResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_PUNCH_RES, this.onInventoryPunchResponse, ThriftSerializerPool.getInstance().getSerializer<InventoryPunchResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_NTF, this.onInventoryNotify, ThriftSerializerPool.getInstance().getSerializer<InventoryNotify>().deserialize, true);
+    }
+
     /// <summary>
     /// After a successful setting, the framed equipment is replaced by its new copy from storage.
     /// Normally the gem flies into settingTargetGemInx and the slots refresh 0.6 seconds later,

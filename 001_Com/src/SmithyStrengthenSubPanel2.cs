@@ -244,6 +244,7 @@ public sealed class SmithyStrengthenSubPanel2 : NGUIExtraSubWidget, IDynamicLoad
     protected override void initialize()
     {
         base.initialize();
+        registerNetworkMessage();
 
         // 强化等级
         if (this.strengthenLvTitleLab == null)
@@ -1179,7 +1180,7 @@ public sealed class SmithyStrengthenSubPanel2 : NGUIExtraSubWidget, IDynamicLoad
         //进度条,需求要求同时显示进度条和连击数
         this.loadingBarSld.value = 1f - this.holdAction.LoopTriggerRemainingTime / this.holdAction.triggerInterval;
         // The label is looked up by name under the slider on every frame.
-        var fiveStrengthenLoadingLab = this.getChildControl<UILabel>("lab_title", transElement: loadingBarSld.cachedTransform);
+        var fiveStrengthenLoadingLab = this.getChildControl<UILabel>("lab_title", root: loadingBarSld.cachedTransform);
         this.loadingBarSld.gameObject.SetActive(this.holdAction.waitIsOver);
         fiveStrengthenLoadingLab.text = this.holdAction.triggerCounter.ToString();
     }
@@ -1664,6 +1665,28 @@ public sealed class SmithyStrengthenSubPanel2 : NGUIExtraSubWidget, IDynamicLoad
         {
             MOLStorage.setupInventoryTip(NGUIExtraTooltip.SETUP_ID, senderBtn.contentSpr.atlas, senderBtn.contentSpr.spriteName, invInfo, invInfo1);
         }
+    }
+
+    protected override void terminate()
+    {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage()
+    {
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_STRENGTHEN_RES, this.onInventoryStrengthenResponse, ThriftSerializerPool.getInstance().getSerializer<InventoryStrengthenResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_SELL_RES, this.onInventorySellResponse, ThriftSerializerPool.getInstance().getSerializer<InventorySellResponse>().deserialize);
+    }
+
+    private void unregisterNetworkMessage()
+    {
+        if (Util.gameMan == null || Util.gameMan.msgMan == null)
+        {
+            return;
+        }
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_STRENGTHEN_RES, this.onInventoryStrengthenResponse, ThriftSerializerPool.getInstance().getSerializer<InventoryStrengthenResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_SELL_RES, this.onInventorySellResponse, ThriftSerializerPool.getInstance().getSerializer<InventorySellResponse>().deserialize, true);
     }
 
     /// <summary>

@@ -100,6 +100,32 @@ public sealed class StadiumRewardPanel : NGUIExtraWidget
 		}
 	}
 	
+	protected override void initialize()
+	{
+		base.initialize();
+		registerNetworkMessage();
+	}
+
+	protected override void terminate()
+	{
+		unregisterNetworkMessage();
+		base.terminate();
+	}
+
+	private void registerNetworkMessage()
+	{
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.ARENA_SINGLE_GET_REWARD_RES, this.onArenaSingleGetRewardResponse, ThriftSerializerPool.getInstance().getSerializer<ArenaSingleGetRewardResponse>().deserialize);
+	}
+
+	private void unregisterNetworkMessage()
+	{
+		if (Util.gameMan == null || Util.gameMan.msgMan == null)
+		{
+			return;
+		}
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.ARENA_SINGLE_GET_REWARD_RES, this.onArenaSingleGetRewardResponse, ThriftSerializerPool.getInstance().getSerializer<ArenaSingleGetRewardResponse>().deserialize, true);
+	}
+
 	/// <summary>
 	/// Only OC_SUCCESS clears the flag and fires the box callback. Any other error code leaves the
 	/// panel open so the player can try again.

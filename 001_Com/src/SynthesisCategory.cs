@@ -570,7 +570,7 @@ public sealed class SynthesisCategory : NGUIExtraWidget
             lv2Siblings[i].activeDisplay(false);
             System.Array.ForEach(lv2Siblings[i].lv3CategoryArr, m =>
             {
-                m.trySetActive(false);
+                m.trySetActive(false, false);
                 m.activeDisplay(false);
             });
         }

@@ -74,6 +74,7 @@ public sealed class SynthesisFormula : NGUIExtraWidget
     protected override void initialize()
     {
         base.initialize();
+        registerNetworkMessage();
         if (null == this.numberControllerPanel)
         {
             this.numberControllerPanel = this.CachedTr.FindAllChild<NumberControllerWidget>("number_controller_panel");
@@ -671,7 +672,7 @@ public sealed class SynthesisFormula : NGUIExtraWidget
                 sprite.pivot = UIWidget.Pivot.TopLeft;
                 sprite.width = 453;
             },0.5f);
-            smithyPanel.commonSubPanelGObj.transform.FindAllChild<BagIconChoosePanel>("panel_choose_bar").pullToggleWidget.unfold();
+            smithyPanel.commonSubPanelGObj.transform.FindAllChild<BagIconChoosePanel>("panel_choose_bar").pullToggleWidget.unfold(true);
         }
     }
 
@@ -1084,6 +1085,28 @@ public sealed class SynthesisFormula : NGUIExtraWidget
     {
         var inv = sender.UserData as InventoryInfo;
         this.refreshMaterialsForPutEquip(inv);
+    }
+
+    protected override void terminate()
+    {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage()
+    {
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.SHOP_BUY_GOODS_RES, this.onShopBuyGoodsResponse, ThriftSerializerPool.getInstance().getSerializer<ShopBuyGoodsResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_SYNTHESIS_RES, this.onInventorySynthesisResponse, ThriftSerializerPool.getInstance().getSerializer<InventorySynthesisResponse>().deserialize);
+    }
+
+    private void unregisterNetworkMessage()
+    {
+        if (Util.gameMan == null || Util.gameMan.msgMan == null)
+        {
+            return;
+        }
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.SHOP_BUY_GOODS_RES, this.onShopBuyGoodsResponse, ThriftSerializerPool.getInstance().getSerializer<ShopBuyGoodsResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_SYNTHESIS_RES, this.onInventorySynthesisResponse, ThriftSerializerPool.getInstance().getSerializer<InventorySynthesisResponse>().deserialize, true);
     }
 
     bool onShopBuyGoodsResponse(byte majorId, int minorId, object msg)

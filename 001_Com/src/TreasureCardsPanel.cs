@@ -385,6 +385,29 @@ public sealed class TreasureCardsPanel : NGUIExtraWidget {
 		}
     }
 	
+	protected override void initialize() {
+		base.initialize();
+		registerNetworkMessage();
+	}
+
+	protected override void terminate() {
+		unregisterNetworkMessage();
+		base.terminate();
+	}
+
+	private void registerNetworkMessage() {
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TREASURE_CARDS_GET_RES, this.onTreasureCardsGetResponse, ThriftSerializerPool.getInstance().getSerializer<TreasureCardsGetResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TREASURE_CARDS_LOOT_RES, this.onTreasureCardsLootResponse, ThriftSerializerPool.getInstance().getSerializer<TreasureCardsLootResponse>().deserialize);
+	}
+
+	private void unregisterNetworkMessage() {
+		if (Util.gameMan == null || Util.gameMan.msgMan == null) {
+			return;
+		}
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TREASURE_CARDS_GET_RES, this.onTreasureCardsGetResponse, ThriftSerializerPool.getInstance().getSerializer<TreasureCardsGetResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TREASURE_CARDS_LOOT_RES, this.onTreasureCardsLootResponse, ThriftSerializerPool.getInstance().getSerializer<TreasureCardsLootResponse>().deserialize, true);
+	}
+
 	internal bool onTreasureCardsGetResponse(byte majorId, int minorId, object msg) {
 		TreasureCardsGetResponse r = msg as TreasureCardsGetResponse;
 		if(r != null) {

@@ -12,6 +12,32 @@ public sealed class WorldBossCheckPanel : NGUIExtraWidget
 
 		// Methods
 
+        protected override void initialize()
+        {
+            base.initialize();
+            registerNetworkMessage();
+        }
+
+        protected override void terminate()
+        {
+            unregisterNetworkMessage();
+            base.terminate();
+        }
+
+        private void registerNetworkMessage()
+        {
+            Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.WORLD_BOSS_INFO_RES, this.onWorldBossInfoResponse, ThriftSerializerPool.getInstance().getSerializer<WorldBossInfoResponse>().deserialize);
+        }
+
+        private void unregisterNetworkMessage()
+        {
+            if (Util.gameMan == null || Util.gameMan.msgMan == null)
+            {
+                return;
+            }
+            Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.WORLD_BOSS_INFO_RES, this.onWorldBossInfoResponse, ThriftSerializerPool.getInstance().getSerializer<WorldBossInfoResponse>().deserialize, true);
+        }
+
         private bool onWorldBossInfoResponse(byte majorId, int minorId, object msg)
         {
             // This panel is destroyed on any valid reply, before showing the next step.

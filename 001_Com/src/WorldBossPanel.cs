@@ -963,6 +963,40 @@ public sealed class WorldBossPanel : NGUIExtraWidget
 		autoFightTime = (state) ? (Time.realtimeSinceStartup + 3.0f) : float.MaxValue;
 	}
 	
+	protected override void initialize()
+	{
+		base.initialize();
+		registerNetworkMessage();
+	}
+
+	protected override void terminate()
+	{
+		unregisterNetworkMessage();
+		base.terminate();
+	}
+
+	private void registerNetworkMessage()
+	{
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.WORLD_BOSS_INFO_RES, this.onWorldBossInfoResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<WorldBossInfoResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.WORLD_BOSS_ADD_BUFF_RES, this.onWorldBossAddBuffResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<WorldBossAddBuffResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.WORLD_BOSS_FIGHT_RES, this.onWorldBossFightResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<WorldBossFightResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.WORLD_BOSS_END_NTF, this.onWorldBossEndNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<WorldBossEndNotify>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.WORLD_BOSS_REBORN_RES, this.onWorldBossRebornResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<WorldBossRebornResponse>().deserialize);
+	}
+
+	private void unregisterNetworkMessage()
+	{
+		if (Util.gameMan == null || Util.gameMan.msgMan == null)
+		{
+			return;
+		}
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.WORLD_BOSS_INFO_RES, this.onWorldBossInfoResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<WorldBossInfoResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.WORLD_BOSS_ADD_BUFF_RES, this.onWorldBossAddBuffResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<WorldBossAddBuffResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.WORLD_BOSS_FIGHT_RES, this.onWorldBossFightResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<WorldBossFightResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.WORLD_BOSS_END_NTF, this.onWorldBossEndNotify, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<WorldBossEndNotify>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.WORLD_BOSS_REBORN_RES, this.onWorldBossRebornResponse, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<WorldBossRebornResponse>().deserialize, true);
+	}
+
 	private bool onWorldBossInfoResponse(byte majorId, int minorId, object msg)
 	{
 		WorldBossInfoResponse response = msg as WorldBossInfoResponse;

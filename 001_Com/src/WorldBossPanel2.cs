@@ -789,6 +789,35 @@ public sealed class WorldBossPanel2 : NGUIExtraWidget
 	// =============================================
 	// Network events.
 
+	protected override void initialize() {
+		base.initialize();
+		registerNetworkMessage();
+	}
+
+	protected override void terminate() {
+		unregisterNetworkMessage();
+		base.terminate();
+	}
+
+	private void registerNetworkMessage() {
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.WORLD_BOSS_INFO_RES, this.onWorldBossInfoResponse, ThriftSerializerPool.getInstance().getSerializer<WorldBossInfoResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.WORLD_BOSS_FIGHT_RES, this.onWorldBossFightResponse, ThriftSerializerPool.getInstance().getSerializer<WorldBossFightResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.WORLD_BOSS_ADD_BUFF_RES, this.onWorldBossAddBuffResponse, ThriftSerializerPool.getInstance().getSerializer<WorldBossAddBuffResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.WORLD_BOSS_END_NTF, this.onWorldBossEndNotify, ThriftSerializerPool.getInstance().getSerializer<WorldBossEndNotify>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.WORLD_BOSS_REBORN_RES, this.onWorldBossRebornResponse, ThriftSerializerPool.getInstance().getSerializer<WorldBossRebornResponse>().deserialize);
+	}
+
+	private void unregisterNetworkMessage() {
+		if (Util.gameMan == null || Util.gameMan.msgMan == null) {
+			return;
+		}
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.WORLD_BOSS_INFO_RES, this.onWorldBossInfoResponse, ThriftSerializerPool.getInstance().getSerializer<WorldBossInfoResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.WORLD_BOSS_FIGHT_RES, this.onWorldBossFightResponse, ThriftSerializerPool.getInstance().getSerializer<WorldBossFightResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.WORLD_BOSS_ADD_BUFF_RES, this.onWorldBossAddBuffResponse, ThriftSerializerPool.getInstance().getSerializer<WorldBossAddBuffResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.WORLD_BOSS_END_NTF, this.onWorldBossEndNotify, ThriftSerializerPool.getInstance().getSerializer<WorldBossEndNotify>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.WORLD_BOSS_REBORN_RES, this.onWorldBossRebornResponse, ThriftSerializerPool.getInstance().getSerializer<WorldBossRebornResponse>().deserialize, true);
+	}
+
 	private	bool onWorldBossInfoResponse(byte majorId, int minorId, object msg){
 		WorldBossInfoResponse response = msg as WorldBossInfoResponse;
 		if(response != null){

@@ -190,6 +190,7 @@ public sealed class WorshipPanel : NGUIExtraWidget
     protected sealed override void initialize()
     {
         base.initialize();
+        registerNetworkMessage();
 
         //---------------初始化物品按钮数组-----------------
         #region 初始化物品按钮数组
@@ -768,6 +769,36 @@ public sealed class WorshipPanel : NGUIExtraWidget
     #endregion button回调方法
 
     #region 名字空间事件
+    protected override void terminate()
+    {
+        unregisterNetworkMessage();
+        base.terminate();
+    }
+
+    private void registerNetworkMessage()
+    {
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_OTHER_ROLE_INFO_RES, this.onPlayerOtherRoleInfoResponse, ThriftSerializerPool.getInstance().getSerializer<PlayerOtherRoleInfoResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_WORSHIP_GET_REWARD_RES, this.onPlayerWorshipGetRewardResponse, ThriftSerializerPool.getInstance().getSerializer<PlayerWorshipGetRewardResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_WORSHIP_INFO_RES, this.onPlayerWorshipInfoResponse, ThriftSerializerPool.getInstance().getSerializer<PlayerWorshipInfoResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_WORSHIP_RES, this.onPlayerWorshipResponse, ThriftSerializerPool.getInstance().getSerializer<PlayerWorshipResponse>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize);
+        Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_NTF, this.onInventoryNotify, ThriftSerializerPool.getInstance().getSerializer<InventoryNotify>().deserialize);
+    }
+
+    private void unregisterNetworkMessage()
+    {
+        if (Util.gameMan == null || Util.gameMan.msgMan == null)
+        {
+            return;
+        }
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_OTHER_ROLE_INFO_RES, this.onPlayerOtherRoleInfoResponse, ThriftSerializerPool.getInstance().getSerializer<PlayerOtherRoleInfoResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_WORSHIP_GET_REWARD_RES, this.onPlayerWorshipGetRewardResponse, ThriftSerializerPool.getInstance().getSerializer<PlayerWorshipGetRewardResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_WORSHIP_INFO_RES, this.onPlayerWorshipInfoResponse, ThriftSerializerPool.getInstance().getSerializer<PlayerWorshipInfoResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.PLAYER_WORSHIP_RES, this.onPlayerWorshipResponse, ThriftSerializerPool.getInstance().getSerializer<PlayerWorshipResponse>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize, true);
+        Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.INVENTORY_NTF, this.onInventoryNotify, ThriftSerializerPool.getInstance().getSerializer<InventoryNotify>().deserialize, true);
+    }
+
     /// <summary>
     /// 半神信息请求返回
     /// </summary>

@@ -33,6 +33,9 @@ namespace UnityEngine
             set { m_Shader = value; }
         }
         Shader m_Shader;
+
+        /// <summary>The draw order; -1 until set means the shader's own.</summary>
+        public int renderQueue { get; set; } = -1;
     }
 
     public class Texture : Object

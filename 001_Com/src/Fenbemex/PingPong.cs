@@ -13,8 +13,6 @@ namespace Fenbemex
 
         private bool isPing = true;
 
-        public bool IsPingState { get { return isPing; } }
-
         public void call()
         {
             call(true);
@@ -45,8 +43,8 @@ namespace Fenbemex
     /// </summary>
     public class PingPong<T>
     {
-        public T ping;
-        public T pong;
+        private readonly T ping;
+        private readonly T pong;
 
         private bool isPing = true;
 
@@ -55,8 +53,6 @@ namespace Fenbemex
             this.ping = ping;
             this.pong = pong;
         }
-
-        public bool IsPingState { get { return isPing; } }
 
         /// <summary>
         /// Switches sides on every call. switchFirst true switches and then returns the new side;
@@ -70,11 +66,6 @@ namespace Fenbemex
             if (!switchFirst)
                 isPing = !isPing;
             return value;
-        }
-
-        public void reset()
-        {
-            isPing = true;
         }
     }
 

@@ -182,6 +182,18 @@ namespace Fenbemex.ExMethod.Collection
 		#endregion
 
 		#region list utilities
+		/// <summary>
+		/// Runs the action on every element of any sequence (List&lt;T&gt; keeps its own
+		/// ForEach).
+		/// </summary>
+		public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
+		{
+			foreach (T item in source)
+			{
+				action(item);
+			}
+		}
+
 		public static List<TResult> ConvertAll<T, TResult>(this IEnumerable<T> source, Func<T, TResult> converter)
 		{
 			List<TResult> result = new List<TResult>();

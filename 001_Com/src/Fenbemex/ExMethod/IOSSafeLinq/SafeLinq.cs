@@ -1,14 +1,13 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace Fenbemex.ExMethod.IOSSafeLinq
 {
 	/// <summary>
 	/// LINQ-style helpers written as plain loops, so they run on iOS where the AOT compiler cannot
-	/// generate the generic code System.Linq needs. Where and Select are deferred like LINQ; the
-	/// others run at once. SkipWhere and HOrderBy return a new list, so a later change to the
-	/// source (or to a captured loop variable) does not change their result.
+	/// generate the generic code System.Linq needs. Where and Take are deferred like LINQ; the
+	/// others run at once. SkipWhere, the sorts and Reverse return a new list, so a later change to
+	/// the source (or to a captured loop variable) does not change their result.
 	/// </summary>
 	public static class SafeLinq
 	{
@@ -33,12 +32,6 @@ namespace Fenbemex.ExMethod.IOSSafeLinq
 					result.Add(item);
 			}
 			return result;
-		}
-
-		public static IEnumerable<TResult> Select<T, TResult>(this IEnumerable<T> source, Func<T, TResult> selector)
-		{
-			foreach (T item in source)
-				yield return selector(item);
 		}
 
 		/// <summary>
@@ -160,13 +153,6 @@ namespace Fenbemex.ExMethod.IOSSafeLinq
 			return last;
 		}
 
-		public static bool Any<T>(this IEnumerable<T> source)
-		{
-			foreach (T item in source)
-				return true;
-			return false;
-		}
-
 		public static bool Any<T>(this IEnumerable<T> source, Func<T, bool> predicate)
 		{
 			foreach (T item in source)
@@ -232,36 +218,13 @@ namespace Fenbemex.ExMethod.IOSSafeLinq
 			return aggregate(source, (a, b) => b < a ? b : a);
 		}
 
-		public static int Max(this IEnumerable<int> source)
-		{
-			return aggregate(source, (a, b) => b > a ? b : a);
-		}
-
-		public static float Min(this IEnumerable<float> source)
-		{
-			return aggregate(source, (a, b) => b < a ? b : a);
-		}
-
-		public static float Max(this IEnumerable<float> source)
-		{
-			return aggregate(source, (a, b) => b > a ? b : a);
-		}
-
-		public static long Max(this IEnumerable<long> source)
-		{
-			return aggregate(source, (a, b) => b > a ? b : a);
-		}
-
-		public static TResult Min<T, TResult>(this IEnumerable<T> source, Func<T, TResult> selector)
-		{
-			Comparer<TResult> comparer = Comparer<TResult>.Default;
-			return aggregate(Select(source, selector), (a, b) => comparer.Compare(b, a) < 0 ? b : a);
-		}
-
 		public static TResult Max<T, TResult>(this IEnumerable<T> source, Func<T, TResult> selector)
 		{
 			Comparer<TResult> comparer = Comparer<TResult>.Default;
-			return aggregate(Select(source, selector), (a, b) => comparer.Compare(b, a) > 0 ? b : a);
+			List<TResult> values = new List<TResult>();
+			foreach (T item in source)
+				values.Add(selector(item));
+			return aggregate(values, (a, b) => comparer.Compare(b, a) > 0 ? b : a);
 		}
 
 		static T aggregate<T>(IEnumerable<T> source, Func<T, T, T> pick)
@@ -278,46 +241,12 @@ namespace Fenbemex.ExMethod.IOSSafeLinq
 			return result;
 		}
 
-		public static int Sum(this IEnumerable<int> source)
-		{
-			int sum = 0;
-			foreach (int item in source)
-				sum += item;
-			return sum;
-		}
-
 		public static int Sum<T>(this IEnumerable<T> source, Func<T, int> selector)
 		{
 			int sum = 0;
 			foreach (T item in source)
 				sum += selector(item);
 			return sum;
-		}
-
-		public static long Sum<T>(this IEnumerable<T> source, Func<T, long> selector)
-		{
-			long sum = 0;
-			foreach (T item in source)
-				sum += selector(item);
-			return sum;
-		}
-
-		public static float Sum<T>(this IEnumerable<T> source, Func<T, float> selector)
-		{
-			float sum = 0f;
-			foreach (T item in source)
-				sum += selector(item);
-			return sum;
-		}
-
-		/// <summary>
-		/// Runs the action on every element of any sequence (List&lt;T&gt; keeps its own
-		/// ForEach).
-		/// </summary>
-		public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
-		{
-			foreach (T item in source)
-				action(item);
 		}
 
 		public static T[] ToArray<T>(this IEnumerable<T> source)
@@ -340,16 +269,6 @@ namespace Fenbemex.ExMethod.IOSSafeLinq
 				yield return item;
 				if (++i >= count)
 					yield break;
-			}
-		}
-
-		public static IEnumerable<T> Skip<T>(this IEnumerable<T> source, int count)
-		{
-			int i = 0;
-			foreach (T item in source)
-			{
-				if (i++ >= count)
-					yield return item;
 			}
 		}
 	}

@@ -966,11 +966,41 @@ namespace Com.BradeRio.MoeOfLegends.GameServer.Protocol
   [Serializable]
   public class QuestWantedInfo : TBase
   {
+    private int _questCode;
+    private int _quality;
+
+    public int QuestCode
+    {
+      get
+      {
+        return _questCode;
+      }
+      set
+      {
+        __isset.questCode = true;
+        this._questCode = value;
+      }
+    }
+
+    public int Quality
+    {
+      get
+      {
+        return _quality;
+      }
+      set
+      {
+        __isset.quality = true;
+        this._quality = value;
+      }
+    }
 
 
     public Isset __isset;
     [Serializable]
     public struct Isset {
+      public bool questCode;
+      public bool quality;
     }
 
     public QuestWantedInfo() {
@@ -988,6 +1018,20 @@ namespace Com.BradeRio.MoeOfLegends.GameServer.Protocol
         }
         switch (field.ID)
         {
+          case 1:
+            if (field.Type == TType.I32) {
+              QuestCode = iprot.ReadI32();
+            } else { 
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          case 2:
+            if (field.Type == TType.I32) {
+              Quality = iprot.ReadI32();
+            } else { 
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
           default: 
             TProtocolUtil.Skip(iprot, field.Type);
             break;
@@ -1001,6 +1045,163 @@ namespace Com.BradeRio.MoeOfLegends.GameServer.Protocol
       TStruct struc = new TStruct("QuestWantedInfo");
       oprot.WriteStructBegin(struc);
       TField field = new TField();
+      if (__isset.questCode) {
+        field.Name = "questCode";
+        field.Type = TType.I32;
+        field.ID = 1;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteI32(QuestCode);
+        oprot.WriteFieldEnd();
+      }
+      if (__isset.quality) {
+        field.Name = "quality";
+        field.Type = TType.I32;
+        field.ID = 2;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteI32(Quality);
+        oprot.WriteFieldEnd();
+      }
+      oprot.WriteFieldStop();
+      oprot.WriteStructEnd();
+    }
+
+  }
+}
+
+namespace Com.BradeRio.MoeOfLegends.GameServer.Protocol
+{
+  [Serializable]
+  public class QuestWantedAcceptRequest : TBase
+  {
+    private GameServerMajorId _majorId;
+    private GameServerMinorId _minorId;
+    private int _questCode;
+
+    public GameServerMajorId MajorId
+    {
+      get
+      {
+        return _majorId;
+      }
+      set
+      {
+        __isset.majorId = true;
+        this._majorId = value;
+      }
+    }
+
+    public GameServerMinorId MinorId
+    {
+      get
+      {
+        return _minorId;
+      }
+      set
+      {
+        __isset.minorId = true;
+        this._minorId = value;
+      }
+    }
+
+    public int QuestCode
+    {
+      get
+      {
+        return _questCode;
+      }
+      set
+      {
+        __isset.questCode = true;
+        this._questCode = value;
+      }
+    }
+
+
+    public Isset __isset;
+    [Serializable]
+    public struct Isset {
+      public bool majorId;
+      public bool minorId;
+      public bool questCode;
+    }
+
+    public QuestWantedAcceptRequest() {
+      this._majorId = GameServerMajorId.MOL;
+      this.__isset.majorId = true;
+      this._minorId = GameServerMinorId.QUEST_WANTED_ACCEPT_REQ;
+      this.__isset.minorId = true;
+    }
+
+    public void Read (TProtocol iprot)
+    {
+      TField field;
+      iprot.ReadStructBegin();
+      while (true)
+      {
+        field = iprot.ReadFieldBegin();
+        if (field.Type == TType.Stop) { 
+          break;
+        }
+        switch (field.ID)
+        {
+          case 1:
+            if (field.Type == TType.I32) {
+              MajorId = (GameServerMajorId)iprot.ReadI32();
+            } else { 
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          case 2:
+            if (field.Type == TType.I32) {
+              MinorId = (GameServerMinorId)iprot.ReadI32();
+            } else { 
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          case 3:
+            if (field.Type == TType.I32) {
+              QuestCode = iprot.ReadI32();
+            } else { 
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          default: 
+            TProtocolUtil.Skip(iprot, field.Type);
+            break;
+        }
+        iprot.ReadFieldEnd();
+      }
+      iprot.ReadStructEnd();
+    }
+
+    public void Write(TProtocol oprot) {
+      TStruct struc = new TStruct("QuestWantedAcceptRequest");
+      oprot.WriteStructBegin(struc);
+      TField field = new TField();
+      if (__isset.majorId) {
+        field.Name = "majorId";
+        field.Type = TType.I32;
+        field.ID = 1;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteI32((int)MajorId);
+        oprot.WriteFieldEnd();
+      }
+      if (__isset.minorId) {
+        field.Name = "minorId";
+        field.Type = TType.I32;
+        field.ID = 2;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteI32((int)MinorId);
+        oprot.WriteFieldEnd();
+      }
+      if (__isset.questCode) {
+        field.Name = "questCode";
+        field.Type = TType.I32;
+        field.ID = 3;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteI32(QuestCode);
+        oprot.WriteFieldEnd();
+      }
       oprot.WriteFieldStop();
       oprot.WriteStructEnd();
     }
