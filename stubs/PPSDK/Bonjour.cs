@@ -1,5 +1,6 @@
-// Stand-in for the PP Assistant SDK bridge (Bonjour) and the Platform flag it raises. It signs in
-// without a native view: the account comes from Bonjour.account, the answer goes to the PpMan
+// Stand-in for the PP Assistant SDK bridge (Bonjour) and the Platform flag it raises. Its login view
+// is a plain root object "PP Login View" with the input "input_account": the account typed there
+// (or set in Bonjour.account) signs in at once, and the answer goes to the PpMan
 // GameObject as the native side's UnitySendMessage did. Payment always fails here: every
 // exchangeGoods answers unpaid, unless a test's own code set answerPaidForTest just before.
 using System;
@@ -14,6 +15,7 @@ public static class Bonjour
 	public static string receiverName = "PpMan";
 
 	static string typedAccount, signedInAccount;
+	static GameObject loginView;
 	static bool receiverMissingReported;
 
 	// EngineLoop.Reset starts the program afresh: the SDK forgets its session and the test hook.
@@ -58,12 +60,21 @@ public static class Bonjour
 	public static void showLoginView()
 	{
 		loginViewOpen = true;
-		if (!string.IsNullOrEmpty(typedAccount)) signIn();
+		if (!string.IsNullOrEmpty(typedAccount)) { signIn(); return; }
+		if (loginView == null)
+		{
+			loginView = new GameObject("PP Login View");
+			GameObject input = new GameObject("input_account");
+			input.transform.parent = loginView.transform;
+			UIInput field = input.AddComponent<UIInput>();
+			EventDelegate.Add(field.onSubmit, () => account = UIInput.current.value);
+		}
 	}
 
 	static void signIn()
 	{
 		loginViewOpen = false;
+		if (loginView != null) UnityEngine.Object.Destroy(loginView);
 		signedInAccount = typedAccount;
 		send("U3D_loginCallBack", tokenFor(signedInAccount));
 	}

@@ -1,22 +1,85 @@
 // The first scene of the game, which Unity would load from the scene file: its objects are
-// created here with their real classes and inspector values.
+// created here with their real classes and inspector values. The UI pieces the scene holds are
+// prefab instances, laid out in 001_Com/Resources/FirstScene/.
+//
+// Settings (command line --name value, or the environment variable in brackets):
+//   --server-list URL  (GAME_SERVER_LIST_URL)  where ServerMan fetches the server list,
+//                                             default http://127.0.0.1:9500/
+//   --lang NAME        (GAME_LANG)             GameMan.lang, default enUS (conf_enUS.unity3d)
+using System;
 using UnityEngine;
 
 namespace Player
 {
     public static class FirstScene
     {
+        public const string DEFAULT_SERVER_LIST_URL = "http://127.0.0.1:9500/";
+
+        public static string setting(string[] args, string name, string variable, string fallback)
+        {
+            for (int i = 0; args != null && i + 1 < args.Length; i++)
+                if (args[i] == "--" + name) return args[i + 1];
+            return Environment.GetEnvironmentVariable(variable) ?? fallback;
+        }
+
         public static void build(string[] args)
         {
-            GameObject uiRoot = new GameObject("UI Root (2D)");
-            uiRoot.layer = 8;
-            uiRoot.AddComponent<UIRoot>();
-            GameObject cam = new GameObject("Camera");
-            cam.layer = 8;
-            cam.transform.parent = uiRoot.transform;
-            cam.AddComponent<Camera>();
-            cam.AddComponent<UICamera>();
+            string serverListURL = setting(args, "server-list", "GAME_SERVER_LIST_URL", DEFAULT_SERVER_LIST_URL);
+            string lang = setting(args, "lang", "GAME_LANG", "enUS");
+
+            GameObject mainCamera = new GameObject("Main Camera");
+            mainCamera.tag = "MainCamera";
+            mainCamera.AddComponent<Camera>();
+
+            GameObject settings = new GameObject("SettingMan");
+            settings.AddComponent<SettingMan>().platform = SettingMan.Platform.IOS;
+            new GameObject("ConfMan").AddComponent<ConfMan>();
+            ServerMan serverMan = new GameObject("ServerMan").AddComponent<ServerMan>();
+            serverMan.serverListURL = serverListURL;
+            new GameObject("ResourceMan").AddComponent<ResourceMan>();
+            new GameObject("SceneMan").AddComponent<SceneMan>();
+            RandNameMan randNameMan = new GameObject("RandNameMan").AddComponent<RandNameMan>();
+            randNameMan.randNameConfTxt = Resources.Load<TextAsset>("FirstScene/rand_name");
+            GameMan gameMan = new GameObject("GameMan").AddComponent<GameMan>();
+            gameMan.lang = lang;
+            gameMan.publishId = serverMan.serverListPublishId;
+            gameMan.patchURL = serverListURL + "patch/";
+            new GameObject("PpMan").AddComponent<PpMan>();
+
+            GameObject uiRoot = uiRootWithCamera("UI Root (2D)", 8);
+            uiRootWithCamera("UI Root (3D)", 9);
+            foreach (string prefab in new[] { "ui_notice", "ui_tooltip", "ui_limit", "panel_loading", "panel_mask" })
+                instantiate(prefab, uiRoot.transform);
+            instantiate("panel_background", uiRoot.transform);
+            instantiate("panel_start", uiRoot.transform);
+
+            new GameObject("num").AddComponent<PathologicalGames.SpawnPool>().poolName = "num";
+            new GameObject("login_bgm").AddComponent<AudioSource>();
+            // A device runs in real time: network answers come within the game's time-outs.
+            EngineLoop.RealTime = true;
             EngineLoop.Step();
+        }
+
+        private static GameObject uiRootWithCamera(string name, int layer)
+        {
+            GameObject root = new GameObject(name);
+            root.layer = layer;
+            root.AddComponent<UIRoot>();
+            GameObject cam = new GameObject("Camera");
+            cam.layer = layer;
+            cam.transform.parent = root.transform;
+            cam.AddComponent<Camera>().cullingMask = 1 << layer;
+            cam.AddComponent<UICamera>();
+            return root;
+        }
+
+        private static GameObject instantiate(string prefab, Transform parent)
+        {
+            GameObject template = Resources.Load("FirstScene/" + prefab, typeof(GameObject)) as GameObject;
+            GameObject go = (GameObject)UnityEngine.Object.Instantiate(template);
+            go.name = template.name;
+            go.transform.parent = parent;
+            return go;
         }
     }
 }
