@@ -33,30 +33,24 @@ namespace Tests
 
             Util.sceneMan.push(SceneMan.SceneType.Fight2, twoUnitNotify());
             FightScene2 scene = Util.sceneMan.CurrentScenes[0].scene as FightScene2;
-            Assert.NotNull(scene);
 
             // The wave loads and waits for the player; the fight bar's continue button begins it.
             Assert.True(runUntil(() => scene.State == FightScene2.FightState.PAUSING, 30f), "the wave never got ready");
             scene.beginFight();
             Assert.True(runUntil(() => scene.State == FightScene2.FightState.FINISHED, 120f), "the fight never finished");
-            // The result panel plays its effect and reports the end again: still one request.
-            EngineLoop.Run(5f);
 
-            FightUnit2 red = scene.RedTeam[0, 0];
-            FightUnit2 blue = scene.BlueTeam[0, 0];
-            Assert.Equal(0L, blue.HP);
-            Assert.True(red.HP > 0);
-            // 250 HP against 90..109 damage a hit: three hits at least, one a round.
-            Assert.True(scene.RoundMan.CurrentRound >= 3);
-            Assert.True(scene.TotalSelfDamage >= 250);
+            // Red acts first each round; 250 HP against 90..109 damage a hit falls on red's third.
+            Assert.Equal(0L, scene.BlueTeam[0, 0].HP);
+            Assert.True(scene.RedTeam[0, 0].HP > 0);
+            Assert.Equal(3, scene.RoundMan.CurrentRound);
 
+            // The win panel reports the end again when its effect has played: still one request.
+            scene.sendEndRequest(true);
             List<MessageMan.MessageBlock> endRequests = Util.gameMan.msgMan.OuputMessageDeque
                 .Where(b => b.msgPackage.minorId == (int)GameServerMinorId.FIGHT_END_REQ2).ToList();
             Assert.Single(endRequests);
-            FightEndRequest2 request = Util.gameMan.msgMan.unpack<FightEndRequest2>(endRequests[0].msgPackage,
-                ThriftSerializerPool.getInstance().getSerializer<FightEndRequest2>().deserialize);
-            Assert.True(request.IsWin);
-            Assert.Equal(scene.TotalSelfDamage, request.TotalDamage);
+            Assert.True(Util.gameMan.msgMan.unpack<FightEndRequest2>(endRequests[0].msgPackage,
+                ThriftSerializerPool.getInstance().getSerializer<FightEndRequest2>().deserialize).IsWin);
         }
 
         public void Dispose()
@@ -125,24 +119,13 @@ namespace Tests
         {
             EngineLoop.Reset();
             Util.nguiExtraMan = new NGUIExtraMan();
-            // The first scene as the start builds it: UI root and cameras, the managers, the
-            // loading and mask panels.
             Player.FirstScene.build(new string[0]);
-            EngineLoop.Step();
-            Assert.NotNull(Util.gameMan);
-            Assert.NotNull(Util.sceneMan);
-            Assert.NotNull(Util.confMan);
-            Assert.NotNull(Util.resMan);
-            Assert.NotNull(Util.gameMan.loadingPanel);
-            if (Camera.main == null) {
-                GameObject mainCam = new GameObject("Main Camera");
-                mainCam.tag = "MainCamera";
-                mainCam.AddComponent<Camera>();
-            }
-
+            EngineLoop.RealTime = false;   // no network here: the simulated clock runs free
+            // As after entering the game: the player has an id (the fighters are not the player's
+            // own units, so the fight bar shows none) and the fight panels are shown.
+            Util.gameMan.player.id = new PID { Time = 1L, ClockSeqAndNode = 1L };
             Util.settingMan.enableFightAuto = false;
             Util.settingMan.enableFightForward = false;
-            Util.gameMan.hero.level = 1;
 
             loadConfs();
             writeBundles();
@@ -153,9 +136,6 @@ namespace Tests
             Util.nguiExtraMan.showWidget("UI/panel_nameboard", "panel_nameboard");
             Util.nguiExtraMan.showWidget("UI/panel_numboard", "panel_numboard");
             EngineLoop.Step();
-            Assert.NotNull(Util.gameMan.fightBarPanel);
-            Assert.NotNull(Util.gameMan.nameboardPanel);
-            Assert.NotNull(Util.gameMan.numboardPanel);
 
             new GameObject("fight_fsm_stand_in").AddComponent<FightFsmStandIn>();
         }

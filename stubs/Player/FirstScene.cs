@@ -53,7 +53,11 @@ namespace Player
             instantiate("panel_background", uiRoot.transform);
             instantiate("panel_start", uiRoot.transform);
 
-            new GameObject("num").AddComponent<PathologicalGames.SpawnPool>().poolName = "num";
+            // The scene's pool of floating numbers holds the number panel prefab (NumboardPanel
+            // spawns "panel_num" from it).
+            PathologicalGames.SpawnPool numPool = new GameObject("num").AddComponent<PathologicalGames.SpawnPool>();
+            numPool.poolName = "num";
+            numPool.perPrefabPoolOptions.Add(new PathologicalGames.PrefabPool(Resources.Load<NumPanel>("UI/panel_num").transform));
             new GameObject("login_bgm").AddComponent<AudioSource>();
             // A device runs in real time: network answers come within the game's time-outs.
             EngineLoop.RealTime = true;
