@@ -31,22 +31,24 @@ public class UIGrid : MonoBehaviour
 	/// <summary>The children that take part: all, or only the active ones, sorted.</summary>
 	public List<Transform> GetChildList()
 	{
-		Transform myTrans = transform;
+		System.Comparison<Transform> cmp = null;
+		if (sorting == Sorting.Alphabetic) cmp = SortByName;
+		else if (sorting == Sorting.Horizontal) cmp = SortHorizontal;
+		else if (sorting == Sorting.Vertical) cmp = SortVertical;
+		else if (sorting != Sorting.None) cmp = onCustomSort;
+		return ChildList(transform, hideInactive, cmp);
+	}
+
+	/// <summary>The children of parent (only the active ones when hideInactive), sorted by cmp if given.</summary>
+	internal static List<Transform> ChildList(Transform parent, bool hideInactive, System.Comparison<Transform> cmp)
+	{
 		List<Transform> list = new List<Transform>();
-		for (int i = 0; i < myTrans.childCount; ++i)
+		for (int i = 0; i < parent.childCount; ++i)
 		{
-			Transform t = myTrans.GetChild(i);
+			Transform t = parent.GetChild(i);
 			if (!hideInactive || (t != null && t.gameObject.activeSelf)) list.Add(t);
 		}
-		if (sorting != Sorting.None)
-		{
-			System.Comparison<Transform> cmp = null;
-			if (sorting == Sorting.Alphabetic) cmp = SortByName;
-			else if (sorting == Sorting.Horizontal) cmp = SortHorizontal;
-			else if (sorting == Sorting.Vertical) cmp = SortVertical;
-			else if (onCustomSort != null) cmp = onCustomSort;
-			if (cmp != null) StableSort(list, cmp);
-		}
+		if (cmp != null) StableSort(list, cmp);
 		return list;
 	}
 
@@ -151,20 +153,12 @@ public class UITable : MonoBehaviour
 
 	public List<Transform> GetChildList()
 	{
-		Transform myTrans = transform;
-		List<Transform> list = new List<Transform>();
-		for (int i = 0; i < myTrans.childCount; ++i)
-		{
-			Transform t = myTrans.GetChild(i);
-			if (!hideInactive || (t != null && t.gameObject.activeSelf)) list.Add(t);
-		}
 		System.Comparison<Transform> cmp = null;
 		if (sorting == Sorting.Alphabetic) cmp = UIGrid.SortByName;
 		else if (sorting == Sorting.Horizontal) cmp = UIGrid.SortHorizontal;
 		else if (sorting == Sorting.Vertical) cmp = UIGrid.SortVertical;
 		else if (sorting == Sorting.Custom) cmp = onCustomSort;
-		if (cmp != null) UIGrid.StableSort(list, cmp);
-		return list;
+		return UIGrid.ChildList(transform, hideInactive, cmp);
 	}
 
 	protected virtual void Start()
