@@ -1,46 +1,11 @@
-using System;
-using System.IO;
-using Player;
-using UnityEngine;
 using Xunit;
 
 namespace Tests
 {
     /// The way from the start to the main HUD, as a new user goes it: the game and the server
     /// stand-in in this process, driven by the player's typed commands.
-    public class WayThroughTests : IDisposable
+    public class WayThroughTests : TestGame
     {
-        private const string ROOT = "UI Root (2D)/";
-        private readonly GameServer.Server server = new GameServer.Server();
-        private readonly Commands commands = new Commands(new StringWriter());
-
-        public WayThroughTests()
-        {
-            EngineLoop.Reset();
-            server.log = null;
-            server.start(0);
-            FirstScene.build(new[] { "--server-list", server.url });
-        }
-
-        public void Dispose()
-        {
-            EngineLoop.Reset();
-            server.stop();
-        }
-
-        private string run(params string[] lines)
-        {
-            foreach (string line in lines) commands.run(line);
-            return Commands.screen();
-        }
-
-        private string loginAsNewUser(string account)
-        {
-            return run("wait 3", "click " + ROOT + "panel_login2/btn_llogin", "wait 1",
-                "type PP Login View/input_account " + account, "wait 4",
-                "click " + ROOT + "panel_create_role2/role_select_list/btn_mage", "wait 2");
-        }
-
         [Fact]
         public void emptyNameIsRefusedThenTheCreatedRoleIsShownOnTheHud()
         {
@@ -60,9 +25,8 @@ namespace Tests
         [Fact]
         public void logoutFromTheSettingsReturnsToTheLoginScreen()
         {
-            loginAsNewUser("bob");
-            run("type " + ROOT + "panel_create_role2/input_name Bob", "click " + ROOT + "panel_create_role2/btn_create", "wait 6",
-                "click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 2",
+            reachHud("bob", "Bob");
+            run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 2",
                 "click " + ROOT + "panel_chat/tab_functions/btn_tab_settings", "wait 2");
 
             string screen = run("click " + ROOT + "panel_settings/btn_logout", "wait 3");

@@ -56,10 +56,10 @@ namespace GameServer
             return File.Exists(path) ? File.ReadAllText(path) : null;
         }
 
-        /// <summary>Sets the properties data/<class name>.json names; false when there is no such file.</summary>
-        public bool fill(object target, IDictionary<string, JToken> values)
+        /// <summary>Sets the properties data/<class name>.json (or data/<fileName>.json) names; false when there is no such file.</summary>
+        public bool fill(object target, IDictionary<string, JToken> values, string fileName = null)
         {
-            JObject obj = read(target.GetType().Name + ".json", values) as JObject;
+            JObject obj = read((fileName ?? target.GetType().Name) + ".json", values) as JObject;
             if (obj == null) {
                 return false;
             }

@@ -219,6 +219,16 @@ namespace GameServer
             }
         }
 
+        /// <summary>Protocol class names pushed, in order, right after the reply to a request: the
+        /// "pushes" list of data/<request class>.json. A name "Class:file" fills the push from
+        /// data/file.json instead of data/Class.json.</summary>
+        internal List<string> pushesAfter(TBase request)
+        {
+            JObject o = data.read(request.GetType().Name + ".json", null) as JObject;
+            JToken pushes = o != null ? o["pushes"] : null;
+            return pushes != null ? pushes.ToObject<List<string>>() : new List<string>();
+        }
+
         internal int bodyResIdOf(Role role)
         {
             int[] ids = settings.bodyResIdByClazz;
@@ -251,9 +261,9 @@ namespace GameServer
             return values;
         }
 
-        internal void fillFromData(TBase message, Session session)
+        internal void fillFromData(TBase message, Session session, string fileName = null)
         {
-            data.fill(message, templateValues(session));
+            data.fill(message, templateValues(session), fileName);
         }
 
         /// <summary>The folders files are served from, in the order they are searched.</summary>

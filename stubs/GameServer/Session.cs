@@ -138,12 +138,7 @@ namespace GameServer
                 DataFiles.fillEmptyLists(reply);
                 replies.Add(new Reply(major, replyId, reply));
                 // The pushes a server sends once a role is in the game.
-                foreach (string push in server.settings.pushesAfterEnterGame) {
-                    TBase notify = newPush(push, major, session);
-                    if (notify != null) {
-                        replies.Add(new Reply(major, (int)notify.GetType().GetProperty("MinorId").GetValue(notify), notify));
-                    }
-                }
+                addPushes(replies, server.settings.pushesAfterEnterGame, major, session);
                 return replies;
             }
             case GameServerMinorId.PLAYER_GET_ONLINE_ROLE_LIST_REQ: {
@@ -166,12 +161,27 @@ namespace GameServer
             }
             DataFiles.fillEmptyLists(reply);
             replies.Add(new Reply(major, replyId, reply));
+            if (request != null) {
+                addPushes(replies, server.pushesAfter(request), major, session);
+            }
             return replies;
         }
 
-        /// <summary>A push named by its class, filled from its data file.</summary>
-        public TBase newPush(string className, byte major, Session session)
+        private void addPushes(List<Reply> replies, List<string> pushes, byte major, Session session)
         {
+            foreach (string push in pushes) {
+                TBase notify = newPush(push, major, session);
+                if (notify != null) {
+                    replies.Add(new Reply(major, (int)notify.GetType().GetProperty("MinorId").GetValue(notify), notify));
+                }
+            }
+        }
+
+        /// <summary>A push named by its class ("Class" or "Class:file"), filled from its data file.</summary>
+        public TBase newPush(string pushName, byte major, Session session)
+        {
+            string[] parts = pushName.Split(':');
+            string className = parts[0];
             Type t = ProtocolTable.typeNamed(className);
             if (t == null || t.GetProperty("MinorId") == null) {
                 server.write("warning: no protocol message named " + className);
@@ -179,7 +189,7 @@ namespace GameServer
             }
             var notify = (TBase)Activator.CreateInstance(t);
             setMajor(notify, major);
-            server.fillFromData(notify, session);
+            server.fillFromData(notify, session, parts.Length > 1 ? parts[1] : null);
             DataFiles.fillEmptyLists(notify);
             return notify;
         }

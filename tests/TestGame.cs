@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+using Player;
+using UnityEngine;
+
+namespace Tests
+{
+    /// The game and the server stand-in in this process, as the start builds them, driven by the
+    /// player's typed commands. Job tests derive from it; reachHud is the one way to the main HUD.
+    public abstract class TestGame : IDisposable
+    {
+        protected const string ROOT = "UI Root (2D)/";
+        protected readonly GameServer.Server server = new GameServer.Server();
+        protected readonly Commands commands = new Commands(new StringWriter());
+
+        protected TestGame(params string[] args)
+        {
+            EngineLoop.Reset();
+            server.log = null;
+            server.start(0);
+            string[] all = new string[args.Length + 2];
+            all[0] = "--server-list";
+            all[1] = server.url;
+            args.CopyTo(all, 2);
+            FirstScene.build(all);
+        }
+
+        public virtual void Dispose()
+        {
+            EngineLoop.Reset();
+            server.stop();
+        }
+
+        /// Runs the typed command lines, then gives the printed screen.
+        protected string run(params string[] lines)
+        {
+            foreach (string line in lines) commands.run(line);
+            return Commands.screen();
+        }
+
+        protected string loginAsNewUser(string account)
+        {
+            return run("wait 3", "click " + ROOT + "panel_login2/btn_llogin", "wait 1",
+                "type PP Login View/input_account " + account, "wait 4",
+                "click " + ROOT + "panel_create_role2/role_select_list/btn_mage", "wait 2");
+        }
+
+        /// A new user's way to the main HUD: sign in, create a role named name, enter the game.
+        protected string reachHud(string account, string name)
+        {
+            loginAsNewUser(account);
+            return run("type " + ROOT + "panel_create_role2/input_name " + name, "click " + ROOT + "panel_create_role2/btn_create", "wait 6");
+        }
+    }
+}
