@@ -445,15 +445,34 @@ public class ResourceMan : MonoBehaviour
         return resGroupNames;
     }
 
+    private bool isUpdating;
+
     internal void Update()
     {
+        // A callback that loads another resource comes back here through loadResource; that inner
+        // call is skipped, so a finished task's callback is not called again within its own call.
+        // The task lists are walked as copies, because callbacks add tasks to them.
+        if (isUpdating) {
+            return;
+        }
+        isUpdating = true;
+        try {
+            updateTasks();
+        }
+        finally {
+            isUpdating = false;
+        }
+    }
+
+    private void updateTasks()
+    {
         if (workingTaskListByGroup.Count > 0) {
-            foreach (var taskItems in workingTaskListByGroup) {
+            foreach (var taskItems in workingTaskListByGroup.ToList()) {
                 if (taskItems.Value.Count == 0) {
                     continue;
                 }
 
-                foreach (var task in taskItems.Value) {
+                foreach (var task in taskItems.Value.ToList()) {
                     float progress = 0.0f;
                     // A download error counts as finished, so the failed task is removed and its
                     // callback gets the error text.

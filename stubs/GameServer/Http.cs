@@ -4,7 +4,8 @@
 //   <anything>/notice/<publishId>/  the notice HTML NoticePanel shows (data/notice.html)
 //   <anything>/patch_info.txt       the patch list PatcherSubPanel reads (data/patch_info.txt)
 //   /res/<file>, /<file>            files from the served folders (the config bundle
-//                                   conf_<lang>.unity3d, resource bundles), query string ignored
+//                                   conf_<lang>.unity3d, resource bundles), query string ignored;
+//                                   one they lack: see standInFor
 //   any other path ending in "/"    the server list ServerMan reads (data/server_list.json,
 //                                   pointing at this server), whatever the publish id
 using System;
@@ -73,7 +74,7 @@ namespace GameServer
                 return;
             }
 
-            string file = findFile(path);
+            string file = findFile(path) ?? findFile(standInFor(path));
             if (file != null) {
                 ok(stream, target, contentTypeOf(file), File.ReadAllBytes(file), headOnly);
                 return;
@@ -115,6 +116,18 @@ namespace GameServer
                 }
             }
             return null;
+        }
+
+        /// <summary>What answers a bundle the folders do not hold: art is not in the repository, so
+        /// prefabs/&lt;kind&gt;/&lt;name&gt;.unity3d gets the kind's blank-art bundle art/&lt;kind&gt;.unity3d; a config
+        /// bundle conf_&lt;lang&gt;.unity3d gets conf_enUS.unity3d (its tables hold no translated text).</summary>
+        private static string standInFor(string path)
+        {
+            Match art = Regex.Match(path, "^(/res)?/prefabs/([^/]+)/[^/]+\\.unity3d$");
+            if (art.Success) {
+                return "/art/" + art.Groups[2].Value + ".unity3d";
+            }
+            return Regex.IsMatch(path, "^(/res)?/conf_[^/]+\\.unity3d$") ? "/conf_enUS.unity3d" : "/";
         }
 
         private static string contentTypeOf(string file)
