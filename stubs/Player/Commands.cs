@@ -1,5 +1,5 @@
 // The player's typed commands and the text print of the screen (stand-in for what a person sees
-// and taps on the device).
+// and taps on the device). A click on an object of the 3D world is a tap on the screen over it.
 using System;
 using System.Globalization;
 using System.IO;
@@ -37,9 +37,19 @@ namespace Player
                     break;
                 case "click": {
                     GameObject go = find(arg);
+                    Vector3 point;
                     if (go == null) output.WriteLine("no active object at " + arg);
+                    else if (onScreen(go, out point)) tap(point);
                     else if (!UICamera.Click(go)) output.WriteLine("not clickable: " + arg);
                     else EngineLoop.Step();
+                    break;
+                }
+                case "tap": {
+                    string[] xy = arg.Split(' ');
+                    float x, y;
+                    if (xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+                        && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y)) tap(new Vector3(x, y, 0f));
+                    else output.WriteLine("usage: tap <x> <y>");
                     break;
                 }
                 case "type": {
@@ -51,10 +61,32 @@ namespace Player
                     break;
                 }
                 default:
-                    output.WriteLine("commands: screen, wait <seconds>, click <path>, type <path> <text>, quit");
+                    output.WriteLine("commands: screen, wait <seconds>, click <path>, tap <x> <y>, type <path> <text>, quit");
                     break;
             }
             return !EngineLoop.QuitRequested;
+        }
+
+        /// A tap on the screen (not on the interface): the press and the release frames.
+        private static void tap(Vector3 point)
+        {
+            Input.Tap(point);
+            EngineLoop.Step();
+            EngineLoop.Step();
+        }
+
+        /// Whether the object is in the scene's 3D world (no UIRoot above it) with a collider that the
+        /// main camera shows; point is the collider's centre on the screen.
+        private static bool onScreen(GameObject go, out Vector3 point)
+        {
+            point = Vector3.zero;
+            Collider col = go.GetComponent<Collider>();
+            Camera cam = Camera.main;
+            if (col == null || !col.enabled || cam == null || go.GetComponentInParent<UIRoot>() != null) return false;
+            BoxCollider box = col as BoxCollider;
+            CharacterController cc = col as CharacterController;
+            point = cam.WorldToScreenPoint(go.transform.TransformPoint(box != null ? box.center : cc != null ? cc.center : Vector3.zero));
+            return point.z > 0f && point.x >= 0f && point.x <= Screen.width && point.y >= 0f && point.y <= Screen.height;
         }
 
         /// The longest prefix of arg (cut at a space) that is the path of an active object.
@@ -95,7 +127,7 @@ namespace Player
             GameObject go = t.gameObject;
             StringBuilder what = new StringBuilder();
             UILabel label = go.GetComponent<UILabel>();
-            if (label != null && label.enabled) what.Append(" label \"").Append(label.text).Append('"');
+            if (label != null && label.enabled) what.Append(" label \"").Append(label.text.Replace("\n", "\\n")).Append('"');
             UISprite sprite = go.GetComponent<UISprite>();
             if (sprite != null && sprite.enabled) what.Append(" sprite ").Append(sprite.spriteName);
             UIInput input = go.GetComponent<UIInput>();
@@ -103,7 +135,9 @@ namespace Player
             UIToggle toggle = go.GetComponent<UIToggle>();
             if (toggle != null) what.Append(toggle.value ? " toggle on" : " toggle off");
             UIButton button = go.GetComponent<UIButton>();
+            Vector3 point;
             if (button != null) what.Append(button.isEnabled ? " [button]" : " [button disabled]");
+            else if (onScreen(go, out point)) what.Append(string.Format(CultureInfo.InvariantCulture, " [tap at {0:0} {1:0}]", point.x, point.y));
             else if (UICamera.CanClick(go) && go.GetComponent<Collider>() != null) what.Append(" [clickable]");
             if (what.Length > 0) sb.Append(path).Append(what).Append('\n');
             foreach (Transform child in t)

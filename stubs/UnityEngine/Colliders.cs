@@ -1,6 +1,6 @@
 // Part of the UnityEngine stand-in: Collider, BoxCollider and CharacterController. There is no
-// physics scene: colliders keep their settings, and a CharacterController moves its transform
-// freely over a flat world (always grounded, never blocked).
+// physics engine: colliders keep their settings (Physics.Raycast tests rays against them), and a
+// CharacterController moves its transform freely over a flat world (always grounded, never blocked).
 namespace UnityEngine
 {
     public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
@@ -36,11 +36,14 @@ namespace UnityEngine
         public float stepOffset { get { return m_StepOffset; } set { m_StepOffset = value; } }
         public bool isGrounded { get { return true; } }
 
-        /// <summary>Moves by motion (world space) unhindered.</summary>
+        /// <summary>Moves by motion (world space) unhindered; the flat ground holds it up, so a
+        /// downward part (gravity) is dropped and reported as touching Below.</summary>
         public CollisionFlags Move(Vector3 motion)
         {
+            bool down = motion.y < 0f;
+            if (down) motion.y = 0f;
             transform.position = transform.position + motion;
-            return CollisionFlags.None;
+            return down ? CollisionFlags.Below : CollisionFlags.None;
         }
 
         /// <summary>Moves at speed (units per second) over the ground plane for this frame; y is ignored.</summary>

@@ -1,5 +1,5 @@
 // Part of the UnityEngine stand-in: Rect, Bounds, Ray, Plane, RaycastHit and Physics. There is no
-// physics scene, so Physics.Raycast reports no hit.
+// physics engine: Physics.Raycast tests the ray against the scene's colliders' shapes.
 using System;
 
 namespace UnityEngine
@@ -124,11 +124,80 @@ namespace UnityEngine
 
     public static class Physics
     {
-        /// <summary>No physics scene exists, so no ray ever hits.</summary>
+        /// <summary>The nearest hit within distance of the scene's enabled colliders, on active
+        /// objects of a layer in layerMask: a BoxCollider is its box in its transform's space, a
+        /// CharacterController its upright capsule. A ray that starts inside a collider does not
+        /// hit it.</summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
         {
             hitInfo = default(RaycastHit);
-            return false;
+            bool found = false;
+            foreach (GameObject root in EngineLoop.RootObjects)
+            {
+                if (!root.activeInHierarchy) continue;
+                foreach (Collider c in root.GetComponentsInChildren<Collider>())
+                {
+                    if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
+                    float t;
+                    Vector3 normal;
+                    if (!Hit(c, ray, out t, out normal) || t > distance || (found && t >= hitInfo.distance)) continue;
+                    hitInfo = new RaycastHit { point = ray.GetPoint(t), normal = normal, distance = t, collider = c };
+                    found = true;
+                }
+            }
+            return found;
+        }
+
+        static bool Hit(Collider c, Ray ray, out float t, out Vector3 normal)
+        {
+            t = 0f;
+            normal = Vector3.zero;
+            var box = c as BoxCollider;
+            if (box != null)
+            {
+                Transform tr = c.transform;
+                Vector3 o = tr.InverseTransformPoint(ray.origin), d = tr.InverseTransformPoint(ray.origin + ray.direction) - o;
+                Vector3 min = box.center - box.size * 0.5f, max = box.center + box.size * 0.5f;
+                float near = float.NegativeInfinity, far = float.PositiveInfinity;
+                int axis = -1;
+                for (int i = 0; i < 3; i++)
+                {
+                    if (Math.Abs(d[i]) < 1e-9f) { if (o[i] < min[i] || o[i] > max[i]) return false; continue; }
+                    float t1 = (min[i] - o[i]) / d[i], t2 = (max[i] - o[i]) / d[i];
+                    if (t1 > t2) { float x = t1; t1 = t2; t2 = x; }
+                    if (t1 > near) { near = t1; axis = i; }
+                    far = Math.Min(far, t2);
+                }
+                if (axis < 0 || near > far || near < 0f) return false;
+                Vector3 local = Vector3.zero;
+                local[axis] = d[axis] > 0f ? -1f : 1f;
+                normal = tr.rotation * local;
+                t = (tr.TransformPoint(o + d * near) - ray.origin).magnitude;
+                return true;
+            }
+            var cc = c as CharacterController;
+            if (cc == null) return false;
+            Vector3 scale = c.transform.lossyScale, centre = c.transform.TransformPoint(cc.center);
+            float r = cc.radius * Math.Max(Math.Abs(scale.x), Math.Abs(scale.z));
+            float half = Math.Max(cc.height * Math.Abs(scale.y) * 0.5f - r, 0f);
+            t = float.PositiveInfinity;
+            // The side: an infinite upright cylinder, cut at the caps' centres.
+            Vector3 oc = ray.origin - centre, dir = ray.direction;
+            float a = dir.x * dir.x + dir.z * dir.z, b = oc.x * dir.x + oc.z * dir.z, k = oc.x * oc.x + oc.z * oc.z - r * r;
+            if (a > 1e-9f && b * b - a * k >= 0f)
+            {
+                float s = (-b - (float)Math.Sqrt(b * b - a * k)) / a;
+                if (s >= 0f && Math.Abs(oc.y + dir.y * s) <= half) { t = s; normal = new Vector3(oc.x + dir.x * s, 0f, oc.z + dir.z * s).normalized; }
+            }
+            foreach (float cy in new[] { half, -half })
+            {
+                Vector3 os = oc - new Vector3(0f, cy, 0f);
+                float bs = Vector3.Dot(os, dir), ks = Vector3.Dot(os, os) - r * r;
+                if (bs * bs - ks < 0f) continue;
+                float s = -bs - (float)Math.Sqrt(bs * bs - ks);
+                if (s >= 0f && s < t) { t = s; normal = (os + dir * s).normalized; }
+            }
+            return !float.IsPositiveInfinity(t);
         }
     }
 }

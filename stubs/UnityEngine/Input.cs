@@ -1,4 +1,4 @@
-// Part of the UnityEngine stand-in: Input (no device: nothing is pressed, no touches), Touch,
+// Part of the UnityEngine stand-in: Input (no device: only the player's taps, no touches), Touch,
 // TouchPhase, KeyCode, Screen (a fixed 960x640 screen) and SystemInfo.
 using System;
 
@@ -30,13 +30,28 @@ namespace UnityEngine
         JoystickButton0 = 330, JoystickButton1, JoystickButton2, JoystickButton3
     }
 
-    /// <summary>The player has no mouse, keyboard, touch screen or accelerometer.</summary>
+    /// <summary>The player has no keyboard, touch screen or accelerometer; its mouse only taps
+    /// (Tap), with the left button.</summary>
     public static class Input
     {
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
+        static Vector3 position;
+        static int downFrame = -1, upFrame = -1;
+
+        static Input() { EngineLoop.Resetting += () => { position = Vector3.zero; downFrame = upFrame = -1; }; }
+
+        /// <summary>Not Unity API: the player's tap at a screen point; the left button goes down in
+        /// the next frame and comes up in the one after.</summary>
+        public static void Tap(Vector3 screenPosition)
+        {
+            position = screenPosition;
+            downFrame = Time.frameCount + 1;
+            upFrame = downFrame + 1;
+        }
+
+        public static Vector3 mousePosition { get { return position; } }
+        public static bool GetMouseButton(int button) { return button == 0 && Time.frameCount >= downFrame && Time.frameCount < upFrame; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && Time.frameCount == downFrame; }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && Time.frameCount == upFrame; }
         public static int touchCount { get { return 0; } }
         public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
         public static Vector3 acceleration { get { return Vector3.zero; } }
