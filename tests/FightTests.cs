@@ -12,8 +12,8 @@ namespace Tests
 {
     /// <summary>
     /// Battle playback (job 31): FightScene2 built from a FightBeginNotify2 with one red and one blue
-    /// unit. The fight classes run the rounds; the test only plays the part of the units' PlayMaker
-    /// FSM, which is engine data and absent (FightFsmStandIn).
+    /// unit. The fight classes run the rounds; the units' FSM is the project's replacement of the
+    /// FSM asset (Scenes/Fight2/unit).
     /// </summary>
     public class FightTests : IDisposable
     {
@@ -137,7 +137,6 @@ namespace Tests
             Util.nguiExtraMan.showWidget("UI/panel_numboard", "panel_numboard");
             EngineLoop.Step();
 
-            new GameObject("fight_fsm_stand_in").AddComponent<FightFsmStandIn>();
         }
 
         private static void loadConfs()
@@ -210,54 +209,6 @@ namespace Tests
             string file = Path.Combine(resDir, path);
             Directory.CreateDirectory(Path.GetDirectoryName(file));
             File.WriteAllText(file, json);
-        }
-    }
-
-    /// <summary>
-    /// Plays the part of the fight units' PlayMaker FSM (an engine asset, absent here): a unit that
-    /// runs or drops in is placed and initialised; an attack plays at once, sending the animation
-    /// events the FSM sends (begin, attack, end) back to idle; a wound returns to idle; the dead stay
-    /// dead.
-    /// </summary>
-    public class FightFsmStandIn : MonoBehaviour
-    {
-        internal void Update()
-        {
-            SceneMan.SceneDef sceneDef = Util.sceneMan.CurrentScenes[0];
-            FightScene2 scene = sceneDef != null ? sceneDef.scene as FightScene2 : null;
-            if (scene == null) {
-                return;
-            }
-            foreach (FightUnit2[,] team in new[] { scene.RedTeam, scene.BlueTeam }) {
-                foreach (FightUnit2 unit in team) {
-                    if (unit != null && unit.PlayMakerObj != null) {
-                        play(unit);
-                    }
-                }
-            }
-        }
-
-        private static void play(FightUnit2 unit)
-        {
-            HutongGames.PlayMaker.Fsm fsm = unit.PlayMakerObj.PlayMakerFSM.Fsm;
-            switch (fsm.ActiveStateName) {
-            case "run in":
-            case "drop in":
-                unit.CachedTr.position = unit.OriginalPosition;
-                fsm.GetFsmBool("isInitialized").Value = true;
-                fsm.Reinitialize();
-                break;
-            case "wound":
-                fsm.Reinitialize();
-                break;
-            case "run to target":
-            case "attack target":
-                fsm.Reinitialize();
-                unit.gameObject.SendMessage("onBeginAttackEvent");
-                unit.gameObject.SendMessage("onAnimationAttackEvent");
-                unit.gameObject.SendMessage("onEndAttackEvent");
-                break;
-            }
         }
     }
 }

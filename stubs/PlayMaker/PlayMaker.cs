@@ -1,7 +1,9 @@
 // Stand-in for PlayMaker (HutongGames): the PlayMakerFSM component, its Fsm with named variables,
 // states and events. FSM assets are engine data and absent here, so variables are kept by name
 // (made on first Get), an event only makes its name the active state, and the few state actions
-// the game reaches into are made from the layout its code names.
+// the game reaches into are made from the layout its code names. A layout may replace an FSM
+// asset by plain states (PlayMakerFSM.states): entering one of them runs its actions on the next
+// Update, then its FINISHED transition.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -25,7 +27,41 @@ public class PlayMakerFSM : MonoBehaviour
 
 	public string ActiveStateName { get { return Fsm.ActiveStateName; } }
 
+	/// <summary>The replacement of the FSM asset (engine data, from the layout): states that act.</summary>
+	public List<FsmStateData> states = new List<FsmStateData>();
+
 	public void SendEvent(string eventName) { Fsm.Event(eventName); }
+
+	/// <summary>
+	/// Runs the actions of a state of states once it has been entered: the transform goes to a
+	/// Vector3 variable, bool variables turn true, the FINISHED transition is taken, then the
+	/// messages are sent to this GameObject in order.
+	/// </summary>
+	internal void Update()
+	{
+		Fsm f = Fsm;
+		if (!f.entered) return;
+		f.entered = false;
+		FsmStateData state = states.Find(s => s.name == f.ActiveStateName);
+		if (state == null) return;
+		if (!string.IsNullOrEmpty(state.position)) transform.position = f.GetFsmVector3(state.position).Value;
+		foreach (string b in state.setBools) f.GetFsmBool(b).Value = true;
+		if (!string.IsNullOrEmpty(state.finished)) f.Event(state.finished);
+		foreach (string m in state.sendMessages) gameObject.SendMessage(m, SendMessageOptions.DontRequireReceiver);
+	}
+}
+
+/// <summary>One state of an FSM asset's replacement (see PlayMakerFSM.states).</summary>
+[Serializable]
+public class FsmStateData
+{
+	public string name;
+	/// <summary>A Vector3 variable the transform's position is set to; empty for none.</summary>
+	public string position;
+	public List<string> setBools = new List<string>();
+	/// <summary>The state the FINISHED transition goes to; empty to stay.</summary>
+	public string finished;
+	public List<string> sendMessages = new List<string>();
 }
 
 namespace HutongGames.PlayMaker
@@ -39,6 +75,8 @@ namespace HutongGames.PlayMaker
 		public string StartState = "idle";
 		public string ActiveStateName { get; private set; }
 		internal PlayMakerFSM Owner { get; private set; }
+		/// <summary>A state was entered whose actions have not run yet.</summary>
+		internal bool entered;
 		readonly Dictionary<string, NamedVariable> variables = new Dictionary<string, NamedVariable>();
 		readonly Dictionary<string, FsmState> states = new Dictionary<string, FsmState>();
 
@@ -52,6 +90,7 @@ namespace HutongGames.PlayMaker
 		{
 			var c = new Fsm(owner) { StartState = StartState };
 			c.ActiveStateName = ActiveStateName;
+			c.entered = entered;
 			foreach (var kv in variables) c.variables[kv.Key] = kv.Value.copy();
 			return c;
 		}
@@ -59,7 +98,9 @@ namespace HutongGames.PlayMaker
 		/// <summary>Events are not routed through transitions: the event's name becomes the active state.</summary>
 		public void Event(string eventName)
 		{
-			if (!string.IsNullOrEmpty(eventName)) ActiveStateName = eventName;
+			if (string.IsNullOrEmpty(eventName)) return;
+			ActiveStateName = eventName;
+			entered = true;
 		}
 
 		/// <summary>Back to the start state; variables keep their values.</summary>
