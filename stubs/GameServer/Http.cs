@@ -3,6 +3,8 @@
 // a letter is HTTP). One GET (or HEAD) per connection, answered with Connection: close.
 //   <anything>/notice/<publishId>/  the notice HTML NoticePanel shows (data/notice.html)
 //   <anything>/patch_info.txt       the patch list PatcherSubPanel reads (data/patch_info.txt)
+//   /patch/<file> with a patch folder  that folder's patch_info.txt, and <name>.zip zipped from
+//                                   its subfolder <name> (what Patcher downloads)
 //   /res/<file>, /<file>            files from the served folders (the config bundle
 //                                   conf_<lang>.unity3d, resource bundles), query string ignored
 //   any other path ending in "/"    the server list ServerMan reads (data/server_list.json,
@@ -10,6 +12,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -73,6 +76,14 @@ namespace GameServer
                 return;
             }
 
+            if (server.patchDir != null && path.StartsWith("/patch/")) {
+                byte[] patch = patchFile(path.Substring(7));
+                if (patch != null) {
+                    ok(stream, target, contentTypeOf(path), patch, headOnly);
+                    return;
+                }
+            }
+
             string file = findFile(path);
             if (file != null) {
                 ok(stream, target, contentTypeOf(file), File.ReadAllBytes(file), headOnly);
@@ -115,6 +126,27 @@ namespace GameServer
                 }
             }
             return null;
+        }
+
+        /// <summary>From the patch folder: patch_info.txt, or &lt;name&gt;.zip made of the subfolder &lt;name&gt;;
+        /// null when there is no such file or folder.</summary>
+        private byte[] patchFile(string name)
+        {
+            if (name.Length == 0 || name != Path.GetFileName(name)) {
+                return null;
+            }
+            string file = Path.Combine(server.patchDir, name);
+            if (File.Exists(file)) {
+                return File.ReadAllBytes(file);
+            }
+            string folder = Path.Combine(server.patchDir, Path.GetFileNameWithoutExtension(name));
+            if (!name.EndsWith(".zip") || !Directory.Exists(folder)) {
+                return null;
+            }
+            using (var zip = new MemoryStream()) {
+                ZipFile.CreateFromDirectory(folder, zip);
+                return zip.ToArray();
+            }
         }
 
         private static string contentTypeOf(string file)

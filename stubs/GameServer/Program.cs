@@ -1,6 +1,6 @@
 // The game-server stand-in's command line (no game rules are rebuilt here): starts a Server on
 // 127.0.0.1 and runs until Ctrl+C (or SIGTERM).
-//   dotnet run --project stubs/GameServer -- [--port N] [--data DIR] [--files DIR]... [--keep-roles]
+//   dotnet run --project stubs/GameServer -- [--port N] [--data DIR] [--files DIR]... [--patches DIR] [--keep-roles]
 //                                            [--compress] [--crypt] [--quiet]
 using System;
 using System.Threading;
@@ -40,6 +40,13 @@ namespace GameServer
                         return usage("--files takes a folder");
                     }
                     files.Add(next);
+                    i++;
+                    break;
+                case "--patches":
+                    if (next == null) {
+                        return usage("--patches takes a folder");
+                    }
+                    server.patchDir = next;
                     i++;
                     break;
                 case "--keep-roles":
@@ -99,10 +106,11 @@ namespace GameServer
             if (error != null) {
                 Console.Error.WriteLine("GameServer: " + error);
             }
-            Console.Error.WriteLine("usage: GameServer [--port N] [--data DIR] [--files DIR]... [--keep-roles] [--compress] [--crypt] [--quiet]");
+            Console.Error.WriteLine("usage: GameServer [--port N] [--data DIR] [--files DIR]... [--patches DIR] [--keep-roles] [--compress] [--crypt] [--quiet]");
             Console.Error.WriteLine("  --port N      loopback port for HTTP and Roc (default " + DEFAULT_PORT + "; 0 picks a free one)");
             Console.Error.WriteLine("  --data DIR    the data files (default: GameServerData beside the program)");
             Console.Error.WriteLine("  --files DIR   a folder served over HTTP under /res/ (repeatable; searched before 001_Com/packages and DATA/files)");
+            Console.Error.WriteLine("  --patches DIR patch_info.txt and the patches (each subfolder, zipped) from DIR");
             Console.Error.WriteLine("  --keep-roles  keep created roles per account across logins (default: per login)");
             Console.Error.WriteLine("  --compress, --crypt  match a client whose dispatcher compresses or crypts messages");
             return error != null ? 2 : 0;

@@ -37,6 +37,9 @@ namespace GameServer
         /// game's packaged bundles (001_Com/packages, where conf_&lt;lang&gt;.unity3d lies) when this
         /// runs from the repository.</summary>
         public readonly List<string> fileDirs = defaultFileDirs();
+        /// <summary>A folder of patches served under /patch/ in place of data/patch_info.txt: its
+        /// patch_info.txt, and each subfolder as &lt;subfolder&gt;.zip; null serves none.</summary>
+        public string patchDir;
         /// <summary>Roles are kept per account (the login data) across logins, instead of per login.</summary>
         public bool keepRolesPerAccount = false;
         /// <summary>Where the server reports what it receives and sends; null is silent.</summary>

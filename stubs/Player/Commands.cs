@@ -98,6 +98,8 @@ namespace Player
             if (label != null && label.enabled) what.Append(" label \"").Append(label.text).Append('"');
             UISprite sprite = go.GetComponent<UISprite>();
             if (sprite != null && sprite.enabled) what.Append(" sprite ").Append(sprite.spriteName);
+            // A width the game set (a progress fill) shows; the default one does not.
+            if (sprite != null && sprite.enabled && sprite.width != 100) what.Append(" width ").Append(sprite.width);
             UIInput input = go.GetComponent<UIInput>();
             if (input != null) what.Append(" input \"").Append(input.value).Append('"');
             UIToggle toggle = go.GetComponent<UIToggle>();
