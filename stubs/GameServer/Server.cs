@@ -12,6 +12,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -261,9 +262,18 @@ namespace GameServer
             return values;
         }
 
-        internal void fillFromData(TBase message, Session session, string fileName = null)
+        internal void fillFromData(TBase message, Session session, string fileName = null, TBase request = null)
         {
-            data.fill(message, templateValues(session), fileName);
+            Dictionary<string, JToken> values = templateValues(session);
+            if (request != null) {
+                foreach (PropertyInfo p in request.GetType().GetProperties()) {
+                    object v = p.CanRead && p.GetIndexParameters().Length == 0 ? p.GetValue(request) : null;
+                    if (v != null) {
+                        values["request." + p.Name] = JToken.FromObject(v);
+                    }
+                }
+            }
+            data.fill(message, values, fileName);
         }
 
         /// <summary>The folders files are served from, in the order they are searched.</summary>

@@ -138,7 +138,7 @@ namespace GameServer
                 DataFiles.fillEmptyLists(reply);
                 replies.Add(new Reply(major, replyId, reply));
                 // The pushes a server sends once a role is in the game.
-                addPushes(replies, server.settings.pushesAfterEnterGame, major, session);
+                addPushes(replies, server.settings.pushesAfterEnterGame, major, session, null);
                 return replies;
             }
             case GameServerMinorId.PLAYER_GET_ONLINE_ROLE_LIST_REQ: {
@@ -162,23 +162,24 @@ namespace GameServer
             DataFiles.fillEmptyLists(reply);
             replies.Add(new Reply(major, replyId, reply));
             if (request != null) {
-                addPushes(replies, server.pushesAfter(request), major, session);
+                addPushes(replies, server.pushesAfter(request), major, session, request);
             }
             return replies;
         }
 
-        private void addPushes(List<Reply> replies, List<string> pushes, byte major, Session session)
+        private void addPushes(List<Reply> replies, List<string> pushes, byte major, Session session, TBase request)
         {
             foreach (string push in pushes) {
-                TBase notify = newPush(push, major, session);
+                TBase notify = newPush(push, major, session, request);
                 if (notify != null) {
                     replies.Add(new Reply(major, (int)notify.GetType().GetProperty("MinorId").GetValue(notify), notify));
                 }
             }
         }
 
-        /// <summary>A push named by its class ("Class" or "Class:file"), filled from its data file.</summary>
-        public TBase newPush(string pushName, byte major, Session session)
+        /// <summary>A push named by its class ("Class" or "Class:file"), filled from its data file,
+        /// where "$request.Field" names a field of the request it follows.</summary>
+        public TBase newPush(string pushName, byte major, Session session, TBase request = null)
         {
             string[] parts = pushName.Split(':');
             string className = parts[0];
@@ -189,7 +190,7 @@ namespace GameServer
             }
             var notify = (TBase)Activator.CreateInstance(t);
             setMajor(notify, major);
-            server.fillFromData(notify, session, parts.Length > 1 ? parts[1] : null);
+            server.fillFromData(notify, session, parts.Length > 1 ? parts[1] : null, request);
             DataFiles.fillEmptyLists(notify);
             return notify;
         }
