@@ -303,6 +303,8 @@ public sealed class QuestWantedPanel : NGUIExtraWidget
     protected override void initialize()
     {
         base.initialize();
+        timer = new TimerInMillis();
+        funcTab.onTabChangeE += onTabFunctionChanged;
         registerNetworkMessage();
     }
 
