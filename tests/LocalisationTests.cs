@@ -20,3 +20,30 @@ namespace Tests
         }
     }
 }
+
+namespace Tests
+{
+    /// The game started in Thai (job 0b): the configuration is found, the views' _("...") texts and
+    /// the game's own messages come out of the Thai table.
+    public class ThaiGameTests : TestGame
+    {
+        public ThaiGameTests() : base("--lang", "th_TH") { }
+
+        [Fact]
+        public void aViewTextAndAGameMessageComeOutInThai()
+        {
+            Assert.Contains(ROOT + "panel_login2/btn_llogin/lab_text label \"ล็อกอิน\"", run("wait 3"));
+            loginAsNewUser("somchai");
+            string screen = run("type " + ROOT + "panel_create_role2/input_name ", "click " + ROOT + "panel_create_role2/btn_create", "wait 1");
+            Assert.Contains("panel_notice_board/panel/lab_text label \"กรุณาใส่ชื่อ", screen);
+            Assert.Contains("Somchai", run("type " + ROOT + "panel_create_role2/input_name Somchai", "click " + ROOT + "panel_create_role2/btn_create", "wait 6"));
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            // Later tests run the game untranslated, as a fresh process does.
+            typeof(I18n).GetField("_translator", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        }
+    }
+}

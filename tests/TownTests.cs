@@ -24,7 +24,7 @@ namespace Tests
                 Assert.Equal(Util.getChildBone(dummy, "npc_" + info.slot).position, npc.CachedTr.position);
             }
             Assert.Equal(Util.getChildBone(dummy, "arena_no1").position, town.NPCs.OfType<NPCArenaNo1>().Single().CachedTr.position);
-            Assert.Contains("label \"No.1 of the world\\nDante\"", screen);
+            Assert.Contains("label \"No.1 of the world\nDante\"", screen);
             Assert.Contains("label \"[ffd629]Bruno[-]\"", screen);
             Assert.Contains("\nchallenge_ambassador/challenge_ambassador [tap at", screen);
 

@@ -91,7 +91,7 @@ public sealed class GameMan : MonoBehaviour
     #endregion
 
     #region Inspector fields
-    public string lang = "zh_CN";
+    public string lang = "enUS";
     public string publishId = "dev";
     public string patchURL = string.Empty;
     public int resVersion = 0;
@@ -358,6 +358,8 @@ public sealed class GameMan : MonoBehaviour
         Util.gameMan = this;
 
         createManagers();
+        // Before the first scene's views wake, so that their _("...") texts are translated.
+        setupLanguage();
 
         if (gameMsgDispatcher == null) {
             GameObject dispatcherGo = new GameObject("game_msg_dispatcher");
@@ -373,7 +375,6 @@ public sealed class GameMan : MonoBehaviour
     }
 
     internal void Start() {
-        setupLanguage();
         setupNGUIExtraMan();
     }
 

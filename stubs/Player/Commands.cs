@@ -127,7 +127,7 @@ namespace Player
             GameObject go = t.gameObject;
             StringBuilder what = new StringBuilder();
             UILabel label = go.GetComponent<UILabel>();
-            if (label != null && label.enabled) what.Append(" label \"").Append(label.text.Replace("\n", "\\n")).Append('"');
+            if (label != null && label.enabled) what.Append(" label \"").Append(label.text).Append('"');
             UISprite sprite = go.GetComponent<UISprite>();
             if (sprite != null && sprite.enabled) what.Append(" sprite ").Append(sprite.spriteName);
             // A width the game set (a progress fill) shows; the default one does not.

@@ -40,10 +40,14 @@ namespace Player
             new GameObject("SceneMan").AddComponent<SceneMan>();
             RandNameMan randNameMan = new GameObject("RandNameMan").AddComponent<RandNameMan>();
             randNameMan.randNameConfTxt = Resources.Load<TextAsset>("FirstScene/rand_name");
-            GameMan gameMan = new GameObject("GameMan").AddComponent<GameMan>();
+            // Its inspector values are in place before it wakes.
+            GameObject gameManGo = new GameObject("GameMan");
+            gameManGo.SetActive(false);
+            GameMan gameMan = gameManGo.AddComponent<GameMan>();
             gameMan.lang = lang;
             gameMan.publishId = serverMan.serverListPublishId;
             gameMan.patchURL = serverListURL + "patch/";
+            gameManGo.SetActive(true);
             new GameObject("PpMan").AddComponent<PpMan>();
 
             GameObject uiRoot = uiRootWithCamera("UI Root (2D)", 8);
