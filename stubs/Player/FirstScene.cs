@@ -27,6 +27,10 @@ namespace Player
             string serverListURL = setting(args, "server-list", "GAME_SERVER_LIST_URL", DEFAULT_SERVER_LIST_URL);
             string lang = setting(args, "lang", "GAME_LANG", "enUS");
 
+            // A new start of the player: the game's UI manager (a static the game creates on first
+            // use) begins empty, its widget stack and queue holding nothing of an earlier start.
+            MoeOfLegends.Util.nguiExtraMan = null;
+
             GameObject mainCamera = new GameObject("Main Camera");
             mainCamera.tag = "MainCamera";
             mainCamera.AddComponent<Camera>();
