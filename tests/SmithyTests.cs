@@ -7,6 +7,16 @@ namespace Tests
     public class SmithyTests : TestGame
     {
         const string HEAD = ROOT + "panel_main/panel_head/panel_left/btn_head";
+        const string SMITHY = ROOT + "panel_smithy2/";
+        const string SLOTS = SMITHY + "equipment/sub_equipment/slots/";
+        const string BAG = SMITHY + "equipment/backpack/";
+        const string TIP = ROOT + "ui_tooltip/tooltip_0/";
+
+        string openSmithy(string account)
+        {
+            reachHud(account, "Smith");
+            return run("click " + ROOT + "panel_main/panel_function/panel/btn_smithy", "wait 3");
+        }
 
         [Fact]
         public void theHeadButtonShowsTheProfileOfTheRole()
@@ -19,6 +29,24 @@ namespace Tests
 
             screen = run("click " + ROOT + "panel_summoner_info/btn_close", "wait 1");
             Assert.DoesNotContain("panel_summoner_info", screen);
+        }
+
+        [Fact]
+        public void aPieceFromTheBagIsWornFromTheEmptySlotAndTooHighALevelIsRefused()
+        {
+            string screen = openSmithy("dave");
+            Assert.Contains(SMITHY + "equipment/sub_equipment/info_group/lab_name label \"[43ff3e]Knight[-]\"", screen);
+            Assert.DoesNotContain(SLOTS + "btn_slot_1_0/require_lv", screen);
+
+            screen = run("click " + SLOTS + "btn_slot_1_0", "wait 1");
+            Assert.Contains("quick_equip/btn_quick_0/lab_txt_1 label \"Leather Cap\"", screen);
+            screen = run("click " + SMITHY + "equipment/sub_equipment/quick_equip/btn_quick_0", "wait 2");
+            Assert.Contains(SLOTS + "btn_slot_1_0/require_lv/lab_require_lv label \"1\"", screen);
+
+            screen = run("click " + BAG + "tab_filters/btn_tab_equip", "wait 1", "click " + BAG + "bag_panel_point/sub_bag/btn_inv_template", "wait 1");
+            Assert.Contains(TIP + "title/lab_title label \"[52a7ff]Chain Mail[-]\"", screen);
+            Assert.Contains(TIP + "buttons/btn_right [button disabled]", screen);
+            Assert.Contains("btn_right/lab_desc label \"[FF0000]Lv.10 can equip[-]\"", screen);
         }
     }
 }

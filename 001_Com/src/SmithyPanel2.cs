@@ -495,6 +495,23 @@ public sealed partial class SmithyPanel2 : NGUIExtraWidget, IDynamicLoadMessage
 	{
 		base.initialize();
 		registerNetworkMessage();
+		ferry = new HovSliderFerry();
+		closeBtn.clickCallbacks.Add(onBtnCloseClicked);
+		funcTab.onTabChangeE += onTabFunctionsChanged;
+
+		bagSubPanel = UnityEngine.Object.Instantiate(bagPanelTemplate) as BagSubPanel;
+		bagSubPanel.name = bagPanelTemplate.name;
+		bagSubPanel.transform.parent = bagPointTr;
+		bagSubPanel.transform.localPosition = Vector3.zero;
+		bagSubPanel.setup(4, -1, null, bagScrollDetectionPoint.transform);
+
+		singleSelection.add(equipmentGobj, () => equipmentGobj.SetActive(true), () => equipmentGobj.SetActive(false));
+		foreach (var loader in new DynamicLoaderWidget[] { strengthenPanel, settingPanel, synthesisPanel })
+		{
+			var tabLoader = loader;
+			singleSelection.add(tabLoader.gameObject, () => tabLoader.Instance.gameObject.SetActive(true),
+				() => { if (tabLoader.isCreated) tabLoader.Instance.gameObject.SetActive(false); });
+		}
 	}
 
 	protected override void terminate()

@@ -74,9 +74,22 @@ namespace Player
                 if (!root.activeSelf) continue;
                 if (path == root.name) return root;
                 if (path.StartsWith(root.name + "/")) {
-                    Transform t = root.transform.Find(path.Substring(root.name.Length + 1));
-                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                    Transform t = findActive(root.transform, path.Substring(root.name.Length + 1).Split('/'), 0);
+                    if (t != null) return t.gameObject;
                 }
+            }
+            return null;
+        }
+
+        /// The first active descendant along the names (an inactive one of the same name, such as
+        /// a list's template, is passed over).
+        private static Transform findActive(Transform t, string[] names, int at)
+        {
+            if (at == names.Length) return t;
+            foreach (Transform child in t) {
+                if (child.name != names[at] || !child.gameObject.activeSelf) continue;
+                Transform found = findActive(child, names, at + 1);
+                if (found != null) return found;
             }
             return null;
         }
