@@ -557,6 +557,27 @@ public sealed class PetPanel2 : NGUIExtraWidget
   {
     base.initialize();
     registerNetworkMessage();
+    equipmentSubPanel = (Instantiate(equipmentSubPanelTempalate.gameObject) as GameObject).GetComponent<EquipmentSubPanel>();
+    equipmentSubPanel.transform.parent = equipmentSubPanelCreatePoint.transform;
+    equipmentSubPanel.transform.localPosition = Vector3.zero;
+    ferry = new HovSliderFerry();
+    singleSelection = new SingleSelection();
+    singleSelection.add(petLevelupSubPanel.gameObject, PET_LV_UP_PREPARED_CALLBACK, NGONSWITCHING_TO_PET_LV_UP_FADE_CALLBACK);
+    singleSelection.add(petUpgradeSubPanel.gameObject, PET_UP_PREPARED_CALLBACK, NGONSWITCHING_TO_PET_UP_FADE_CALLBACK);
+    singleSelection.add(formationPanel.gameObject, FORMATIONTAB_PREPARED_CALLBACK, FORMATIONTAB_SWITCHING_TO_PET_MAP_FADE);
+    singleSelection.add(skillPanel.gameObject, PET_SKILL_PREPARED_CALLBACK, NGONSWITCHING_TO_PET_SKILL_FADE_CALLBACK);
+    singleSelection.add(petMapSubPanel.gameObject, NGONSWITCHING_TO_PET_MAP_FADE, NGONSWITCHING_TO_PET_MAP_SHOWT_OVER);
+    petLevelupSubPanel.onCreatedCallback = LOADED_PET_LV_UP_CALLBACK;
+    petUpgradeSubPanel.onCreatedCallback = LOADED_PET_UP_CALLBACK;
+    formationPanel.onCreatedCallback = LOADED_FORMATION_CALLBACK;
+    skillPanel.onCreatedCallback = LOADED_SKILL_CALLBACK;
+    upEventFlow = new EventFlow();
+    upEventFlow.addEvent(iconChoosePanelTweenToEnd);
+    upEventFlow.addEvent(null, aniNotPlaying);
+    upEventFlow.addEvent(playUpgradeFx);
+    upEventFlow.addEvent(resetIsUpComplete);
+    upEventFlow.addEvent(resetUplevelOrUp);
+    funcTab.onTabChangeE += onBtnFunctionTabChanged;
   }
 
   protected override void terminate()
