@@ -12,6 +12,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -37,6 +38,9 @@ namespace GameServer
         /// game's packaged bundles (001_Com/packages, where conf_&lt;lang&gt;.unity3d lies) when this
         /// runs from the repository.</summary>
         public readonly List<string> fileDirs = defaultFileDirs();
+        /// <summary>A folder of patches served under /patch/ in place of data/patch_info.txt: its
+        /// patch_info.txt, and each subfolder as &lt;subfolder&gt;.zip; null serves none.</summary>
+        public string patchDir;
         /// <summary>Roles are kept per account (the login data) across logins, instead of per login.</summary>
         public bool keepRolesPerAccount = false;
         /// <summary>Where the server reports what it receives and sends; null is silent.</summary>
@@ -261,9 +265,18 @@ namespace GameServer
             return values;
         }
 
-        internal void fillFromData(TBase message, Session session, string fileName = null)
+        internal void fillFromData(TBase message, Session session, string fileName = null, TBase request = null)
         {
-            data.fill(message, templateValues(session), fileName);
+            Dictionary<string, JToken> values = templateValues(session);
+            if (request != null) {
+                foreach (PropertyInfo p in request.GetType().GetProperties()) {
+                    object v = p.CanRead && p.GetIndexParameters().Length == 0 ? p.GetValue(request) : null;
+                    if (v != null) {
+                        values["request." + p.Name] = JToken.FromObject(v);
+                    }
+                }
+            }
+            data.fill(message, values, fileName);
         }
 
         /// <summary>The folders files are served from, in the order they are searched.</summary>
