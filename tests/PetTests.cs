@@ -48,5 +48,22 @@ namespace Tests
             Assert.Contains("lab_levelup_cd label \"Tired Time: [43ff3e]--[-]\"", screen);
             Assert.Contains("lab_gold label \"39\"", screen);
         }
+
+        [Fact]
+        public void upgradingAPetWithAnotherAsMaterialAddsItsStarsAndTheMaterialLeavesTheList()
+        {
+            openPetPanel("pet21");
+            string screen = run("click " + PET + "tab_functions/btn_tab_upgrade", "wait 2");
+            Assert.Contains(PET + "pet_upgrade/sld_exp/lab_exp label \"4/20\"", screen);
+
+            screen = run("click " + PET + "pet_upgrade/btn_mat", "wait 1",
+                "click " + PET + "pet_upgrade/pet_mat_sub_panel/scroll_view_materials/btn_material_template", "wait 1");
+            Assert.Contains("btn_material_template/lab_text label \"Archer\"", screen);
+            Assert.Contains("lab_cost_star_desc label \"Will receive exp: [43ff3e]6[-]\"", screen);
+
+            screen = run("click " + PET + "pet_upgrade/btn_upgrade", "wait 2");
+            Assert.Contains(PET + "pet_upgrade/sld_exp/lab_exp label \"10/20\"", screen);
+            Assert.DoesNotContain(ICONS + "pet_002", screen);
+        }
     }
 }

@@ -122,9 +122,7 @@ public sealed class MessageMan
             {
                 if (cbpair.Key != null && cbpair.Value != null)
                 {
-                    // Because of the short-circuit &&, once any handler returns false, the
-                    // handlers after it are not called and receive returns false.
-                    ret = ret && cbpair.Key(pair.Key, pair.Value, msg);
+                    ret = cbpair.Key(pair.Key, pair.Value, msg) && ret;
                 }
             }
 

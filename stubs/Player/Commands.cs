@@ -74,9 +74,21 @@ namespace Player
                 if (!root.activeSelf) continue;
                 if (path == root.name) return root;
                 if (path.StartsWith(root.name + "/")) {
-                    Transform t = root.transform.Find(path.Substring(root.name.Length + 1));
-                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                    Transform t = findActive(root.transform, path.Substring(root.name.Length + 1).Split('/'), 0);
+                    if (t != null) return t.gameObject;
                 }
+            }
+            return null;
+        }
+
+        /// Among same-named children (list items cloned from a hidden template) the active one.
+        private static Transform findActive(Transform parent, string[] names, int index)
+        {
+            if (index == names.Length) return parent;
+            foreach (Transform child in parent) {
+                if (child.name != names[index] || !child.gameObject.activeSelf) continue;
+                Transform t = findActive(child, names, index + 1);
+                if (t != null) return t;
             }
             return null;
         }
