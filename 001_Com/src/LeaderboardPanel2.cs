@@ -193,6 +193,18 @@ public class LeaderboardPanel2 : NGUIExtraWidget {
 
 	protected override void initialize() {
 		base.initialize();
+		this.leaderBoardItems = new LeaderboardItem2[LIST_ITEM_NUM_MAX];
+		for (int i = 0; i < LIST_ITEM_NUM_MAX; i++) {
+			LeaderboardItem2 item = Instantiate(listItemTemplate) as LeaderboardItem2;
+			item.name = "leaderboard_" + i;
+			item.CachedTr.parent = leaderboardList.transform;
+			item.CachedTr.localScale = Vector3.one;
+			this.leaderBoardItems[i] = item;
+		}
+		this.avatarPanel = Instantiate(avaterPanelTemplate) as AvaterSubPanel;
+		this.avatarPanel.name = avaterPanelTemplate.name;
+		this.avatarPanel.CachedTr.parent = avaterPanelTr;
+		this.avatarPanel.CachedTr.localPosition = Vector3.zero;
 		registerNetworkMessage();
 	}
 

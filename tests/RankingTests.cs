@@ -1,0 +1,35 @@
+using Xunit;
+
+namespace Tests
+{
+    /// PvP and rankings, as a player reaches them from the main HUD.
+    public class RankingTests : TestGame
+    {
+        private const string BOARD = ROOT + "panel_leaderboard2/";
+
+        [Fact]
+        public void leaderboardShowsTheArenaGroupThenAnotherBoardAndTheSeasonRewardIsTakenOnce()
+        {
+            reachHud("lena", "Lena");
+            string screen = run("click " + ROOT + "panel_main/panel_function/panel/btn_leaderboard", "wait 3");
+            // The arena tab opens on the role's group (rank 803 from the server: ranks 800 to 829).
+            Assert.Contains(BOARD + "arena_groups/btn_group_4/lab_my_rank label \"804\"", screen);
+            Assert.Contains(BOARD + "list/table/leaderboard_0/lab_name label \"Aria\"", screen);
+            Assert.Contains(BOARD + "btn_open_reward/lab_reward label \"Can take reward\"", screen);
+
+            screen = run("click " + BOARD + "list/table/leaderboard_1", "wait 1");
+            Assert.Contains(BOARD + "avatar/avatar_template/lab_name label \"[ffd629]Borin[-]\"", screen);
+
+            screen = run("click " + BOARD + "btn_open_reward", "wait 1");
+            Assert.Contains(ROOT + "panel_stadium_reward/lab_team_title label \"Team CopperExtra Stadium Reward\"", screen);
+            screen = run("click " + ROOT + "panel_stadium_reward/btn_close", "wait 2");
+            Assert.DoesNotContain("panel_stadium_reward", screen);
+            Assert.Contains(BOARD + "btn_open_reward/lab_reward label \"Cant take reward\"", screen);
+
+            // The level board finds the role by name among the rows.
+            screen = run("click " + BOARD + "tab_functions/btn_tab_2", "wait 2");
+            Assert.Contains(BOARD + "list/table/leaderboard_0/lab_value label \"12\"", screen);
+            Assert.Contains(BOARD + "my_score/lab_rank label \"4\"", screen);
+        }
+    }
+}
