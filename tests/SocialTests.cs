@@ -1,4 +1,9 @@
 using System.Collections.Generic;
+using System.IO;
+using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
+using MoeOfLegends;
+using Org.ValvoLix.Roc;
+using Player;
 using Xunit;
 
 namespace Tests
@@ -8,6 +13,8 @@ namespace Tests
     public class SocialTests : TestGame
     {
         private const string CHAT = ROOT + "panel_chat/";
+        private const string FRIEND = ROOT + "panel_friend/";
+        private const string PROMPT = ROOT + "ui_notice/root/panel_notice_prompt/";
         private readonly List<string> requests = new List<string>();
 
         public SocialTests()
@@ -15,9 +22,10 @@ namespace Tests
             server.log = line => { lock (requests) requests.Add(line); };
         }
 
-        private int sent(string requestClass)
+        /// How many of these requests the server received.
+        private int sent(GameServerMinorId request)
         {
-            lock (requests) return requests.FindAll(l => l.Contains("<- " + requestClass + " ")).Count;
+            lock (requests) return requests.FindAll(l => l.Contains("<- " + request + " [")).Count;
         }
 
         [Fact]
@@ -28,9 +36,10 @@ namespace Tests
 
             // An empty line is not sent.
             run("click " + CHAT + "btn_send", "wait 1");
-            Assert.Equal(0, sent("ChatSendRequest"));
+            Assert.Equal(0, sent(GameServerMinorId.CHAT_SEND_REQ));
 
             string screen = run("type " + CHAT + "txt_input Hello all", "click " + CHAT + "btn_send", "wait 1");
+            Assert.Equal(1, sent(GameServerMinorId.CHAT_SEND_REQ));
             Assert.Contains(CHAT + "html_message/lab_html label \"[W]Bob say: Anyone for the arena?\n[W]Carol say: Hello all\"", screen);
             Assert.Contains(ROOT + "panel_main/panel_chat/panel/html_message/lab_html label \"[W]Carol say: Hello all\"", screen);
             Assert.Contains(ROOT + "panel_speaker/html_message/lab_html label \"The world boss wakes at 20:00.\"", screen);
@@ -41,6 +50,83 @@ namespace Tests
             screen = run();
             Assert.Contains(CHAT + "lab_target label \"[ffd629]Bob:[-] \"", screen);
             Assert.Contains(ROOT + "panel_main/panel_chat/panel/html_message/lab_html label \"[P]Carol say to Bob: See you there\"", screen);
+        }
+    
+        [Fact]
+        public void friendsListSuggestionAddAndTheVipPromptAtTheLimit()
+        {
+            reachHud("dora", "Dora");
+            string screen = run("click " + ROOT + "panel_main/panel_function/panel/btn_friends", "wait 1");
+            Assert.Contains(FRIEND + "friend/friend_list/friend_item_0/lab_name label \"Bob\"", screen);
+            Assert.Contains(FRIEND + "friend/friend_list/friend_item_1/btn_send_phy [button disabled]", screen);
+            Assert.Contains(FRIEND + "lab_friend_limit label \"[904a27]Friend Limit: 2/20[-]\"", screen);
+
+            // Stamina gifts need level 11; the new role is level 1.
+            screen = run("click " + FRIEND + "friend/friend_list/friend_item_0/btn_send_phy", "wait 1");
+            Assert.Contains("Give power minimum need 11 level", flat(screen));
+            Assert.Equal(0, sent(GameServerMinorId.FRIEND_SEND_PHYSICAL_POWER_REQ));
+
+            run("click " + FRIEND + "tab_functions/btn_tab_suggest", "wait 1");
+            screen = run("click " + FRIEND + "suggest_friend_panel/suggest_friend_list/suggest_friend_1/btn_add_friend", "wait 1",
+                "click " + FRIEND + "tab_functions/btn_tab_friends", "wait 1");
+            Assert.Contains("Add friend", screen);
+            Assert.Contains(FRIEND + "friend/friend_list/friend_item_1/lab_name label \"Erin\"", screen);
+            Assert.Contains(FRIEND + "lab_friend_limit label \"[904a27]Friend Limit: 3/20[-]\"", screen);
+
+            // At the limit the server refuses an add: the prompt offers the next VIP level, whose view opens on OK.
+            receive(GameServerMinorId.FRIEND_OPERATION_RES, new FriendOperationResponse { ErrorCode = FriendOperationErrorCode.NO_MORE_SOAP, Op = FriendOperation.ADD });
+            screen = run("wait 1");
+            Assert.Contains(PROMPT + "lab_message label \"I'm sorry, today you friend count has run out, immediately recharge VIP1 immediately increase the upper limit 25!\"", flat(screen));
+            run("click " + PROMPT + "btn_ok", "wait 1");
+            Assert.NotNull(Commands.find(ROOT + "panel_vip"));
+        }
+
+        [Fact]
+        public void inspectAFriendAndSendFlowersOnceThenASuggestedPlayer()
+        {
+            const string OBSERVE = ROOT + "panel_observe_friend_info/";
+            reachHud("erik", "Erik");
+            string screen = run("click " + ROOT + "panel_main/panel_function/panel/btn_friends", "wait 1",
+                "click " + FRIEND + "friend/friend_list/friend_item_0/btn_player_info", "wait 1");
+            Assert.Contains(OBSERVE + "lab_name label \"Bob\"", screen);
+            Assert.Contains(OBSERVE + "lab_cs label \"1520\"", screen);
+            Assert.Contains(OBSERVE + "btn_pet0/lab_text label \"3\"", screen);
+
+            screen = run("click " + OBSERVE + "btn_send_flower", "wait 1", "click " + ROOT + "panel_send_flower/btn_flower2",
+                "type " + ROOT + "panel_send_flower/txt_bless Nice fight", "click " + ROOT + "panel_send_flower/btn_send", "wait 1");
+            Assert.Contains("To send flowers are complete", flat(screen));
+            Assert.DoesNotContain("panel_send_flower", screen);
+            Assert.Equal(1, sent(GameServerMinorId.PLAYER_SEND_FLOWER_REQ));
+
+            // Flowers go out once a day.
+            screen = run("click " + FRIEND + "friend/friend_list/friend_item_0/btn_player_info", "wait 1", "click " + OBSERVE + "btn_send_flower", "wait 1");
+            Assert.Contains("You already send flowers", flat(screen));
+            Assert.DoesNotContain("panel_send_flower", screen);
+
+            screen = run("click " + OBSERVE + "btn_close", "click " + FRIEND + "tab_functions/btn_tab_suggest", "wait 1",
+                "click " + FRIEND + "suggest_friend_panel/suggest_friend_list/suggest_friend_0/btn_player_info", "wait 1");
+            Assert.Contains(ROOT + "panel_observe_player_info/lab_name label \"Frank\"", screen);
+            Assert.Contains(ROOT + "panel_observe_player_info/btn_pet1/lab_name label \"Knight\"", screen);
+        }
+
+        /// The screen with a label's wrapped lines joined again.
+        private static string flat(string screen)
+        {
+            return screen.Replace("\n", " ").Replace(" UI Root", "\nUI Root");
+        }
+
+        /// A server message handed to the game as the dispatcher hands it one read from the wire.
+        private static void receive<T>(GameServerMinorId minorId, T message) where T : class, Thrift.Protocol.TBase
+        {
+            MessageMan msgMan = Util.gameMan.msgMan;
+            MessagePackage package = msgMan.pack((byte)GameServerMajorId.MOL, (int)minorId, message, ThriftSerializerPool.getInstance().getSerializer<T>());
+            MemoryStream wire = new MemoryStream();
+            msgMan.build(package, ref wire);
+            msgMan.msgPackagePool.release(package);
+            wire.Seek(0, SeekOrigin.Begin);
+            MessagePackage received = msgMan.parse(ref wire);
+            msgMan.receive(received);
+            msgMan.msgPackagePool.release(received);
         }
     }
 }

@@ -185,6 +185,7 @@ public sealed class FriendPanel : NGUIExtraWidget
         // Templates stay hidden. Clones copy that inactive state, so each clone must be activated.
         this.friendItemTemplate.CachedGo.SetActive(false);
         this.suggestFriendItemTemplate.CachedGo.SetActive(false);
+        this.initSuggestFriendBtns();
 
         this.funcTab.basedOnHideResetDisplay(null, 160);
         
