@@ -3,13 +3,17 @@
 // a letter is HTTP). One GET (or HEAD) per connection, answered with Connection: close.
 //   <anything>/notice/<publishId>/  the notice HTML NoticePanel shows (data/notice.html)
 //   <anything>/patch_info.txt       the patch list PatcherSubPanel reads (data/patch_info.txt)
+//   /patch/<file> with a patch folder  that folder's patch_info.txt, and <name>.zip zipped from
+//                                   its subfolder <name> (what Patcher downloads)
 //   /res/<file>, /<file>            files from the served folders (the config bundle
-//                                   conf_<lang>.unity3d, resource bundles), query string ignored
+//                                   conf_<lang>.unity3d, resource bundles), query string ignored;
+//                                   one they lack: see standInFor
 //   any other path ending in "/"    the server list ServerMan reads (data/server_list.json,
 //                                   pointing at this server), whatever the publish id
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -73,7 +77,15 @@ namespace GameServer
                 return;
             }
 
-            string file = findFile(path);
+            if (server.patchDir != null && path.StartsWith("/patch/")) {
+                byte[] patch = patchFile(path.Substring(7));
+                if (patch != null) {
+                    ok(stream, target, contentTypeOf(path), patch, headOnly);
+                    return;
+                }
+            }
+
+            string file = findFile(path) ?? findFile(standInFor(path));
             if (file != null) {
                 ok(stream, target, contentTypeOf(file), File.ReadAllBytes(file), headOnly);
                 return;
@@ -115,6 +127,39 @@ namespace GameServer
                 }
             }
             return null;
+        }
+
+        /// <summary>What answers a bundle the folders do not hold: art is not in the repository, so
+        /// prefabs/&lt;kind&gt;/&lt;name&gt;.unity3d gets the kind's blank-art bundle art/&lt;kind&gt;.unity3d; a config
+        /// bundle conf_&lt;lang&gt;.unity3d gets conf_enUS.unity3d (its tables hold no translated text).</summary>
+        private static string standInFor(string path)
+        {
+            Match art = Regex.Match(path, "^(/res)?/prefabs/([^/]+)/[^/]+\\.unity3d$");
+            if (art.Success) {
+                return "/art/" + art.Groups[2].Value + ".unity3d";
+            }
+            return Regex.IsMatch(path, "^(/res)?/conf_[^/]+\\.unity3d$") ? "/conf_enUS.unity3d" : "/";
+        }
+
+        /// <summary>From the patch folder: patch_info.txt, or &lt;name&gt;.zip made of the subfolder &lt;name&gt;;
+        /// null when there is no such file or folder.</summary>
+        private byte[] patchFile(string name)
+        {
+            if (name.Length == 0 || name != Path.GetFileName(name)) {
+                return null;
+            }
+            string file = Path.Combine(server.patchDir, name);
+            if (File.Exists(file)) {
+                return File.ReadAllBytes(file);
+            }
+            string folder = Path.Combine(server.patchDir, Path.GetFileNameWithoutExtension(name));
+            if (!name.EndsWith(".zip") || !Directory.Exists(folder)) {
+                return null;
+            }
+            using (var zip = new MemoryStream()) {
+                ZipFile.CreateFromDirectory(folder, zip);
+                return zip.ToArray();
+            }
         }
 
         private static string contentTypeOf(string file)
