@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Xunit;
 
 namespace Tests
@@ -7,6 +8,64 @@ namespace Tests
     public class ShopPaymentTests : TestGame
     {
         const string HEAD = ROOT + "panel_main/panel_head/panel_left/";
+        const string ICONS = ROOT + "panel_main/panel_icon/panel/";
+        const string RECHARGE = ROOT + "panel_recharge/";
+
+        readonly List<string> bills = new List<string>();
+
+        public ShopPaymentTests()
+        {
+            Bonjour.exchangeAnswered += onExchangeAnswered;
+        }
+
+        public override void Dispose()
+        {
+            Bonjour.exchangeAnswered -= onExchangeAnswered;
+            base.Dispose();
+        }
+
+        /// The PP SDK's answer to a bill; a paid one reaches the game server, which sends the result.
+        void onExchangeAnswered(string billNo, bool paid)
+        {
+            bills.Add(billNo + (paid ? " paid" : " unpaid"));
+            if (paid) server.push("TokenRechargeResultNotify", "TokenNotify:TokenNotify_recharge");
+        }
+
+        [Fact]
+        public void rechargePackagesComeFromTheServerAndABuyGoesToThePpSdkWhichLeavesItUnpaid()
+        {
+            reachHud("rita", "Rita");
+            string screen = run("click " + ICONS + "btn_recharge", "wait 2");
+            Assert.Contains(RECHARGE + "goods/btn_goods_0/lab_price label \"$0.99\"", screen);
+            Assert.Contains(RECHARGE + "goods/btn_goods_0/lab_reward label \"+10\"", screen);
+            Assert.Contains(RECHARGE + "goods/btn_goods_3/lab_base label \"200\"", screen);
+            Assert.Contains(RECHARGE + "goods/btn_goods_3/lab_tag label \"Praise her\"", screen);
+            Assert.Contains(RECHARGE + "sld_vip_exp/lab_vip_exp label \"350/600\"", screen);
+
+            screen = run("click " + RECHARGE + "goods/btn_goods_1", "wait 2");
+            Assert.Equal(new[] { "PP-0001 unpaid" }, bills);
+            Assert.Contains("lab_gold label \"100\"", screen);
+            Assert.DoesNotContain("recharge success", screen);
+            Assert.Contains(RECHARGE + "goods/btn_goods_1/lab_price", screen);
+        }
+
+        [Fact]
+        public void aPaidRechargeShowsItsResultThenTheFirstRechargeRewardIsClaimed()
+        {
+            reachHud("paula", "Paula");
+            run("click " + ICONS + "btn_recharge", "wait 2");
+            Bonjour.answerPaidForTest = true;
+            string screen = run("click " + RECHARGE + "goods/btn_goods_0", "wait 2");
+            Assert.Equal(new[] { "PP-0001 paid" }, bills);
+            Assert.Contains("panel_notice_board/panel/lab_text label \"recharge\nsuccess\"", screen);
+            Assert.Contains("lab_gold label \"120\"", screen);
+            Assert.Contains(ROOT + "panel_first_recharge/btn_todo_recharge/lab_text label \"Get Reward\"", screen);
+            Assert.Contains(ROOT + "panel_first_recharge/rewards/btn_reward_0/lab_name label \"Gold Coins\"", screen);
+            Assert.Contains(ROOT + "panel_first_recharge/rewards/btn_reward_1/lab_name label \"Witch\"", screen);
+
+            screen = run("click " + ROOT + "panel_first_recharge/btn_todo_recharge", "wait 1");
+            Assert.DoesNotContain("panel_first_recharge", screen);
+        }
 
         [Fact]
         public void vipPanelShowsTheLevelOfTheSumRechargedAndPagesThroughTheLevels()

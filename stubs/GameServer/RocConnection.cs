@@ -11,6 +11,7 @@ using System.IO;
 using System.Net.Sockets;
 using Org.ValvoLix.Roc;
 using Org.ValvoLix.Roc.Protocol.Thrift;
+using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 using Thrift.Protocol;
 
 namespace GameServer
@@ -202,6 +203,20 @@ namespace GameServer
                 } else if ((block.flag & 0x01) != 0) {
                     sendAck();
                 }
+            }
+        }
+
+        /// <summary>Sends the pushes unasked, when this connection's login has a role in the game.</summary>
+        internal void push(List<string> pushNames)
+        {
+            Session s = session;
+            if (s == null || s.current == null) {
+                return;
+            }
+            lock (s.gate) {
+                var replies = new List<Reply>();
+                server.game.addPushes(replies, pushNames, (byte)GameServerMajorId.MOL, s);
+                reply(replies);
             }
         }
 

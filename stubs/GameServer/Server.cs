@@ -45,6 +45,7 @@ namespace GameServer
         private TcpListener listener;
         private Thread acceptThread;
         private readonly List<Socket> open = new List<Socket>();
+        private readonly List<RocConnection> rocConnections = new List<RocConnection>();
         private readonly Dictionary<string, Session> sessions = new Dictionary<string, Session>();
         private readonly Dictionary<string, List<Role>> rolesByAccount = new Dictionary<string, List<Role>>();
         private int sessionCounter = 0;
@@ -155,7 +156,17 @@ namespace GameServer
                     if (first[0] >= 'A' && first[0] <= 'Z') {
                         new Http(this, socket).run();
                     } else {
-                        new RocConnection(this, socket).run();
+                        var roc = new RocConnection(this, socket);
+                        lock (rocConnections) {
+                            rocConnections.Add(roc);
+                        }
+                        try {
+                            roc.run();
+                        } finally {
+                            lock (rocConnections) {
+                                rocConnections.Remove(roc);
+                            }
+                        }
                     }
                 }
             } catch (Exception e) {
@@ -169,6 +180,17 @@ namespace GameServer
                 }
                 lock (open) {
                     open.Remove(socket);
+                }
+            }
+        }
+
+        /// <summary>Sends these pushes (names as in a "pushes" list), unasked, on every connection whose
+        /// login has a role in the game: what a server sends on its own, e.g. a payment's result.</summary>
+        public void push(params string[] pushNames)
+        {
+            lock (rocConnections) {
+                foreach (RocConnection roc in rocConnections) {
+                    roc.push(new List<string>(pushNames));
                 }
             }
         }

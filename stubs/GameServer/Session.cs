@@ -167,7 +167,7 @@ namespace GameServer
             return replies;
         }
 
-        private void addPushes(List<Reply> replies, List<string> pushes, byte major, Session session)
+        internal void addPushes(List<Reply> replies, List<string> pushes, byte major, Session session)
         {
             foreach (string push in pushes) {
                 TBase notify = newPush(push, major, session);
