@@ -82,5 +82,28 @@ namespace Tests
             Assert.Contains("panel_vip/lab_vip_desc label \"VIP 5: more daily purchases", screen);
             Assert.Contains("panel_vip/lab_become_to_vip label \"Become to Vip\"", screen);
         }
+
+        [Fact]
+        public void monthCardFromTheRechargePanelDrawsTodaysGoldAndItsBuyingGoesToThePpSdk()
+        {
+            reachHud("mona", "Mona");
+            run("click " + ICONS + "btn_recharge", "wait 2");
+            const string CARDS = ROOT + "panel_month_card/";
+            string screen = run("click " + RECHARGE + "btn_month_card", "wait 1");
+            Assert.Contains(CARDS + "card_0/btn_draw/lab_text label \"Can Draw: 11 days\"", screen);
+            Assert.Contains(CARDS + "card_1/btn_buy/lab_text label \"$9.38 Buy\"", screen);
+            Assert.DoesNotContain(CARDS + "card_0/btn_buy", screen);
+            Assert.DoesNotContain(RECHARGE, screen);
+
+            screen = run("click " + CARDS + "card_0/btn_draw", "wait 1");
+            Assert.Contains(CARDS + "card_0/btn_drawn/lab_text label \"Can Draw: 10 days\"", screen);
+            Assert.DoesNotContain(CARDS + "card_0/btn_draw/", screen);
+            Assert.Contains("lab_gold label \"200\"", screen);
+
+            run("click " + CARDS + "card_1/btn_buy", "wait 1");
+            Assert.Equal(new[] { "PP-0001 unpaid" }, bills);
+            screen = run("click " + CARDS + "btn_close", "wait 1");
+            Assert.Contains(RECHARGE + "goods/btn_goods_0", screen);
+        }
     }
 }

@@ -199,6 +199,7 @@ public sealed class MonthCardPanel : NGUIExtraWidget
 					var card = response.Cards[i];
 
 					int cardType = card.CardType;
+					monthCards[cardType].drawBtn.UserData = cardType;
 					if (card.RemainTime > 0)
 					{
 						monthCards[cardType].buyBtn.CachedGo.SetActive(false);
