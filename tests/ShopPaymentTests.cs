@@ -105,5 +105,21 @@ namespace Tests
             screen = run("click " + CARDS + "btn_close", "wait 1");
             Assert.Contains(RECHARGE + "goods/btn_goods_0", screen);
         }
+
+        [Fact]
+        public void alchemyTurnsGoldIntoSilverAtTheConfiguredPriceAndCount()
+        {
+            reachHud("alma", "Alma");
+            const string ALCHEMY = ROOT + "panel_alchemy/";
+            string screen = run("click " + ICONS + "btn_alchemy", "wait 2");
+            Assert.Contains(ALCHEMY + "panel_left/lab_price label \"[52a7ff]20[-]\"", screen);
+            Assert.Contains(ALCHEMY + "panel_left/lab_can_got label \"[52a7ff]5000[-]\"", screen);
+            Assert.Contains(ALCHEMY + "panel_left/lab_remaining label \"Remaining:[43ff3e]13[-]\"", screen);
+            Assert.Contains(ALCHEMY + "panel_right/lab_price label \"[52a7ff]30[-]\"", screen);
+
+            screen = run("click " + ALCHEMY + "panel_left/btn_convert", "wait 1");
+            Assert.Contains(ALCHEMY + "lab_gold label \"80\"", screen);
+            Assert.Contains(ALCHEMY + "lab_silver label \"10000\"", screen);
+        }
     }
 }

@@ -229,6 +229,11 @@ public sealed class AlchemyPanel : NGUIExtraWidget
   protected override void initialize()
   {
     base.initialize();
+    goldLabel = getChildControl<UILabel>("lab_gold");
+    silverLabel = getChildControl<UILabel>("lab_silver");
+    currSayRoleToggle = new PingPong<AlchemyPanelSubPanel>(leftSubPanel, rightSubPanel);
+    loopBubbleEffect = new BubbleEffect { onBubbleDisplay = onUIBubbleLoaded };
+    eventBubbleEffect = new BubbleEffect(false) { onBubbleHide = onUIBubbleAlchemyLoaded };
     registerNetworkMessage();
   }
 
