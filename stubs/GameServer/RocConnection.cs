@@ -215,7 +215,7 @@ namespace GameServer
             }
             lock (s.gate) {
                 var replies = new List<Reply>();
-                server.game.addPushes(replies, pushNames, (byte)GameServerMajorId.MOL, s);
+                server.game.addPushes(replies, pushNames, (byte)GameServerMajorId.MOL, s, null);
                 reply(replies);
             }
         }
