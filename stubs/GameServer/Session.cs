@@ -167,7 +167,7 @@ namespace GameServer
             return replies;
         }
 
-        private void addPushes(List<Reply> replies, List<string> pushes, byte major, Session session, TBase request)
+        internal void addPushes(List<Reply> replies, List<string> pushes, byte major, Session session, TBase request)
         {
             foreach (string push in pushes) {
                 TBase notify = newPush(push, major, session, request);
