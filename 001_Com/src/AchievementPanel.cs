@@ -1502,6 +1502,8 @@ public sealed class AchievementPanel : NGUIExtraWidget
 	protected override void initialize()
 	{
 		base.initialize();
+		funcTab.onTabChangeE += onTabFunctionChanged;
+		subFuncTab.onTabChangeE += onSubTabFunctionChanged;
 		registerNetworkMessage();
 	}
 
