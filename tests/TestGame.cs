@@ -45,11 +45,22 @@ namespace Tests
                 "click " + ROOT + "panel_create_role2/role_select_list/btn_mage", "wait 2");
         }
 
-        /// A new user's way to the main HUD: sign in, create a role named name, enter the game.
+        /// A new user's way to the main HUD: sign in, create a role named name, enter the game for
+        /// the first time: the guide's welcome, the five gift heroes, then the town instead of the
+        /// tutorial fight.
         protected string reachHud(string account, string name)
         {
+            enterAsNewRole(account, name);
+            for (int i = 0; i < 5; i++) run("click " + ROOT + "panel_special_show_lottery_hero/spr_click_background", "wait 1");
+            return run("click " + ROOT + "panel_dou_b_0/btn_left", "click " + ROOT + "panel_guide_dialogue/skip", "wait 4");
+        }
+
+        /// Signs in, creates a role named name and skips the guide's welcome: the first gift hero shows.
+        protected string enterAsNewRole(string account, string name)
+        {
             loginAsNewUser(account);
-            return run("type " + ROOT + "panel_create_role2/input_name " + name, "click " + ROOT + "panel_create_role2/btn_create", "wait 6");
+            return run("type " + ROOT + "panel_create_role2/input_name " + name, "click " + ROOT + "panel_create_role2/btn_create", "wait 6",
+                "click " + ROOT + "panel_guide_dialogue/skip", "wait 2");
         }
     }
 }

@@ -73,11 +73,18 @@ public sealed class DouB0Panel : NGUIExtraWidget
 	{
 		base.initialize();
 		registerNetworkMessage();
+		Util.gameMan.guide.guideTriggeredCallbacks.Add (onGuideTriggered);
+		Util.gameMan.guide.guideCompletedCallbacks.Add (onGuideCompleted);
 	}
 
 	protected override void terminate()
 	{
 		unregisterNetworkMessage();
+		if (Util.gameMan != null && Util.gameMan.gameObject)
+		{
+			Util.gameMan.guide.guideTriggeredCallbacks.Remove (onGuideTriggered);
+			Util.gameMan.guide.guideCompletedCallbacks.Remove (onGuideCompleted);
+		}
 		base.terminate();
 	}
 

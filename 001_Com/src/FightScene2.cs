@@ -612,7 +612,6 @@ public sealed class FightScene2 : SceneBase, IScene {
 
 		u.gameMan.fightBarPanel.show(true);
 		u.gameMan.fightBarPanel.showController(true);
-		u.gameMan.fightBarPanel.setSelfUnits(redTeamWaveIndex, redTeam);
 
 		loadWave(redTeam, redTeamWaveIndex);
 		loadWave(blueTeam, blueTeamWaveIndex);
@@ -719,11 +718,14 @@ public sealed class FightScene2 : SceneBase, IScene {
 	// Waves
 	//--------------------------------------------------
 	/// <summary>
-	/// The waves are on the field: the player may change the formation and continues with the
-	/// fight bar's button (automatically after a while with auto fight).
+	/// The waves are on the field: the fight bar shows the player's units of the red wave (it loads
+	/// their icons, so not from inside a loading callback), the player may change the formation and
+	/// continues with the fight bar's button (automatically after a while with auto fight).
 	/// </summary>
 	private void onWaveReady() {
 		state = FightState.PAUSING;
+
+		u.gameMan.fightBarPanel.setSelfUnits(redTeamWaveIndex, redTeam);
 
 		u.gameMan.fightBarPanel.waveLab.text = string.Format("{0}/{1}", blueTeamWaveIndex + 1, numOfBlueWaves);
 		u.gameMan.fightBarPanel.showSkills(false);
@@ -745,7 +747,6 @@ public sealed class FightScene2 : SceneBase, IScene {
 		}
 		else {
 			redTeamWaveIndex++;
-			u.gameMan.fightBarPanel.setSelfUnits(redTeamWaveIndex, redTeam);
 			loadWave(redTeam, redTeamWaveIndex);
 		}
 		state = FightState.LOADING;

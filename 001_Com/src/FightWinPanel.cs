@@ -175,6 +175,7 @@ public sealed class FightWinPanel : NGUIExtraWidget
 	private void onBtnCloseClicked(NGUIExtraControl sender)
 	{
 		destroyThis();
+		showMopPanel();
 	}
 
 	/*

@@ -25,6 +25,8 @@ namespace GameServer
     {
         /// <summary>The body resource id the role's class shows as (PlayerRoleInfo.BodyResId), by class.</summary>
         public int[] bodyResIdByClazz = new int[0];
+        /// <summary>The hero code the role fights as (Fighter2 HeroCode, a mobHeroConf id), by class.</summary>
+        public int[] heroCodeByClazz = new int[0];
         /// <summary>Protocol class names pushed, in order, right after a PlayerEnterGameResponse.</summary>
         public List<string> pushesAfterEnterGame = new List<string>();
     }
@@ -235,7 +237,11 @@ namespace GameServer
 
         internal int bodyResIdOf(Role role)
         {
-            int[] ids = settings.bodyResIdByClazz;
+            return byClazz(settings.bodyResIdByClazz, role);
+        }
+
+        private static int byClazz(int[] ids, Role role)
+        {
             int clazz = role != null ? role.clazz : 0;
             return ids != null && ids.Length > 0 ? ids[clazz >= 0 && clazz < ids.Length ? clazz : 0] : 0;
         }
@@ -259,6 +265,7 @@ namespace GameServer
                 { "roleSex", role != null ? role.sex : 0 },
                 { "roleClazz", role != null ? role.clazz : 0 },
                 { "roleBodyResId", bodyResIdOf(role) },
+                { "roleHeroCode", byClazz(settings.heroCodeByClazz, role) },
                 { "roleEnterGameCount", role != null ? role.enterGameCount : 0 },
                 { "rolePid", role != null ? new JObject { { "Time", role.idTime }, { "ClockSeqAndNode", role.idClockSeqAndNode } } : (JToken)JValue.CreateNull() },
             };

@@ -131,10 +131,11 @@ namespace GameServer
                     setErrorCode(reply, (int)PlayerEnterGameErrorCode.INVALID_PLAYER);
                     break;
                 }
-                role.enterGameCount++;
                 session.current = role;
                 server.fillFromData(reply, session);
                 ((PlayerEnterGameResponse)reply).PlayerId = role.id();
+                // Counted after answering: a role's first entry answers EnterGameCount 0.
+                role.enterGameCount++;
                 DataFiles.fillEmptyLists(reply);
                 replies.Add(new Reply(major, replyId, reply));
                 // The pushes a server sends once a role is in the game.
