@@ -14,10 +14,21 @@ namespace Tests
             server.keepRolesPerAccount = true;
         }
 
+        /// Logs out through the chat screen's Settings tab and signs the account in again: its role
+        /// enters once more.
+        private string relogin(string account)
+        {
+            run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 1",
+                "click " + ROOT + "panel_chat/tab_functions/btn_tab_settings", "wait 1",
+                "click " + ROOT + "panel_settings/btn_logout", "wait 2");
+            return run("click " + ROOT + "panel_login2/btn_llogin", "wait 1", "type PP Login View/input_account " + account, "wait 5");
+        }
+
         [Fact]
         public void theTownGuideIsFollowedToItsEndAndDoesNotComeBackOnTheNextLogin()
         {
-            string screen = reachHud("gina", "Gina");
+            reachHud("gina", "Gina");
+            string screen = relogin("gina");
             Assert.Contains(DIALOGUE + "dialogue/lab_dialogue label \"Welcome to town!", screen);
 
             screen = run("click " + DIALOGUE + "dialogue", "wait 0.5");
@@ -37,10 +48,8 @@ namespace Tests
             Assert.Equal(700001020, Util.settingMan.finishedGuideId);
             Assert.Contains(DIALOGUE + "dialogue/lab_dialogue label \"Here the whole server talks.", screen);
 
-            run("click " + DIALOGUE + "dialogue", "wait 0.5",
-                "click " + ROOT + "panel_chat/tab_functions/btn_tab_settings", "wait 1",
-                "click " + ROOT + "panel_settings/btn_logout", "wait 2");
-            screen = run("click " + ROOT + "panel_login2/btn_llogin", "wait 1", "type PP Login View/input_account gina", "wait 5");
+            run("click " + DIALOGUE + "dialogue", "wait 0.5", "click " + ROOT + "panel_chat/btn_close", "wait 1");
+            screen = relogin("gina");
             Assert.Contains("lab_role_name label \"[ff770d]Gina[-]", screen);
             Assert.DoesNotContain("panel_guide_dialogue", screen);
             Assert.DoesNotContain(ARROW, screen);
