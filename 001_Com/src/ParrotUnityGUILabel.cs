@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// A floating text drawn with Unity's immediate-mode GUI at the screen point of its transform,
-/// in its style's text colour; ParrotDamageText moves the transform.
+/// in its style (font, size, text colour); ParrotDamageText moves the transform.
 /// </summary>
 public class ParrotUnityGUILabel : MonoBehaviour
 {
@@ -26,9 +26,6 @@ public class ParrotUnityGUILabel : MonoBehaviour
 
 		// GUI space runs top-down while screen space runs bottom-up.
 		Rect rect = new Rect( screenPos.x - size.x * 0.5f, Screen.height - screenPos.y - size.y * 0.5f, size.x, size.y );
-		Color oldColor = GUI.color;
-		GUI.color = style.normal.textColor;
-		GUI.Label( rect, text );
-		GUI.color = oldColor;
+		GUI.Label( rect, text, style );
 	}
 }

@@ -37,7 +37,8 @@ namespace Player
                     break;
                 case "click": {
                     GameObject go = find(arg);
-                    if (go == null) output.WriteLine("no active object at " + arg);
+                    if (go == null && GUI.Press(arg)) EngineLoop.Step();
+                    else if (go == null) output.WriteLine("no active object at " + arg);
                     else if (!UICamera.Click(go)) output.WriteLine("not clickable: " + arg);
                     else EngineLoop.Step();
                     break;
@@ -87,6 +88,8 @@ namespace Player
             StringBuilder sb = new StringBuilder();
             foreach (GameObject root in EngineLoop.RootObjects)
                 if (root.activeSelf) print(root.transform, root.name, sb);
+            // What OnGUI drew in the last frame: a button's or grid entry's text is what click takes.
+            foreach (string line in GUI.Drawn) sb.Append("GUI ").Append(line).Append('\n');
             return sb.ToString();
         }
 

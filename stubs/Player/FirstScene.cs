@@ -6,6 +6,11 @@
 //   --server-list URL  (GAME_SERVER_LIST_URL)  where ServerMan fetches the server list,
 //                                             default http://127.0.0.1:9500/
 //   --lang NAME        (GAME_LANG)             GameMan.lang, default enUS (conf_enUS.unity3d)
+//   --scene NAME       (GAME_SCENE)            the scene built: first (default, the start screen),
+//                                             or a developer scene: mob-res-viewer (MobResViewer)
+//                                             or gui-example (UnityGUIExample), each with the FPS
+//                                             and leak labels; their objects are laid out in
+//                                             001_Com/Resources/DevScenes/
 using System;
 using UnityEngine;
 
@@ -26,6 +31,7 @@ namespace Player
         {
             string serverListURL = setting(args, "server-list", "GAME_SERVER_LIST_URL", DEFAULT_SERVER_LIST_URL);
             string lang = setting(args, "lang", "GAME_LANG", "enUS");
+            string scene = setting(args, "scene", "GAME_SCENE", "first");
 
             // A new start of the player: the game's UI manager (a static the game creates on first
             // use) begins empty, its widget stack and queue holding nothing of an earlier start.
@@ -53,9 +59,17 @@ namespace Player
             GameObject uiRoot = uiRootWithCamera("UI Root (2D)", 8);
             uiRootWithCamera("UI Root (3D)", 9);
             foreach (string prefab in new[] { "ui_notice", "ui_tooltip", "ui_limit", "panel_loading", "panel_mask" })
-                instantiate(prefab, uiRoot.transform);
-            instantiate("panel_background", uiRoot.transform);
-            instantiate("panel_start", uiRoot.transform);
+                instantiate("FirstScene/" + prefab, uiRoot.transform);
+            if (scene == "first") {
+                instantiate("FirstScene/panel_background", uiRoot.transform);
+                instantiate("FirstScene/panel_start", uiRoot.transform);
+            } else {
+                // A developer scene: the tool in place of the start screen, the debug labels on the UI.
+                string tool = scene == "mob-res-viewer" ? "mob_res_viewer" : scene == "gui-example" ? "gui_example" : null;
+                if (tool == null) throw new ArgumentException("unknown scene " + scene + " (first, mob-res-viewer, gui-example)");
+                instantiate("DevScenes/ui_debug", uiRoot.transform);
+                instantiate("DevScenes/" + tool, null);
+            }
 
             // The scene's pool of floating numbers holds the number panel prefab (NumboardPanel
             // spawns "panel_num" from it).
@@ -83,7 +97,7 @@ namespace Player
 
         private static GameObject instantiate(string prefab, Transform parent)
         {
-            GameObject template = Resources.Load("FirstScene/" + prefab, typeof(GameObject)) as GameObject;
+            GameObject template = Resources.Load(prefab, typeof(GameObject)) as GameObject;
             GameObject go = (GameObject)UnityEngine.Object.Instantiate(template);
             go.name = template.name;
             go.transform.parent = parent;

@@ -9,8 +9,9 @@
 //                                      new components; FixedUpdate as many fixed steps as the time
 //                                      needs, each followed by WaitForFixedUpdate coroutines; Start
 //                                      again; Update; Invokes; coroutines (null, WaitForSeconds,
-//                                      Coroutine/IEnumerator, isDone); LateUpdate; WaitForEndOfFrame
-//                                      coroutines; then the pending Destroys
+//                                      Coroutine/IEnumerator, isDone); LateUpdate; one OnGUI pass
+//                                      (recorded by GUI); WaitForEndOfFrame coroutines; then the
+//                                      pending Destroys
 //   void  EngineLoop.Run(float s)      steps frames until s simulated unscaled seconds have passed
 //                                      (or Quit was requested)
 //   IList<GameObject> RootObjects      the scene's root GameObjects in order (inactive ones included,
@@ -30,7 +31,7 @@
 //   Action<string> ErrorLog            where engine errors and exceptions thrown by messages and
 //                                      coroutines go (default: Console.Error)
 //
-// Lifecycle messages (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable,
+// Lifecycle messages (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnGUI, OnDisable,
 // OnDestroy) are parameterless methods found by reflection, private ones and base-class ones
 // included, on every component but Transform. SendMessage reaches MonoBehaviours only.
 using System;
@@ -94,6 +95,9 @@ namespace UnityEngine
                 RunInvokes();
                 Resume(Coroutine.Frame);
                 CallAll(m => m.LateUpdate);
+                GUI.BeginPass();
+                try { CallAll(m => m.OnGUI, GUI.Owner); }
+                finally { GUI.EndPass(); }
                 Resume(Coroutine.EndOfFrame);
                 ProcessDestroys();
             }
@@ -176,14 +180,16 @@ namespace UnityEngine
             }
         }
 
-        static void CallAll(Func<Messages, MethodInfo> pick)
+        static void CallAll(Func<Messages, MethodInfo> pick, Action<Component> before = null)
         {
             if (dirty) { frameComps.RemoveAll(c => c.destroyed); all.RemoveAll(g => g.destroyed); dirty = false; }
             foreach (Component c in frameComps.ToArray())
             {
                 if (c.destroyed || !c.started || !c.enabledCalled) continue;
                 MethodInfo m = pick(Messages.Of(c.GetType()));
-                if (m != null) Call(c, m);
+                if (m == null) continue;
+                if (before != null) before(c);
+                Call(c, m);
             }
         }
 
@@ -441,7 +447,7 @@ namespace UnityEngine
         static readonly Dictionary<Type, Messages> byType = new Dictionary<Type, Messages>();
         static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo[]> byName = new Dictionary<KeyValuePair<Type, string>, MethodInfo[]>();
 
-        internal MethodInfo Awake, OnEnable, Start, Update, FixedUpdate, LateUpdate, OnDisable, OnDestroy;
+        internal MethodInfo Awake, OnEnable, Start, Update, FixedUpdate, LateUpdate, OnGUI, OnDisable, OnDestroy;
         internal bool HasFrame;
 
         internal static Messages Of(Type t)
@@ -454,9 +460,10 @@ namespace UnityEngine
                 {
                     Awake = Find0(t, "Awake"), OnEnable = Find0(t, "OnEnable"), Start = Find0(t, "Start"),
                     Update = Find0(t, "Update"), FixedUpdate = Find0(t, "FixedUpdate"), LateUpdate = Find0(t, "LateUpdate"),
+                    OnGUI = Find0(t, "OnGUI"),
                     OnDisable = Find0(t, "OnDisable"), OnDestroy = Find0(t, "OnDestroy"),
                 };
-                m.HasFrame = m.Update != null || m.FixedUpdate != null || m.LateUpdate != null;
+                m.HasFrame = m.Update != null || m.FixedUpdate != null || m.LateUpdate != null || m.OnGUI != null;
                 return byType[t] = m;
             }
         }
