@@ -38,7 +38,8 @@ namespace Player
                 case "click": {
                     GameObject go = find(arg);
                     Vector3 point;
-                    if (go == null) output.WriteLine("no active object at " + arg);
+                    if (go == null && GUI.Press(arg)) EngineLoop.Step();
+                    else if (go == null) output.WriteLine("no active object at " + arg);
                     else if (onScreen(go, out point)) tap(point);
                     else if (!UICamera.Click(go)) output.WriteLine("not clickable: " + arg);
                     else EngineLoop.Step();
@@ -132,6 +133,8 @@ namespace Player
             StringBuilder sb = new StringBuilder();
             foreach (GameObject root in EngineLoop.RootObjects)
                 if (root.activeSelf) print(root.transform, root.name, sb);
+            // What OnGUI drew in the last frame: a button's or grid entry's text is what click takes.
+            foreach (string line in GUI.Drawn) sb.Append("GUI ").Append(line).Append('\n');
             return sb.ToString();
         }
 
