@@ -48,5 +48,25 @@ namespace Tests
             Assert.Contains(TIP + "buttons/btn_right [button disabled]", screen);
             Assert.Contains("btn_right/lab_desc label \"[FF0000]Lv.10 can equip[-]\"", screen);
         }
+
+        [Fact]
+        public void aGemIsSoldTheStarterBagOpensWithItsRewardsAndLevelUpAndAHigherBagIsRefused()
+        {
+            openSmithy("erin");
+            const string FIRST = BAG + "bag_panel_point/sub_bag/btn_inv_template";
+            run("click " + BAG + "tab_filters/btn_tab_gem", "wait 1", "click " + FIRST, "wait 1", "click " + TIP + "buttons/btn_right", "wait 1");
+            string screen = run("click " + ROOT + "ui_notice/root/panel_notice_prompt/btn_ok", "wait 1");
+            Assert.Contains("lab_silver label \"5050\"", screen);
+
+            run("click " + BAG + "tab_filters/btn_tab_other", "wait 1", "click " + FIRST, "wait 1");
+            screen = run("click " + TIP + "buttons/btn_right", "wait 2");
+            Assert.Contains(ROOT + "panel_inventory_reward/item_0/lab_txt_0 label \"Silver Coins\"", screen);
+            Assert.Contains(ROOT + "panel_inventory_reward/item_0/lab_txt_1 label \"950\"", screen);
+            Assert.Contains(ROOT + "panel_summoner_upgrade/lab_level label \"[f7d94b]1[-]\u2192[b1f51a]2[-]\"", screen);
+
+            run("click " + ROOT + "panel_summoner_upgrade/btn_exit_continue", "wait 1", "click " + FIRST, "wait 1");
+            screen = run("click " + TIP + "buttons/btn_right", "wait 1");
+            Assert.Contains("panel_notice_board/panel/lab_text label \"Need higher", screen);
+        }
     }
 }
