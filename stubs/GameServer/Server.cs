@@ -12,6 +12,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -37,6 +38,9 @@ namespace GameServer
         /// game's packaged bundles (001_Com/packages, where conf_&lt;lang&gt;.unity3d lies) when this
         /// runs from the repository.</summary>
         public readonly List<string> fileDirs = defaultFileDirs();
+        /// <summary>A folder of patches served under /patch/ in place of data/patch_info.txt: its
+        /// patch_info.txt, and each subfolder as &lt;subfolder&gt;.zip; null serves none.</summary>
+        public string patchDir;
         /// <summary>Roles are kept per account (the login data) across logins, instead of per login.</summary>
         public bool keepRolesPerAccount = false;
         /// <summary>Where the server reports what it receives and sends; null is silent.</summary>
@@ -45,6 +49,7 @@ namespace GameServer
         private TcpListener listener;
         private Thread acceptThread;
         private readonly List<Socket> open = new List<Socket>();
+        private readonly List<RocConnection> rocConnections = new List<RocConnection>();
         private readonly Dictionary<string, Session> sessions = new Dictionary<string, Session>();
         private readonly Dictionary<string, List<Role>> rolesByAccount = new Dictionary<string, List<Role>>();
         private int sessionCounter = 0;
@@ -155,7 +160,17 @@ namespace GameServer
                     if (first[0] >= 'A' && first[0] <= 'Z') {
                         new Http(this, socket).run();
                     } else {
-                        new RocConnection(this, socket).run();
+                        var roc = new RocConnection(this, socket);
+                        lock (rocConnections) {
+                            rocConnections.Add(roc);
+                        }
+                        try {
+                            roc.run();
+                        } finally {
+                            lock (rocConnections) {
+                                rocConnections.Remove(roc);
+                            }
+                        }
                     }
                 }
             } catch (Exception e) {
@@ -169,6 +184,17 @@ namespace GameServer
                 }
                 lock (open) {
                     open.Remove(socket);
+                }
+            }
+        }
+
+        /// <summary>Sends these pushes (names as in a "pushes" list), unasked, on every connection whose
+        /// login has a role in the game: what a server sends on its own, e.g. a payment's result.</summary>
+        public void push(params string[] pushNames)
+        {
+            lock (rocConnections) {
+                foreach (RocConnection roc in rocConnections) {
+                    roc.push(new List<string>(pushNames));
                 }
             }
         }
@@ -261,9 +287,18 @@ namespace GameServer
             return values;
         }
 
-        internal void fillFromData(TBase message, Session session, string fileName = null)
+        internal void fillFromData(TBase message, Session session, string fileName = null, TBase request = null)
         {
-            data.fill(message, templateValues(session), fileName);
+            Dictionary<string, JToken> values = templateValues(session);
+            if (request != null) {
+                foreach (PropertyInfo p in request.GetType().GetProperties()) {
+                    object v = p.CanRead && p.GetIndexParameters().Length == 0 ? p.GetValue(request) : null;
+                    if (v != null) {
+                        values["request." + p.Name] = JToken.FromObject(v);
+                    }
+                }
+            }
+            data.fill(message, values, fileName);
         }
 
         /// <summary>The folders files are served from, in the order they are searched.</summary>
