@@ -15,7 +15,7 @@ namespace Tests
         string openSmithy(string account)
         {
             reachHud(account, "Smith");
-            return run("click " + ROOT + "panel_main/panel_function/panel/btn_smithy", "wait 3");
+            return run("click " + ROOT + "panel_guide_dialogue/skip", "wait 0.5", "click " + ROOT + "panel_main/panel_function/panel/btn_smithy", "wait 3");
         }
 
         [Fact]
