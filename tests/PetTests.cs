@@ -21,11 +21,10 @@ namespace Tests
             string screen = openPetPanel("pet19");
             Assert.Contains(ICONS + "pet_000/lab_name label \"Knight\"", screen);
             Assert.Contains(ICONS + "pet_000/spr_leader sprite", screen);
-            Assert.Contains(ICONS + "pet_001/spr_is_formation sprite", screen);
-            Assert.Contains(ICONS + "pet_002/lab_name label \"Archer\"", screen);
+            Assert.Contains(ICONS + "pet_001/lab_name label \"Archer\"", screen);
             Assert.Contains("lab_1_attr label \"[ffffff]HP:  1500[-]\"", screen);
 
-            screen = run("click " + ICONS + "pet_001", "wait 1");
+            screen = run("click " + ICONS + "pet_002", "wait 1");
             Assert.Contains("lab_4_attr label \"[ffffff]MagAtk:  90[-]\"", screen);
             Assert.Contains("info_group/lab_name label \"[ffffff]Witch[-]\"", screen);
         }
@@ -37,7 +36,7 @@ namespace Tests
             string screen = run("click " + PET + "pet_levelup/btn_train", "wait 1");
             Assert.Contains("Pet reach", screen);
 
-            screen = run("click " + ICONS + "pet_002", "wait 1", "click " + PET + "pet_levelup/btn_train", "wait 5");
+            screen = run("click " + ICONS + "pet_001", "wait 1", "click " + PET + "pet_levelup/btn_train", "wait 5");
             Assert.Contains("lab_have_silver label \"Have Silver:[43ff3e]4700[-]\"", screen);
             Assert.Contains("sld_exp/lab_exp label \"50/100\"", screen);
             Assert.Contains("lab_levelup_cd label \"Tired Time: [e36049]10:00:5", screen);
@@ -63,7 +62,28 @@ namespace Tests
 
             screen = run("click " + PET + "pet_upgrade/btn_upgrade", "wait 2");
             Assert.Contains(PET + "pet_upgrade/sld_exp/lab_exp label \"10/20\"", screen);
-            Assert.DoesNotContain(ICONS + "pet_002", screen);
+            Assert.DoesNotContain("lab_name label \"Archer\"", screen);
+        }
+
+        [Fact]
+        public void aPetDraggedOntoTheLeadersSlotReplacesItWhileAnEmptySlotWaitsForAHigherSummonerLevel()
+        {
+            openPetPanel("pet22");
+            string screen = run("click " + PET + "tab_functions/btn_tab_formation", "wait 2");
+            Assert.Contains(PET + "pet_formation/slot_1/spr_icon sprite knight", screen);
+            Assert.Contains(PET + "pet_formation/lab_leader_title2 label \"Leader: [43ff3e]Knight[-]\"", screen);
+            Assert.Contains("skillInfo0/lab_title label \"Trio of Heroes\"", screen);
+
+            screen = run("drag " + ICONS + "pet_002 " + PET + "pet_formation/slot_2", "wait 1");
+            Assert.Contains("panel_notice_board/panel/lab_text label \"Summoners\nlevel", screen);
+            Assert.Contains(PET + "pet_formation/slot_2/spr_icon sprite \n", screen);
+
+            screen = run("drag " + ICONS + "pet_002 " + PET + "pet_formation/slot_1", "wait 2");
+            Assert.Contains(PET + "pet_formation/slot_1/spr_icon sprite witch", screen);
+            Assert.Contains(PET + "pet_formation/lab_leader_title2 label \"Leader: [ffffff]Witch[-]\"", screen);
+
+            screen = run("click " + PET + "pet_formation/btn_set_leader", "wait 1");
+            Assert.Contains("Summoners\nmagnitude 8", screen);
         }
     }
 }

@@ -1016,6 +1016,19 @@ public sealed class FormationPanel : NGUIExtraWidget, IDynamicLoadMessage {
 	protected override void initialize() {
 		base.initialize();
 		registerNetworkMessage();
+		for(int i = 0; i < slotBtns.Length; ++i) {
+			slotBtns[i] = getChildControl<NGUIExtraIconButton>("slot_" + i);
+			avatarTrs[i] = Util.getChildBone(slotBtns[i].CachedTr, "avatar");
+			tweens[i] = slotBtns[i].GetComponent<UITweener>();
+			slotBtns[i].clickCallbacks.Add(onSlotBtnClicked);
+			slotBtns[i].dragCallbacks.Add(onSlotBtnDragged);
+			slotBtns[i].dropCallbacks.Add(onSlotBtnDrop);
+		}
+		heroNumLab = getChildControl<UILabel>("lab_hero_num");
+		petGroupPanel = getChildControl<PetGroupSubPanel2>("group_sub_panel");
+		leaderSkillTitle2Lab = getChildControl<UILabel>("lab_leader_title2");
+		labGroupGo = Util.getChildBone(CachedTr, "lab_group").gameObject;
+		guideTimer = new Timer(0, () => Time.time);
 	}
 
 	protected override void terminate() {

@@ -125,6 +125,37 @@ public class UICamera : MonoBehaviour
 		return true;
 	}
 
+	/// <summary>The player's drag and drop: presses go, drags it, releases it over target, which
+	/// gets OnDrop(go) as NGUI sends it. False when go cannot be pressed or target is inactive.</summary>
+	public static bool Drag(GameObject go, GameObject target)
+	{
+		if (!CanClick(go) || target == null || !target.activeInHierarchy) return false;
+
+		MouseOrTouch prevTouch = currentTouch;
+		MouseOrTouch touch = new MouseOrTouch();
+		touch.pos = lastTouchPosition;
+		touch.current = touch.pressed = go;
+		touch.pressTime = RealTime.time;
+		currentTouch = touch;
+		hoveredObject = go;
+		mPressed.Add(go);
+		try
+		{
+			Notify(go, "OnPress", true);
+			Notify(go, "OnDrag", new Vector2(1f, 0f));
+			touch.current = hoveredObject = target;
+			Notify(target, "OnDrop", go);
+			mPressed.Remove(go);
+			Notify(go, "OnPress", false);
+		}
+		finally
+		{
+			mPressed.Remove(go);
+			currentTouch = prevTouch;
+		}
+		return true;
+	}
+
 	/// <summary>The player's typing: selects the UIInput on the object (or below it), sets its text
 	/// as typing would (validation and character limit applied, onChange fired) and, when submit is
 	/// true, presses Enter (onSubmit fired, focus released). False when there is no usable input.</summary>

@@ -50,8 +50,17 @@ namespace Player
                     else EngineLoop.Step();
                     break;
                 }
+                case "drag": {
+                    int cut = lastPathEnd(arg);
+                    GameObject go = cut < 0 ? null : find(arg.Substring(0, cut));
+                    GameObject target = go == null ? null : find(arg.Substring(cut).TrimStart(' '));
+                    if (target == null) output.WriteLine("usage: drag <path> <path>, from an active object onto another");
+                    else if (!UICamera.Drag(go, target)) output.WriteLine("not draggable: " + arg.Substring(0, cut));
+                    else EngineLoop.Step();
+                    break;
+                }
                 default:
-                    output.WriteLine("commands: screen, wait <seconds>, click <path>, type <path> <text>, quit");
+                    output.WriteLine("commands: screen, wait <seconds>, click <path>, type <path> <text>, drag <path> <path>, quit");
                     break;
             }
             return !EngineLoop.QuitRequested;
