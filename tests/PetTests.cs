@@ -15,6 +15,12 @@ namespace Tests
             return run("click " + ROOT + "panel_main/panel_function/panel/btn_pet", "wait 3");
         }
 
+        string openTab(string account, string tab)
+        {
+            openPetPanel(account);
+            return run("click " + PET + "tab_functions/btn_tab_" + tab, "wait 2");
+        }
+
         [Fact]
         public void thePetPanelListsThePushedPetsLeaderFirstAndShowsTheChosenOnesAttributes()
         {
@@ -51,8 +57,7 @@ namespace Tests
         [Fact]
         public void upgradingAPetWithAnotherAsMaterialAddsItsStarsAndTheMaterialLeavesTheList()
         {
-            openPetPanel("pet21");
-            string screen = run("click " + PET + "tab_functions/btn_tab_upgrade", "wait 2");
+            string screen = openTab("pet21", "upgrade");
             Assert.Contains(PET + "pet_upgrade/sld_exp/lab_exp label \"4/20\"", screen);
 
             screen = run("click " + PET + "pet_upgrade/btn_mat", "wait 1",
@@ -68,8 +73,7 @@ namespace Tests
         [Fact]
         public void aPetDraggedOntoTheLeadersSlotReplacesItWhileAnEmptySlotWaitsForAHigherSummonerLevel()
         {
-            openPetPanel("pet22");
-            string screen = run("click " + PET + "tab_functions/btn_tab_formation", "wait 2");
+            string screen = openTab("pet22", "formation");
             Assert.Contains(PET + "pet_formation/slot_1/spr_icon sprite knight", screen);
             Assert.Contains(PET + "pet_formation/lab_leader_title2 label \"Leader: [43ff3e]Knight[-]\"", screen);
             Assert.Contains("skillInfo0/lab_title label \"Trio of Heroes\"", screen);

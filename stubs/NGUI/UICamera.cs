@@ -92,7 +92,38 @@ public class UICamera : MonoBehaviour
 	public static bool Click(GameObject go)
 	{
 		if (!CanClick(go)) return false;
+		press(go, touch =>
+		{
+			Notify(go, "OnPress", true);
+			selectedObject = go;
+			mPressed.Remove(go);
+			Notify(go, "OnPress", false);
+			Notify(go, "OnClick", null);
+		});
+		return true;
+	}
 
+	/// <summary>The player's drag and drop: presses go, drags it, releases it over target, which
+	/// gets OnDrop(go) as NGUI sends it. False when go cannot be pressed or target is inactive.</summary>
+	public static bool Drag(GameObject go, GameObject target)
+	{
+		if (!CanClick(go) || target == null || !target.activeInHierarchy) return false;
+		press(go, touch =>
+		{
+			Notify(go, "OnPress", true);
+			Notify(go, "OnDrag", new Vector2(1f, 0f));
+			touch.current = hoveredObject = target;
+			Notify(target, "OnDrop", go);
+			mPressed.Remove(go);
+			Notify(go, "OnPress", false);
+		});
+		return true;
+	}
+
+	/// <summary>Runs the events of one touch on go with NGUI's current camera and touch set as
+	/// during a real press, and restores them after.</summary>
+	static void press(GameObject go, System.Action<MouseOrTouch> events)
+	{
 		UICamera prevCam = current;
 		MouseOrTouch prevTouch = currentTouch;
 		int prevID = currentTouchID;
@@ -108,11 +139,7 @@ public class UICamera : MonoBehaviour
 		mPressed.Add(go);
 		try
 		{
-			Notify(go, "OnPress", true);
-			selectedObject = go;
-			mPressed.Remove(go);
-			Notify(go, "OnPress", false);
-			Notify(go, "OnClick", null);
+			events(touch);
 		}
 		finally
 		{
@@ -122,38 +149,6 @@ public class UICamera : MonoBehaviour
 			current = prevCam;
 			currentCamera = current != null ? current.cachedCamera : null;
 		}
-		return true;
-	}
-
-	/// <summary>The player's drag and drop: presses go, drags it, releases it over target, which
-	/// gets OnDrop(go) as NGUI sends it. False when go cannot be pressed or target is inactive.</summary>
-	public static bool Drag(GameObject go, GameObject target)
-	{
-		if (!CanClick(go) || target == null || !target.activeInHierarchy) return false;
-
-		MouseOrTouch prevTouch = currentTouch;
-		MouseOrTouch touch = new MouseOrTouch();
-		touch.pos = lastTouchPosition;
-		touch.current = touch.pressed = go;
-		touch.pressTime = RealTime.time;
-		currentTouch = touch;
-		hoveredObject = go;
-		mPressed.Add(go);
-		try
-		{
-			Notify(go, "OnPress", true);
-			Notify(go, "OnDrag", new Vector2(1f, 0f));
-			touch.current = hoveredObject = target;
-			Notify(target, "OnDrop", go);
-			mPressed.Remove(go);
-			Notify(go, "OnPress", false);
-		}
-		finally
-		{
-			mPressed.Remove(go);
-			currentTouch = prevTouch;
-		}
-		return true;
 	}
 
 	/// <summary>The player's typing: selects the UIInput on the object (or below it), sets its text
