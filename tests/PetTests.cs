@@ -89,5 +89,21 @@ namespace Tests
             screen = run("click " + PET + "pet_formation/btn_set_leader", "wait 1");
             Assert.Contains("Summoners\nmagnitude 8", screen);
         }
+
+        [Fact]
+        public void aSkillIsLearnedForSilverAndTheResetTakesItBack()
+        {
+            string screen = openTab("pet23", "skill");
+            Assert.Contains(PET + "pet_skill/skill_item/lab_name label \"Knight Strike\"", screen);
+            screen = run("click " + PET + "pet_skill/skill_item/add_btn", "wait 1");
+            Assert.Contains("Need pet\nreach Lv.2", screen);
+
+            screen = run("click " + ICONS + "pet_002", "wait 1", "click " + PET + "pet_skill/skill_item/add_btn", "wait 2");
+            Assert.Contains(PET + "pet_skill/skill_item/lab_unlock label \"  [f65d42]Lv.1/2[-]\"", screen);
+            Assert.Contains("lab_silver_remain label \"Remain Silver Coins:[43ff3e]4500[-]\"", screen);
+
+            screen = run("click " + PET + "pet_skill/btn_reset", "wait 1", "click " + ROOT + "ui_notice/root/panel_notice_prompt/btn_ok", "wait 2");
+            Assert.DoesNotContain("Lv.1/2", screen);
+        }
     }
 }

@@ -155,6 +155,8 @@ public sealed class PetSkillPanel
     {
         base.initialize();
         registerNetworkMessage();
+        petSkillList = new InstantiateList<PetSkillItem>(petSkillTemplate);
+        petSkillTemplate.gameObject.SetActive(false);
     }
 
     protected override void terminate()

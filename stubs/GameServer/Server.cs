@@ -224,12 +224,12 @@ namespace GameServer
         }
 
         /// <summary>Protocol class names pushed, in order, right after the reply to a request: the
-        /// "pushes" list of data/<request class>.json. A name "Class:file" fills the push from
-        /// data/file.json instead of data/Class.json.</summary>
-        internal List<string> pushesAfter(TBase request)
+        /// "pushes" list of data/<request class>.json ("pushesBefore": sent just before the reply).
+        /// A name "Class:file" fills the push from data/file.json instead of data/Class.json.</summary>
+        internal List<string> pushesAfter(TBase request, string list)
         {
             JObject o = data.read(request.GetType().Name + ".json", null) as JObject;
-            JToken pushes = o != null ? o["pushes"] : null;
+            JToken pushes = o != null ? o[list] : null;
             return pushes != null ? pushes.ToObject<List<string>>() : new List<string>();
         }
 

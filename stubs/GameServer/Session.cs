@@ -160,9 +160,12 @@ namespace GameServer
                 break;
             }
             DataFiles.fillEmptyLists(reply);
+            if (request != null) {
+                addPushes(replies, server.pushesAfter(request, "pushesBefore"), major, session, request);
+            }
             replies.Add(new Reply(major, replyId, reply));
             if (request != null) {
-                addPushes(replies, server.pushesAfter(request), major, session, request);
+                addPushes(replies, server.pushesAfter(request, "pushes"), major, session, request);
             }
             return replies;
         }
