@@ -156,7 +156,7 @@ namespace GameServer
                 break;
             }
             default:
-                server.fillFromData(reply, session);
+                server.fillFromData(reply, session, null, request);
                 break;
             }
             DataFiles.fillEmptyLists(reply);
@@ -170,7 +170,7 @@ namespace GameServer
             return replies;
         }
 
-        private void addPushes(List<Reply> replies, List<string> pushes, byte major, Session session, TBase request)
+        internal void addPushes(List<Reply> replies, List<string> pushes, byte major, Session session, TBase request)
         {
             foreach (string push in pushes) {
                 TBase notify = newPush(push, major, session, request);
