@@ -105,5 +105,18 @@ namespace Tests
             screen = run("click " + PET + "pet_skill/btn_reset", "wait 1", "click " + ROOT + "ui_notice/root/panel_notice_prompt/btn_ok", "wait 2");
             Assert.DoesNotContain("Lv.1/2", screen);
         }
+
+        [Fact]
+        public void theCodexShowsEveryHeroAtItsBestWithSkillsAndTheGroupCombosItJoins()
+        {
+            string screen = openTab("pet24", "map");
+            foreach (string shown in new[] {
+                PET + "pet_map/icon_view_state/scroll_view/pet_icon_template/lab_txt_1 label \"Witch\"",
+                PET + "pet_map/attribute_state/lab_name2 label \"[43ff3e]Knight[-]\"",
+                "state_sub_panel/lab_attr_0 label \"[ffffff]HP:      24000[-]\"",
+                "pet_skill_icon_3/lab_text label \"Knight Command\"",
+                "group_skill/group_scroll_view/grid/skillInfo0/lab_is_active label \"[f65d42](Not Active)[-]\"" })
+                Assert.Contains(shown, screen);
+        }
     }
 }
