@@ -31,5 +31,23 @@ namespace Tests
             Assert.Contains(BOARD + "list/table/leaderboard_0/lab_value label \"12\"", screen);
             Assert.Contains(BOARD + "my_score/lab_rank label \"4\"", screen);
         }
+
+        [Fact]
+        public void battleReportsNameTheRoleAsYouAndStrikingBackWithNoRobsLeftOffersToBuyMore()
+        {
+            reachHud("rhea", "Rhea");
+            string screen = run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 2",
+                "click " + ROOT + "panel_chat/tab_functions/btn_tab_battle_report", "wait 2");
+            Assert.Contains(ROOT + "panel_battle_report/list/battle_report_0/lab_content label \"[ffd629]Borin[-] attacked you on", screen);
+            // Only a rob that someone else made can be struck back.
+            Assert.DoesNotContain("btn_rob", screen);
+
+            screen = run("click " + ROOT + "panel_battle_report/tab_sub_functions/btn_tab_1", "wait 2");
+            Assert.Contains(ROOT + "panel_battle_report/list/battle_report_0/btn_rob [button]", screen);
+            Assert.DoesNotContain("battle_report_1/btn_rob", screen);
+
+            screen = run("click " + ROOT + "panel_battle_report/list/battle_report_0/btn_rob", "wait 1");
+            Assert.Contains("No more area", screen);
+        }
     }
 }

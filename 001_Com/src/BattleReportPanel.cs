@@ -42,6 +42,35 @@ public sealed class BattleReportPanel : NGUIExtraWidget
 		return;
 	}
 
+	protected override void initialize ()
+	{
+		base.initialize ();
+		this.funcTab.onTabChangeE += onTabFunctionChanged;
+		this.subFuncTab.onTabChangeE += onSubTabFunctionChanged;
+		registerNetworkMessage ();
+	}
+
+	protected override void terminate ()
+	{
+		unregisterNetworkMessage ();
+		base.terminate ();
+	}
+
+	private void registerNetworkMessage ()
+	{
+		MoeOfLegends.Util.gameMan.msgMan.addMessageCallback ((Byte)GameServerMajorId.MOL, (Int32)GameServerMinorId.BATTLE_REPORT_GET_RES, this.onBattleReportGetResponse, ThriftSerializerPool.getInstance ().getSerializer<BattleReportGetResponse> ().deserialize);
+		MoeOfLegends.Util.gameMan.msgMan.addMessageCallback ((Byte)GameServerMajorId.MOL, (Int32)GameServerMinorId.AREA_ROB_ATTACK_RES, this.onAreaRobAttackResponse, ThriftSerializerPool.getInstance ().getSerializer<AreaRobAttackResponse> ().deserialize);
+	}
+
+	private void unregisterNetworkMessage ()
+	{
+		if (MoeOfLegends.Util.gameMan == null || MoeOfLegends.Util.gameMan.msgMan == null) {
+			return;
+		}
+		MoeOfLegends.Util.gameMan.msgMan.removeMessageCallback ((Byte)GameServerMajorId.MOL, (Int32)GameServerMinorId.BATTLE_REPORT_GET_RES, this.onBattleReportGetResponse, ThriftSerializerPool.getInstance ().getSerializer<BattleReportGetResponse> ().deserialize, true);
+		MoeOfLegends.Util.gameMan.msgMan.removeMessageCallback ((Byte)GameServerMajorId.MOL, (Int32)GameServerMinorId.AREA_ROB_ATTACK_RES, this.onAreaRobAttackResponse, ThriftSerializerPool.getInstance ().getSerializer<AreaRobAttackResponse> ().deserialize, true);
+	}
+
 	protected override void starting ()
 	{
 		base.starting ();
