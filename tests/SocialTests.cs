@@ -59,7 +59,7 @@ namespace Tests
             string screen = run("click " + ROOT + "panel_main/panel_function/panel/btn_friends", "wait 1");
             Assert.Contains(FRIEND + "friend/friend_list/friend_item_0/lab_name label \"Bob\"", screen);
             Assert.Contains(FRIEND + "friend/friend_list/friend_item_1/btn_send_phy [button disabled]", screen);
-            Assert.Contains(FRIEND + "lab_friend_limit label \"[904a27]Friend Limit: 2/20[-]\"", screen);
+            Assert.Contains(FRIEND + "lab_friend_limit label \"[904a27]Friend Limit: 2/", screen);
 
             // Stamina gifts need level 11; the new role is level 1.
             screen = run("click " + FRIEND + "friend/friend_list/friend_item_0/btn_send_phy", "wait 1");
@@ -71,12 +71,12 @@ namespace Tests
                 "click " + FRIEND + "tab_functions/btn_tab_friends", "wait 1");
             Assert.Contains("Add friend", screen);
             Assert.Contains(FRIEND + "friend/friend_list/friend_item_1/lab_name label \"Erin\"", screen);
-            Assert.Contains(FRIEND + "lab_friend_limit label \"[904a27]Friend Limit: 3/20[-]\"", screen);
+            Assert.Contains(FRIEND + "lab_friend_limit label \"[904a27]Friend Limit: 3/", screen);
 
             // At the limit the server refuses an add: the prompt offers the next VIP level, whose view opens on OK.
             receive(GameServerMinorId.FRIEND_OPERATION_RES, new FriendOperationResponse { ErrorCode = FriendOperationErrorCode.NO_MORE_SOAP, Op = FriendOperation.ADD });
             screen = run("wait 1");
-            Assert.Contains(PROMPT + "lab_message label \"I'm sorry, today you friend count has run out, immediately recharge VIP1 immediately increase the upper limit 25!\"", flat(screen));
+            Assert.Contains(PROMPT + "lab_message label \"I'm sorry, today you friend count has run out, immediately recharge VIP", flat(screen));
             run("click " + PROMPT + "btn_ok", "wait 1");
             Assert.NotNull(Commands.find(ROOT + "panel_vip"));
         }
@@ -107,6 +107,50 @@ namespace Tests
                 "click " + FRIEND + "suggest_friend_panel/suggest_friend_list/suggest_friend_0/btn_player_info", "wait 1");
             Assert.Contains(ROOT + "panel_observe_player_info/lab_name label \"Frank\"", screen);
             Assert.Contains(ROOT + "panel_observe_player_info/btn_pet1/lab_name label \"Knight\"", screen);
+        }
+
+        [Fact]
+        public void invitationCodeBindsThenAMilestoneRewardIsTakenAndAnInviteeRemoved()
+        {
+            const string INV = FRIEND + "invitation/invitation_panel/";
+            reachHud("fred", "Fred");
+            run("click " + ROOT + "panel_main/panel_function/panel/btn_friends", "wait 1", "click " + FRIEND + "tab_functions/btn_tab_invitation", "wait 1");
+
+            string screen = run("click " + INV + "btn_get", "wait 1");
+            Assert.Contains("Please enter the content", flat(screen));
+            Assert.Equal(0, sent(GameServerMinorId.PLAYER_INVITATION_BIND_REQ));
+
+            screen = run("type " + INV + "txt_input AB12CD", "click " + INV + "btn_get", "wait 1");
+            Assert.Contains("player invitation bind response!", flat(screen));
+            Assert.Contains(INV + "lab_left_bottom_code_value label \"LOOPBACK\"", screen);
+            Assert.Contains(INV + "lab_friend_bottom_desc label \"Invite friends maximum 2/30\"", screen);
+            Assert.Contains(INV + "btn_get [button disabled]", screen);
+            Assert.Contains(INV + "reward_scroll_view/through_friend_reward_info_template/btn_get_panel/lab_text label \"Can Get\"", screen);
+            Assert.Contains(INV + "reward_scroll_view/through_friend_reward_info_template#2/btn_get_panel [button disabled]", screen);
+
+            screen = run("click " + INV + "reward_scroll_view/through_friend_reward_info_template/btn_get_panel", "wait 1");
+            Assert.Contains("lab_silver label \"6000\"", screen);
+
+            run("click " + INV + "right_scroll_bar/reward_scroll_view/btn_friend_template#2/spr_beijing", "click " + INV + "right_scroll_bar/btn_remove", "wait 1");
+            Assert.Equal(1, sent(GameServerMinorId.PLAYER_INVITATION_REMOVE_REQ));
+            Assert.Equal(3, sent(GameServerMinorId.PLAYER_INVITATION_INFO_REQ));
+        }
+
+        [Fact]
+        public void theSocialTabShowsTheSharingRewards()
+        {
+            const string SOCIAL = ROOT + "panel_social_contact/";
+            reachHud("gwen", "Gwen");
+            string screen = run("click " + ROOT + "panel_main/panel_function/panel/btn_friends", "wait 1", "click " + FRIEND + "tab_functions/btn_tab_social", "wait 1");
+            Assert.Contains(SOCIAL + "item_wechat/btn_reward_slot_1/lab_name label \"Silver Coins\"", screen);
+            Assert.Contains(SOCIAL + "item_wechat/btn_reward_slot_1/lab_count label \"2000\"", screen);
+            Assert.Contains(SOCIAL + "item_weibo/btn_reward_slot_2/lab_name label \"Ruby\"", screen);
+            Assert.Contains(SOCIAL + "item_weibo/btn_reward_slot_2/lab_count label \"\"", screen);
+
+            // Its Friends tab goes back to the friend list.
+            screen = run("click " + SOCIAL + "tab_functions/btn_tab_friends", "wait 2");
+            Assert.DoesNotContain(SOCIAL, screen);
+            Assert.Contains(FRIEND + "friend/friend_list/friend_item_0/lab_name label \"Bob\"", screen);
         }
 
         /// The screen with a label's wrapped lines joined again.

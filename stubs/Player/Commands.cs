@@ -1,6 +1,7 @@
 // The player's typed commands and the text print of the screen (stand-in for what a person sees
 // and taps on the device).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
@@ -74,9 +75,25 @@ namespace Player
                 if (!root.activeSelf) continue;
                 if (path == root.name) return root;
                 if (path.StartsWith(root.name + "/")) {
-                    Transform t = root.transform.Find(path.Substring(root.name.Length + 1));
+                    Transform t = root.transform;
+                    foreach (string step in path.Substring(root.name.Length + 1).Split('/')) {
+                        if (t != null) t = activeChild(t, step);
+                    }
                     if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
                 }
+            }
+            return null;
+        }
+
+        /// The active child of that name; "name#2" is the second active one of that name (rows of a
+        /// list that share their template's name).
+        private static Transform activeChild(Transform parent, string step)
+        {
+            int hash = step.LastIndexOf('#'), nth = 1;
+            if (hash > 0 && int.TryParse(step.Substring(hash + 1), out nth)) step = step.Substring(0, hash);
+            else nth = 1;
+            foreach (Transform child in parent) {
+                if (child.name == step && child.gameObject.activeSelf && --nth == 0) return child;
             }
             return null;
         }
@@ -108,8 +125,13 @@ namespace Player
             if (button != null) what.Append(button.isEnabled ? " [button]" : " [button disabled]");
             else if (UICamera.CanClick(go) && go.GetComponent<Collider>() != null) what.Append(" [clickable]");
             if (what.Length > 0) sb.Append(path).Append(what).Append('\n');
-            foreach (Transform child in t)
-                if (child.gameObject.activeSelf) print(child, path + "/" + child.name, sb);
+            var seen = new Dictionary<string, int>();
+            foreach (Transform child in t) {
+                if (!child.gameObject.activeSelf) continue;
+                int n;
+                seen[child.name] = n = seen.TryGetValue(child.name, out n) ? n + 1 : 1;
+                print(child, path + "/" + child.name + (n > 1 ? "#" + n : ""), sb);
+            }
         }
     }
 }
