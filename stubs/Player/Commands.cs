@@ -1,6 +1,7 @@
 // The player's typed commands and the text print of the screen (stand-in for what a person sees
 // and taps on the device). A click on an object of the 3D world is a tap on the screen over it.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
@@ -116,22 +117,25 @@ namespace Player
                 if (!root.activeSelf) continue;
                 if (path == root.name) return root;
                 if (path.StartsWith(root.name + "/")) {
-                    Transform t = findActive(root.transform, path.Substring(root.name.Length + 1).Split('/'), 0);
-                    if (t != null) return t.gameObject;
+                    Transform t = root.transform;
+                    foreach (string step in path.Substring(root.name.Length + 1).Split('/')) {
+                        if (t != null) t = activeChild(t, step);
+                    }
+                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
                 }
             }
             return null;
         }
 
-        /// The first active descendant along the names (an inactive one of the same name, such as
-        /// a list's template, is passed over).
-        private static Transform findActive(Transform t, string[] names, int at)
+        /// The active child of that name; "name#2" is the second active one of that name (rows of a
+        /// list that share their template's name).
+        private static Transform activeChild(Transform parent, string step)
         {
-            if (at == names.Length) return t;
-            foreach (Transform child in t) {
-                if (child.name != names[at] || !child.gameObject.activeSelf) continue;
-                Transform found = findActive(child, names, at + 1);
-                if (found != null) return found;
+            int hash = step.LastIndexOf('#'), nth = 1;
+            if (hash > 0 && int.TryParse(step.Substring(hash + 1), out nth)) step = step.Substring(0, hash);
+            else nth = 1;
+            foreach (Transform child in parent) {
+                if (child.name == step && child.gameObject.activeSelf && --nth == 0) return child;
             }
             return null;
         }
@@ -167,8 +171,13 @@ namespace Player
             else if (onScreen(go, out point)) what.Append(string.Format(CultureInfo.InvariantCulture, " [tap at {0:0} {1:0}]", point.x, point.y));
             else if (UICamera.CanClick(go) && go.GetComponent<Collider>() != null) what.Append(" [clickable]");
             if (what.Length > 0) sb.Append(path).Append(what).Append('\n');
-            foreach (Transform child in t)
-                if (child.gameObject.activeSelf) print(child, path + "/" + child.name, sb);
+            var seen = new Dictionary<string, int>();
+            foreach (Transform child in t) {
+                if (!child.gameObject.activeSelf) continue;
+                int n;
+                seen[child.name] = n = seen.TryGetValue(child.name, out n) ? n + 1 : 1;
+                print(child, path + "/" + child.name + (n > 1 ? "#" + n : ""), sb);
+            }
         }
     }
 }
