@@ -24,6 +24,11 @@ namespace Tests
             base.Dispose();
         }
 
+        static void shows(string screen, params string[] parts)
+        {
+            foreach (string part in parts) Assert.Contains(part, screen);
+        }
+
         /// The PP SDK's answer to a bill; a paid one reaches the game server, which sends the result.
         void onExchangeAnswered(string billNo, bool paid)
         {
@@ -36,11 +41,11 @@ namespace Tests
         {
             reachHud("rita", "Rita");
             string screen = run("click " + ICONS + "btn_recharge", "wait 2");
-            Assert.Contains(RECHARGE + "goods/btn_goods_0/lab_price label \"$0.99\"", screen);
-            Assert.Contains(RECHARGE + "goods/btn_goods_0/lab_reward label \"+10\"", screen);
-            Assert.Contains(RECHARGE + "goods/btn_goods_3/lab_base label \"200\"", screen);
-            Assert.Contains(RECHARGE + "goods/btn_goods_3/lab_tag label \"Praise her\"", screen);
-            Assert.Contains(RECHARGE + "sld_vip_exp/lab_vip_exp label \"350/600\"", screen);
+            shows(screen, RECHARGE + "goods/btn_goods_0/lab_price label \"$0.99\"",
+                RECHARGE + "goods/btn_goods_0/lab_reward label \"+10\"",
+                RECHARGE + "goods/btn_goods_3/lab_base label \"200\"",
+                RECHARGE + "goods/btn_goods_3/lab_tag label \"Praise her\"",
+                RECHARGE + "sld_vip_exp/lab_vip_exp label \"350/600\"");
 
             screen = run("click " + RECHARGE + "goods/btn_goods_1", "wait 2");
             Assert.Equal(new[] { "PP-0001 unpaid" }, bills);
@@ -57,11 +62,11 @@ namespace Tests
             Bonjour.answerPaidForTest = true;
             string screen = run("click " + RECHARGE + "goods/btn_goods_0", "wait 2");
             Assert.Equal(new[] { "PP-0001 paid" }, bills);
-            Assert.Contains("panel_notice_board/panel/lab_text label \"recharge\nsuccess\"", screen);
-            Assert.Contains("lab_gold label \"120\"", screen);
-            Assert.Contains(ROOT + "panel_first_recharge/btn_todo_recharge/lab_text label \"Get Reward\"", screen);
-            Assert.Contains(ROOT + "panel_first_recharge/rewards/btn_reward_0/lab_name label \"Gold Coins\"", screen);
-            Assert.Contains(ROOT + "panel_first_recharge/rewards/btn_reward_1/lab_name label \"Witch\"", screen);
+            shows(screen, "panel_notice_board/panel/lab_text label \"recharge\nsuccess\"",
+                "lab_gold label \"120\"",
+                ROOT + "panel_first_recharge/btn_todo_recharge/lab_text label \"Get Reward\"",
+                ROOT + "panel_first_recharge/rewards/btn_reward_0/lab_name label \"Gold Coins\"",
+                ROOT + "panel_first_recharge/rewards/btn_reward_1/lab_name label \"Witch\"");
 
             screen = run("click " + ROOT + "panel_first_recharge/btn_todo_recharge", "wait 1");
             Assert.DoesNotContain("panel_first_recharge", screen);
@@ -72,15 +77,15 @@ namespace Tests
         {
             reachHud("vera", "Vera");
             string screen = run("click " + HEAD + "btn_vip", "wait 1");
-            Assert.Contains(ROOT + "panel_vip/lab_vip_current_level label \"4\"", screen);
-            Assert.Contains("panel_vip/lab_vip_exp label \"350/600\"", screen);
-            Assert.Contains("panel_vip/lab_vip_desc label \"VIP 4: more daily purchases", screen);
+            shows(screen, ROOT + "panel_vip/lab_vip_current_level label \"4\"",
+                "panel_vip/lab_vip_exp label \"350/600\"",
+                "panel_vip/lab_vip_desc label \"VIP 4: more daily purchases");
             Assert.DoesNotContain("panel_vip/lab_become_to_vip", screen);
 
             screen = run("click " + ROOT + "panel_vip/btn_arrow_right", "wait 1");
-            Assert.Contains("panel_vip/lab_current_vip_page label \"5\"", screen);
-            Assert.Contains("panel_vip/lab_vip_desc label \"VIP 5: more daily purchases", screen);
-            Assert.Contains("panel_vip/lab_become_to_vip label \"Become to Vip\"", screen);
+            shows(screen, "panel_vip/lab_current_vip_page label \"5\"",
+                "panel_vip/lab_vip_desc label \"VIP 5: more daily purchases",
+                "panel_vip/lab_become_to_vip label \"Become to Vip\"");
         }
 
         [Fact]
@@ -112,14 +117,44 @@ namespace Tests
             reachHud("alma", "Alma");
             const string ALCHEMY = ROOT + "panel_alchemy/";
             string screen = run("click " + ICONS + "btn_alchemy", "wait 2");
-            Assert.Contains(ALCHEMY + "panel_left/lab_price label \"[52a7ff]20[-]\"", screen);
-            Assert.Contains(ALCHEMY + "panel_left/lab_can_got label \"[52a7ff]5000[-]\"", screen);
-            Assert.Contains(ALCHEMY + "panel_left/lab_remaining label \"Remaining:[43ff3e]13[-]\"", screen);
-            Assert.Contains(ALCHEMY + "panel_right/lab_price label \"[52a7ff]30[-]\"", screen);
+            shows(screen, ALCHEMY + "panel_left/lab_price label \"[52a7ff]20[-]\"",
+                ALCHEMY + "panel_left/lab_can_got label \"[52a7ff]5000[-]\"",
+                ALCHEMY + "panel_left/lab_remaining label \"Remaining:[43ff3e]13[-]\"",
+                ALCHEMY + "panel_right/lab_price label \"[52a7ff]30[-]\"");
 
             screen = run("click " + ALCHEMY + "panel_left/btn_convert", "wait 1");
             Assert.Contains(ALCHEMY + "lab_gold label \"80\"", screen);
             Assert.Contains(ALCHEMY + "lab_silver label \"10000\"", screen);
+        }
+
+        [Fact]
+        public void shopListsTimeLimitedGoodsAndABuyUpdatesStockAndGoldWhileTooLittleSilverLeadsToAlchemy()
+        {
+            reachHud("sam", "Sam");
+            const string SHOP = ROOT + "panel_shop/";
+            const string GOODS = SHOP + "goods_view/table/";
+            const string PROMPT = ROOT + "ui_notice/root/panel_notice_prompt/";
+            string screen = run("click " + ROOT + "panel_main/panel_function/panel/btn_mall", "wait 2");
+            shows(screen, GOODS + "shop_goods_000/lab_name label \"Great Lucky Stone\"",
+                GOODS + "shop_goods_000/name_price_pack/lab_now_price label \"40\"",
+                GOODS + "shop_goods_000/now_price_pack/lab_original_price label \"50\"",
+                GOODS + "shop_goods_000/lab_condition_1 label \"P Limit:3/3\"",
+                GOODS + "shop_goods_001/name_price_pack/spr_jinbi_2 sprite ui_sprscale_yinbi",
+                GOODS + "shop_goods_001/lab_limit label \"2Day\"",
+                SHOP + "time_limited/lab_refresh_time label \"01:00:00\"");
+
+            // The list request keeps the shop busy for 5 seconds; then the first goods, selected, is bought.
+            screen = run("wait 4", "click " + SHOP + "btn_buy", "wait 1");
+            shows(screen, GOODS + "shop_goods_000/lab_condition_1 label \"P Limit:2/3\"",
+                SHOP + "lab_gold label \"60\"",
+                ROOT + "panel_main/panel_head/panel_right/sld_gold/lab_gold label \"60\"");
+
+            // The 8000 silver Sapphire is too dear: the game's prompt leads to alchemy.
+            screen = run("wait 4", "click " + GOODS + "shop_goods_001", "click " + SHOP + "btn_buy", "wait 1");
+            Assert.Contains(PROMPT + "lab_title label \"I want silver coins\"", screen);
+            Assert.Contains(PROMPT + "btn_ok/lab_text label \"Alchemy now\"", screen);
+            screen = run("click " + PROMPT + "btn_ok", "wait 2");
+            Assert.Contains(ROOT + "panel_alchemy/panel_left/lab_price label \"[52a7ff]20[-]\"", screen);
         }
     }
 }

@@ -862,6 +862,11 @@ public class ShopPanel : NGUIExtraWidget
 	protected override void initialize()
 	{
 		base.initialize();
+		funcTab.onTabChangeE += onTabFunctionChanged;
+		timeLimitedFuncTab.onTabChangeE += onTimeLimitedFunctionChanged;
+		goldFuncTab.onTabChangeE += onGoldFunctionChanged;
+		honorFuncTab.onTabChangeE += onHonorFunctionChanged;
+		ruinFuncTab.onTabChangeE += onRuinFunctionChanged;
 		registerNetworkMessage();
 	}
 

@@ -156,7 +156,7 @@ namespace GameServer
                 break;
             }
             default:
-                server.fillFromData(reply, session);
+                server.fillFromData(reply, session, null, request);
                 break;
             }
             DataFiles.fillEmptyLists(reply);
