@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Xunit;
 
 namespace Tests
@@ -9,6 +11,35 @@ namespace Tests
         const string TRACK = ROOT + "panel_main/panel_quest_tracking/panel/";
         const string PROMPT = ROOT + "ui_notice/root/panel_notice_prompt/";
         const string ITEM = ROOT + "panel_achievement/list/grid/item(Clone)/";
+        const string ACTIVITY = ROOT + "panel_activity/";
+        string dataCopy;
+
+        /// Serves the stand-in's data with files changed by edit (the server restarts on its port
+        /// before the game first reaches it).
+        void serveWith(Func<string, string> edit, params string[] files)
+        {
+            dataCopy = Path.Combine(Path.GetTempPath(), "quest_data_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dataCopy);
+            foreach (string f in Directory.GetFiles(server.dataDir)) File.Copy(f, Path.Combine(dataCopy, Path.GetFileName(f)));
+            foreach (string file in files) File.WriteAllText(Path.Combine(dataCopy, file), edit(File.ReadAllText(Path.Combine(server.dataDir, file))));
+            int port = server.port;
+            server.stop();
+            server.dataDir = dataCopy;
+            server.start(port);
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            if (dataCopy != null) Directory.Delete(dataCopy, true);
+        }
+
+        /// The welfare hub (the HUD's Activity button).
+        string openWelfare(string account, string name)
+        {
+            reachHud(account, name);
+            return run("click " + ROOT + "panel_main/panel_icon/panel/btn_giftbag", "wait 1");
+        }
 
         [Fact]
         public void theTrackedMainQuestGoesToTheBountyBoardAndItsCompletionShowsThePopUp()
@@ -70,6 +101,82 @@ namespace Tests
             Assert.Contains("lab_silver label \"15000\"", screen);
             Assert.Contains(ITEM + "btn_action [button disabled]", screen);
             Assert.Contains(ITEM + "btn_action/lab_text label \"Already Got Reward\"", screen);
+        }
+        [Fact]
+        public void anActivityRewardIsReceivedOnce()
+        {
+            const string SUB = ACTIVITY + "dynamic/sub_activity/sub_activity_template/";
+            // Opened before the activity request the game sends 5 seconds after entering is answered.
+            loginAsNewUser("welfare");
+            string screen = run("type " + ROOT + "panel_create_role2/input_name Welfare", "click " + ROOT + "panel_create_role2/btn_create", "wait 2",
+                "click " + ROOT + "panel_main/panel_icon/panel/btn_giftbag", "wait 5");
+            Assert.Contains(ACTIVITY + "left/grid/btn_activity_1/lab_text label \"Level Up Celebration\"", screen);
+            Assert.Contains(SUB + "btn_reward_0/lab_count label \"2000\"", screen);
+
+            screen = run("click " + SUB + "btn_receive", "wait 1");
+            Assert.Contains("lab_silver label \"7000\"", screen);
+            Assert.Contains(SUB + "btn_receive [button disabled]", screen);
+            Assert.Contains(SUB + "btn_receive/lab_text label \"Already Draw\"", screen);
+        }
+
+        [Fact]
+        public void theCheckInTabShowsTheCheckInSubPanel()
+        {
+            openWelfare("checkin", "Checker");
+            string screen = run("click " + ACTIVITY + "tab_functions/btn_tab_check_in", "wait 5");
+            Assert.Contains(ROOT + "panel_daily/tab_functions/btn_tab_check_in/spr_mark", screen);
+            Assert.Matches("panel_daily/check_in/bubble_lb/lab_text label \"[A-Z][^\"]+\"", screen);
+        }
+
+        [Fact]
+        public void theFreeMealIsTakenAtNoon()
+        {
+            long noon = new DateTimeOffset(DateTime.Today.AddHours(12)).ToUnixTimeMilliseconds();
+            serveWith(json => json.Replace("\"$nowMillis\"", noon.ToString()), "PlayerServerTimeNotify.json", "TokenGetPhysicalPowerResponse.json");
+            openWelfare("meal", "Eater");
+            string screen = run("click " + ACTIVITY + "tab_functions/btn_tab_free_power", "wait 2");
+            Assert.Contains(ROOT + "panel_get_free_physical_power/btn_get [button]", screen);
+
+            screen = run("click " + ROOT + "panel_get_free_physical_power/btn_get", "wait 2");
+            Assert.Contains("lab_power label \"110/200\"", screen);
+            Assert.Contains(ROOT + "panel_get_free_physical_power/btn_get [button disabled]", screen);
+        }
+
+        [Fact]
+        public void anEmptyGiftCodeIsRefusedAndAGoodOneShowsItsRewards()
+        {
+            openWelfare("gift", "Gifted");
+            run("click " + ACTIVITY + "tab_functions/btn_tab_convert", "wait 1");
+            string screen = run("click " + ROOT + "panel_convert/btn_convert", "wait 0.5");
+            Assert.Contains("Please input", screen);
+
+            screen = run("type " + ROOT + "panel_convert/input_code WELCOME2026", "click " + ROOT + "panel_convert/btn_convert", "wait 2");
+            Assert.Contains("To exchange", screen);
+            Assert.Contains(ROOT + "panel_inventory_reward/items/item_1/lab_name label \"Silver Coins\"", screen);
+            Assert.Contains(ROOT + "panel_inventory_reward/items/item_1/lab_count label \"1000\"", screen);
+            Assert.Contains("lab_gold label \"120\"", screen);
+        }
+
+        [Fact]
+        public void theOnlineGiftIsTakenWhenItsTimeIsUpAndNotAgainBeforeTheNext()
+        {
+            const string GIFT = ROOT + "panel_online_giftbag/";
+            const string ICON = ROOT + "panel_main/panel_icon/panel/btn_online_giftbag";
+            serveWith(json => json.Replace("\"NowToLastGetDurationGiftBagTime\": 0", "\"NowToLastGetDurationGiftBagTime\": 300000"), "PlayerEnterGameResponse.json");
+            string screen = reachHud("online", "Online");
+            Assert.Contains(ICON + "/lab_text label \"Can Get\"", screen);
+
+            screen = run("click " + ICON, "wait 1");
+            Assert.Contains(GIFT + "receive_complete/label_desc label \"Gave you all\"", screen);
+            Assert.Contains(GIFT + "btn_icon1/lab_count label \"1000\"", screen);
+
+            screen = run("click " + GIFT + "btn_close", "wait 1");
+            Assert.Contains("lab_silver label \"6000\"", screen);
+            Assert.Contains(GIFT + "wait_moment/label_wait_desc", screen);
+
+            screen = run("click " + GIFT + "btn_close", "click " + ICON, "wait 1");
+            Assert.DoesNotContain("Gave you all", screen);
+            Assert.Matches(GIFT.Replace("(", "\\(").Replace(")", "\\)") + "wait_moment/label_wait_desc label \"[^\"]*00:14:5", screen);
         }
     }
 }

@@ -402,6 +402,7 @@ public sealed class ActivityPanel : NGUIExtraWidget
 	#region erlang handler
 	protected override void initialize() {
 		base.initialize();
+		funcTab.onTabChangeE += onTabFunctionChanged;
 		registerNetworkMessage();
 	}
 

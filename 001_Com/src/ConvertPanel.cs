@@ -101,6 +101,7 @@ public sealed class ConvertPanel : NGUIExtraWidget
 	protected override void initialize ()
 	{
 		base.initialize ();
+		funcTab.onTabChangeE += onTabFunctionChanged;
 		registerNetworkMessage ();
 	}
 

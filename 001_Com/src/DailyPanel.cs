@@ -86,6 +86,7 @@ public sealed class DailyPanel : NGUIExtraWidget
     protected override void initialize()
     {
         base.initialize();
+        funcTab.onTabChangeE += onTabFunctionChanged;
         registerNetworkMessage();
     }
 

@@ -140,6 +140,7 @@ public sealed class GetFreePhysicalPowerPanel : NGUIExtraWidget
 
 	protected override void initialize() {
 		base.initialize();
+		funcTab.onTabChangeE += onTabFunctionChanged;
 		registerNetworkMessage();
 	}
 

@@ -74,9 +74,23 @@ namespace Player
                 if (!root.activeSelf) continue;
                 if (path == root.name) return root;
                 if (path.StartsWith(root.name + "/")) {
-                    Transform t = root.transform.Find(path.Substring(root.name.Length + 1));
-                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                    Transform t = findActive(root.transform, path.Substring(root.name.Length + 1));
+                    if (t != null) return t.gameObject;
                 }
+            }
+            return null;
+        }
+
+        /// The active object at path below t; of children that share a name (a list item
+        /// template and its clones), the active one.
+        static Transform findActive(Transform t, string path)
+        {
+            int cut = path.IndexOf('/');
+            string name = cut < 0 ? path : path.Substring(0, cut);
+            foreach (Transform child in t) {
+                if (child.name != name || !child.gameObject.activeSelf) continue;
+                Transform found = cut < 0 ? child : findActive(child, path.Substring(cut + 1));
+                if (found != null) return found;
             }
             return null;
         }
