@@ -152,8 +152,8 @@ namespace Tests
 
             screen = run("type " + ROOT + "panel_convert/input_code WELCOME2026", "click " + ROOT + "panel_convert/btn_convert", "wait 2");
             Assert.Contains("To exchange", screen);
-            Assert.Contains(ROOT + "panel_inventory_reward/items/item_1/lab_name label \"Silver Coins\"", screen);
-            Assert.Contains(ROOT + "panel_inventory_reward/items/item_1/lab_count label \"1000\"", screen);
+            Assert.Contains(ROOT + "panel_inventory_reward/item_1/lab_txt_0 label \"Silver Coins\"", screen);
+            Assert.Contains(ROOT + "panel_inventory_reward/item_1/lab_txt_1 label \"1000\"", screen);
             Assert.Contains("lab_gold label \"120\"", screen);
         }
 
