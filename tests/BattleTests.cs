@@ -69,7 +69,7 @@ namespace Tests
             string screen = run("wait 8");
             Assert.Contains(ROOT + "panel_fight_fall/detail/lab_tips label \"Ruin Floor 5 blocks the way.\"", screen);
             Assert.Contains(ROOT + "panel_fight_fall/btn_finish", screen);
-            Assert.Equal(1, sent("FIGHT_END_REQ2"));
+            Assert.Equal(2, sent("FIGHT_END_REQ2"));   // the tutorial fight's, then this one's
 
             Assert.Contains(ROOT + "panel_fight_fall/detail/btn_lottery_hero/lab_text label \"Draw Heroes\"", screen);
             screen = run("click " + ROOT + "panel_fight_fall/btn_finish", "wait 4");

@@ -46,13 +46,16 @@ namespace Tests
         }
 
         /// A new user's way to the main HUD: sign in, create a role named name, enter the game for
-        /// the first time: the guide's welcome, the five gift heroes, then the town instead of the
-        /// tutorial fight.
+        /// the first time: the guide's welcome, the five gift heroes, the tutorial fight, its win
+        /// panel and treasure cards, then the town (where the town guide begins).
         protected string reachHud(string account, string name)
         {
             enterAsNewRole(account, name);
             for (int i = 0; i < 5; i++) run("click " + ROOT + "panel_special_show_lottery_hero/spr_click_background", "wait 1");
-            return run("click " + ROOT + "panel_dou_b_0/btn_left", "click " + ROOT + "panel_guide_dialogue/skip", "wait 4");
+            run("click " + ROOT + "panel_guide_dialogue/skip", "wait 3", "click " + ROOT + "panel_fight_bar/panel_right/continue/btn_continue", "wait 12",
+                "click " + ROOT + "panel_fight_win/btn_finish", "wait 2", "click " + ROOT + "panel_treasure_cards/btn_ok", "wait 3",
+                "click " + ROOT + "panel_treasure_cards/grid/card_0", "wait 2", "click " + ROOT + "panel_treasure_cards/btn_ok", "wait 1");
+            return run("click " + ROOT + "panel_guide_dialogue/dialogue", "wait 4");
         }
 
         /// Signs in, creates a role named name and skips the guide's welcome: the first gift hero shows.

@@ -157,7 +157,7 @@ namespace GameServer
                 break;
             }
             default:
-                server.fillFromData(reply, session);
+                server.fillFromData(reply, session, null, request);
                 break;
             }
             DataFiles.fillEmptyLists(reply);
@@ -168,7 +168,7 @@ namespace GameServer
             return replies;
         }
 
-        private void addPushes(List<Reply> replies, List<string> pushes, byte major, Session session, TBase request)
+        internal void addPushes(List<Reply> replies, List<string> pushes, byte major, Session session, TBase request)
         {
             foreach (string push in pushes) {
                 TBase notify = newPush(push, major, session, request);
