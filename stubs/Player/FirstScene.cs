@@ -9,7 +9,8 @@
 //   --scene NAME       (GAME_SCENE)            the scene built: first (default, the start screen),
 //                                             or a developer scene: mob-res-viewer (MobResViewer)
 //                                             or gui-example (UnityGUIExample), each with the FPS
-//                                             and leak labels; their objects are laid out in
+//                                             and leak labels and the template panel; their
+//                                             objects are laid out in
 //                                             001_Com/Resources/DevScenes/
 using System;
 using UnityEngine;
@@ -68,6 +69,7 @@ namespace Player
                 string tool = scene == "mob-res-viewer" ? "mob_res_viewer" : scene == "gui-example" ? "gui_example" : null;
                 if (tool == null) throw new ArgumentException("unknown scene " + scene + " (first, mob-res-viewer, gui-example)");
                 instantiate("DevScenes/ui_debug", uiRoot.transform);
+                instantiate("DevScenes/panel_template", uiRoot.transform);
                 instantiate("DevScenes/" + tool, null);
             }
 
