@@ -25,6 +25,8 @@ namespace GameServer
     {
         /// <summary>The body resource id the role's class shows as (PlayerRoleInfo.BodyResId), by class.</summary>
         public int[] bodyResIdByClazz = new int[0];
+        /// <summary>The hero code the role fights as (Fighter2 HeroCode, a mobHeroConf id), by class.</summary>
+        public int[] heroCodeByClazz = new int[0];
         /// <summary>Protocol class names pushed, in order, right after a PlayerEnterGameResponse.</summary>
         public List<string> pushesAfterEnterGame = new List<string>();
     }
@@ -49,6 +51,7 @@ namespace GameServer
         private TcpListener listener;
         private Thread acceptThread;
         private readonly List<Socket> open = new List<Socket>();
+        private readonly List<RocConnection> rocConnections = new List<RocConnection>();
         private readonly Dictionary<string, Session> sessions = new Dictionary<string, Session>();
         private readonly Dictionary<string, List<Role>> rolesByAccount = new Dictionary<string, List<Role>>();
         private int sessionCounter = 0;
@@ -159,7 +162,17 @@ namespace GameServer
                     if (first[0] >= 'A' && first[0] <= 'Z') {
                         new Http(this, socket).run();
                     } else {
-                        new RocConnection(this, socket).run();
+                        var roc = new RocConnection(this, socket);
+                        lock (rocConnections) {
+                            rocConnections.Add(roc);
+                        }
+                        try {
+                            roc.run();
+                        } finally {
+                            lock (rocConnections) {
+                                rocConnections.Remove(roc);
+                            }
+                        }
                     }
                 }
             } catch (Exception e) {
@@ -173,6 +186,17 @@ namespace GameServer
                 }
                 lock (open) {
                     open.Remove(socket);
+                }
+            }
+        }
+
+        /// <summary>Sends these pushes (names as in a "pushes" list), unasked, on every connection whose
+        /// login has a role in the game: what a server sends on its own, e.g. a payment's result.</summary>
+        public void push(params string[] pushNames)
+        {
+            lock (rocConnections) {
+                foreach (RocConnection roc in rocConnections) {
+                    roc.push(new List<string>(pushNames));
                 }
             }
         }
@@ -235,7 +259,11 @@ namespace GameServer
 
         internal int bodyResIdOf(Role role)
         {
-            int[] ids = settings.bodyResIdByClazz;
+            return byClazz(settings.bodyResIdByClazz, role);
+        }
+
+        private static int byClazz(int[] ids, Role role)
+        {
             int clazz = role != null ? role.clazz : 0;
             return ids != null && ids.Length > 0 ? ids[clazz >= 0 && clazz < ids.Length ? clazz : 0] : 0;
         }
@@ -259,6 +287,7 @@ namespace GameServer
                 { "roleSex", role != null ? role.sex : 0 },
                 { "roleClazz", role != null ? role.clazz : 0 },
                 { "roleBodyResId", bodyResIdOf(role) },
+                { "roleHeroCode", byClazz(settings.heroCodeByClazz, role) },
                 { "roleEnterGameCount", role != null ? role.enterGameCount : 0 },
                 { "rolePid", role != null ? new JObject { { "Time", role.idTime }, { "ClockSeqAndNode", role.idClockSeqAndNode } } : (JToken)JValue.CreateNull() },
             };
