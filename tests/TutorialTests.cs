@@ -7,52 +7,51 @@ namespace Tests
     public class TutorialTests : TestGame
     {
         private const string DIALOGUE = ROOT + "panel_guide_dialogue/";
-        private const string ARROW = ROOT + "panel_guide/panel/arrow_3/";
 
         public TutorialTests()
         {
             server.keepRolesPerAccount = true;
         }
 
-        /// Logs out through the chat screen's Settings tab and signs the account in again: its role
-        /// enters once more.
-        private string relogin(string account)
-        {
-            run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 1",
-                "click " + ROOT + "panel_chat/tab_functions/btn_tab_settings", "wait 1",
-                "click " + ROOT + "panel_settings/btn_logout", "wait 2");
-            return run("click " + ROOT + "panel_login2/btn_llogin", "wait 1", "type PP Login View/input_account " + account, "wait 5");
-        }
-
         [Fact]
         public void theTownGuideIsFollowedToItsEndAndDoesNotComeBackOnTheNextLogin()
         {
-            reachHud("gina", "Gina");
-            string screen = relogin("gina");
-            Assert.Contains(DIALOGUE + "dialogue/lab_dialogue label \"Welcome to town!", screen);
+            string screen = reachHud("gina", "Gina");
+            Assert.Contains(ROOT + "panel_guide/panel/arrow_3/lab_text label \"Tap Chat to talk with everyone\"", screen);
+            Assert.Contains(ROOT + "panel_guide/panel/arrow_3/boards/spr_frame", screen);
 
-            screen = run("click " + DIALOGUE + "dialogue", "wait 0.5");
-            Assert.Contains(DIALOGUE + "right_name/lab_right_name label \"Gina\"", screen);
-
-            screen = run("click " + DIALOGUE + "dialogue", "wait 0.5");
-            Assert.DoesNotContain(DIALOGUE, screen);
-            Assert.Contains(ARROW + "lab_text label \"Tap Chat to talk with everyone\"", screen);
-            Assert.Contains(ARROW + "boards/spr_frame", screen);
-
-            // Another control does not finish the step; the one it names does.
+            // Another control does not finish the step; the one it names does, and the next step
+            // begins on the screen that opens.
             screen = run("click " + ROOT + "panel_main/panel_head/panel_right/sld_power/btn_add_power", "wait 0.5",
                 "click " + ROOT + "ui_notice/root/panel_notice_prompt/btn_cancel", "wait 0.5");
-            Assert.Contains(ARROW + "lab_text", screen);
+            Assert.Contains(ROOT + "panel_guide/panel/arrow_3/lab_text", screen);
             screen = run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 1");
-            Assert.DoesNotContain(ARROW, screen);
+            Assert.DoesNotContain("arrow_3", screen);
+            Assert.Contains(ROOT + "panel_guide/panel/arrow_1/lab_text label \"The Settings tab holds the log out\"", screen);
+            screen = run("click " + ROOT + "panel_chat/tab_functions/btn_tab_settings", "wait 1");
+            Assert.DoesNotContain("arrow_1", screen);
             Assert.Equal(700001020, Util.settingMan.finishedGuideId);
-            Assert.Contains(DIALOGUE + "dialogue/lab_dialogue label \"Here the whole server talks.", screen);
 
-            run("click " + DIALOGUE + "dialogue", "wait 0.5", "click " + ROOT + "panel_chat/btn_close", "wait 1");
-            screen = relogin("gina");
+            run("click " + ROOT + "panel_settings/btn_logout", "wait 2");
+            screen = run("click " + ROOT + "panel_login2/btn_llogin", "wait 1", "type PP Login View/input_account gina", "wait 5");
             Assert.Contains("lab_role_name label \"[ff770d]Gina[-]", screen);
-            Assert.DoesNotContain("panel_guide_dialogue", screen);
-            Assert.DoesNotContain(ARROW, screen);
+            Assert.DoesNotContain("panel_guide/panel/arrow", screen);
+            screen = run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 1");
+            Assert.DoesNotContain("panel_guide/panel/arrow", screen);
+        }
+
+        [Fact]
+        public void theTutorialFightOpensWithTheSlimesLineAndTheRolesAnswer()
+        {
+            enterAsNewRole("fia", "Fia");
+            for (int i = 0; i < 5; i++) run("click " + ROOT + "panel_special_show_lottery_hero/spr_click_background", "wait 1");
+            string screen = run("click " + DIALOGUE + "skip", "wait 3");
+            Assert.Contains(ROOT + "panel_scene_dialogue/right_name/lab_right_name label \"Slime\"", screen);
+            Assert.Contains(ROOT + "panel_scene_dialogue/dialogue/lab_dialogue label \"Blub! Nobody passes the road to town!\"", screen);
+
+            screen = run("click " + ROOT + "panel_scene_dialogue/dialogue", "wait 0.5");
+            Assert.Contains(ROOT + "panel_scene_dialogue/left_name/lab_left_name label \"Fia\"", screen);
+            Assert.Contains(ROOT + "panel_scene_dialogue/dialogue/lab_dialogue label \"Then we go through you.\"", screen);
         }
     }
 }
