@@ -53,5 +53,18 @@ namespace Tests
             Assert.Contains(ROOT + "panel_scene_dialogue/left_name/lab_left_name label \"Fia\"", screen);
             Assert.Contains(ROOT + "panel_scene_dialogue/dialogue/lab_dialogue label \"Then we go through you.\"", screen);
         }
+
+        [Fact]
+        public void theLevelTheStarterBagBringsPutsTheFaqOnTheHud()
+        {
+            string screen = reachHud("faye", "Faye");
+            Assert.DoesNotContain("btn_faq", screen);
+            const string BAG = ROOT + "panel_smithy2/equipment/backpack/";
+            run("click " + ROOT + "panel_main/panel_function/panel/btn_smithy", "wait 3", "click " + BAG + "tab_filters/btn_tab_other", "wait 1",
+                "click " + BAG + "bag_panel_point/sub_bag/btn_inv_template", "wait 1", "click " + ROOT + "ui_tooltip/tooltip_0/buttons/btn_right", "wait 2");
+            screen = run("click " + ROOT + "panel_summoner_upgrade/btn_exit_continue", "wait 1", "click " + ROOT + "panel_smithy2/btn_close", "wait 1");
+            Assert.Contains(ROOT + "panel_main/panel_icon/panel/btn_faq/lab_text label \"FAQ\"", screen);
+            Assert.Equal(1, Util.settingMan.triggeredFaqId);
+        }
     }
 }
