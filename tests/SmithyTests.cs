@@ -8,7 +8,7 @@ namespace Tests
     {
         const string HEAD = ROOT + "panel_main/panel_head/panel_left/btn_head";
         const string SMITHY = ROOT + "panel_smithy2/";
-        const string SLOTS = SMITHY + "equipment/sub_equipment/slots/";
+        const string SLOTS = SMITHY + "common2/sub_equipment/slots/";
         const string BAG = SMITHY + "equipment/backpack/";
         const string TIP = ROOT + "ui_tooltip/tooltip_0/";
 
@@ -35,12 +35,12 @@ namespace Tests
         public void aPieceFromTheBagIsWornFromTheEmptySlotAndTooHighALevelIsRefused()
         {
             string screen = openSmithy("dave");
-            Assert.Contains(SMITHY + "equipment/sub_equipment/info_group/lab_name label \"[43ff3e]Knight[-]\"", screen);
+            Assert.Contains(SMITHY + "common2/sub_equipment/info_group/lab_name label \"[43ff3e]Knight[-]\"", screen);
             Assert.DoesNotContain(SLOTS + "btn_slot_1_0/require_lv", screen);
 
             screen = run("click " + SLOTS + "btn_slot_1_0", "wait 1");
             Assert.Contains("quick_equip/btn_quick_0/lab_txt_1 label \"Leather Cap\"", screen);
-            screen = run("click " + SMITHY + "equipment/sub_equipment/quick_equip/btn_quick_0", "wait 2");
+            screen = run("click " + SMITHY + "common2/sub_equipment/quick_equip/btn_quick_0", "wait 2");
             Assert.Contains(SLOTS + "btn_slot_1_0/require_lv/lab_require_lv label \"1\"", screen);
 
             screen = run("click " + BAG + "tab_filters/btn_tab_equip", "wait 1", "click " + BAG + "bag_panel_point/sub_bag/btn_inv_template", "wait 1");
@@ -67,6 +67,25 @@ namespace Tests
             run("click " + ROOT + "panel_summoner_upgrade/btn_exit_continue", "wait 1", "click " + FIRST, "wait 1");
             screen = run("click " + TIP + "buttons/btn_right", "wait 1");
             Assert.Contains("panel_notice_board/panel/lab_text label \"Need higher", screen);
+        }
+
+        [Fact]
+        public void theWornSwordIsStrengthenedOnceButNotToMaxAboveTheRoleLevel()
+        {
+            openSmithy("fay");
+            const string PANEL = SMITHY + "smithy_strengthen/";
+            run("click " + SMITHY + "tab_functions/btn_tab_strengthen", "wait 1");
+            string screen = run("click " + SLOTS + "btn_slot_0_0", "wait 1");
+            Assert.Contains(PANEL + "btn_equip/lab_txt_0 label \"Bronze Sword\"", screen);
+            Assert.Contains(PANEL + "lab_next_strengthen_lv label \"2\"", screen);
+
+            screen = run("click " + PANEL + "btn_fast_strengthen", "wait 0.5");
+            Assert.Contains("panel_notice_board/panel/lab_text label \"Need higher", screen);
+
+            screen = run("click " + PANEL + "btn_strengthen", "wait 1");
+            Assert.Contains(PANEL + "strengthen_result/line1/lab_line1_strengthen_lv_target label \"Strengthen+2\"", screen);
+            Assert.Contains(PANEL + "strengthen_result/line4/lab_line4_info_silver_cost label \"Consumption   [fce09e]600[-]\"", screen);
+            Assert.Contains(SLOTS + "btn_slot_0_0/lab_txt_0 label \"+2\"", screen);
         }
     }
 }

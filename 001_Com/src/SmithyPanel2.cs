@@ -505,12 +505,17 @@ public sealed partial class SmithyPanel2 : NGUIExtraWidget, IDynamicLoadMessage
 		bagSubPanel.transform.localPosition = Vector3.zero;
 		bagSubPanel.setup(4, -1, null, bagScrollDetectionPoint.transform);
 
+		strengthenPanel.onCreatedCallback = c => c.GetComponent<SmithyStrengthenSubPanel2>().init(this);
+		settingPanel.onCreatedCallback = c => c.GetComponent<SmithySettingSubPanel2>().init(this);
 		singleSelection.add(equipmentGobj, () => equipmentGobj.SetActive(true), () => equipmentGobj.SetActive(false));
 		foreach (var loader in new DynamicLoaderWidget[] { strengthenPanel, settingPanel, synthesisPanel })
 		{
 			var tabLoader = loader;
-			singleSelection.add(tabLoader.gameObject, () => tabLoader.Instance.gameObject.SetActive(true),
-				() => { if (tabLoader.isCreated) tabLoader.Instance.gameObject.SetActive(false); });
+			singleSelection.add(tabLoader.gameObject, () =>
+			{
+				if (tabLoader != synthesisPanel) initUniSubPanel();
+				tabLoader.Instance.gameObject.SetActive(true);
+			}, () => { if (tabLoader.isCreated) tabLoader.Instance.gameObject.SetActive(false); });
 		}
 	}
 

@@ -250,8 +250,20 @@ namespace GameServer
         /// data/file.json instead of data/Class.json.</summary>
         internal List<string> pushesAfter(TBase request)
         {
+            return pushList(request, "pushes");
+        }
+
+        /// <summary>Pushes sent right before the reply (a client that reads its updated inventory
+        /// when the reply comes): the "pushesBefore" list of data/<request class>.json.</summary>
+        internal List<string> pushesBefore(TBase request)
+        {
+            return pushList(request, "pushesBefore");
+        }
+
+        private List<string> pushList(TBase request, string key)
+        {
             JObject o = data.read(request.GetType().Name + ".json", null) as JObject;
-            JToken pushes = o != null ? o["pushes"] : null;
+            JToken pushes = o != null ? o[key] : null;
             return pushes != null ? pushes.ToObject<List<string>>() : new List<string>();
         }
 

@@ -160,6 +160,9 @@ namespace GameServer
                 break;
             }
             DataFiles.fillEmptyLists(reply);
+            if (request != null) {
+                addPushes(replies, server.pushesBefore(request), major, session, request);
+            }
             replies.Add(new Reply(major, replyId, reply));
             if (request != null) {
                 addPushes(replies, server.pushesAfter(request), major, session, request);
