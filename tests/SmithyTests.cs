@@ -12,6 +12,17 @@ namespace Tests
         const string BAG = SMITHY + "equipment/backpack/";
         const string TIP = ROOT + "ui_tooltip/tooltip_0/";
 
+        /// Taps the object at path, lets the game run, gives the printed screen.
+        string tap(string path, string seconds = "1")
+        {
+            return run("click " + path, "wait " + seconds);
+        }
+
+        static void shows(string screen, params string[] parts)
+        {
+            foreach (string part in parts) Assert.Contains(part, screen);
+        }
+
         string openSmithy(string account)
         {
             reachHud(account, "Smith");
@@ -75,17 +86,11 @@ namespace Tests
             openSmithy("fay");
             const string PANEL = SMITHY + "smithy_strengthen/";
             run("click " + SMITHY + "tab_functions/btn_tab_strengthen", "wait 1");
-            string screen = run("click " + SLOTS + "btn_slot_0_0", "wait 1");
-            Assert.Contains(PANEL + "btn_equip/lab_txt_0 label \"Bronze Sword\"", screen);
-            Assert.Contains(PANEL + "lab_next_strengthen_lv label \"2\"", screen);
-
-            screen = run("click " + PANEL + "btn_fast_strengthen", "wait 0.5");
-            Assert.Contains("panel_notice_board/panel/lab_text label \"Need higher", screen);
-
-            screen = run("click " + PANEL + "btn_strengthen", "wait 1");
-            Assert.Contains(PANEL + "strengthen_result/line1/lab_line1_strengthen_lv_target label \"Strengthen+2\"", screen);
-            Assert.Contains(PANEL + "strengthen_result/line4/lab_line4_info_silver_cost label \"Consumption   [fce09e]600[-]\"", screen);
-            Assert.Contains(SLOTS + "btn_slot_0_0/lab_txt_0 label \"+2\"", screen);
+            shows(tap(SLOTS + "btn_slot_0_0"), PANEL + "btn_equip/lab_txt_0 label \"Bronze Sword\"", PANEL + "lab_next_strengthen_lv label \"2\"");
+            shows(tap(PANEL + "btn_fast_strengthen", "0.5"), "panel_notice_board/panel/lab_text label \"Need higher");
+            shows(tap(PANEL + "btn_strengthen"), PANEL + "strengthen_result/line1/lab_line1_strengthen_lv_target label \"Strengthen+2\"",
+                PANEL + "strengthen_result/line4/lab_line4_info_silver_cost label \"Consumption   [fce09e]600[-]\"",
+                SLOTS + "btn_slot_0_0/lab_txt_0 label \"+2\"");
         }
     }
 }
