@@ -55,7 +55,7 @@ namespace Tests
             Assert.Contains(SLOTS + "btn_slot_1_0/require_lv/lab_require_lv label \"1\"", screen);
 
             screen = run("click " + BAG + "tab_filters/btn_tab_equip", "wait 1", "click " + BAG + "bag_panel_point/sub_bag/btn_inv_template", "wait 1");
-            Assert.Contains(TIP + "title/lab_title label \"[52a7ff]Chain Mail[-]\"", screen);
+            Assert.Contains(TIP + "title/lab_title label \"[52a7ff]Steel Sword[-]\"", screen);
             Assert.Contains(TIP + "buttons/btn_right [button disabled]", screen);
             Assert.Contains("btn_right/lab_desc label \"[FF0000]Lv.10 can equip[-]\"", screen);
         }
@@ -91,6 +91,27 @@ namespace Tests
             shows(tap(PANEL + "btn_strengthen"), PANEL + "strengthen_result/line1/lab_line1_strengthen_lv_target label \"Strengthen+2\"",
                 PANEL + "strengthen_result/line4/lab_line4_info_silver_cost label \"Consumption   [fce09e]600[-]\"",
                 SLOTS + "btn_slot_0_0/lab_txt_0 label \"+2\"");
+        }
+
+        [Fact]
+        public void theChainMailIsPunchedGivenASapphireAndRidOfItsRuby()
+        {
+            openSmithy("gus");
+            const string PANEL = SMITHY + "smithy_setting/";
+            run("click " + SMITHY + "tab_functions/btn_tab_setting", "wait 1");
+            shows(tap(PANEL + "btn_slot0", "0.5"), "panel_notice_board/panel/lab_text label \"Please put");
+
+            shows(tap(SLOTS + "btn_slot_2_0"), PANEL + "btn_equip/lab_txt_0 label \"Chain Mail\"", PANEL + "lab_gem0 label \"Ruby:\"",
+                PANEL + "lab_gem1 label \"Not gem:\"", PANEL + "lab_gem2 label \"Not punched:\"");
+            tap(PANEL + "btn_slot2", "0.5");
+            shows(tap(ROOT + "ui_notice/root/panel_notice_prompt/btn_ok"), PANEL + "lab_gem2 label \"Not gem:\"");
+
+            shows(tap(PANEL + "btn_slot1", "0.5"), PANEL + "quick_use_gem/quick_use_gem_0/lab_txt_0 label \"1LvPhyDef\"");
+            tap(PANEL + "quick_use_gem/quick_use_gem_0", "0.5");
+            shows(tap(TIP + "buttons/btn_right", "3"), PANEL + "lab_gem1 label \"Sapphire:\"");
+
+            tap(PANEL + "btn_slot0", "0.5");
+            shows(tap(TIP + "buttons/btn_right"), PANEL + "lab_gem0 label \"Not gem:\"", PANEL + "lab_gem1 label \"Sapphire:\"");
         }
     }
 }

@@ -515,6 +515,7 @@ public sealed partial class SmithyPanel2 : NGUIExtraWidget, IDynamicLoadMessage
 			{
 				if (tabLoader != synthesisPanel) initUniSubPanel();
 				tabLoader.Instance.gameObject.SetActive(true);
+				if (tabLoader == settingPanel) tabLoader.Instance.GetComponent<SmithySettingSubPanel2>().setup();
 			}, () => { if (tabLoader.isCreated) tabLoader.Instance.gameObject.SetActive(false); });
 		}
 	}
