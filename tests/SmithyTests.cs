@@ -26,7 +26,8 @@ namespace Tests
         string openSmithy(string account)
         {
             reachHud(account, "Smith");
-            return run("click " + ROOT + "panel_guide_dialogue/skip", "wait 0.5", "click " + ROOT + "panel_main/panel_function/panel/btn_smithy", "wait 3");
+            const string SKIP = "click " + ROOT + "panel_guide_dialogue/skip";
+            return run("click " + ROOT + "panel_main/panel_function/panel/btn_smithy", "wait 3", SKIP, "wait 0.5", SKIP, "wait 0.5");
         }
 
         [Fact]
