@@ -114,5 +114,25 @@ namespace Tests
             tap(PANEL + "btn_slot0", "0.5");
             shows(tap(TIP + "buttons/btn_right"), PANEL + "lab_gem0 label \"Not gem:\"", PANEL + "lab_gem1 label \"Sapphire:\"");
         }
+
+        [Fact]
+        public void threeRubiesMakeALevelTwoRubyAndAMissingScrollIsBoughtButALockedDungeonIsNot()
+        {
+            openSmithy("hal");
+            const string CATEGORY = SMITHY + "smithy_synthesis/synthesis_category_sub_panel/";
+            const string FORMULA = SMITHY + "smithy_synthesis/synthesis_formula_sub_panel/";
+            run("click " + SMITHY + "tab_functions/btn_tab_synthesis", "wait 1", "click " + CATEGORY + "tab_types/btn_tab_gem", "wait 1",
+                "click " + CATEGORY + "scroll_view/category_1_0", "wait 1");
+            shows(tap(CATEGORY + "scroll_view/category_1_0_item_0"), FORMULA + "mode1/btn_material0/lab_txt_1 label \"5/3\"");
+            shows(tap(FORMULA + "btn_synthesis"), FORMULA + "mode1/btn_material0/lab_txt_1 label \"2/3\"", "lab_silver label \"4500\"");
+
+            run("click " + CATEGORY + "tab_types/btn_tab_equip", "wait 1", "click " + CATEGORY + "scroll_view/category_0_0", "wait 1",
+                "click " + CATEGORY + "scroll_view/category_0_0_item_1", "wait 1", "click " + FORMULA + "mode3/btn_material2", "wait 0.5");
+            shows(tap(TIP + "buttons/btn_right", "0.5"), "panel_notice_board/panel/lab_text label \"Related");
+
+            tap(FORMULA + "mode3/btn_material0", "0.5");
+            shows(tap(TIP + "buttons/btn_right", "0.5"), "panel_notice_prompt/lab_message label \"Immediately");
+            shows(tap(ROOT + "ui_notice/root/panel_notice_prompt/btn_ok"), FORMULA + "mode3/btn_material0/lab_txt_1 label \"1/1\"");
+        }
     }
 }

@@ -227,6 +227,9 @@ namespace Fenbemex.ExMethod.IOSSafeLinq
 			return aggregate(values, (a, b) => comparer.Compare(b, a) > 0 ? b : a);
 		}
 
+		/// <summary>
+		/// An empty sequence gives the default value (a synthesis category with no formula counts 0).
+		/// </summary>
 		static T aggregate<T>(IEnumerable<T> source, Func<T, T, T> pick)
 		{
 			bool found = false;
@@ -236,8 +239,6 @@ namespace Fenbemex.ExMethod.IOSSafeLinq
 				result = found ? pick(result, item) : item;
 				found = true;
 			}
-			if (!found)
-				throw new InvalidOperationException("The sequence contains no elements.");
 			return result;
 		}
 
