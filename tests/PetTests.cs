@@ -40,7 +40,7 @@ namespace Tests
         {
             openPetPanel("pet20");
             string screen = run("click " + PET + "pet_levelup/btn_train", "wait 1");
-            Assert.Contains("Pet reach", screen);
+            Assert.Contains("Pet reach\\nmax level", screen);
 
             screen = run("click " + ICONS + "pet_001", "wait 1", "click " + PET + "pet_levelup/btn_train", "wait 5");
             Assert.Contains("lab_have_silver label \"Have Silver:[43ff3e]4700[-]\"", screen);
@@ -48,7 +48,7 @@ namespace Tests
             Assert.Contains("lab_levelup_cd label \"Tired Time: [e36049]10:00:5", screen);
 
             screen = run("click " + PET + "pet_levelup/btn_train", "wait 1");
-            Assert.Contains("gold coins\nto clear cd?", screen);
+            Assert.Contains("gold coins\\nto clear cd?", screen);
             screen = run("click " + ROOT + "ui_notice/root/panel_notice_prompt/btn_ok", "wait 2");
             Assert.Contains("lab_levelup_cd label \"Tired Time: [43ff3e]--[-]\"", screen);
             Assert.Contains("lab_gold label \"39\"", screen);
@@ -79,7 +79,7 @@ namespace Tests
             Assert.Contains("skillInfo0/lab_title label \"Trio of Heroes\"", screen);
 
             screen = run("drag " + ICONS + "pet_002 " + PET + "pet_formation/slot_2", "wait 1");
-            Assert.Contains("panel_notice_board/panel/lab_text label \"Summoners\nlevel", screen);
+            Assert.Contains("panel_notice_board/panel/lab_text label \"Summoners\\nlevel", screen);
             Assert.Contains(PET + "pet_formation/slot_2/spr_icon sprite \n", screen);
 
             screen = run("drag " + ICONS + "pet_002 " + PET + "pet_formation/slot_1", "wait 2");
@@ -87,7 +87,7 @@ namespace Tests
             Assert.Contains(PET + "pet_formation/lab_leader_title2 label \"Leader: [ffffff]Witch[-]\"", screen);
 
             screen = run("click " + PET + "pet_formation/btn_set_leader", "wait 1");
-            Assert.Contains("Summoners\nmagnitude 8", screen);
+            Assert.Contains("Summoners\\nmagnitude 8", screen);
         }
 
         [Fact]
@@ -96,7 +96,7 @@ namespace Tests
             string screen = openTab("pet23", "skill");
             Assert.Contains(PET + "pet_skill/skill_item/lab_name label \"Knight Strike\"", screen);
             screen = run("click " + PET + "pet_skill/skill_item/add_btn", "wait 1");
-            Assert.Contains("Need pet\nreach Lv.2", screen);
+            Assert.Contains("Need pet\\nreach Lv.2", screen);
 
             screen = run("click " + ICONS + "pet_002", "wait 1", "click " + PET + "pet_skill/skill_item/add_btn", "wait 2");
             Assert.Contains(PET + "pet_skill/skill_item/lab_unlock label \"  [f65d42]Lv.1/2[-]\"", screen);
@@ -117,6 +117,25 @@ namespace Tests
                 "pet_skill_icon_3/lab_text label \"Knight Command\"",
                 "group_skill/group_scroll_view/grid/skillInfo0/lab_is_active label \"[f65d42](Not Active)[-]\"" })
                 Assert.Contains(shown, screen);
+        }
+
+        [Fact]
+        public void theFreeDrawShowsTheDrawnHeroAndStartsTheTimerWhileAScoreDrawWantsScore()
+        {
+            reachHud("pet25", "Petra");
+            string screen = run("click " + ROOT + "panel_main/panel_icon/panel/btn_lottery", "wait 3");
+            Assert.Contains(ROOT + "panel_lottery_hero/lab_next_free_title label \"Get once for free\"", screen);
+
+            screen = run("click " + ROOT + "panel_lottery_hero/btn_close", "wait 2",
+                "click " + ROOT + "panel_main/panel_function/panel/btn_draw_pet", "wait 3", "click " + ROOT + "panel_lottery_hero2/btn_buy", "wait 4");
+            Assert.Contains(ROOT + "panel_show_lottery_hero/hero_title/lab_name label \"[43ff3e]Witch[-]\"", screen);
+            Assert.Contains(ROOT + "panel_show_lottery_hero/pop_mob/lab_pop label \"Witch joins your team!\"", screen);
+            Assert.Contains(ROOT + "panel_lottery_hero2/lab_next_free_title label \"Next Free Time\"", screen);
+            Assert.Contains(ROOT + "panel_lottery_hero2/lab_next_free_time label \"23:59:5", screen);
+
+            screen = run("click " + ROOT + "panel_show_lottery_hero/btn_return", "wait 2",
+                "click " + ROOT + "panel_lottery_hero2/cards/card_2", "click " + ROOT + "panel_lottery_hero2/btn_buy", "wait 1");
+            Assert.Contains("score is not\\nenough", screen);
         }
     }
 }

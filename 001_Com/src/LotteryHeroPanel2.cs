@@ -349,6 +349,14 @@ public sealed class LotteryHeroPanel2 : NGUIExtraWidget
     {
         base.initialize();
         registerNetworkMessage();
+        for (int i = 0; i < cardBtn.Length; i++)
+        {
+            cardBtn[i].UserData = i;
+        }
+        funcTab.onTabChangeE += onTabChangeE;
+        goldenLab.text = MoeOfLegends.Util.gameMan.tokens.values[0].ToString();
+        scoreLab.text = MoeOfLegends.Util.gameMan.tokens.values[11].ToString();
+        flashLotteryCount();
     }
 
     protected override void terminate()
