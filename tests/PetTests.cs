@@ -136,6 +136,11 @@ namespace Tests
             screen = run("click " + ROOT + "panel_show_lottery_hero/btn_return", "wait 2",
                 "click " + ROOT + "panel_lottery_hero2/cards/card_2", "click " + ROOT + "panel_lottery_hero2/btn_buy", "wait 1");
             Assert.Contains("score is not\\nenough", screen);
+
+            screen = run("click " + ROOT + "ui_notice/root/panel_notice_prompt/btn_cancel", "wait 1",
+                "click " + ROOT + "panel_lottery_hero2/tab_functions/btn_tab_activity", "wait 3");
+            Assert.Contains(ROOT + "panel_lottery_activity/lab_avatar_name label \"[52a7ff]Witch[-]\"", screen);
+            Assert.Contains("reward_item/lab_reward_name label \"[ed6df9]Witch*1,Gold Coins*170[-]\"", screen);
         }
     }
 }

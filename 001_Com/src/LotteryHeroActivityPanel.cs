@@ -497,6 +497,12 @@ public sealed class LotteryHeroActivityPanel : NGUIExtraWidget
     {
         base.initialize();
         registerNetworkMessage();
+        rankList = new InstantiateList<Transform>(rankTemplate.transform);
+        rewardList = new InstantiateList<Transform>(rewardTemplate.transform);
+        rankTemplate.SetActive(false);
+        rewardTemplate.SetActive(false);
+        funcTab.onTabChangeE += onTabChangeE;
+        readMeBtn.pressCallbacks.Add(onReadMeBtnPress);
     }
 
     protected override void terminate()
