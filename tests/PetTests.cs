@@ -111,7 +111,7 @@ namespace Tests
         {
             string screen = openTab("pet24", "map");
             foreach (string shown in new[] {
-                PET + "pet_map/icon_view_state/scroll_view/pet_icon_template/lab_txt_1 label \"Witch\"",
+                PET + "pet_map/icon_view_state/scroll_view/pet_icon_template#3/lab_txt_1 label \"Witch\"",
                 PET + "pet_map/attribute_state/lab_name2 label \"[43ff3e]Knight[-]\"",
                 "state_sub_panel/lab_attr_0 label \"[ffffff]HP:      24000[-]\"",
                 "pet_skill_icon_3/lab_text label \"Knight Command\"",
