@@ -272,6 +272,10 @@ public sealed class ChallengeMapPanel : NGUIExtraWidget {
 
     protected override void initialize() {
         base.initialize();
+        foreach (ChallengeChapterConf.Info info in Util.confMan.challengeChapterConf.getUniqueIdMap().Values) {
+            if (info.isBosses == 1) bossChallengeChapterInfoList.Add(info);
+            else if (info.id / 10000000 == 2) normalChallengeChapterInfoList.Add(info);
+        }
         registerNetworkMessage();
     }
 

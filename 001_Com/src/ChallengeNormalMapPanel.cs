@@ -544,6 +544,7 @@ public sealed class ChallengeNormalMapPanel : NGUIExtraWidget
     protected override void initialize()
     {
         base.initialize();
+        funcsTab.onTabChangeE += onTabFunctionsChanged;
         registerNetworkMessage();
     }
 

@@ -1026,6 +1026,16 @@ public sealed class FriendJoinBattlePanel : NGUIExtraWidget
     protected override void initialize()
     {
         base.initialize();
+        guideTimer = new Timer(0, () => Time.time);
+        friendBtnList = new List<NGUIExtraIconButton>();
+        // The class each class beats, as the fight's name panels mark it.
+        restrictionMap[0] = 2;
+        restrictionMap[1] = 0;
+        restrictionMap[2] = 3;
+        restrictionMap[3] = 1;
+        formationMoveToggle = new Fenbemex.CondPingPong();
+        formationMoveToggle.onPing = showDragStateSubPanel;
+        formationMoveToggle.onPong = hideDragStateSubPanel;
         registerNetworkMessage();
     }
 
