@@ -353,6 +353,8 @@ public sealed class SingleArenaPanel : NGUIExtraWidget {
 
     protected override void initialize() {
         base.initialize();
+        timer = new TimerInMillis();
+        bubbleEffect = new BubbleEffect();
         registerNetworkMessage();
     }
 
