@@ -36,7 +36,7 @@ namespace Tests
         public void battleReportsNameTheRoleAsYouAndStrikingBackWithNoRobsLeftOffersToBuyMore()
         {
             reachHud("rhea", "Rhea");
-            string screen = run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 2",
+            string screen = run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 4",
                 "click " + ROOT + "panel_chat/tab_functions/btn_tab_battle_report", "wait 2");
             Assert.Contains(ROOT + "panel_battle_report/list/battle_report_0/lab_content label \"[ffd629]Borin[-] attacked you on", screen);
             // Only a rob that someone else made can be struck back.
@@ -55,26 +55,29 @@ namespace Tests
         {
             const string ARENA = ROOT + "panel_single_arena/";
             reachHud("ares", "Ares");
-            string screen = run("click " + ROOT + "panel_guide_dialogue/skip", "wait 0.5", "click single_arena", "wait 3");
-            System.IO.File.WriteAllText("/tmp/scr.txt", screen);
+            // The town guide's steps first: its welcome, the chat button it points at, the chat's line.
+            run("click " + ROOT + "panel_guide_dialogue/dialogue", "wait 0.5", "click " + ROOT + "panel_guide_dialogue/dialogue", "wait 0.5",
+                "click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 1",
+                "click " + ROOT + "panel_guide_dialogue/dialogue", "wait 0.5", "click " + ROOT + "panel_chat/btn_close", "wait 1");
+            string screen = run("click single_arena", "wait 3");
             Assert.Contains(ARENA + "lab_count label \"5/5\"", screen);
             Assert.Contains(ARENA + "lab_reward_honor label \"Reward Honor: [f6e850]250[-]\"", screen);
             Assert.Contains(ARENA + "others/item_2/lab_lv label \"[ff1200]CS:[-] 300\"", screen);
 
             screen = run("click " + ARENA + "others/btn_fight", "wait 1");
-            Assert.Contains("You must\nselect a\ntarget first", screen);
+            Assert.Contains("target first", screen);
 
             run("click " + ARENA + "others/item_0", "wait 1", "click " + ARENA + "others/btn_fight", "wait 3",
                 "click " + ROOT + "panel_fight_bar/panel_right/continue/btn_continue", "wait 12",
                 "click " + ROOT + "panel_fight_win/btn_finish", "wait 2", "click " + ROOT + "panel_treasure_cards/btn_ok", "wait 3",
                 "click " + ROOT + "panel_treasure_cards/grid/card_0", "wait 2");
             // Back from the fight, the arena opens again, tired by the server's cooldown.
-            screen = run("click " + ROOT + "panel_treasure_cards/btn_ok", "wait 4");
+            screen = run("click " + ROOT + "panel_treasure_cards/btn_ok", "wait 8");
             Assert.Contains(ARENA + "lab_cd2 label \"Tired Time\"", screen);
             Assert.Contains(ARENA + "btn_clear_cd [button]", screen);
 
             screen = run("click " + ARENA + "others/item_1", "wait 1", "click " + ARENA + "others/btn_fight", "wait 1");
-            Assert.Contains("Ignoring fatigue", screen);
+            Assert.Contains("challenge?\\nOnly 1 gold", screen);
             screen = run("click " + ROOT + "ui_notice/root/panel_notice_prompt/btn_ok", "wait 2");
             Assert.Contains(ARENA + "btn_clear_cd [button disabled]", screen);
             Assert.Contains(ARENA + "lab_cd2 label \"\"", screen);

@@ -92,13 +92,14 @@ namespace UnityEngine
         }
 
         /// <summary>The downloaded bytes read as a stand-in bundle (see AssetBundle); null when they
-        /// are not one. The same bundle is handed back on every read.</summary>
+        /// are not one. The same bundle is handed back on every read until it is unloaded.</summary>
         public AssetBundle assetBundle
         {
             get
             {
                 if (!done || failure != null) return null;
-                if (!bundleTried)
+                // A bundle unloaded since is extracted anew from the downloaded bytes.
+                if (!bundleTried || ((object)bundle != null && bundle == null))
                 {
                     bundleTried = true;
                     bundle = AssetBundle.FromBytes(bytes, url);
