@@ -1,5 +1,5 @@
 // The player's typed commands and the text print of the screen (stand-in for what a person sees
-// and taps on the device).
+// and taps on the device). A click on an object of the 3D world is a tap on the screen over it.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -38,9 +38,19 @@ namespace Player
                     break;
                 case "click": {
                     GameObject go = find(arg);
+                    Vector3 point;
                     if (go == null) output.WriteLine("no active object at " + arg);
+                    else if (onScreen(go, out point)) tap(point);
                     else if (!UICamera.Click(go)) output.WriteLine("not clickable: " + arg);
                     else EngineLoop.Step();
+                    break;
+                }
+                case "tap": {
+                    string[] xy = arg.Split(' ');
+                    float x, y;
+                    if (xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+                        && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y)) tap(new Vector3(x, y, 0f));
+                    else output.WriteLine("usage: tap <x> <y>");
                     break;
                 }
                 case "type": {
@@ -52,10 +62,32 @@ namespace Player
                     break;
                 }
                 default:
-                    output.WriteLine("commands: screen, wait <seconds>, click <path>, type <path> <text>, quit");
+                    output.WriteLine("commands: screen, wait <seconds>, click <path>, tap <x> <y>, type <path> <text>, quit");
                     break;
             }
             return !EngineLoop.QuitRequested;
+        }
+
+        /// A tap on the screen (not on the interface): the press and the release frames.
+        private static void tap(Vector3 point)
+        {
+            Input.Tap(point);
+            EngineLoop.Step();
+            EngineLoop.Step();
+        }
+
+        /// Whether the object is in the scene's 3D world (no UIRoot above it) with a collider that the
+        /// main camera shows; point is the collider's centre on the screen.
+        private static bool onScreen(GameObject go, out Vector3 point)
+        {
+            point = Vector3.zero;
+            Collider col = go.GetComponent<Collider>();
+            Camera cam = Camera.main;
+            if (col == null || !col.enabled || cam == null || go.GetComponentInParent<UIRoot>() != null) return false;
+            BoxCollider box = col as BoxCollider;
+            CharacterController cc = col as CharacterController;
+            point = cam.WorldToScreenPoint(go.transform.TransformPoint(box != null ? box.center : cc != null ? cc.center : Vector3.zero));
+            return point.z > 0f && point.x >= 0f && point.x <= Screen.width && point.y >= 0f && point.y <= Screen.height;
         }
 
         /// The longest prefix of arg (cut at a space) that is the path of an active object.
@@ -75,25 +107,28 @@ namespace Player
                 if (!root.activeSelf) continue;
                 if (path == root.name) return root;
                 if (path.StartsWith(root.name + "/")) {
-                    Transform t = root.transform;
-                    foreach (string step in path.Substring(root.name.Length + 1).Split('/')) {
-                        if (t != null) t = activeChild(t, step);
-                    }
-                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                    Transform t = findActive(root.transform, path.Substring(root.name.Length + 1).Split('/'), 0);
+                    if (t != null) return t.gameObject;
                 }
             }
             return null;
         }
 
-        /// The active child of that name; "name#2" is the second active one of that name (rows of a
-        /// list that share their template's name).
-        private static Transform activeChild(Transform parent, string step)
+        /// The first active descendant along the names (an inactive one of the same name, such as
+        /// a list's template, is passed over). "name#2" is only the second active one of that name
+        /// (rows of a list keep their template's name).
+        private static Transform findActive(Transform t, string[] names, int at)
         {
-            int hash = step.LastIndexOf('#'), nth = 1;
-            if (hash > 0 && int.TryParse(step.Substring(hash + 1), out nth)) step = step.Substring(0, hash);
-            else nth = 1;
-            foreach (Transform child in parent) {
-                if (child.name == step && child.gameObject.activeSelf && --nth == 0) return child;
+            if (at == names.Length) return t;
+            string name = names[at];
+            int hash = name.LastIndexOf('#'), nth;
+            if (hash <= 0 || !int.TryParse(name.Substring(hash + 1), out nth)) nth = 0;
+            else name = name.Substring(0, hash);
+            foreach (Transform child in t) {
+                if (child.name != name || !child.gameObject.activeSelf) continue;
+                if (nth > 1) { --nth; continue; }
+                Transform found = findActive(child, names, at + 1);
+                if (found != null || nth == 1) return found;
             }
             return null;
         }
@@ -112,7 +147,7 @@ namespace Player
             GameObject go = t.gameObject;
             StringBuilder what = new StringBuilder();
             UILabel label = go.GetComponent<UILabel>();
-            if (label != null && label.enabled) what.Append(" label \"").Append(label.text).Append('"');
+            if (label != null && label.enabled) what.Append(" label \"").Append(label.text.Replace("\n", "\\n")).Append('"');
             UISprite sprite = go.GetComponent<UISprite>();
             if (sprite != null && sprite.enabled) what.Append(" sprite ").Append(sprite.spriteName);
             // A width the game set (a progress fill) shows; the default one does not.
@@ -122,7 +157,9 @@ namespace Player
             UIToggle toggle = go.GetComponent<UIToggle>();
             if (toggle != null) what.Append(toggle.value ? " toggle on" : " toggle off");
             UIButton button = go.GetComponent<UIButton>();
+            Vector3 point;
             if (button != null) what.Append(button.isEnabled ? " [button]" : " [button disabled]");
+            else if (onScreen(go, out point)) what.Append(string.Format(CultureInfo.InvariantCulture, " [tap at {0:0} {1:0}]", point.x, point.y));
             else if (UICamera.CanClick(go) && go.GetComponent<Collider>() != null) what.Append(" [clickable]");
             if (what.Length > 0) sb.Append(path).Append(what).Append('\n');
             var seen = new Dictionary<string, int>();
