@@ -39,7 +39,8 @@ namespace Player
                 case "click": {
                     GameObject go = find(arg);
                     Vector3 point;
-                    if (go == null) output.WriteLine("no active object at " + arg);
+                    if (go == null && GUI.Press(arg)) EngineLoop.Step();
+                    else if (go == null) output.WriteLine("no active object at " + arg);
                     else if (onScreen(go, out point)) tap(point);
                     else if (!UICamera.Click(go)) output.WriteLine("not clickable: " + arg);
                     else EngineLoop.Step();
@@ -61,8 +62,17 @@ namespace Player
                     else EngineLoop.Step();
                     break;
                 }
+                case "drag": {
+                    int cut = lastPathEnd(arg);
+                    GameObject go = cut < 0 ? null : find(arg.Substring(0, cut));
+                    GameObject target = go == null ? null : find(arg.Substring(cut).TrimStart(' '));
+                    if (target == null) output.WriteLine("usage: drag <path> <path>, from an active object onto another");
+                    else if (!UICamera.Drag(go, target)) output.WriteLine("not draggable: " + arg.Substring(0, cut));
+                    else EngineLoop.Step();
+                    break;
+                }
                 default:
-                    output.WriteLine("commands: screen, wait <seconds>, click <path>, tap <x> <y>, type <path> <text>, quit");
+                    output.WriteLine("commands: screen, wait <seconds>, click <path>, tap <x> <y>, type <path> <text>, drag <path> <path>, quit");
                     break;
             }
             return !EngineLoop.QuitRequested;
@@ -107,28 +117,25 @@ namespace Player
                 if (!root.activeSelf) continue;
                 if (path == root.name) return root;
                 if (path.StartsWith(root.name + "/")) {
-                    Transform t = findActive(root.transform, path.Substring(root.name.Length + 1).Split('/'), 0);
-                    if (t != null) return t.gameObject;
+                    Transform t = root.transform;
+                    foreach (string step in path.Substring(root.name.Length + 1).Split('/')) {
+                        if (t != null) t = activeChild(t, step);
+                    }
+                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
                 }
             }
             return null;
         }
 
-        /// The first active descendant along the names (an inactive one of the same name, such as
-        /// a list's template, is passed over). "name#2" is only the second active one of that name
-        /// (rows of a list keep their template's name).
-        private static Transform findActive(Transform t, string[] names, int at)
+        /// The active child of that name; "name#2" is the second active one of that name (rows of a
+        /// list that share their template's name).
+        private static Transform activeChild(Transform parent, string step)
         {
-            if (at == names.Length) return t;
-            string name = names[at];
-            int hash = name.LastIndexOf('#'), nth;
-            if (hash <= 0 || !int.TryParse(name.Substring(hash + 1), out nth)) nth = 0;
-            else name = name.Substring(0, hash);
-            foreach (Transform child in t) {
-                if (child.name != name || !child.gameObject.activeSelf) continue;
-                if (nth > 1) { --nth; continue; }
-                Transform found = findActive(child, names, at + 1);
-                if (found != null || nth == 1) return found;
+            int hash = step.LastIndexOf('#'), nth = 1;
+            if (hash > 0 && int.TryParse(step.Substring(hash + 1), out nth)) step = step.Substring(0, hash);
+            else nth = 1;
+            foreach (Transform child in parent) {
+                if (child.name == step && child.gameObject.activeSelf && --nth == 0) return child;
             }
             return null;
         }
@@ -139,6 +146,8 @@ namespace Player
             StringBuilder sb = new StringBuilder();
             foreach (GameObject root in EngineLoop.RootObjects)
                 if (root.activeSelf) print(root.transform, root.name, sb);
+            // What OnGUI drew in the last frame: a button's or grid entry's text is what click takes.
+            foreach (string line in GUI.Drawn) sb.Append("GUI ").Append(line).Append('\n');
             return sb.ToString();
         }
 
