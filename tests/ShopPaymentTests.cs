@@ -10,6 +10,7 @@ namespace Tests
         const string HEAD = ROOT + "panel_main/panel_head/panel_left/";
         const string ICONS = ROOT + "panel_main/panel_icon/panel/";
         const string RECHARGE = ROOT + "panel_recharge/";
+        const string REWARD = ROOT + "panel_first_recharge/";
 
         readonly List<string> bills = new List<string>();
 
@@ -29,6 +30,14 @@ namespace Tests
             foreach (string part in parts) Assert.Contains(part, screen);
         }
 
+        /// From the HUD to the recharge panel, past the first-recharge reward it offers first.
+        string openRecharge(string account, string name)
+        {
+            reachHud(account, name);
+            run("click " + ICONS + "btn_recharge", "wait 2");
+            return run("click " + REWARD + "btn_close", "wait 1");
+        }
+
         /// The PP SDK's answer to a bill; a paid one reaches the game server, which sends the result.
         void onExchangeAnswered(string billNo, bool paid)
         {
@@ -39,8 +48,7 @@ namespace Tests
         [Fact]
         public void rechargePackagesComeFromTheServerAndABuyGoesToThePpSdkWhichLeavesItUnpaid()
         {
-            reachHud("rita", "Rita");
-            string screen = run("click " + ICONS + "btn_recharge", "wait 2");
+            string screen = openRecharge("rita", "Rita");
             shows(screen, RECHARGE + "goods/btn_goods_0/lab_price label \"$0.99\"",
                 RECHARGE + "goods/btn_goods_0/lab_reward label \"+10\"",
                 RECHARGE + "goods/btn_goods_3/lab_base label \"200\"",
@@ -55,21 +63,35 @@ namespace Tests
         }
 
         [Fact]
-        public void aPaidRechargeShowsItsResultThenTheFirstRechargeRewardIsClaimed()
+        public void firstRechargeRewardIsOfferedOnTheRechargePanelAndClaimedOnce()
         {
-            reachHud("paula", "Paula");
-            run("click " + ICONS + "btn_recharge", "wait 2");
+            reachHud("fred", "Fred");
+            string screen = run("click " + ICONS + "btn_recharge", "wait 2");
+            shows(screen, REWARD + "btn_todo_recharge/lab_text label \"Get Reward\"",
+                REWARD + "rewards/btn_reward_0/lab_name label \"Gold Coins\"",
+                REWARD + "rewards/btn_reward_0/lab_count label \"100\"",
+                REWARD + "rewards/btn_reward_1/lab_name label \"Witch\"");
+            Assert.DoesNotContain(RECHARGE, screen);
+
+            screen = run("click " + REWARD + "btn_todo_recharge", "wait 1");
+            Assert.DoesNotContain(REWARD, screen);
+            Assert.Contains(RECHARGE + "goods/btn_goods_0", screen);
+
+            screen = run("click " + RECHARGE + "btn_close", "click " + ICONS + "btn_recharge", "wait 2");
+            Assert.DoesNotContain(REWARD, screen);
+            Assert.Contains(RECHARGE + "goods/btn_goods_0", screen);
+        }
+
+        [Fact]
+        public void aPaidRechargeShowsItsResultAndOffersTheFirstRechargeReward()
+        {
+            openRecharge("paula", "Paula");
             Bonjour.answerPaidForTest = true;
             string screen = run("click " + RECHARGE + "goods/btn_goods_0", "wait 2");
             Assert.Equal(new[] { "PP-0001 paid" }, bills);
             shows(screen, "panel_notice_board/panel/lab_text label \"recharge\nsuccess\"",
                 "lab_gold label \"120\"",
-                ROOT + "panel_first_recharge/btn_todo_recharge/lab_text label \"Get Reward\"",
-                ROOT + "panel_first_recharge/rewards/btn_reward_0/lab_name label \"Gold Coins\"",
-                ROOT + "panel_first_recharge/rewards/btn_reward_1/lab_name label \"Witch\"");
-
-            screen = run("click " + ROOT + "panel_first_recharge/btn_todo_recharge", "wait 1");
-            Assert.DoesNotContain("panel_first_recharge", screen);
+                REWARD + "btn_todo_recharge/lab_text label \"Get Reward\"");
         }
 
         [Fact]
@@ -91,8 +113,7 @@ namespace Tests
         [Fact]
         public void monthCardFromTheRechargePanelDrawsTodaysGoldAndItsBuyingGoesToThePpSdk()
         {
-            reachHud("mona", "Mona");
-            run("click " + ICONS + "btn_recharge", "wait 2");
+            openRecharge("mona", "Mona");
             const string CARDS = ROOT + "panel_month_card/";
             string screen = run("click " + RECHARGE + "btn_month_card", "wait 1");
             Assert.Contains(CARDS + "card_0/btn_draw/lab_text label \"Can Draw: 11 days\"", screen);

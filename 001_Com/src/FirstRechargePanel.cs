@@ -48,6 +48,8 @@ public sealed class FirstRechargePanel : NGUIExtraWidget
 
 	internal override void closing()
 	{
+		if (parent != null)
+			parent.CachedGo.SetActive(true);
 		base.closing();
 	}
 
