@@ -20,7 +20,11 @@ namespace Tests
         {
             dataCopy = Path.Combine(Path.GetTempPath(), "quest_data_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dataCopy);
-            foreach (string f in Directory.GetFiles(server.dataDir)) File.Copy(f, Path.Combine(dataCopy, Path.GetFileName(f)));
+            foreach (string f in Directory.GetFiles(server.dataDir, "*", SearchOption.AllDirectories)) {
+                string to = Path.Combine(dataCopy, Path.GetRelativePath(server.dataDir, f));
+                Directory.CreateDirectory(Path.GetDirectoryName(to));
+                File.Copy(f, to);
+            }
             foreach (string file in files) File.WriteAllText(Path.Combine(dataCopy, file), edit(File.ReadAllText(Path.Combine(server.dataDir, file))));
             int port = server.port;
             server.stop();
