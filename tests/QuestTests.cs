@@ -126,9 +126,10 @@ namespace Tests
         [Fact]
         public void theCheckInTabShowsTheCheckInSubPanel()
         {
-            openWelfare("checkin", "Checker");
-            string screen = run("click " + ACTIVITY + "tab_functions/btn_tab_check_in", "wait 5");
-            Assert.Contains(ROOT + "panel_daily/tab_functions/btn_tab_check_in/spr_mark", screen);
+            string screen = openWelfare("checkin", "Checker");
+            Assert.Contains(ACTIVITY + "tab_functions/btn_tab_check_in/spr_mark", screen);
+
+            screen = run("click " + ACTIVITY + "tab_functions/btn_tab_check_in", "wait 5");
             Assert.Matches("panel_daily/check_in/bubble_lb/lab_text label \"[A-Z][^\"]+\"", screen);
         }
 
