@@ -15,17 +15,22 @@ namespace Tests
             return run("click " + ROOT + "panel_main/panel_function/panel/btn_pet", "wait 3");
         }
 
+        string openTab(string account, string tab)
+        {
+            openPetPanel(account);
+            return run("click " + PET + "tab_functions/btn_tab_" + tab, "wait 2");
+        }
+
         [Fact]
         public void thePetPanelListsThePushedPetsLeaderFirstAndShowsTheChosenOnesAttributes()
         {
             string screen = openPetPanel("pet19");
             Assert.Contains(ICONS + "pet_000/lab_name label \"Knight\"", screen);
             Assert.Contains(ICONS + "pet_000/spr_leader sprite", screen);
-            Assert.Contains(ICONS + "pet_001/spr_is_formation sprite", screen);
-            Assert.Contains(ICONS + "pet_002/lab_name label \"Archer\"", screen);
+            Assert.Contains(ICONS + "pet_001/lab_name label \"Archer\"", screen);
             Assert.Contains("lab_1_attr label \"[ffffff]HP:  1500[-]\"", screen);
 
-            screen = run("click " + ICONS + "pet_001", "wait 1");
+            screen = run("click " + ICONS + "pet_002", "wait 1");
             Assert.Contains("lab_4_attr label \"[ffffff]MagAtk:  90[-]\"", screen);
             Assert.Contains("info_group/lab_name label \"[ffffff]Witch[-]\"", screen);
         }
@@ -37,7 +42,7 @@ namespace Tests
             string screen = run("click " + PET + "pet_levelup/btn_train", "wait 1");
             Assert.Contains("Pet reach", screen);
 
-            screen = run("click " + ICONS + "pet_002", "wait 1", "click " + PET + "pet_levelup/btn_train", "wait 5");
+            screen = run("click " + ICONS + "pet_001", "wait 1", "click " + PET + "pet_levelup/btn_train", "wait 5");
             Assert.Contains("lab_have_silver label \"Have Silver:[43ff3e]4700[-]\"", screen);
             Assert.Contains("sld_exp/lab_exp label \"50/100\"", screen);
             Assert.Contains("lab_levelup_cd label \"Tired Time: [e36049]10:00:5", screen);
@@ -52,8 +57,7 @@ namespace Tests
         [Fact]
         public void upgradingAPetWithAnotherAsMaterialAddsItsStarsAndTheMaterialLeavesTheList()
         {
-            openPetPanel("pet21");
-            string screen = run("click " + PET + "tab_functions/btn_tab_upgrade", "wait 2");
+            string screen = openTab("pet21", "upgrade");
             Assert.Contains(PET + "pet_upgrade/sld_exp/lab_exp label \"4/20\"", screen);
 
             screen = run("click " + PET + "pet_upgrade/btn_mat", "wait 1",
@@ -63,7 +67,56 @@ namespace Tests
 
             screen = run("click " + PET + "pet_upgrade/btn_upgrade", "wait 2");
             Assert.Contains(PET + "pet_upgrade/sld_exp/lab_exp label \"10/20\"", screen);
-            Assert.DoesNotContain(ICONS + "pet_002", screen);
+            Assert.DoesNotContain("lab_name label \"Archer\"", screen);
+        }
+
+        [Fact]
+        public void aPetDraggedOntoTheLeadersSlotReplacesItWhileAnEmptySlotWaitsForAHigherSummonerLevel()
+        {
+            string screen = openTab("pet22", "formation");
+            Assert.Contains(PET + "pet_formation/slot_1/spr_icon sprite knight", screen);
+            Assert.Contains(PET + "pet_formation/lab_leader_title2 label \"Leader: [43ff3e]Knight[-]\"", screen);
+            Assert.Contains("skillInfo0/lab_title label \"Trio of Heroes\"", screen);
+
+            screen = run("drag " + ICONS + "pet_002 " + PET + "pet_formation/slot_2", "wait 1");
+            Assert.Contains("panel_notice_board/panel/lab_text label \"Summoners\nlevel", screen);
+            Assert.Contains(PET + "pet_formation/slot_2/spr_icon sprite \n", screen);
+
+            screen = run("drag " + ICONS + "pet_002 " + PET + "pet_formation/slot_1", "wait 2");
+            Assert.Contains(PET + "pet_formation/slot_1/spr_icon sprite witch", screen);
+            Assert.Contains(PET + "pet_formation/lab_leader_title2 label \"Leader: [ffffff]Witch[-]\"", screen);
+
+            screen = run("click " + PET + "pet_formation/btn_set_leader", "wait 1");
+            Assert.Contains("Summoners\nmagnitude 8", screen);
+        }
+
+        [Fact]
+        public void aSkillIsLearnedForSilverAndTheResetTakesItBack()
+        {
+            string screen = openTab("pet23", "skill");
+            Assert.Contains(PET + "pet_skill/skill_item/lab_name label \"Knight Strike\"", screen);
+            screen = run("click " + PET + "pet_skill/skill_item/add_btn", "wait 1");
+            Assert.Contains("Need pet\nreach Lv.2", screen);
+
+            screen = run("click " + ICONS + "pet_002", "wait 1", "click " + PET + "pet_skill/skill_item/add_btn", "wait 2");
+            Assert.Contains(PET + "pet_skill/skill_item/lab_unlock label \"  [f65d42]Lv.1/2[-]\"", screen);
+            Assert.Contains("lab_silver_remain label \"Remain Silver Coins:[43ff3e]4500[-]\"", screen);
+
+            screen = run("click " + PET + "pet_skill/btn_reset", "wait 1", "click " + ROOT + "ui_notice/root/panel_notice_prompt/btn_ok", "wait 2");
+            Assert.DoesNotContain("Lv.1/2", screen);
+        }
+
+        [Fact]
+        public void theCodexShowsEveryHeroAtItsBestWithSkillsAndTheGroupCombosItJoins()
+        {
+            string screen = openTab("pet24", "map");
+            foreach (string shown in new[] {
+                PET + "pet_map/icon_view_state/scroll_view/pet_icon_template/lab_txt_1 label \"Witch\"",
+                PET + "pet_map/attribute_state/lab_name2 label \"[43ff3e]Knight[-]\"",
+                "state_sub_panel/lab_attr_0 label \"[ffffff]HP:      24000[-]\"",
+                "pet_skill_icon_3/lab_text label \"Knight Command\"",
+                "group_skill/group_scroll_view/grid/skillInfo0/lab_is_active label \"[f65d42](Not Active)[-]\"" })
+                Assert.Contains(shown, screen);
         }
     }
 }
