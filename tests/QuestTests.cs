@@ -20,7 +20,11 @@ namespace Tests
         {
             dataCopy = Path.Combine(Path.GetTempPath(), "quest_data_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dataCopy);
-            foreach (string f in Directory.GetFiles(server.dataDir)) File.Copy(f, Path.Combine(dataCopy, Path.GetFileName(f)));
+            foreach (string f in Directory.GetFiles(server.dataDir, "*", SearchOption.AllDirectories)) {
+                string to = Path.Combine(dataCopy, Path.GetRelativePath(server.dataDir, f));
+                Directory.CreateDirectory(Path.GetDirectoryName(to));
+                File.Copy(f, to);
+            }
             foreach (string file in files) File.WriteAllText(Path.Combine(dataCopy, file), edit(File.ReadAllText(Path.Combine(server.dataDir, file))));
             int port = server.port;
             server.stop();
@@ -122,9 +126,10 @@ namespace Tests
         [Fact]
         public void theCheckInTabShowsTheCheckInSubPanel()
         {
-            openWelfare("checkin", "Checker");
-            string screen = run("click " + ACTIVITY + "tab_functions/btn_tab_check_in", "wait 5");
-            Assert.Contains(ROOT + "panel_daily/tab_functions/btn_tab_check_in/spr_mark", screen);
+            string screen = openWelfare("checkin", "Checker");
+            Assert.Contains(ACTIVITY + "tab_functions/btn_tab_check_in/spr_mark", screen);
+
+            screen = run("click " + ACTIVITY + "tab_functions/btn_tab_check_in", "wait 5");
             Assert.Matches("panel_daily/check_in/bubble_lb/lab_text label \"[A-Z][^\"]+\"", screen);
         }
 
