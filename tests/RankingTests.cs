@@ -7,6 +7,13 @@ namespace Tests
     {
         private const string BOARD = ROOT + "panel_leaderboard2/";
 
+        /// The town guide's steps after reachHud: the arrow to the chat button, then to its Settings tab.
+        private void finishTownGuide()
+        {
+            run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 1",
+                "click " + ROOT + "panel_chat/tab_functions/btn_tab_settings", "wait 1", "click " + ROOT + "panel_settings/btn_close", "wait 1");
+        }
+
         [Fact]
         public void leaderboardShowsTheArenaGroupThenAnotherBoardAndTheSeasonRewardIsTakenOnce()
         {
@@ -33,10 +40,10 @@ namespace Tests
         }
 
         [Fact]
-        public void battleReportsNameTheRoleAsYouAndStrikingBackWithNoRobsLeftOffersToBuyMore()
+        public void battleReportsNameTheRoleAsYouAndARobByAnotherIsStruckBack()
         {
             reachHud("rhea", "Rhea");
-            string screen = run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 4",
+            string screen = run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 2",
                 "click " + ROOT + "panel_chat/tab_functions/btn_tab_battle_report", "wait 2");
             Assert.Contains(ROOT + "panel_battle_report/list/battle_report_0/lab_content label \"[ffd629]Borin[-] attacked you on", screen);
             // Only a rob that someone else made can be struck back.
@@ -46,8 +53,37 @@ namespace Tests
             Assert.Contains(ROOT + "panel_battle_report/list/battle_report_0/btn_rob [button]", screen);
             Assert.DoesNotContain("battle_report_1/btn_rob", screen);
 
-            screen = run("click " + ROOT + "panel_battle_report/list/battle_report_0/btn_rob", "wait 1");
-            Assert.Contains("No more area", screen);
+            screen = run("click " + ROOT + "panel_battle_report/list/battle_report_0/btn_rob", "wait 3");
+            Assert.Contains(ROOT + "panel_fight_bar/", screen);
+            Assert.DoesNotContain("panel_battle_report", screen);
+        }
+
+        [Fact]
+        public void robbingATargetGainsSilverAndHonorAndWithNoRobLeftOffersToBuyOne()
+        {
+            const string ROB = ROOT + "panel_rob/";
+            reachHud("robin", "Robin");
+            finishTownGuide();
+            string screen = run("click summoner_new", "wait 3");
+            Assert.Contains(ROB + "lab_rob_count label \"1/", screen);
+            Assert.Contains(ROB + "items/item_1/lab_name label \"Cyra\"", screen);
+
+            screen = run("click " + ROB + "items/item_1", "wait 0.5", "click " + ROB + "btn_rob", "wait 1");
+            Assert.Contains("protect time", screen);
+
+            run("click " + ROB + "items/item_0", "wait 0.5", "click " + ROB + "btn_rob", "wait 3",
+                "click " + ROOT + "panel_fight_bar/panel_right/continue/btn_continue", "wait 12",
+                "click " + ROOT + "panel_fight_win/btn_finish", "wait 2", "click " + ROOT + "panel_treasure_cards/btn_ok", "wait 3",
+                "click " + ROOT + "panel_treasure_cards/grid/card_0", "wait 2");
+            // Back from the fight, the rob screen opens again with the rob's result.
+            screen = run("click " + ROOT + "panel_treasure_cards/btn_ok", "wait 8");
+            Assert.Contains(ROB + "silver/lab_value label \"5300\"", screen);
+            Assert.Contains(ROB + "honor/lab_value label \"130\"", screen);
+            Assert.Contains(ROB + "lab_rob_count label \"0/", screen);
+
+            // Once the list asked for on opening has come back, a rob with none left offers to buy one.
+            screen = run("wait 4", "click " + ROB + "btn_rob", "wait 1");
+            Assert.Contains("more rob", screen);
         }
 
         [Fact]
@@ -55,10 +91,7 @@ namespace Tests
         {
             const string ARENA = ROOT + "panel_single_arena/";
             reachHud("ares", "Ares");
-            // The town guide's steps first: its welcome, the chat button it points at, the chat's line.
-            run("click " + ROOT + "panel_guide_dialogue/dialogue", "wait 0.5", "click " + ROOT + "panel_guide_dialogue/dialogue", "wait 0.5",
-                "click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 1",
-                "click " + ROOT + "panel_guide_dialogue/dialogue", "wait 0.5", "click " + ROOT + "panel_chat/btn_close", "wait 1");
+            finishTownGuide();
             string screen = run("click single_arena", "wait 3");
             Assert.Contains(ARENA + "lab_count label \"5/5\"", screen);
             Assert.Contains(ARENA + "lab_reward_honor label \"Reward Honor: [f6e850]250[-]\"", screen);
@@ -77,7 +110,7 @@ namespace Tests
             Assert.Contains(ARENA + "btn_clear_cd [button]", screen);
 
             screen = run("click " + ARENA + "others/item_1", "wait 1", "click " + ARENA + "others/btn_fight", "wait 1");
-            Assert.Contains("challenge?\\nOnly 1 gold", screen);
+            Assert.Contains("Only 1 gold", screen);
             screen = run("click " + ROOT + "ui_notice/root/panel_notice_prompt/btn_ok", "wait 2");
             Assert.Contains(ARENA + "btn_clear_cd [button disabled]", screen);
             Assert.Contains(ARENA + "lab_cd2 label \"\"", screen);

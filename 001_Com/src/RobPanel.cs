@@ -501,6 +501,9 @@ public sealed class RobPanel : NGUIExtraWidget
 	protected override void initialize()
 	{
 		base.initialize();
+		timer = new TimerInMillis();
+		refreshTokens();
+		showLastRobResult();
 		registerNetworkMessage();
 	}
 
