@@ -14,6 +14,15 @@ namespace Tests
                 "click " + ROOT + "panel_chat/tab_functions/btn_tab_settings", "wait 1", "click " + ROOT + "panel_settings/btn_close", "wait 1");
         }
 
+        /// Plays a started fight to its win, takes a treasure card and leaves: the screen once back.
+        private string winTheFight()
+        {
+            run("click " + ROOT + "panel_fight_bar/panel_right/continue/btn_continue", "wait 12",
+                "click " + ROOT + "panel_fight_win/btn_finish", "wait 2", "click " + ROOT + "panel_treasure_cards/btn_ok", "wait 3",
+                "click " + ROOT + "panel_treasure_cards/grid/card_0", "wait 2");
+            return run("click " + ROOT + "panel_treasure_cards/btn_ok", "wait 8");
+        }
+
         [Fact]
         public void leaderboardShowsTheArenaGroupThenAnotherBoardAndTheSeasonRewardIsTakenOnce()
         {
@@ -71,12 +80,9 @@ namespace Tests
             screen = run("click " + ROB + "items/item_1", "wait 0.5", "click " + ROB + "btn_rob", "wait 1");
             Assert.Contains("protect time", screen);
 
-            run("click " + ROB + "items/item_0", "wait 0.5", "click " + ROB + "btn_rob", "wait 3",
-                "click " + ROOT + "panel_fight_bar/panel_right/continue/btn_continue", "wait 12",
-                "click " + ROOT + "panel_fight_win/btn_finish", "wait 2", "click " + ROOT + "panel_treasure_cards/btn_ok", "wait 3",
-                "click " + ROOT + "panel_treasure_cards/grid/card_0", "wait 2");
+            run("click " + ROB + "items/item_0", "wait 0.5", "click " + ROB + "btn_rob", "wait 3");
             // Back from the fight, the rob screen opens again with the rob's result.
-            screen = run("click " + ROOT + "panel_treasure_cards/btn_ok", "wait 8");
+            screen = winTheFight();
             Assert.Contains(ROB + "silver/lab_value label \"5300\"", screen);
             Assert.Contains(ROB + "honor/lab_value label \"130\"", screen);
             Assert.Contains(ROB + "lab_rob_count label \"0/", screen);
@@ -100,12 +106,9 @@ namespace Tests
             screen = run("click " + ARENA + "others/btn_fight", "wait 1");
             Assert.Contains("target first", screen);
 
-            run("click " + ARENA + "others/item_0", "wait 1", "click " + ARENA + "others/btn_fight", "wait 3",
-                "click " + ROOT + "panel_fight_bar/panel_right/continue/btn_continue", "wait 12",
-                "click " + ROOT + "panel_fight_win/btn_finish", "wait 2", "click " + ROOT + "panel_treasure_cards/btn_ok", "wait 3",
-                "click " + ROOT + "panel_treasure_cards/grid/card_0", "wait 2");
+            run("click " + ARENA + "others/item_0", "wait 1", "click " + ARENA + "others/btn_fight", "wait 3");
             // Back from the fight, the arena opens again, tired by the server's cooldown.
-            screen = run("click " + ROOT + "panel_treasure_cards/btn_ok", "wait 8");
+            screen = winTheFight();
             Assert.Contains(ARENA + "lab_cd2 label \"Tired Time\"", screen);
             Assert.Contains(ARENA + "btn_clear_cd [button]", screen);
 
