@@ -172,6 +172,9 @@ public sealed class WorshipPanel : NGUIExtraWidget
                     PlayerOtherRoleInfoRequest>(
                         () => new Com.BradeRio.MoeOfLegends.GameServer.Protocol.
                             PlayerOtherRoleInfoRequest()));
+        var infoRequest = new PlayerWorshipInfoRequest();
+        Util.gameMan.msgMan.send((byte)infoRequest.MajorId, (int)infoRequest.MinorId, infoRequest,
+            ThriftSerializerPool.getInstance().getSerializer<PlayerWorshipInfoRequest>());
         // The view is chosen after the role request is sent. Which view shows decides how
         // onPlayerWorshipInfoResponse fills the panel.
         if (this.isWorshipSelf == true)
