@@ -50,6 +50,11 @@ namespace Tests
             screen = run();
             Assert.Contains(CHAT + "lab_target label \"[ffd629]Bob:[-] \"", screen);
             Assert.Contains(ROOT + "panel_main/panel_chat/panel/html_message/lab_html label \"[P]Carol say to Bob: See you there\"", screen);
+
+            // The menu's other choice asks to add him as a friend.
+            screen = run("click " + CHAT + "html_message/link_0", "click " + CHAT + "panel_player_menu/btn_add_friend", "wait 1");
+            Assert.Equal(1, sent(GameServerMinorId.FRIEND_OPERATION_REQ));
+            Assert.Contains("Add friend succeed", flat(screen));
         }
     
         [Fact]
@@ -126,7 +131,7 @@ namespace Tests
             Assert.Contains(INV + "lab_friend_bottom_desc label \"Invite friends maximum 2/30\"", screen);
             Assert.Contains(INV + "btn_get [button disabled]", screen);
             Assert.Contains(INV + "reward_scroll_view/through_friend_reward_info_template/btn_get_panel/lab_text label \"Can Get\"", screen);
-            Assert.Contains(INV + "reward_scroll_view/through_friend_reward_info_template#2/btn_get_panel [button disabled]", screen);
+            Assert.Contains(INV + "reward_scroll_view/through_friend_reward_info_template/btn_get_panel/lab_text label \"Not Get\"", screen);
 
             screen = run("click " + INV + "reward_scroll_view/through_friend_reward_info_template/btn_get_panel", "wait 1");
             Assert.Contains("lab_silver label \"6000\"", screen);
@@ -151,6 +156,56 @@ namespace Tests
             screen = run("click " + SOCIAL + "tab_functions/btn_tab_friends", "wait 2");
             Assert.DoesNotContain(SOCIAL, screen);
             Assert.Contains(FRIEND + "friend/friend_list/friend_item_0/lab_name label \"Bob\"", screen);
+        }
+
+        [Fact]
+        public void mailListReadTakeTheAttachmentThenDelete()
+        {
+            const string MAIL = ROOT + "panel_mail/";
+            reachHud("hugo", "Hugo");
+            string screen = run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 1", "click " + CHAT + "tab_functions/btn_tab_mail", "wait 2");
+            Assert.Contains(MAIL + "mails/btn_mail0/lab_title label \"Welcome gift\"", screen);
+            Assert.Contains(MAIL + "mails/btn_mail2/lab_title label \"Maintenance\"", screen);
+            Assert.Contains(MAIL + "lab_page label \"1/1\"", screen);
+            Assert.Contains(MAIL + "content/lab_content label \"Three stamina potions for your first steps.\"", screen);
+            Assert.Contains(MAIL + "content/attachments/btn_att0/lab_count label \"3\"", screen);
+
+            // A mail whose attachment is still there is not deleted.
+            screen = run("click " + MAIL + "mails/btn_mail0/tog_select", "click " + MAIL + "btn_delete", "wait 1");
+            Assert.Contains("You have attachment in the mail", flat(screen));
+            Assert.Equal(0, sent(GameServerMinorId.MAIL_DELETE_REQ));
+
+            screen = run("click " + MAIL + "content/btn_receive", "wait 1");
+            Assert.Equal(1, sent(GameServerMinorId.INVENTORY_MOVE_REQ));
+            Assert.Contains(MAIL + "content/attachments/btn_att0/lab_count label \"\"", screen);
+            Assert.DoesNotContain(MAIL + "content/btn_receive", screen);
+            Assert.Equal(5, Util.gameMan.storage.findInventory(MOLStorage.SlotType.BAG, inv => inv.InvCode == 14000001).Count);
+
+            screen = run("click " + MAIL + "mails/btn_mail2", "wait 1");
+            Assert.Contains(MAIL + "content/lab_content label \"The servers rest on Thursday from 2:00 to 4:00.\"", screen);
+            // The selected mail, its attachment taken, is deleted and the page asked for again.
+            run("click " + MAIL + "btn_delete", "wait 1");
+            Assert.Equal(1, sent(GameServerMinorId.MAIL_DELETE_REQ));
+            Assert.Equal(2, sent(GameServerMinorId.MAIL_GET_LIST_REQ));
+        }
+
+        [Fact]
+        public void feedbackToTheGmIsAcknowledgedAndAnEmptyOneIsNot()
+        {
+            const string GM = ROOT + "panel_gm/";
+            reachHud("iris", "Iris");
+            string screen = run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 1", "click " + CHAT + "tab_functions/btn_tab_gm", "wait 1");
+            Assert.Contains(GM + "lab_topic label \"Bug Report\"", screen);
+            // A mail's attachment waits, so the mail tab is marked.
+            Assert.Contains(GM + "tab_functions/btn_tab_3_mail/spr_mark", screen);
+
+            screen = run("click " + GM + "btn_send_report", "wait 1");
+            Assert.DoesNotContain("feedback soon", flat(screen));
+
+            screen = run("click " + GM + "btn_suggestion_report", "type " + GM + "txt_input More pets please", "click " + GM + "btn_send_report", "wait 1");
+            Assert.Contains(GM + "lab_topic label \"Suggestion Report\"", screen);
+            Assert.Contains("Your quest is send,we will get you feedback soon", flat(screen));
+            Assert.Contains(GM + "txt_input input \"\"", screen);
         }
 
         /// The screen with the line breaks inside labels (printed as \n) made spaces.

@@ -507,6 +507,7 @@ public sealed class MailPanel : NGUIExtraWidget
     {
         base.initialize();
         registerNetworkMessage();
+        this.titleTab.onTabChangeE += this.onBtnFunctionTabChanged;
     }
 
     protected override void terminate()
