@@ -15,11 +15,27 @@ namespace Tests
         private const string CHAT = ROOT + "panel_chat/";
         private const string FRIEND = ROOT + "panel_friend/";
         private const string PROMPT = ROOT + "ui_notice/root/panel_notice_prompt/";
+        private const string OBSERVE = ROOT + "panel_observe_friend_info/";
+        private const string INV = FRIEND + "invitation/invitation_panel/";
+        private const string SOCIAL = ROOT + "panel_social_contact/";
+        private const string MAIL = ROOT + "panel_mail/";
+        private const string GM = ROOT + "panel_gm/";
+        private const string HUD_CHAT = ROOT + "panel_main/panel_chat/panel/btn_chat";
+        private const string HUD_FRIENDS = ROOT + "panel_main/panel_function/panel/btn_friends";
         private readonly List<string> requests = new List<string>();
 
         public SocialTests()
         {
             server.log = line => { lock (requests) requests.Add(line); };
+        }
+
+        /// Reaches the HUD with a new role (named as the account, capitalised), then taps each path
+        /// in turn, giving the game two seconds after each.
+        private string fromHud(string account, params string[] taps)
+        {
+            reachHud(account, char.ToUpper(account[0]) + account.Substring(1));
+            foreach (string path in taps) run("click " + path, "wait 2");
+            return run();
         }
 
         /// How many of these requests the server received.
@@ -31,8 +47,7 @@ namespace Tests
         [Fact]
         public void chatLineComesBackOnTheChatScreenAndTheHudAndANameOpensPrivateChat()
         {
-            reachHud("carol", "Carol");
-            run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 1");
+            fromHud("carol", HUD_CHAT);
 
             // An empty line is not sent.
             run("click " + CHAT + "btn_send", "wait 1");
@@ -58,10 +73,26 @@ namespace Tests
         }
     
         [Fact]
+        public void feedbackToTheGmIsAcknowledgedAndAnEmptyOneIsNot()
+        {
+            string screen = fromHud("iris", HUD_CHAT, CHAT + "tab_functions/btn_tab_gm");
+            Assert.Contains(GM + "lab_topic label \"Bug Report\"", screen);
+            // A mail's attachment waits, so the mail tab is marked.
+            Assert.Contains(GM + "tab_functions/btn_tab_3_mail/spr_mark", screen);
+
+            screen = run("click " + GM + "btn_send_report", "wait 1");
+            Assert.DoesNotContain("feedback soon", flat(screen));
+
+            screen = run("click " + GM + "btn_suggestion_report", "type " + GM + "txt_input More pets please", "click " + GM + "btn_send_report", "wait 1");
+            Assert.Contains(GM + "lab_topic label \"Suggestion Report\"", screen);
+            Assert.Contains("Your quest is send,we will get you feedback soon", flat(screen));
+            Assert.Contains(GM + "txt_input input \"\"", screen);
+        }
+
+        [Fact]
         public void friendsListSuggestionAddAndTheVipPromptAtTheLimit()
         {
-            reachHud("dora", "Dora");
-            string screen = run("click " + ROOT + "panel_main/panel_function/panel/btn_friends", "wait 1");
+            string screen = fromHud("dora", HUD_FRIENDS);
             Assert.Contains(FRIEND + "friend/friend_list/friend_item_0/lab_name label \"Bob\"", screen);
             Assert.Contains(FRIEND + "friend/friend_list/friend_item_1/btn_send_phy [button disabled]", screen);
             Assert.Contains(FRIEND + "lab_friend_limit label \"[904a27]Friend Limit: 2/", screen);
@@ -89,10 +120,7 @@ namespace Tests
         [Fact]
         public void inspectAFriendAndSendFlowersOnceThenASuggestedPlayer()
         {
-            const string OBSERVE = ROOT + "panel_observe_friend_info/";
-            reachHud("erik", "Erik");
-            string screen = run("click " + ROOT + "panel_main/panel_function/panel/btn_friends", "wait 1",
-                "click " + FRIEND + "friend/friend_list/friend_item_0/btn_player_info", "wait 1");
+            string screen = fromHud("erik", HUD_FRIENDS, FRIEND + "friend/friend_list/friend_item_0/btn_player_info");
             Assert.Contains(OBSERVE + "lab_name label \"Bob\"", screen);
             Assert.Contains(OBSERVE + "lab_cs label \"1520\"", screen);
             Assert.Contains(OBSERVE + "btn_pet0/lab_text label \"3\"", screen);
@@ -117,9 +145,7 @@ namespace Tests
         [Fact]
         public void invitationCodeBindsThenAMilestoneRewardIsTakenAndAnInviteeRemoved()
         {
-            const string INV = FRIEND + "invitation/invitation_panel/";
-            reachHud("fred", "Fred");
-            run("click " + ROOT + "panel_main/panel_function/panel/btn_friends", "wait 1", "click " + FRIEND + "tab_functions/btn_tab_invitation", "wait 1");
+            fromHud("fred", HUD_FRIENDS, FRIEND + "tab_functions/btn_tab_invitation");
 
             string screen = run("click " + INV + "btn_get", "wait 1");
             Assert.Contains("Please enter the content", flat(screen));
@@ -127,11 +153,9 @@ namespace Tests
 
             screen = run("type " + INV + "txt_input AB12CD", "click " + INV + "btn_get", "wait 1");
             Assert.Contains("player invitation bind response!", flat(screen));
-            Assert.Contains(INV + "lab_left_bottom_code_value label \"LOOPBACK\"", screen);
-            Assert.Contains(INV + "lab_friend_bottom_desc label \"Invite friends maximum 2/30\"", screen);
-            Assert.Contains(INV + "btn_get [button disabled]", screen);
-            Assert.Contains(INV + "reward_scroll_view/through_friend_reward_info_template/btn_get_panel/lab_text label \"Can Get\"", screen);
-            Assert.Contains(INV + "reward_scroll_view/through_friend_reward_info_template/btn_get_panel/lab_text label \"Not Get\"", screen);
+            shows(screen, INV + "lab_left_bottom_code_value label \"LOOPBACK\"", INV + "lab_friend_bottom_desc label \"Invite friends maximum 2/30\"",
+                INV + "btn_get [button disabled]", INV + "reward_scroll_view/through_friend_reward_info_template/btn_get_panel/lab_text label \"Can Get\"",
+                INV + "reward_scroll_view/through_friend_reward_info_template/btn_get_panel/lab_text label \"Not Get\"");
 
             screen = run("click " + INV + "reward_scroll_view/through_friend_reward_info_template/btn_get_panel", "wait 1");
             Assert.Contains("lab_silver label \"6000\"", screen);
@@ -144,13 +168,10 @@ namespace Tests
         [Fact]
         public void theSocialTabShowsTheSharingRewards()
         {
-            const string SOCIAL = ROOT + "panel_social_contact/";
-            reachHud("gwen", "Gwen");
-            string screen = run("click " + ROOT + "panel_main/panel_function/panel/btn_friends", "wait 1", "click " + FRIEND + "tab_functions/btn_tab_social", "wait 1");
-            Assert.Contains(SOCIAL + "item_wechat/btn_reward_slot_1/lab_name label \"Silver Coins\"", screen);
-            Assert.Contains(SOCIAL + "item_wechat/btn_reward_slot_1/lab_count label \"2000\"", screen);
-            Assert.Contains(SOCIAL + "item_weibo/btn_reward_slot_2/lab_name label \"Ruby\"", screen);
-            Assert.Contains(SOCIAL + "item_weibo/btn_reward_slot_2/lab_count label \"\"", screen);
+            string screen = fromHud("gwen", HUD_FRIENDS, FRIEND + "tab_functions/btn_tab_social");
+            shows(screen, SOCIAL + "item_wechat/btn_reward_slot_1/lab_name label \"Silver Coins\"",
+                SOCIAL + "item_wechat/btn_reward_slot_1/lab_count label \"2000\"",
+                SOCIAL + "item_weibo/btn_reward_slot_2/lab_name label \"Ruby\"", SOCIAL + "item_weibo/btn_reward_slot_2/lab_count label \"\"");
 
             // Its Friends tab goes back to the friend list.
             screen = run("click " + SOCIAL + "tab_functions/btn_tab_friends", "wait 2");
@@ -161,14 +182,10 @@ namespace Tests
         [Fact]
         public void mailListReadTakeTheAttachmentThenDelete()
         {
-            const string MAIL = ROOT + "panel_mail/";
-            reachHud("hugo", "Hugo");
-            string screen = run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 1", "click " + CHAT + "tab_functions/btn_tab_mail", "wait 2");
-            Assert.Contains(MAIL + "mails/btn_mail0/lab_title label \"Welcome gift\"", screen);
-            Assert.Contains(MAIL + "mails/btn_mail2/lab_title label \"Maintenance\"", screen);
-            Assert.Contains(MAIL + "lab_page label \"1/1\"", screen);
-            Assert.Contains(MAIL + "content/lab_content label \"Three stamina potions for your first steps.\"", screen);
-            Assert.Contains(MAIL + "content/attachments/btn_att0/lab_count label \"3\"", screen);
+            string screen = fromHud("hugo", HUD_CHAT, CHAT + "tab_functions/btn_tab_mail");
+            shows(screen, MAIL + "mails/btn_mail0/lab_title label \"Welcome gift\"", MAIL + "mails/btn_mail2/lab_title label \"Maintenance\"",
+                MAIL + "lab_page label \"1/1\"", MAIL + "content/lab_content label \"Three stamina potions for your first steps.\"",
+                MAIL + "content/attachments/btn_att0/lab_count label \"3\"");
 
             // A mail whose attachment is still there is not deleted.
             screen = run("click " + MAIL + "mails/btn_mail0/tog_select", "click " + MAIL + "btn_delete", "wait 1");
@@ -189,23 +206,9 @@ namespace Tests
             Assert.Equal(2, sent(GameServerMinorId.MAIL_GET_LIST_REQ));
         }
 
-        [Fact]
-        public void feedbackToTheGmIsAcknowledgedAndAnEmptyOneIsNot()
+        private static void shows(string screen, params string[] lines)
         {
-            const string GM = ROOT + "panel_gm/";
-            reachHud("iris", "Iris");
-            string screen = run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 1", "click " + CHAT + "tab_functions/btn_tab_gm", "wait 1");
-            Assert.Contains(GM + "lab_topic label \"Bug Report\"", screen);
-            // A mail's attachment waits, so the mail tab is marked.
-            Assert.Contains(GM + "tab_functions/btn_tab_3_mail/spr_mark", screen);
-
-            screen = run("click " + GM + "btn_send_report", "wait 1");
-            Assert.DoesNotContain("feedback soon", flat(screen));
-
-            screen = run("click " + GM + "btn_suggestion_report", "type " + GM + "txt_input More pets please", "click " + GM + "btn_send_report", "wait 1");
-            Assert.Contains(GM + "lab_topic label \"Suggestion Report\"", screen);
-            Assert.Contains("Your quest is send,we will get you feedback soon", flat(screen));
-            Assert.Contains(GM + "txt_input input \"\"", screen);
+            foreach (string line in lines) Assert.Contains(line, screen);
         }
 
         /// The screen with the line breaks inside labels (printed as \n) made spaces.
