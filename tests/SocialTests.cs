@@ -55,7 +55,7 @@ namespace Tests
 
             string screen = run("type " + CHAT + "txt_input Hello all", "click " + CHAT + "btn_send", "wait 1");
             Assert.Equal(1, sent(GameServerMinorId.CHAT_SEND_REQ));
-            Assert.Contains(CHAT + "html_message/lab_html label \"[W]Bob say: Anyone for the arena?\\n[W]Carol say: Hello all\"", screen);
+            Assert.Contains(CHAT + "html_message/lab_html label \"[W]Bob say: Anyone for the arena? [W]Carol say: Hello all\"", flat(screen));
             Assert.Contains(ROOT + "panel_main/panel_chat/panel/html_message/lab_html label \"[W]Carol say: Hello all\"", screen);
             Assert.Contains(ROOT + "panel_speaker/html_message/lab_html label \"The world boss wakes at 20:00.\"", screen);
 
@@ -155,7 +155,7 @@ namespace Tests
             Assert.Contains("player invitation bind response!", flat(screen));
             shows(screen, INV + "lab_left_bottom_code_value label \"LOOPBACK\"", INV + "lab_friend_bottom_desc label \"Invite friends maximum 2/30\"",
                 INV + "btn_get [button disabled]", INV + "reward_scroll_view/through_friend_reward_info_template/btn_get_panel/lab_text label \"Can Get\"",
-                INV + "reward_scroll_view/through_friend_reward_info_template/btn_get_panel/lab_text label \"Not Get\"");
+                INV + "reward_scroll_view/through_friend_reward_info_template#2/btn_get_panel [button disabled]");
 
             screen = run("click " + INV + "reward_scroll_view/through_friend_reward_info_template/btn_get_panel", "wait 1");
             Assert.Contains("lab_silver label \"6000\"", screen);
@@ -211,10 +211,10 @@ namespace Tests
             foreach (string line in lines) Assert.Contains(line, screen);
         }
 
-        /// The screen with the line breaks inside labels (printed as \n) made spaces.
+        /// The screen with the line breaks inside labels made spaces, one widget a line.
         private static string flat(string screen)
         {
-            return screen.Replace("\\n", " ");
+            return screen.Replace("\\n", " ").Replace("\n", " ").Replace(" UI Root", "\nUI Root");
         }
 
         /// A server message handed to the game as the dispatcher hands it one read from the wire.

@@ -1,6 +1,7 @@
 // The player's typed commands and the text print of the screen (stand-in for what a person sees
 // and taps on the device). A click on an object of the 3D world is a tap on the screen over it.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
@@ -170,8 +171,13 @@ namespace Player
             else if (onScreen(go, out point)) what.Append(string.Format(CultureInfo.InvariantCulture, " [tap at {0:0} {1:0}]", point.x, point.y));
             else if (UICamera.CanClick(go) && go.GetComponent<Collider>() != null) what.Append(" [clickable]");
             if (what.Length > 0) sb.Append(path).Append(what).Append('\n');
-            foreach (Transform child in t)
-                if (child.gameObject.activeSelf) print(child, path + "/" + child.name, sb);
+            var seen = new Dictionary<string, int>();
+            foreach (Transform child in t) {
+                if (!child.gameObject.activeSelf) continue;
+                int n;
+                seen[child.name] = n = seen.TryGetValue(child.name, out n) ? n + 1 : 1;
+                print(child, path + "/" + child.name + (n > 1 ? "#" + n : ""), sb);
+            }
         }
     }
 }
