@@ -40,15 +40,14 @@ namespace Tests
         [Fact]
         public void theOverlayShowsATipWhileTheTownLoadsAndWhileAHudScreenOpens()
         {
-            loginAsNewUser("tom");
-            run("type " + ROOT + "panel_create_role2/input_name Tom", "click " + ROOT + "panel_create_role2/btn_create");
+            // The tip the town's loading item shows as its loading ends (the item hides right after).
             string tip = null;
-            for (int i = 0; i < 600 && tip == null; i++) {
-                EngineLoop.Step();
-                if (Commands.find(LOADING + "loading_3d") != null) tip = Commands.find(LOADING + "loading_3d/lab_tips").GetComponent<UILabel>().text;
-            }
+            LoadingPanel.LoadingGroup group = Util.gameMan.loadingPanel.getLoadingGroup("3D");
+            group.loadingBeginE += () => group.loadingEndE += () => {
+                if (Util.sceneMan.CurrentSceneTypes[0] == SceneMan.SceneType.MainCity) tip = Commands.find(LOADING + "loading_3d/lab_tips").GetComponent<UILabel>().text;
+            };
+            reachHud("tom", "Tom");
             Assert.Contains(tip, Util.confMan.areaTipsConf.getInfoById(30000).Select(t => t.tip));
-            run("wait 4");
             Assert.Null(Commands.find(LOADING + "loading_3d"));
 
             run("click " + ROOT + "panel_main/panel_head/panel_left/btn_head");
