@@ -134,5 +134,20 @@ namespace Tests
             shows(tap(TIP + "buttons/btn_right", "0.5"), "panel_notice_prompt/lab_message label \"Immediately");
             shows(tap(ROOT + "ui_notice/root/panel_notice_prompt/btn_ok"), FORMULA + "mode3/btn_material0/lab_txt_1 label \"1/1\"");
         }
+
+        [Fact]
+        public void getStrongerShowsTheFirstHerosRoutesAndItsEquipmentRouteOpensTheSmithy()
+        {
+            reachHud("ivy", "Ivy");
+            const string PANEL = ROOT + "panel_upgrade_fight/pet_sub/";
+            shows(tap(ROOT + "panel_main/panel_icon/panel/btn_fight", "3"), PANEL + "lab_name label \"[43ff3e]Knight Lv.1[-]\"",
+                PANEL + "links/btn_link_0/lab_name label \"Heroes\"", PANEL + "links/btn_link_1/lab_name label \"Equipment\"",
+                PANEL + "equipment_point/sub_equipment/info_group/lab_name label \"[43ff3e]Knight[-]\"");
+
+            string screen = tap(PANEL + "links/btn_link_1", "3");
+            Assert.Contains(ROOT + "panel_smithy/common2/sub_equipment/info_group/lab_name label \"[43ff3e]Knight[-]\"", screen);
+            Assert.DoesNotContain("panel_upgrade_fight", screen);
+            Assert.DoesNotContain("btn_tab_strengthen", screen);
+        }
     }
 }

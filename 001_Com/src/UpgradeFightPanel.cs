@@ -781,6 +781,12 @@ public sealed class UpgradeFightPanel : NGUIExtraWidget
     {
         base.initialize();
         registerNetworkMessage();
+        this.equipmentSubPanel = Instantiate(this.equipmentSubPanelTempalate) as EquipmentSubPanel;
+        this.equipmentSubPanel.name = this.equipmentSubPanelTempalate.name;
+        this.equipmentSubPanel.CachedTr.parent = this.equipmentSubPanelCreatePoint.transform;
+        this.equipmentSubPanel.CachedTr.localPosition = Vector3.zero;
+        this.closeBtn.clickCallbacks.Add(this.onBtnCloseClicked);
+        this.funcTab.onTabChangeE += this.onBtnFunctionTabChanged;
     }
 
     protected override void terminate()
