@@ -24,7 +24,7 @@ namespace Tests
         }
 
         [Fact]
-        public void aChapterStageFoughtWithTheTeamPanelComesBackClearedAndPaysItsStarReward()
+        public void aChapterStageFoughtWithTheTeamPanelComesBackClearedPaysItsStarRewardAndSweepsThenTheBossTrialsOpen()
         {
             reachHud("camp", "Camper");
             string screen = run("click challenge_ambassador/challenge_ambassador", "wait 1");
@@ -55,12 +55,25 @@ namespace Tests
             run("click " + ROOT + "panel_challenge_reward2/btn_close", "click " + MAP + "info/btn_mop_up", "wait 1");
             screen = run("click " + MOP + "btn_mop_up", "wait 1");
             shows(screen, MOP + "lab_total_times label \"Today can mop up: [f65d42]0[-]\"",
-                "panel_notice_prompt/lab_message label \"Pay 20 gold\\ncoins to get\\nmore mop up\\ncount.\"");
+                "panel_notice_prompt/lab_message label \"Pay 20 gold\ncoins to get\nmore mop up\ncount.\"");
             screen = run("click " + ROOT + "ui_notice/root/panel_notice_prompt/btn_ok", "wait 1");
             Assert.Contains(MOP + "lab_total_times label \"Today can mop up: [00ff00]5[-]\"", screen);
             screen = run("click " + MOP + "btn_mop_up", "wait 2");
             shows(screen, MOP + "lab_power label \"Current physical power: [43ff3e]55[-]\"",
                 ROOT + "panel_treasure_cards/btn_ok/lab_text label \"Shuffle\"");
+
+            // The sweep's experience brings level 5: the boss trials open from the chapter map.
+            const string BOSS = ROOT + "panel_challenge_boss/";
+            run("click " + ROOT + "panel_treasure_cards/btn_ok", "wait 3", "click " + ROOT + "panel_treasure_cards/grid/card_0", "wait 2",
+                "click " + ROOT + "panel_treasure_cards/btn_ok", "wait 1", "click " + ROOT + "panel_summoner_upgrade/btn_exit_continue", "wait 1",
+                "click " + ROOT + "panel_mop_up/btn_close", "click " + MAP + "btn_close", "wait 1");
+            shows(run("click " + ROOT + "panel_challenge_map/btn_boss", "wait 3"), BOSS + "bosses/boss_0/cs/lab_cs label \"Ogre King\"",
+                BOSS + "bosses/boss_1/lock_info/lab_unlock_tip label \"Lv.8\"");
+            Assert.Contains("lab_text label \"The\nchallenge\nteam is\nlocked\"",
+                run("click " + BOSS + "bosses/boss_1", "wait 1", "click " + BOSS + "btn_challenge", "wait 1"));
+            run("click " + BOSS + "bosses/boss_0", "wait 1", "click " + BOSS + "btn_challenge", "wait 2", "click " + ROOT + "panel_friend_join_battle/btn_start_war");
+            Assert.Contains(BOSS + "bosses/boss_0/lab_count label \"Remain count 1/3\"", winFight());
+            Assert.Contains(ROOT + "panel_fight_mop/btn_finish [button]", run("click " + BOSS + "btn_mop_up", "wait 3"));
         }
     }
 }
