@@ -75,5 +75,19 @@ namespace Tests
             Assert.Contains(BOSS + "bosses/boss_0/lab_count label \"Remain count 1/3\"", winFight());
             Assert.Contains(ROOT + "panel_fight_mop/btn_finish [button]", run("click " + BOSS + "btn_mop_up", "wait 3"));
         }
+
+        [Fact]
+        public void theWantedNpcListsTodaysHuntWhichAsksForALevelAndTheRuinNpcShowsTheFloor()
+        {
+            reachHud("hunt", "Hunter");
+            const string WILD = ROOT + "panel_shoot_wild/";
+            shows(run("click wanted/wanted", "wait 2"), WILD + "items/wild_0/lab_name label \"",
+                WILD + "items/wild_0/btn_party/lab_level label \"[dc2525]Lv.5[-]\"", WILD + "chapters/chapter_0/lab_text label \"Wild Hunt: ");
+            Assert.Contains("lab_text label \"Need higher", run("click " + WILD + "items/wild_0/btn_challenge", "wait 1"));
+
+            const string RUIN = ROOT + "panel_ruin/";
+            shows(run("click " + WILD + "btn_close", "wait 1", "click ruin/ruin", "wait 2"), RUIN + "lab_floor label \"Ruin floor [EB6161]1[-]\"",
+                RUIN + "left_bar/sld0/lab_name label \"Knight\"", RUIN + "left_bar/lab_hero_name label \"Hunter\"");
+        }
     }
 }

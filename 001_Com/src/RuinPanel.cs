@@ -771,6 +771,8 @@ public class RuinPanel : NGUIExtraWidget
 	protected override void initialize ()
 	{
 		base.initialize ();
+		timer = new TimerInMillis ();
+		treasureBoxPMObj = getChildControl<PlayMakerObject> ("treasure_box");
 		registerNetworkMessage ();
 	}
 

@@ -213,6 +213,7 @@ public sealed class ShootWildPanel : NGUIExtraWidget
 	protected override void initialize ()
 	{
 		base.initialize ();
+		timer = new TimerInMillis ();
 		registerNetworkMessage ();
 	}
 
