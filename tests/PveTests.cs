@@ -77,7 +77,7 @@ namespace Tests
         }
 
         [Fact]
-        public void theWantedNpcListsTodaysHuntWhichAsksForALevelAndTheRuinNpcShowsTheFloor()
+        public void theWantedNpcListsTodaysHuntWhichAsksForALevelTheRuinNpcShowsTheFloorAndTheWorldBossItsDamageList()
         {
             reachHud("hunt", "Hunter");
             const string WILD = ROOT + "panel_shoot_wild/";
@@ -88,6 +88,13 @@ namespace Tests
             const string RUIN = ROOT + "panel_ruin/";
             shows(run("click " + WILD + "btn_close", "wait 1", "click ruin/ruin", "wait 2"), RUIN + "lab_floor label \"Ruin floor [EB6161]1[-]\"",
                 RUIN + "left_bar/sld0/lab_name label \"Knight\"", RUIN + "left_bar/lab_hero_name label \"Hunter\"");
+
+            // The world boss, inside its window all day: the HUD's button asks the server for the boss and its damage list.
+            const string BOSS = ROOT + "panel_worldboss2/";
+            shows(run("click " + RUIN + "btn_close", "click " + ROOT + "panel_main/panel_icon/panel/btn_world_boss", "wait 3"),
+                BOSS + "lab_name label \"Dragon\"", BOSS + "lab_hp label \"64000/100000\"", BOSS + "damage/others/item_0/lab_name label \"[ffd629]Dante[-]\"",
+                BOSS + "damage/others/item_2/lab_name label \"[ff770d]Hunter[-]\"", BOSS + "damage/self/item_self/lab_damage label \"6.00%\"");
+            Assert.Contains("panel_notice_prompt/lab_message label \"Gold Coins", run("click " + BOSS + "btn_add_buff", "wait 1"));
         }
     }
 }

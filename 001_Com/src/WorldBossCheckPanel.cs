@@ -18,6 +18,13 @@ public sealed class WorldBossCheckPanel : NGUIExtraWidget
             registerNetworkMessage();
         }
 
+        protected override void starting()
+        {
+            base.starting();
+            WorldBossInfoRequest req = new WorldBossInfoRequest();
+            Util.gameMan.msgMan.send(req.MajorId, req.MinorId, req, ThriftSerializerPool.getInstance().getSerializer<WorldBossInfoRequest>(null));
+        }
+
         protected override void terminate()
         {
             unregisterNetworkMessage();

@@ -791,6 +791,7 @@ public sealed class WorldBossPanel2 : NGUIExtraWidget
 
 	protected override void initialize() {
 		base.initialize();
+		timer = new TimerInMillis();
 		registerNetworkMessage();
 	}
 

@@ -182,11 +182,20 @@ namespace GameServer
         }
 
         /// <summary>A push named by its class ("Class" or "Class:file"), filled from its data file,
-        /// where "$request.Field" names a field of the request it follows.</summary>
+        /// where "$request.Field" names a field of the request it follows. A file name holding
+        /// "$request.Field" takes that field's value; no such file, no push.</summary>
         public TBase newPush(string pushName, byte major, Session session, TBase request = null)
         {
             string[] parts = pushName.Split(':');
             string className = parts[0];
+            if (parts.Length > 1 && request != null && parts[1].Contains("$request.")) {
+                foreach (PropertyInfo p in request.GetType().GetProperties()) {
+                    parts[1] = parts[1].Replace("$request." + p.Name, Convert.ToString(p.GetValue(request)));
+                }
+                if (!File.Exists(Path.Combine(server.dataDir, parts[1] + ".json"))) {
+                    return null;
+                }
+            }
             Type t = ProtocolTable.typeNamed(className);
             if (t == null || t.GetProperty("MinorId") == null) {
                 server.write("warning: no protocol message named " + className);
