@@ -89,7 +89,7 @@ namespace Tests
             Bonjour.answerPaidForTest = true;
             string screen = run("click " + RECHARGE + "goods/btn_goods_0", "wait 2");
             Assert.Equal(new[] { "PP-0001 paid" }, bills);
-            shows(screen, "panel_notice_board/panel/lab_text label \"recharge\nsuccess\"",
+            shows(screen, "panel_notice_board/panel/lab_text label \"recharge\\nsuccess\"",
                 "lab_gold label \"120\"",
                 REWARD + "btn_todo_recharge/lab_text label \"Get Reward\"");
         }
