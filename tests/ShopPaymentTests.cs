@@ -144,8 +144,10 @@ namespace Tests
                 ALCHEMY + "panel_right/lab_price label \"[52a7ff]30[-]\"");
 
             screen = run("click " + ALCHEMY + "panel_left/btn_convert", "wait 1");
-            Assert.Contains(ALCHEMY + "lab_gold label \"80\"", screen);
-            Assert.Contains(ALCHEMY + "lab_silver label \"10000\"", screen);
+            shows(screen, ALCHEMY + "lab_gold label \"80\"",
+                ALCHEMY + "lab_silver label \"10000\"",
+                ALCHEMY + "panel_left/lab_remaining label \"Remaining:[43ff3e]12[-]\"",
+                ALCHEMY + "panel_left/lab_price label \"[52a7ff]40[-]\"");
         }
 
         [Fact]
