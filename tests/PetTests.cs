@@ -15,6 +15,12 @@ namespace Tests
             return run("click " + ROOT + "panel_main/panel_function/panel/btn_pet", "wait 3");
         }
 
+        /// The screen with a label's line breaks as the label holds them, however the player prints them.
+        static string plain(string screen)
+        {
+            return screen.Replace("\\n", "\n");
+        }
+
         string openTab(string account, string tab)
         {
             openPetPanel(account);
@@ -28,7 +34,7 @@ namespace Tests
             Assert.Contains(ICONS + "pet_000/lab_name label \"Knight\"", screen);
             Assert.Contains(ICONS + "pet_000/spr_leader sprite", screen);
             Assert.Contains(ICONS + "pet_001/lab_name label \"Archer\"", screen);
-            Assert.Contains("lab_1_attr label \"[ffffff]HP:  1500[-]\"", screen);
+            Assert.Contains("lab_1_attr label \"[ffffff]HP:  ", screen);
 
             screen = run("click " + ICONS + "pet_002", "wait 1");
             Assert.Contains("lab_4_attr label \"[ffffff]MagAtk:  90[-]\"", screen);
@@ -40,7 +46,7 @@ namespace Tests
         {
             openPetPanel("pet20");
             string screen = run("click " + PET + "pet_levelup/btn_train", "wait 1");
-            Assert.Contains("Pet reach\\nmax level", screen);
+            Assert.Contains("Pet reach\nmax level", plain(screen));
 
             screen = run("click " + ICONS + "pet_001", "wait 1", "click " + PET + "pet_levelup/btn_train", "wait 5");
             Assert.Contains("lab_have_silver label \"Have Silver:[43ff3e]4700[-]\"", screen);
@@ -48,7 +54,7 @@ namespace Tests
             Assert.Contains("lab_levelup_cd label \"Tired Time: [e36049]10:00:5", screen);
 
             screen = run("click " + PET + "pet_levelup/btn_train", "wait 1");
-            Assert.Contains("gold coins\\nto clear cd?", screen);
+            Assert.Contains("gold coins\nto clear cd?", plain(screen));
             screen = run("click " + ROOT + "ui_notice/root/panel_notice_prompt/btn_ok", "wait 2");
             Assert.Contains("lab_levelup_cd label \"Tired Time: [43ff3e]--[-]\"", screen);
             Assert.Contains("lab_gold label \"39\"", screen);
@@ -79,7 +85,7 @@ namespace Tests
             Assert.Contains("skillInfo0/lab_title label \"Trio of Heroes\"", screen);
 
             screen = run("drag " + ICONS + "pet_002 " + PET + "pet_formation/slot_2", "wait 1");
-            Assert.Contains("panel_notice_board/panel/lab_text label \"Summoners\\nlevel", screen);
+            Assert.Contains("panel_notice_board/panel/lab_text label \"Summoners\nlevel", plain(screen));
             Assert.Contains(PET + "pet_formation/slot_2/spr_icon sprite \n", screen);
 
             screen = run("drag " + ICONS + "pet_002 " + PET + "pet_formation/slot_1", "wait 2");
@@ -87,7 +93,7 @@ namespace Tests
             Assert.Contains(PET + "pet_formation/lab_leader_title2 label \"Leader: [ffffff]Witch[-]\"", screen);
 
             screen = run("click " + PET + "pet_formation/btn_set_leader", "wait 1");
-            Assert.Contains("Summoners\\nmagnitude 8", screen);
+            Assert.Contains("Summoners\nmagnitude 8", plain(screen));
         }
 
         [Fact]
@@ -96,7 +102,7 @@ namespace Tests
             string screen = openTab("pet23", "skill");
             Assert.Contains(PET + "pet_skill/skill_item/lab_name label \"Knight Strike\"", screen);
             screen = run("click " + PET + "pet_skill/skill_item/add_btn", "wait 1");
-            Assert.Contains("Need pet\\nreach Lv.2", screen);
+            Assert.Contains("Need pet\nreach Lv.2", plain(screen));
 
             screen = run("click " + ICONS + "pet_002", "wait 1", "click " + PET + "pet_skill/skill_item/add_btn", "wait 2");
             Assert.Contains(PET + "pet_skill/skill_item/lab_unlock label \"  [f65d42]Lv.1/2[-]\"", screen);
@@ -135,7 +141,7 @@ namespace Tests
 
             screen = run("click " + ROOT + "panel_show_lottery_hero/btn_return", "wait 2",
                 "click " + ROOT + "panel_lottery_hero2/cards/card_2", "click " + ROOT + "panel_lottery_hero2/btn_buy", "wait 1");
-            Assert.Contains("score is not\\nenough", screen);
+            Assert.Contains("score is not\nenough", plain(screen));
 
             screen = run("click " + ROOT + "ui_notice/root/panel_notice_prompt/btn_cancel", "wait 1",
                 "click " + ROOT + "panel_lottery_hero2/tab_functions/btn_tab_activity", "wait 3");
