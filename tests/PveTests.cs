@@ -77,7 +77,7 @@ namespace Tests
         }
 
         [Fact]
-        public void theWantedNpcListsTodaysHuntWhichAsksForALevelTheRuinNpcShowsTheFloorAndTheWorldBossItsDamageList()
+        public void theWantedNpcListsTodaysHuntWhichAsksForALevelTheWorldBossItsDamageListAndTheRuinsFightComesBackToTheRuin()
         {
             reachHud("hunt", "Hunter");
             const string WILD = ROOT + "panel_shoot_wild/";
@@ -85,16 +85,20 @@ namespace Tests
                 WILD + "items/wild_0/btn_party/lab_level label \"[dc2525]Lv.5[-]\"", WILD + "chapters/chapter_0/lab_text label \"Wild Hunt: ");
             Assert.Contains("lab_text label \"Need higher", run("click " + WILD + "items/wild_0/btn_challenge", "wait 1"));
 
-            const string RUIN = ROOT + "panel_ruin/";
-            shows(run("click " + WILD + "btn_close", "wait 1", "click ruin/ruin", "wait 2"), RUIN + "lab_floor label \"Ruin floor [EB6161]1[-]\"",
-                RUIN + "left_bar/sld0/lab_name label \"Knight\"", RUIN + "left_bar/lab_hero_name label \"Hunter\"");
-
             // The world boss, inside its window all day: the HUD's button asks the server for the boss and its damage list.
             const string BOSS = ROOT + "panel_worldboss2/";
-            shows(run("click " + RUIN + "btn_close", "click " + ROOT + "panel_main/panel_icon/panel/btn_world_boss", "wait 3"),
+            shows(run("click " + WILD + "btn_close", "wait 1", "click " + ROOT + "panel_main/panel_icon/panel/btn_world_boss", "wait 3"),
                 BOSS + "lab_name label \"Dragon\"", BOSS + "lab_hp label \"64000/100000\"", BOSS + "damage/others/item_0/lab_name label \"[ffd629]Dante[-]\"",
                 BOSS + "damage/others/item_2/lab_name label \"[ff770d]Hunter[-]\"", BOSS + "damage/self/item_self/lab_damage label \"6.00%\"");
             Assert.Contains("panel_notice_prompt/lab_message label \"Gold Coins", run("click " + BOSS + "btn_add_buff", "wait 1"));
+
+            // The ruin's floor; its fight, from the formation panel, is lost and comes back to the ruin.
+            const string RUIN = ROOT + "panel_ruin/";
+            shows(run("click " + ROOT + "ui_notice/root/panel_notice_prompt/btn_cancel", "click " + BOSS + "btn_close", "wait 1", "click ruin/ruin", "wait 2"),
+                RUIN + "lab_floor label \"Ruin floor [EB6161]1[-]\"", RUIN + "left_bar/sld0/lab_name label \"Knight\"", RUIN + "left_bar/lab_hero_name label \"Hunter\"");
+            Assert.Contains(ROOT + "panel_fight_fall/btn_finish", run("click " + RUIN + "normal/btn_start", "wait 2",
+                "click " + ROOT + "panel_quick_formation/btn_start_war", "wait 3", "click " + ROOT + "panel_fight_bar/panel_right/continue/btn_continue", "wait 25"));
+            Assert.Contains(RUIN + "lab_floor label \"Ruin floor [EB6161]1[-]\"", run("click " + ROOT + "panel_fight_fall/btn_finish", "wait 6"));
         }
     }
 }

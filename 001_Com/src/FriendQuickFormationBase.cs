@@ -663,6 +663,11 @@ public abstract class FriendQuickFormationBase : NGUIExtraWidget
 	protected override void initialize()
 	{
 		base.initialize();
+		// The class each class beats, as the fight's name panels mark it.
+		restrictionMap[0] = 2;
+		restrictionMap[1] = 0;
+		restrictionMap[2] = 3;
+		restrictionMap[3] = 1;
 		registerNetworkMessage();
 	}
 
