@@ -40,7 +40,7 @@ namespace Tests
 
             string screen = run("type " + CHAT + "txt_input Hello all", "click " + CHAT + "btn_send", "wait 1");
             Assert.Equal(1, sent(GameServerMinorId.CHAT_SEND_REQ));
-            Assert.Contains(CHAT + "html_message/lab_html label \"[W]Bob say: Anyone for the arena?\n[W]Carol say: Hello all\"", screen);
+            Assert.Contains(CHAT + "html_message/lab_html label \"[W]Bob say: Anyone for the arena?\\n[W]Carol say: Hello all\"", screen);
             Assert.Contains(ROOT + "panel_main/panel_chat/panel/html_message/lab_html label \"[W]Carol say: Hello all\"", screen);
             Assert.Contains(ROOT + "panel_speaker/html_message/lab_html label \"The world boss wakes at 20:00.\"", screen);
 
@@ -153,10 +153,10 @@ namespace Tests
             Assert.Contains(FRIEND + "friend/friend_list/friend_item_0/lab_name label \"Bob\"", screen);
         }
 
-        /// The screen with a label's wrapped lines joined again.
+        /// The screen with the line breaks inside labels (printed as \n) made spaces.
         private static string flat(string screen)
         {
-            return screen.Replace("\n", " ").Replace(" UI Root", "\nUI Root");
+            return screen.Replace("\\n", " ");
         }
 
         /// A server message handed to the game as the dispatcher hands it one read from the wire.

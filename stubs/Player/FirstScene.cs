@@ -9,7 +9,8 @@
 //   --scene NAME       (GAME_SCENE)            the scene built: first (default, the start screen),
 //                                             or a developer scene: mob-res-viewer (MobResViewer)
 //                                             or gui-example (UnityGUIExample), each with the FPS
-//                                             and leak labels; their objects are laid out in
+//                                             and leak labels and the template panel; their
+//                                             objects are laid out in
 //                                             001_Com/Resources/DevScenes/
 using System;
 using UnityEngine;
@@ -50,10 +51,14 @@ namespace Player
             new GameObject("SceneMan").AddComponent<SceneMan>();
             RandNameMan randNameMan = new GameObject("RandNameMan").AddComponent<RandNameMan>();
             randNameMan.randNameConfTxt = Resources.Load<TextAsset>("FirstScene/rand_name");
-            GameMan gameMan = new GameObject("GameMan").AddComponent<GameMan>();
+            // Its inspector values are in place before it wakes.
+            GameObject gameManGo = new GameObject("GameMan");
+            gameManGo.SetActive(false);
+            GameMan gameMan = gameManGo.AddComponent<GameMan>();
             gameMan.lang = lang;
             gameMan.publishId = serverMan.serverListPublishId;
             gameMan.patchURL = serverListURL + "patch/";
+            gameManGo.SetActive(true);
             new GameObject("PpMan").AddComponent<PpMan>();
 
             GameObject uiRoot = uiRootWithCamera("UI Root (2D)", 8);
@@ -68,6 +73,7 @@ namespace Player
                 string tool = scene == "mob-res-viewer" ? "mob_res_viewer" : scene == "gui-example" ? "gui_example" : null;
                 if (tool == null) throw new ArgumentException("unknown scene " + scene + " (first, mob-res-viewer, gui-example)");
                 instantiate("DevScenes/ui_debug", uiRoot.transform);
+                instantiate("DevScenes/panel_template", uiRoot.transform);
                 instantiate("DevScenes/" + tool, null);
             }
 
