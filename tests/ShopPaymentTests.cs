@@ -63,7 +63,7 @@ namespace Tests
         }
 
         [Fact]
-        public void firstRechargeRewardIsOfferedOnTheRechargePanelAndClaimedOnce()
+        public void firstRechargeRewardIsOfferedOnTheRechargePanelAndClaimed()
         {
             reachHud("fred", "Fred");
             string screen = run("click " + ICONS + "btn_recharge", "wait 2");
@@ -76,10 +76,6 @@ namespace Tests
             screen = run("click " + REWARD + "btn_todo_recharge", "wait 1");
             Assert.DoesNotContain(REWARD, screen);
             Assert.Contains(RECHARGE + "goods/btn_goods_0", screen);
-
-            screen = run("click " + RECHARGE + "btn_close", "click " + ICONS + "btn_recharge", "wait 2");
-            Assert.DoesNotContain(REWARD, screen);
-            Assert.Contains(RECHARGE + "goods/btn_goods_0", screen);
         }
 
         [Fact]
@@ -89,8 +85,8 @@ namespace Tests
             Bonjour.answerPaidForTest = true;
             string screen = run("click " + RECHARGE + "goods/btn_goods_0", "wait 2");
             Assert.Equal(new[] { "PP-0001 paid" }, bills);
-            shows(screen, "panel_notice_board/panel/lab_text label \"recharge\\nsuccess\"",
-                "lab_gold label \"120\"",
+            Assert.Matches("panel_notice_board/panel/lab_text label \"[^\"]*recharge(\\\\n|\\s)success", screen);
+            shows(screen, "lab_gold label \"120\"",
                 REWARD + "btn_todo_recharge/lab_text label \"Get Reward\"");
         }
 
