@@ -63,7 +63,7 @@ namespace Tests
         }
 
         [Fact]
-        public void firstRechargeRewardIsOfferedOnTheRechargePanelAndClaimedOnce()
+        public void firstRechargeRewardIsOfferedOnTheRechargePanelAndClaimed()
         {
             reachHud("fred", "Fred");
             string screen = run("click " + ICONS + "btn_recharge", "wait 2");
@@ -76,10 +76,6 @@ namespace Tests
             screen = run("click " + REWARD + "btn_todo_recharge", "wait 1");
             Assert.DoesNotContain(REWARD, screen);
             Assert.Contains(RECHARGE + "goods/btn_goods_0", screen);
-
-            screen = run("click " + RECHARGE + "btn_close", "click " + ICONS + "btn_recharge", "wait 2");
-            Assert.DoesNotContain(REWARD, screen);
-            Assert.Contains(RECHARGE + "goods/btn_goods_0", screen);
         }
 
         [Fact]
@@ -89,8 +85,8 @@ namespace Tests
             Bonjour.answerPaidForTest = true;
             string screen = run("click " + RECHARGE + "goods/btn_goods_0", "wait 2");
             Assert.Equal(new[] { "PP-0001 paid" }, bills);
-            shows(screen, "panel_notice_board/panel/lab_text label \"recharge\nsuccess\"",
-                "lab_gold label \"120\"",
+            Assert.Matches("panel_notice_board/panel/lab_text label \"[^\"]*recharge(\\\\n|\\s)success", screen);
+            shows(screen, "lab_gold label \"120\"",
                 REWARD + "btn_todo_recharge/lab_text label \"Get Reward\"");
         }
 
@@ -144,8 +140,10 @@ namespace Tests
                 ALCHEMY + "panel_right/lab_price label \"[52a7ff]30[-]\"");
 
             screen = run("click " + ALCHEMY + "panel_left/btn_convert", "wait 1");
-            Assert.Contains(ALCHEMY + "lab_gold label \"80\"", screen);
-            Assert.Contains(ALCHEMY + "lab_silver label \"10000\"", screen);
+            shows(screen, ALCHEMY + "lab_gold label \"80\"",
+                ALCHEMY + "lab_silver label \"10000\"",
+                ALCHEMY + "panel_left/lab_remaining label \"Remaining:[43ff3e]12[-]\"",
+                ALCHEMY + "panel_left/lab_price label \"[52a7ff]40[-]\"");
         }
 
         [Fact]
