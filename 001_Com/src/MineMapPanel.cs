@@ -841,6 +841,11 @@ public class MineMapPanel : NGUIExtraWidget
     protected override void initialize()
     {
         base.initialize();
+        timer = new TimerInMillis();
+        for (int i = 0; i < myMinesBtns.Length; i++)
+        {
+            myMinesBtns[i].UserData = i;
+        }
         registerNetworkMessage();
     }
 
