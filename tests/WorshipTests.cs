@@ -38,7 +38,7 @@ namespace Tests
             Assert.Contains("Worship\nsuccess", screen);
             Assert.Contains(ROOT + "panel_main/panel_head/panel_right/sld_silver/lab_silver label \"6000\"", screen);
             Assert.Contains(WORSHIP + "btn_reward_icon0/lab_count label \"1000\"", screen);
-            Assert.Contains(WORSHIP + "btn_reward_icon2/lab_text label \"Stamina Potion\"", screen);
+            Assert.Contains(WORSHIP + "btn_reward_icon2/lab_count label \"1\"", screen);
 
             File.WriteAllText(refusal, "{\"ErrorCode\": \"ALREADY_WORSHIP_TODAY\"}");
             screen = run("click " + OTHERS + "btn_board1", "wait 1");
