@@ -13,8 +13,7 @@ namespace Tests
         public void aMineIsTakenByAFightThenHarvestedHiddenRaisedAndGivenUp()
         {
             reachHud("mina", "Mina");
-            run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 1",
-                "click " + ROOT + "panel_chat/tab_functions/btn_tab_settings", "wait 1", "click " + ROOT + "panel_settings/btn_close", "wait 1");
+            finishTownGuide();
             // The mine map names levels from 10 up, and hiding or raising a mine needs level 20.
             server.push("HeroNotify:HeroNotify_level20");
             run("wait 2", "click " + ROOT + "panel_summoner_upgrade/btn_exit_continue", "wait 1");

@@ -7,13 +7,6 @@ namespace Tests
     {
         private const string BOARD = ROOT + "panel_leaderboard2/";
 
-        /// The town guide's steps after reachHud: the arrow to the chat button, then to its Settings tab.
-        private void finishTownGuide()
-        {
-            run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 1",
-                "click " + ROOT + "panel_chat/tab_functions/btn_tab_settings", "wait 1", "click " + ROOT + "panel_settings/btn_close", "wait 1");
-        }
-
         /// Plays a started fight to its win, takes a treasure card and leaves: the screen once back.
         private string winTheFight()
         {

@@ -58,6 +58,13 @@ namespace Tests
             return run("click " + ROOT + "panel_guide_dialogue/dialogue", "wait 4");
         }
 
+        /// The town guide's steps after reachHud: the arrow to the chat button, then to its Settings tab.
+        protected void finishTownGuide()
+        {
+            run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 1",
+                "click " + ROOT + "panel_chat/tab_functions/btn_tab_settings", "wait 1", "click " + ROOT + "panel_settings/btn_close", "wait 1");
+        }
+
         /// Signs in, creates a role named name and skips the guide's welcome: the first gift hero shows.
         protected string enterAsNewRole(string account, string name)
         {

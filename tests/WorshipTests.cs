@@ -21,9 +21,7 @@ namespace Tests
         public void worshippingTheChampionShowsTheRewardsAndASecondWorshipTheSameDayIsRefused()
         {
             reachHud("wanda", "Wanda");
-            // The town guide's steps after reachHud: the arrow to the chat button, then to its Settings tab.
-            run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 1",
-                "click " + ROOT + "panel_chat/tab_functions/btn_tab_settings", "wait 1", "click " + ROOT + "panel_settings/btn_close", "wait 1");
+            finishTownGuide();
             string screen = run("click arena_no1", "wait 3");
             // The champion's formation and each worship's rewards; only the 100-gold worship is covered, done today.
             Assert.Contains(OTHERS + "spr_black_board2 ", screen);
