@@ -23,10 +23,12 @@ namespace Tests
             all[1] = server.url;
             args.CopyTo(all, 2);
             FirstScene.build(all);
+            EngineLoop.Speed = 4f;   // the server is in this process: its answers come well within the game's time-outs
         }
 
         public virtual void Dispose()
         {
+            EngineLoop.Speed = 1f;
             EngineLoop.Reset();
             server.stop();
         }

@@ -5,6 +5,7 @@
 //   float EngineLoop.FrameLength       simulated (unscaled) seconds per frame, default 1/30
 //   bool  EngineLoop.RealTime          when true, Step() sleeps so the simulated clock does not run
 //                                      ahead of the wall clock (for an interactive player)
+//   float EngineLoop.Speed             simulated seconds per wall second under RealTime, default 1
 //   void  EngineLoop.Step()            one frame: posted actions; clock (Time.*) advanced; Start of
 //                                      new components; FixedUpdate as many fixed steps as the time
 //                                      needs, each followed by WaitForFixedUpdate coroutines; Start
@@ -46,6 +47,7 @@ namespace UnityEngine
     {
         public static float FrameLength = 1f / 30f;
         public static bool RealTime;
+        public static float Speed = 1f;
         public static Action<string> ErrorLog = s => Console.Error.WriteLine(s);
         public static event Action Resetting;
         public static bool QuitRequested { get; private set; }
@@ -102,7 +104,7 @@ namespace UnityEngine
                 ProcessDestroys();
             }
             finally { inStep = false; }
-            if (RealTime) Pace(FrameLength);
+            if (RealTime) Pace(FrameLength / Speed);
         }
 
         public static void Run(float seconds)
