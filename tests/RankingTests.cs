@@ -8,12 +8,12 @@ namespace Tests
         private const string BOARD = ROOT + "panel_leaderboard2/";
 
         /// Plays a started fight to its win, takes a treasure card and leaves: the screen once back.
-        private string winTheFight()
+        private string winTheFight(int back = 8)
         {
             run("click " + ROOT + "panel_fight_bar/panel_right/continue/btn_continue", "wait 12",
                 "click " + ROOT + "panel_fight_win/btn_finish", "wait 2", "click " + ROOT + "panel_treasure_cards/btn_ok", "wait 3",
                 "click " + ROOT + "panel_treasure_cards/grid/card_0", "wait 2");
-            return run("click " + ROOT + "panel_treasure_cards/btn_ok", "wait 8");
+            return run("click " + ROOT + "panel_treasure_cards/btn_ok", "wait " + back);
         }
 
         [Fact]
@@ -75,9 +75,10 @@ namespace Tests
 
             run("click " + ROB + "items/item_0", "wait 0.5", "click " + ROB + "btn_rob", "wait 3");
             // Back from the fight, the rob screen opens again with the rob's result.
-            screen = winTheFight();
+            screen = winTheFight(5);
             Assert.Contains(ROB + "silver/lab_value label \"5300\"", screen);
             Assert.Contains(ROB + "honor/lab_value label \"130\"", screen);
+            Assert.Matches(@"Successed\s+Rob\s+To rob get\s+silver\s+coins300", screen);
             Assert.Contains(ROB + "lab_rob_count label \"0/", screen);
 
             // Once the list asked for on opening has come back, a rob with none left offers to buy one.

@@ -58,7 +58,7 @@ public class MOLTokens : MonoBehaviour {
 		get;set;
 	}
 	public readonly List<Com.BradeRio.MoeOfLegends.GameServer.Protocol.TokenInfo> lastChangedTokens = new List<Com.BradeRio.MoeOfLegends.GameServer.Protocol.TokenInfo>();
-	private HashSet<TokenType> needShowNoticeTokenTypes = new HashSet<TokenType>();
+	private HashSet<TokenType> needShowNoticeTokenTypes = new HashSet<TokenType>() { TokenType.GOLD_COIN, TokenType.SILVER_COIN, TokenType.PHYSICAL_POWER, TokenType.HONOR, TokenType.SKILL_POINT, TokenType.EXP, TokenType.CHALLENGE_BOSS_COUNT, TokenType.AREA_ROB_COUNT, TokenType.RUIN_COINS, TokenType.SINGLE_ARENA_COUNT, TokenType.ACTIVE_POINTS, TokenType.FLOWER, TokenType.SUM_RECHARGE };
 	public int[] rechargeCounts = new int[10];
 	private readonly List<ShoppingNotice> shoppingNotices = new List<ShoppingNotice>();
 	
