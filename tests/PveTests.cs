@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using System.Linq;
+using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
+using Thrift.Protocol;
 using Xunit;
 
 namespace Tests
@@ -74,6 +78,33 @@ namespace Tests
             run("click " + BOSS + "bosses/boss_0", "wait 1", "click " + BOSS + "btn_challenge", "wait 2", "click " + ROOT + "panel_friend_join_battle/btn_start_war");
             Assert.Contains(BOSS + "bosses/boss_0/lab_count label \"Remain count 1/3\"", winFight());
             Assert.Contains(ROOT + "panel_fight_mop/btn_finish [button]", run("click " + BOSS + "btn_mop_up", "wait 3"));
+        }
+
+        [Fact]
+        public void aFriendHelperChosenOnTheTeamPanelGoesIntoTheFightRequest()
+        {
+            var requests = new List<TBase>();
+            server.received = request => { lock (requests) requests.Add(request); };
+            reachHud("dig", "Digger");
+
+            // Chapter 2 opens at level 5 once chapter 1 is cleared (pushed, as the server would after those fights); its team panel lists helpers.
+            const string JOIN = ROOT + "panel_friend_join_battle/";
+            server.push("HeroNotify:HeroNotify_mop_up", "ChallengeExploitNotify:ChallengeExploitNotify_chapter1");
+            run("wait 1", "click " + ROOT + "panel_summoner_upgrade/btn_exit_continue", "click challenge_ambassador/challenge_ambassador", "wait 1",
+                "click " + ROOT + "panel_challenge_map/chapters/btn_chapter_1", "wait 3",
+                "click " + ROOT + "panel_challenge_normal_map_20000200/maps/challenge_normal_map_2/btn_fight", "wait 2");
+            shows(run("click " + JOIN + "btn_invite_friend", "wait 2"), JOIN + "drag_state/lab_desc label \"Click or drag the target join battle\"",
+                JOIN + "drag_state/scroll/friend0/lab_text label \"[ffffff]Bob[-]\"", JOIN + "drag_state/scroll/friend0/lab_points label \"[ffffff]Wins Points:[-] [43ff3e]6[-]\"",
+                JOIN + "drag_state/scroll/friend1/lab_text label \"[ffffff]Erin[-]\"", JOIN + "drag_state/scroll/friend1/lab_points label \"[ffffff]Wins Points:[-] [43ff3e]3[-]\"");
+
+            // Bob's Witch takes the first empty slot and goes into the fight's request; the won fight comes back to chapter 2.
+            Assert.Contains(JOIN + "slots/slot_0/spr_icon sprite witch", run("click " + JOIN + "drag_state/scroll/friend0", "wait 2"));
+            run("click " + JOIN + "btn_start_war", "wait 1");
+            ChallengeTeamRequest team;
+            lock (requests) team = requests.OfType<ChallengeTeamRequest>().Last();
+            Assert.Equal(20000201, team.MobPartyCode);
+            Assert.Contains(team.FormationSlots, slot => slot.PlayerId != null && slot.PlayerId.Time == 1400000000001 && slot.UnitId.Time == 1400000000101);
+            Assert.Contains(ROOT + "panel_challenge_normal_map_20000200/lab_chapter_name label \"Chapter 2: Dark Forest\"", winFight());
         }
 
         [Fact]

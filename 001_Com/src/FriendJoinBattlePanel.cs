@@ -1037,6 +1037,8 @@ public sealed class FriendJoinBattlePanel : NGUIExtraWidget
         formationMoveToggle.onPing = showDragStateSubPanel;
         formationMoveToggle.onPong = hideDragStateSubPanel;
         registerNetworkMessage();
+        FightGetFriendHelpRequest fightGetFriendHelpRequest = new FightGetFriendHelpRequest();
+        Util.gameMan.msgMan.send((byte)fightGetFriendHelpRequest.MajorId, (int)fightGetFriendHelpRequest.MinorId, fightGetFriendHelpRequest, ThriftSerializerPool.getInstance().getSerializer<FightGetFriendHelpRequest>());
     }
 
     protected override void terminate()

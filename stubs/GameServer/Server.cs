@@ -47,6 +47,8 @@ namespace GameServer
         public bool keepRolesPerAccount = false;
         /// <summary>Where the server reports what it receives and sends; null is silent.</summary>
         public Action<string> log;
+        /// <summary>Given each game request as the server decoded it (tests read its fields); null is none.</summary>
+        public Action<TBase> received;
 
         private TcpListener listener;
         private Thread acceptThread;

@@ -101,6 +101,9 @@ namespace GameServer
 
             TBase request = decode(package, msgMan);
             server.write(string.Format("<- {0} [{1}:{2}] {3}", name, major, minor, request));
+            if (server.received != null && request != null) {
+                server.received(request);
+            }
 
             int replyId = ProtocolTable.replyOf(minor);
             TBase reply = newReply(replyId, major, request);

@@ -452,6 +452,117 @@ namespace Com.BradeRio.MoeOfLegends.GameServer.Protocol
 namespace Com.BradeRio.MoeOfLegends.GameServer.Protocol
 {
   [Serializable]
+  public class FightGetFriendHelpRequest : TBase
+  {
+    private GameServerMajorId _majorId;
+    private GameServerMinorId _minorId;
+
+    public GameServerMajorId MajorId
+    {
+      get
+      {
+        return _majorId;
+      }
+      set
+      {
+        __isset.majorId = true;
+        this._majorId = value;
+      }
+    }
+
+    public GameServerMinorId MinorId
+    {
+      get
+      {
+        return _minorId;
+      }
+      set
+      {
+        __isset.minorId = true;
+        this._minorId = value;
+      }
+    }
+
+
+    public Isset __isset;
+    [Serializable]
+    public struct Isset {
+      public bool majorId;
+      public bool minorId;
+    }
+
+    public FightGetFriendHelpRequest() {
+      this._majorId = GameServerMajorId.MOL;
+      this.__isset.majorId = true;
+      this._minorId = GameServerMinorId.FIGHT_GET_FRIEND_HELP_REQ;
+      this.__isset.minorId = true;
+    }
+
+    public void Read (TProtocol iprot)
+    {
+      TField field;
+      iprot.ReadStructBegin();
+      while (true)
+      {
+        field = iprot.ReadFieldBegin();
+        if (field.Type == TType.Stop) { 
+          break;
+        }
+        switch (field.ID)
+        {
+          case 1:
+            if (field.Type == TType.I32) {
+              MajorId = (GameServerMajorId)iprot.ReadI32();
+            } else { 
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          case 2:
+            if (field.Type == TType.I32) {
+              MinorId = (GameServerMinorId)iprot.ReadI32();
+            } else { 
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          default: 
+            TProtocolUtil.Skip(iprot, field.Type);
+            break;
+        }
+        iprot.ReadFieldEnd();
+      }
+      iprot.ReadStructEnd();
+    }
+
+    public void Write(TProtocol oprot) {
+      TStruct struc = new TStruct("FightGetFriendHelpRequest");
+      oprot.WriteStructBegin(struc);
+      TField field = new TField();
+      if (__isset.majorId) {
+        field.Name = "majorId";
+        field.Type = TType.I32;
+        field.ID = 1;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteI32((int)MajorId);
+        oprot.WriteFieldEnd();
+      }
+      if (__isset.minorId) {
+        field.Name = "minorId";
+        field.Type = TType.I32;
+        field.ID = 2;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteI32((int)MinorId);
+        oprot.WriteFieldEnd();
+      }
+      oprot.WriteFieldStop();
+      oprot.WriteStructEnd();
+    }
+
+  }
+}
+
+namespace Com.BradeRio.MoeOfLegends.GameServer.Protocol
+{
+  [Serializable]
   public class FightGetFriendHelpResponse : TBase
   {
     private GameServerMajorId _majorId;
