@@ -23,7 +23,7 @@ namespace Tests
             all[1] = server.url;
             args.CopyTo(all, 2);
             FirstScene.build(all);
-            EngineLoop.Speed = 4f;   // the server is in this process: its answers come well within the game's time-outs
+            EngineLoop.Speed = 3f;   // the server is in this process: its answers come well within the game's time-outs
         }
 
         public virtual void Dispose()
