@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 using Thrift.Protocol;
@@ -25,6 +26,34 @@ namespace Tests
         static void shows(string screen, params string[] lines)
         {
             foreach (string line in lines) Assert.Contains(line, screen);
+        }
+
+        /// The data files this test serves in place of the stand-in's own (it keeps no state: the ruin's answers change as a
+        /// server's state would), with what they held, put back after the test.
+        readonly Dictionary<string, string> served = new Dictionary<string, string>();
+
+        void serves(string file, string json)
+        {
+            string path = Path.Combine(server.dataDir, file);
+            if (!served.ContainsKey(file)) served[file] = File.Exists(path) ? File.ReadAllText(path) : null;
+            File.WriteAllText(path, json);
+        }
+
+        /// The ruin as RuinGetInfoResponse gives it from now on.
+        void ruinIs(int floor, bool killed, bool looted, int paidResets)
+        {
+            serves("RuinGetInfoResponse.json", string.Format("{{\"RuinInfo\": {{\"MaxFloor\": {0}, \"PayChallengeCount\": {1}}}, " +
+                "\"RuinStatus\": {{\"CurrentFloor\": {0}, \"IsMobBeKilled\": {2}, \"IsTreasureLooted\": {3}}}, \"RuinPetInfo\": []}}",
+                floor, paidResets, killed ? "true" : "false", looted ? "true" : "false"));
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            foreach (KeyValuePair<string, string> file in served) {
+                string path = Path.Combine(server.dataDir, file.Key);
+                if (file.Value == null) File.Delete(path); else File.WriteAllText(path, file.Value);
+            }
         }
 
         [Fact]
@@ -81,7 +110,7 @@ namespace Tests
         }
 
         [Fact]
-        public void aFriendHelperChosenOnTheTeamPanelGoesIntoTheFightRequest()
+        public void aFriendHelperChosenOnTheTeamPanelJoinsTheFightAndTheRuinsFloorsAreWonCrossedSweptAndReset()
         {
             var requests = new List<TBase>();
             server.received = request => { lock (requests) requests.Add(request); };
@@ -105,6 +134,46 @@ namespace Tests
             Assert.Equal(20000201, team.MobPartyCode);
             Assert.Contains(team.FormationSlots, slot => slot.PlayerId != null && slot.PlayerId.Time == 1400000000001 && slot.UnitId.Time == 1400000000101);
             Assert.Contains(ROOT + "panel_challenge_normal_map_20000200/lab_chapter_name label \"Chapter 2: Dark Forest\"", winFight());
+
+            // The ruin (job 34), its answers served as its state goes on: floor 1's fight, from the quick formation, is won.
+            const string RUIN = ROOT + "panel_ruin/";
+            const string BOX = ROOT + "panel_ruin_box_reward/";
+            const string PROMPT = ROOT + "ui_notice/root/panel_notice_prompt/";
+            serves("RuinFightRequest.json", "{\"pushes\": [\"FightBeginNotify2:FightBeginNotify2_ruin_floor1\"]}");
+            Assert.Contains(RUIN + "lab_floor label \"Ruin floor [EB6161]1[-]\"",
+                run("click " + ROOT + "panel_challenge_normal_map_20000200/btn_close", "wait 1", "click ruin/ruin", "wait 2"));
+            run("click " + RUIN + "normal/btn_start", "wait 2", "click " + ROOT + "panel_quick_formation/btn_start_war", "wait 1");
+            ruinIs(1, true, false, 0);
+
+            // Back on the ruin, the floor's treasure box: opened, it shows what the transport gave.
+            Assert.Contains(RUIN + "btn_avatar [button]", winFight());
+            shows(run("click " + ROOT + "panel_quick_formation/btn_close", "click " + RUIN + "btn_avatar", "wait 2"),
+                BOX + "reward_token_0/lab_name label \"Silver Coins\"", BOX + "reward_token_0/lab_count label \"2000\"",
+                BOX + "reward_token_2/lab_name label \"Ruin Coins\"", BOX + "reward_token_2/lab_count label \"10\"", RUIN + "lab_ruin_coins label \"10\"");
+
+            // Closed, the hero jumps to floor 2 (its mob dead, its treasure taken): Next Floor goes on to floor 3.
+            ruinIs(2, true, true, 0);
+            shows(run("click " + BOX + "btn_close", "wait 6"), RUIN + "lab_floor label \"Ruin floor [EB6161]2[-]\"", RUIN + "normal/btn_go_next [button]");
+            ruinIs(3, false, false, 2);
+            Assert.Contains(RUIN + "lab_floor label \"Ruin floor [EB6161]3[-]\"", run("click " + RUIN + "normal/btn_go_next", "wait 6"));
+
+            // Two paid resets today, all that VIP 4 has: a reset offers the VIP level with more.
+            Assert.Contains(PROMPT + "lab_message label \"Recharge\nVIP6 daily\ncan reset\nthe ruin 3\ntimes\"", run("click " + RUIN + "normal/btn_reset", "wait 1"));
+
+            // The sweep floor by floor, paused; closing it goes back to the floor.
+            string sweep = run("click " + PROMPT + "btn_cancel", "click " + RUIN + "normal/btn_mop_up", "wait 1", "click " + PROMPT + "btn_ok", "wait 8",
+                "click " + RUIN + "mop_up/btn_cancel", "wait 1");
+            shows(sweep, RUIN + "mop_up/scroll/lab_detail label \"The 3 floor [FDE51F]Reward:[-] Silver Coinsx2000 Honorx20 [9DFBB1]EXP[-]x150 [9DFBB1]Ruin Coins[-]x30",
+                RUIN + "mop_up/btn_cancel/lab_text label \"continue Mop Up\"");
+            ruinIs(3, false, false, 0);
+            server.push("TokenNotify:TokenNotify_ruin_gold");
+            Assert.Contains(RUIN + "normal/btn_start [button]", run("click " + RUIN + "btn_close", "wait 4"));
+
+            // With 300 gold, the reset goes back to floor 1.
+            Assert.Contains(PROMPT + "lab_message label \"you can\nspend 300", run("click " + RUIN + "normal/btn_reset", "wait 1"));
+            ruinIs(1, false, false, 1);
+            shows(run("click " + PROMPT + "btn_ok", "wait 2"), "panel_notice_board/panel/lab_text label \"Ruin has\nbeen reset\nto the first\nfloor\"",
+                RUIN + "lab_floor label \"Ruin floor [EB6161]1[-]\"");
         }
 
         [Fact]

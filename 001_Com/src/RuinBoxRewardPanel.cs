@@ -167,6 +167,7 @@ public class RuinBoxRewardPanel : NGUIExtraWidget
     protected override void initialize()
     {
         base.initialize();
+        rewardTemplate = getChildControl<NGUIExtraIconButton>("reward_template");
         registerNetworkMessage();
     }
 

@@ -773,6 +773,9 @@ public class RuinPanel : NGUIExtraWidget
 		base.initialize ();
 		timer = new TimerInMillis ();
 		treasureBoxPMObj = getChildControl<PlayMakerObject> ("treasure_box");
+		int nextVipLevel;
+		PlayerVipConf.Info nextVipInfo;
+		StringUtil.gameMan.tokens.getNextVipLevel (v => v.dailyResetRuinCount, out maxVipCount, out nextVipLevel, out nextVipInfo);
 		registerNetworkMessage ();
 	}
 

@@ -35,7 +35,7 @@ public class PlayMakerFSM : MonoBehaviour
 	/// <summary>
 	/// Runs the actions of a state of states once it has been entered: the transform goes to a
 	/// Vector3 variable, bool variables turn true, the FINISHED transition is taken, then the
-	/// messages are sent to this GameObject in order.
+	/// messages are sent to this GameObject in order, then upwards.
 	/// </summary>
 	internal void Update()
 	{
@@ -48,6 +48,7 @@ public class PlayMakerFSM : MonoBehaviour
 		foreach (string b in state.setBools) f.GetFsmBool(b).Value = true;
 		if (!string.IsNullOrEmpty(state.finished)) f.Event(state.finished);
 		foreach (string m in state.sendMessages) gameObject.SendMessage(m, SendMessageOptions.DontRequireReceiver);
+		foreach (string m in state.sendMessagesUpwards) gameObject.SendMessageUpwards(m, SendMessageOptions.DontRequireReceiver);
 	}
 }
 
@@ -62,6 +63,8 @@ public class FsmStateData
 	/// <summary>The state the FINISHED transition goes to; empty to stay.</summary>
 	public string finished;
 	public List<string> sendMessages = new List<string>();
+	/// <summary>Sent to this GameObject and its parents (the panel that owns the FSM's object).</summary>
+	public List<string> sendMessagesUpwards = new List<string>();
 }
 
 namespace HutongGames.PlayMaker
