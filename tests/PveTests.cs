@@ -116,13 +116,18 @@ namespace Tests
             server.received = request => { lock (requests) requests.Add(request); };
             reachHud("dig", "Digger");
 
-            // Chapter 2 opens at level 5 once chapter 1 is cleared (pushed, as the server would after those fights); its team panel lists helpers.
+            // Chapter 2 opens at level 5 once chapter 1 is cleared (pushed, as the server would after those fights); its team panel
+            // refuses a fight without stamina, and lists helpers.
             const string JOIN = ROOT + "panel_friend_join_battle/";
+            const string PROMPT = ROOT + "ui_notice/root/panel_notice_prompt/";
             server.push("HeroNotify:HeroNotify_mop_up", "ChallengeExploitNotify:ChallengeExploitNotify_chapter1");
             run("wait 1", "click " + ROOT + "panel_summoner_upgrade/btn_exit_continue", "click challenge_ambassador/challenge_ambassador", "wait 1",
                 "click " + ROOT + "panel_challenge_map/chapters/btn_chapter_1", "wait 3",
                 "click " + ROOT + "panel_challenge_normal_map_20000200/maps/challenge_normal_map_2/btn_fight", "wait 2");
-            shows(run("click " + JOIN + "btn_invite_friend", "wait 2"), JOIN + "drag_state/lab_desc label \"Click or drag the target join battle\"",
+            server.push("TokenNotify:TokenNotify_no_stamina");
+            Assert.Contains(PROMPT + "lab_message label \"Need [fcdb42]990[-]\nminutes to", run("wait 1", "click " + JOIN + "btn_start_war", "wait 1"));
+            server.push("TokenNotify:TokenNotify_free_stamina");
+            shows(run("click " + PROMPT + "btn_cancel", "wait 1", "click " + JOIN + "btn_invite_friend", "wait 2"), JOIN + "drag_state/lab_desc label \"Click or drag the target join battle\"",
                 JOIN + "drag_state/scroll/friend0/lab_text label \"[ffffff]Bob[-]\"", JOIN + "drag_state/scroll/friend0/lab_points label \"[ffffff]Wins Points:[-] [43ff3e]6[-]\"",
                 JOIN + "drag_state/scroll/friend1/lab_text label \"[ffffff]Erin[-]\"", JOIN + "drag_state/scroll/friend1/lab_points label \"[ffffff]Wins Points:[-] [43ff3e]3[-]\"");
 
@@ -138,7 +143,6 @@ namespace Tests
             // The ruin (job 34), its answers served as its state goes on: floor 1's fight, from the quick formation, is won.
             const string RUIN = ROOT + "panel_ruin/";
             const string BOX = ROOT + "panel_ruin_box_reward/";
-            const string PROMPT = ROOT + "ui_notice/root/panel_notice_prompt/";
             serves("RuinFightRequest.json", "{\"pushes\": [\"FightBeginNotify2:FightBeginNotify2_ruin_floor1\"]}");
             Assert.Contains(RUIN + "lab_floor label \"Ruin floor [EB6161]1[-]\"",
                 run("click " + ROOT + "panel_challenge_normal_map_20000200/btn_close", "wait 1", "click ruin/ruin", "wait 2"));
