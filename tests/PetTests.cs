@@ -77,7 +77,7 @@ namespace Tests
         }
 
         [Fact]
-        public void aPetDraggedOntoTheLeadersSlotReplacesItWhileAnEmptySlotWaitsForAHigherSummonerLevel()
+        public void aPetDraggedIntoTheFormationWaitsForAHigherSummonerLevelThenJoinsAndIsSetAsLeader()
         {
             string screen = openTab("pet22", "formation");
             Assert.Contains(PET + "pet_formation/slot_1/spr_icon sprite knight", screen);
@@ -87,13 +87,18 @@ namespace Tests
             screen = run("drag " + ICONS + "pet_002 " + PET + "pet_formation/slot_2", "wait 1");
             Assert.Contains("panel_notice_board/panel/lab_text label \"Summoners\nlevel", plain(screen));
             Assert.Contains(PET + "pet_formation/slot_2/spr_icon sprite \n", screen);
-
-            screen = run("drag " + ICONS + "pet_002 " + PET + "pet_formation/slot_1", "wait 2");
-            Assert.Contains(PET + "pet_formation/slot_1/spr_icon sprite witch", screen);
-            Assert.Contains(PET + "pet_formation/lab_leader_title2 label \"Leader: [ffffff]Witch[-]\"", screen);
-
             screen = run("click " + PET + "pet_formation/btn_set_leader", "wait 1");
             Assert.Contains("Summoners\nmagnitude 8", plain(screen));
+
+            server.push("HeroNotify:HeroNotify_level20");
+            screen = run("wait 2", "click " + ROOT + "panel_summoner_upgrade/btn_exit_continue", "wait 1",
+                "drag " + ICONS + "pet_002 " + PET + "pet_formation/slot_2", "wait 2");
+            Assert.Contains(PET + "pet_formation/slot_1/spr_icon sprite knight", screen);
+            Assert.Contains(PET + "pet_formation/slot_2/spr_icon sprite witch", screen);
+
+            screen = run("click " + PET + "pet_formation/slot_2", "wait 1", "click " + PET + "pet_formation/btn_set_leader", "wait 2");
+            Assert.Contains("Witch[-] is\nleader!", plain(screen));
+            Assert.Contains(PET + "pet_formation/lab_leader_title2 label \"Leader: [ffffff]Witch[-]\"", screen);
         }
 
         [Fact]
