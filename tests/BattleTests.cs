@@ -76,5 +76,29 @@ namespace Tests
             Assert.DoesNotContain("panel_fight_fall", screen);
             Assert.Equal(SceneMan.SceneType.MainCity, MoeOfLegends.Util.sceneMan.CurrentSceneTypes[0]);
         }
+
+        [Fact]
+        public void fiveCardsWaitingAtEntryFromLevelTenOnShowTheHudNoticeThatOpensTheCards()
+        {
+            server.keepRolesPerAccount = true;
+            reachHud("notice", "Noticer");
+            run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 1", "click " + ROOT + "panel_chat/tab_functions/btn_tab_settings", "wait 1",
+                "click " + ROOT + "panel_settings/btn_logout", "wait 2");
+            // The next entry finds the day's five cards, the role already at level 20 as it enters.
+            serveWith(json => json == "" ? "{\"pushesBefore\": [\"HeroNotify:HeroNotify_level20\"]}" : json.Replace("\"NumOfTreasureCards\": 0", "\"NumOfTreasureCards\": 5"),
+                "PlayerEnterGameResponse.json", "PlayerEnterGameRequest.json");
+            string screen = run("click " + ROOT + "panel_login2/btn_llogin", "wait 1", "type PP Login View/input_account notice", "wait 6");
+            Assert.Contains(ROOT + "panel_main/panel_notice/panel/grid/btn_notice_TREASURE_CARD/spr_icon sprite ui_spr_pai", screen);
+            Assert.Equal(1, sent("TREASURE_CARDS_LOOT_REQ"));   // the tutorial fight's: nothing looted by itself
+
+            screen = run("click " + ROOT + "panel_main/panel_notice/panel/grid/btn_notice_TREASURE_CARD", "wait 2");
+            Assert.DoesNotContain("btn_notice_TREASURE_CARD", screen);
+            Assert.Equal(2, sent("TREASURE_CARDS_GET_REQ"));
+            Assert.Contains(ROOT + "panel_treasure_cards/btn_ok/lab_text label \"Shuffle\"", screen);
+            run("click " + ROOT + "panel_treasure_cards/btn_ok", "wait 3");
+            screen = run("click " + ROOT + "panel_treasure_cards/grid/card_1", "wait 2");
+            Assert.Equal(2, sent("TREASURE_CARDS_LOOT_REQ"));
+            Assert.Contains(ROOT + "panel_treasure_cards/grid/card_1/front/lab_name label \"Iron Ore\"", screen);
+        }
     }
 }

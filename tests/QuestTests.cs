@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Xunit;
 
 namespace Tests
@@ -12,31 +11,6 @@ namespace Tests
         const string PROMPT = ROOT + "ui_notice/root/panel_notice_prompt/";
         const string ITEM = ROOT + "panel_achievement/list/grid/item(Clone)/";
         const string ACTIVITY = ROOT + "panel_activity/";
-        string dataCopy;
-
-        /// Serves the stand-in's data with files changed by edit (the server restarts on its port
-        /// before the game first reaches it).
-        void serveWith(Func<string, string> edit, params string[] files)
-        {
-            dataCopy = Path.Combine(Path.GetTempPath(), "quest_data_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dataCopy);
-            foreach (string f in Directory.GetFiles(server.dataDir, "*", SearchOption.AllDirectories)) {
-                string to = Path.Combine(dataCopy, Path.GetRelativePath(server.dataDir, f));
-                Directory.CreateDirectory(Path.GetDirectoryName(to));
-                File.Copy(f, to);
-            }
-            foreach (string file in files) File.WriteAllText(Path.Combine(dataCopy, file), edit(File.ReadAllText(Path.Combine(server.dataDir, file))));
-            int port = server.port;
-            server.stop();
-            server.dataDir = dataCopy;
-            server.start(port);
-        }
-
-        public override void Dispose()
-        {
-            base.Dispose();
-            if (dataCopy != null) Directory.Delete(dataCopy, true);
-        }
 
         /// The welfare hub (the HUD's Activity button).
         string openWelfare(string account, string name)

@@ -31,6 +31,31 @@ namespace Tests
             EngineLoop.Speed = 1f;
             EngineLoop.Reset();
             server.stop();
+            if (dataCopy != null) Directory.Delete(dataCopy, true);
+        }
+
+        private string dataCopy;
+
+        /// Serves the stand-in's data with files changed (or added) by edit, which gets a file's text
+        /// ("" for a new one): the server restarts on its port, before the game first reaches it or
+        /// while no one is logged in.
+        protected void serveWith(Func<string, string> edit, params string[] files)
+        {
+            string from = server.dataDir;
+            dataCopy = Path.Combine(Path.GetTempPath(), "test_data_" + Guid.NewGuid().ToString("N"));
+            foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories)) {
+                string to = Path.Combine(dataCopy, Path.GetRelativePath(from, f));
+                Directory.CreateDirectory(Path.GetDirectoryName(to));
+                File.Copy(f, to);
+            }
+            foreach (string file in files) {
+                string path = Path.Combine(dataCopy, file);
+                File.WriteAllText(path, edit(File.Exists(path) ? File.ReadAllText(path) : ""));
+            }
+            int port = server.port;
+            server.stop();
+            server.dataDir = dataCopy;
+            server.start(port);
         }
 
         /// Runs the typed command lines, then gives the printed screen.

@@ -137,6 +137,7 @@ namespace GameServer
                 // Counted after answering: a role's first entry answers EnterGameCount 0.
                 role.enterGameCount++;
                 DataFiles.fillEmptyLists(reply);
+                addPushes(replies, server.pushesAfter(request, "pushesBefore"), major, session, request);
                 replies.Add(new Reply(major, replyId, reply));
                 // The pushes a server sends once a role is in the game.
                 addPushes(replies, server.settings.pushesAfterEnterGame, major, session, null);
