@@ -27,7 +27,7 @@ namespace Tests
         {
             string screen = enterAsNewRole("tutor", "Tutor");
             Assert.Contains(ROOT + "panel_special_show_lottery_hero/hero_title/lab_name label \"[d55cff]Paladin[-]\"", screen);
-            for (int i = 0; i < 5; i++) screen = run("click " + ROOT + "panel_special_show_lottery_hero/spr_click_background", "wait 1");
+            screen = meetGiftHeroes();
             Assert.Contains(ROOT + "panel_dou_b_0/btn_right", screen);
 
             // The guide's line over the tutorial panel ends in the fight (ChallengeTeamRequest, chapter 80000001).

@@ -78,7 +78,7 @@ namespace Tests
         protected string reachHud(string account, string name)
         {
             enterAsNewRole(account, name);
-            for (int i = 0; i < 5; i++) run("click " + ROOT + "panel_special_show_lottery_hero/spr_click_background", "wait 1");
+            meetGiftHeroes();
             run("click " + ROOT + "panel_guide_dialogue/skip", "wait 3", "click " + ROOT + "panel_fight_bar/panel_right/continue/btn_continue", "wait 12",
                 "click " + ROOT + "panel_fight_win/btn_finish", "wait 2", "click " + ROOT + "panel_treasure_cards/btn_ok", "wait 3",
                 "click " + ROOT + "panel_treasure_cards/grid/card_0", "wait 2", "click " + ROOT + "panel_treasure_cards/btn_ok", "wait 1");
@@ -90,6 +90,18 @@ namespace Tests
         {
             run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 1",
                 "click " + ROOT + "panel_chat/tab_functions/btn_tab_settings", "wait 1", "click " + ROOT + "panel_settings/btn_close", "wait 1");
+        }
+
+        /// Taps through the first entry's five gift heroes. A hero's dialogue, shown the first time a
+        /// pet type is got on this device (a player setting), is skipped when it shows.
+        protected string meetGiftHeroes()
+        {
+            string screen = Commands.screen();
+            for (int i = 0; i < 5; i++) {
+                if (screen.Contains(ROOT + "panel_pet_dialogue/skip")) run("click " + ROOT + "panel_pet_dialogue/skip", "wait 0.5");
+                screen = run("click " + ROOT + "panel_special_show_lottery_hero/spr_click_background", "wait 1");
+            }
+            return screen;
         }
 
         /// Signs in, creates a role named name and skips the guide's welcome: the first gift hero shows.

@@ -1,4 +1,6 @@
+using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 using MoeOfLegends;
+using Org.ValvoLix.Roc;
 using Xunit;
 
 namespace Tests
@@ -44,7 +46,7 @@ namespace Tests
         public void theTutorialFightOpensWithTheSlimesLineAndTheRolesAnswer()
         {
             enterAsNewRole("fia", "Fia");
-            for (int i = 0; i < 5; i++) run("click " + ROOT + "panel_special_show_lottery_hero/spr_click_background", "wait 1");
+            meetGiftHeroes();
             string screen = run("click " + DIALOGUE + "skip", "wait 3");
             Assert.Contains(ROOT + "panel_scene_dialogue/right_name/lab_right_name label \"Slime\"", screen);
             Assert.Contains(ROOT + "panel_scene_dialogue/dialogue/lab_dialogue label \"Blub! Nobody passes the road to town!\"", screen);
@@ -52,6 +54,25 @@ namespace Tests
             screen = run("click " + ROOT + "panel_scene_dialogue/dialogue", "wait 0.5");
             Assert.Contains(ROOT + "panel_scene_dialogue/left_name/lab_left_name label \"Fia\"", screen);
             Assert.Contains(ROOT + "panel_scene_dialogue/dialogue/lab_dialogue label \"Then we go through you.\"", screen);
+        }
+
+        [Fact]
+        public void theFirstGiftHeroOfAPetTypeTellsItsStoryOnce()
+        {
+            Util.settingMan.setFirstGotPet(0, false);   // no pet of the gift heroes' type met yet on this device
+            string screen = enterAsNewRole("pia", "Pia");
+            Assert.Contains(ROOT + "panel_pet_dialogue/right_name/lab_right_name label \"Paladin\"", screen);
+            Assert.Contains(ROOT + "panel_pet_dialogue/dialogue/lab_dialogue label \"By my oath, summoner, my shield is yours.\"", screen);
+            screen = run("click " + ROOT + "panel_pet_dialogue/dialogue", "wait 0.5");
+            Assert.Contains(ROOT + "panel_pet_dialogue/left_name/lab_left_name label \"Pia\"", screen);
+            Assert.Contains(ROOT + "panel_pet_dialogue/dialogue/lab_dialogue label \"Then we walk the road together.\"", screen);
+            screen = run("click " + ROOT + "panel_pet_dialogue/dialogue", "wait 0.5");
+            Assert.DoesNotContain("panel_pet_dialogue", screen);
+
+            // The next hero is of the same type: no story again.
+            screen = run("click " + ROOT + "panel_special_show_lottery_hero/spr_click_background", "wait 1");
+            Assert.DoesNotContain("panel_pet_dialogue", screen);
+            Assert.False(Util.settingMan.isFirstGotPet(0));
         }
 
         [Fact]
@@ -65,6 +86,14 @@ namespace Tests
             screen = run("click " + ROOT + "panel_summoner_upgrade/btn_exit_continue", "wait 1", "click " + ROOT + "panel_smithy2/btn_close", "wait 1");
             Assert.Contains(ROOT + "panel_main/panel_icon/panel/btn_faq/lab_text label \"FAQ\"", screen);
             Assert.Equal(1, Util.settingMan.triggeredFaqId);
+
+            // The questionnaire that answers it is not in the tree (nothing sends its request): the
+            // request sent here, the server's answer shows the game's notice.
+            var req = new PlayerFaqRewardRequest();
+            req.FaqCode = Util.settingMan.triggeredFaqId;
+            Util.gameMan.msgMan.send((byte)req.MajorId, (int)req.MinorId, req, ThriftSerializerPool.getInstance().getSerializer<PlayerFaqRewardRequest>());
+            screen = run("wait 1");
+            Assert.Matches("panel_notice_board(#\\d)?/panel/lab_text label \"[^\"]*PlayerFaq\\sSuccess", screen);
         }
     }
 }
