@@ -46,7 +46,7 @@ namespace Tests
         }
 
         [Fact]
-        public void theTrackedMainQuestGoesToTheBountyBoardAndItsCompletionShowsThePopUp()
+        public void theTrackedMainQuestGoesToTheBountyBoardWhereABountyIsAcceptedThenAbandoned()
         {
             string screen = reachHud("quest", "Questor");
             Assert.Contains(TRACK + "btn_quest/lab_text label \"Bounty Hunter\"", screen);
@@ -58,8 +58,15 @@ namespace Tests
             screen = run("click " + ROOT + "panel_quest_wanted/items/item_0/btn_accept", "wait 1");
             Assert.Contains(ROOT + "panel_quest_complete/lab_text label \"Bounty Hunter\"", screen);
             Assert.Contains(TRACK + "lab_cond label \"Quest [00FF00](Finished)[-]\"", screen);
+            Assert.Contains(ROOT + "panel_quest_wanted/items/item_0/btn_abandon [button]", screen);
+            Assert.DoesNotContain("items/item_1/btn_accept", screen);
 
-            screen = run("click " + ROOT + "panel_quest_complete/btn_close", "click " + ROOT + "panel_quest_wanted/btn_close", "click " + TRACK + "btn_go", "wait 1");
+            // The held bounty is abandoned: the board offers every bounty again.
+            screen = run("click " + ROOT + "panel_quest_complete/btn_close", "click " + ROOT + "panel_quest_wanted/items/item_0/btn_abandon", "wait 1");
+            Assert.Contains(ROOT + "panel_quest_wanted/items/item_0/btn_accept [button]", screen);
+            Assert.DoesNotContain("btn_abandon", screen);
+
+            screen = run("click " + ROOT + "panel_quest_wanted/btn_close", "click " + TRACK + "btn_go", "wait 1");
             Assert.Contains(ROOT + "panel_quest2/lab_task_target label \"Accept a bounty [00FF00](Finished)[-]\"", screen);
             Assert.Contains(ROOT + "panel_quest2/btn_reward_slot_0/lab_name label \"Stamina Potion\"", screen);
         }
@@ -101,20 +108,32 @@ namespace Tests
             Assert.Contains(ITEM + "lab_value label \"[43ff42]5/5[-]\"", screen);
             Assert.Contains(ITEM + "btn_action/lab_text label \"Get Reward\"", screen);
 
+            // The reward's notice comes before the reply, which trims the rewarded row off the list.
             screen = run("click " + ITEM + "btn_action", "wait 1");
             Assert.Contains("lab_silver label \"15000\"", screen);
-            Assert.Contains(ITEM + "btn_action [button disabled]", screen);
-            Assert.Contains(ITEM + "btn_action/lab_text label \"Already Got Reward\"", screen);
+            Assert.DoesNotContain(ITEM + "lab_description label \"Level up heroes 5 times.\"", screen);
         }
         [Fact]
-        public void anActivityRewardIsReceivedOnce()
+        public void aFixedAndARunningActivitysRewardsAreEachReceivedOnce()
         {
             const string SUB = ACTIVITY + "dynamic/sub_activity/sub_activity_template/";
+            const string GET = ACTIVITY + "right_reward/btn_get";
             // Opened before the activity request the game sends 5 seconds after entering is answered.
             loginAsNewUser("welfare");
             string screen = run("type " + ROOT + "panel_create_role2/input_name Welfare", "click " + ROOT + "panel_create_role2/btn_create", "wait 2",
                 "click " + ROOT + "panel_main/panel_icon/panel/btn_giftbag", "wait 5");
-            Assert.Contains(ACTIVITY + "left/grid/btn_activity_1/lab_text label \"Level Up Celebration\"", screen);
+            Assert.Contains(ACTIVITY + "left/grid/btn_activity_1/lab_text label \"Rate the game with five stars.\"", screen);
+            Assert.Contains(ACTIVITY + "right_reward/btn_reward_0/lab_count label \"50\"", screen);
+            Assert.Contains(GET + "/lab_text label \"evaluate\"", screen);
+
+            // The first press opens the rating page, the second claims the fixed activity's reward.
+            screen = run("click " + GET, "wait 0.5", "click " + GET, "wait 1");
+            Assert.Contains("lab_silver label \"15000\"", screen);
+            Assert.Contains(GET + " [button disabled]", screen);
+            Assert.Contains(GET + "/lab_text label \"got\"", screen);
+
+            screen = run("click " + ACTIVITY + "left/grid/btn_activity_2", "wait 0.5");
+            Assert.Contains(ACTIVITY + "left/grid/btn_activity_2/lab_text label \"Level Up Celebration\"", screen);
             Assert.Contains(SUB + "btn_reward_0/lab_count label \"2000\"", screen);
 
             screen = run("click " + SUB + "btn_receive", "wait 1");

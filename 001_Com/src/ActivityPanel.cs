@@ -68,6 +68,13 @@ public sealed class ActivityPanel : NGUIExtraWidget
 		
 		rightContentGroup.SetActive(true);
 		dynamicActivityWidget.CachedGo.SetActive(false);
+
+		// The fixed activities' states come with the achievement info.
+		if(!Util.gameMan.isDoing(GameMan.DoingThing.ACHIEVEMENT_INFO)) {
+			var req = new Com.BradeRio.MoeOfLegends.GameServer.Protocol.QuestAchievementInfoRequest();
+			Util.gameMan.msgMan.send((byte)req.MajorId, (int)req.MinorId, req, ThriftSerializerPool.getInstance().getSerializer<Com.BradeRio.MoeOfLegends.GameServer.Protocol.QuestAchievementInfoRequest>());
+			Util.gameMan.setDoing(GameMan.DoingThing.ACHIEVEMENT_INFO, 5f);
+		}
 	}
 
 

@@ -7,7 +7,8 @@ using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 /// <summary>
 /// One offer of the bounty board: the quest's name in the colour of its quality, what it asks
 /// for, and the button that accepts it. Only one bounty can be held at a time, so the button shows
-/// only while none is accepted, and the accepted offer is marked instead.
+/// only while none is accepted, and the accepted offer is marked instead, with the button that
+/// abandons it.
 /// </summary>
 public sealed class QuestWantedItem : NGUIExtraSubWidget
 {
@@ -21,6 +22,7 @@ public sealed class QuestWantedItem : NGUIExtraSubWidget
 	public UILabel descLab;
 	public NGUIExtraButton acceptBtn;
 	public GameObject acceptedGo;
+	public NGUIExtraButton abandonBtn;
 
 	private QuestWantedInfo questInfo;
 	private bool isAccepted;
@@ -38,6 +40,7 @@ public sealed class QuestWantedItem : NGUIExtraSubWidget
 		descLab.text = baseInfo.condDesc;
 
 		acceptedGo.SetActive(isAccepted);
+		abandonBtn.CachedGo.SetActive(isAccepted);
 		// While the daily bounties are used up, nothing more can be taken.
 		acceptBtn.CachedGo.SetActive(acceptedInfo == null && !panel.isWantedQuestMaxCount());
 	}
@@ -62,8 +65,26 @@ public sealed class QuestWantedItem : NGUIExtraSubWidget
 			acceptBtn = getChildControl<NGUIExtraButton>("btn_accept");
 		if (acceptedGo == null)
 			acceptedGo = getChildControl<Transform>("spr_accepted").gameObject;
+		if (abandonBtn == null)
+			abandonBtn = getChildControl<NGUIExtraButton>("btn_abandon");
 
 		acceptBtn.clickCallbacks.Add(onBtnAcceptClicked);
+		abandonBtn.clickCallbacks.Add(onBtnAbandonClicked);
+	}
+
+	/// <summary>
+	/// False until the offer is shown and while the last bounty operation still waits for its
+	/// answer.
+	/// </summary>
+	private bool canOperate()
+	{
+		return questInfo != null && !Util.gameMan.isDoing(GameMan.DoingThing.QUEST_OPERATION);
+	}
+
+	private void send<T>(T req, GameServerMinorId minorId) where T : class, Thrift.Protocol.TBase
+	{
+		Util.gameMan.msgMan.send((byte)GameServerMajorId.MOL, (int)minorId, req, ThriftSerializerPool.getInstance().getSerializer<T>());
+		Util.gameMan.setDoing(GameMan.DoingThing.QUEST_OPERATION, 5f);
 	}
 
 	/// <summary>
@@ -72,12 +93,17 @@ public sealed class QuestWantedItem : NGUIExtraSubWidget
 	/// </summary>
 	private void onBtnAcceptClicked(NGUIExtraControl sender)
 	{
-		if (questInfo == null || Util.gameMan.isDoing(GameMan.DoingThing.QUEST_OPERATION))
-			return;
+		if (canOperate())
+			send(new QuestWantedAcceptRequest { QuestCode = questInfo.QuestCode }, GameServerMinorId.QUEST_WANTED_ACCEPT_REQ);
+	}
 
-		QuestWantedAcceptRequest req = new QuestWantedAcceptRequest();
-		req.QuestCode = questInfo.QuestCode;
-		Util.gameMan.msgMan.send((byte)req.MajorId, (int)req.MinorId, req, ThriftSerializerPool.getInstance().getSerializer<QuestWantedAcceptRequest>());
-		Util.gameMan.setDoing(GameMan.DoingThing.QUEST_OPERATION, 5f);
+	/// <summary>
+	/// The answer (QuestWantedAbandonResponse) is handled by MOLQuest; the bounty then leaves the
+	/// player's quests.
+	/// </summary>
+	private void onBtnAbandonClicked(NGUIExtraControl sender)
+	{
+		if (canOperate())
+			send(new QuestWantedAbandonRequest { QuestCode = questInfo.QuestCode }, GameServerMinorId.QUEST_WANTED_ABANDON_REQ);
 	}
 }
