@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 using MoeOfLegends;
-using Org.ValvoLix.Roc;
 using Player;
 using Xunit;
 
@@ -24,9 +23,20 @@ namespace Tests
         private const string HUD_FRIENDS = ROOT + "panel_main/panel_function/panel/btn_friends";
         private readonly List<string> requests = new List<string>();
 
+        /// The server's answer to a friend operation: the test makes it a refusal, then puts it back.
+        private string refusal { get { return Path.Combine(server.dataDir, "FriendOperationResponse.json"); } }
+        private readonly string answer;
+
         public SocialTests()
         {
             server.log = line => { lock (requests) requests.Add(line); };
+            answer = File.ReadAllText(refusal);
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            File.WriteAllText(refusal, answer);
         }
 
         /// Reaches the HUD with a new role (named as the account, capitalised), then taps each path
@@ -90,28 +100,48 @@ namespace Tests
         }
 
         [Fact]
-        public void friendsListSuggestionAddAndTheVipPromptAtTheLimit()
+        public void friendsListStaminaGiftsSuggestionAddUnblockAndTheVipPromptAtTheLimit()
         {
+            const string BOB = FRIEND + "friend/friend_list/friend_item_0/";
             string screen = fromHud("dora", HUD_FRIENDS);
-            Assert.Contains(FRIEND + "friend/friend_list/friend_item_0/lab_name label \"Bob\"", screen);
+            Assert.Contains(BOB + "lab_name label \"Bob\"", screen);
             Assert.Contains(FRIEND + "friend/friend_list/friend_item_1/btn_send_phy [button disabled]", screen);
             Assert.Contains(FRIEND + "lab_friend_limit label \"[904a27]Friend Limit: 2/", screen);
 
             // Stamina gifts need level 11; the new role is level 1.
-            screen = run("click " + FRIEND + "friend/friend_list/friend_item_0/btn_send_phy", "wait 1");
+            screen = run("click " + BOB + "btn_send_phy", "wait 1");
             Assert.Contains("Give power minimum need 11 level", flat(screen));
             Assert.Equal(0, sent(GameServerMinorId.FRIEND_SEND_PHYSICAL_POWER_REQ));
 
+            // At level 20 a gift goes to Bob, and his gift is drawn: the stamina comes with its notice.
+            server.push("HeroNotify:HeroNotify_level20");
+            run("wait 2", "click " + ROOT + "panel_summoner_upgrade/btn_exit_continue", "wait 1");
+            screen = run("click " + BOB + "btn_send_phy", "wait 1");
+            Assert.Contains("Send success", flat(screen));
+            shows(screen, BOB + "btn_send_phy [button disabled]", BOB + "btn_send_phy/lab_send_phy label \"can not Send\"",
+                FRIEND + "lab_give_limit label \"[904a27]Give Limit:[-] [f46b54]1/20[-]\"");
+            screen = run("click " + BOB + "btn_receive_phy", "wait 1");
+            Assert.Contains("Receive success", flat(screen));
+            Assert.Contains("Send Physical Power 10. Package postal!", flat(screen));
+            shows(screen, BOB + "btn_receive_phy/lab_receive_phy label \"received\"", FRIEND + "lab_receive_limit label \"[904a27]Receive Limit:[-] [7aed67]1/20[-]\"");
+
             run("click " + FRIEND + "tab_functions/btn_tab_suggest", "wait 1");
-            screen = run("click " + FRIEND + "suggest_friend_panel/suggest_friend_list/suggest_friend_1/btn_add_friend", "wait 1",
-                "click " + FRIEND + "tab_functions/btn_tab_friends", "wait 1");
-            Assert.Contains("Add friend", screen);
+            screen = run("click " + FRIEND + "suggest_friend_panel/suggest_friend_list/suggest_friend_1/btn_add_friend", "wait 1");
+            Assert.Contains("Add friend succeed", flat(screen));
+            screen = run("click " + FRIEND + "tab_functions/btn_tab_friends", "wait 1");
             Assert.Contains(FRIEND + "friend/friend_list/friend_item_1/lab_name label \"Erin\"", screen);
             Assert.Contains(FRIEND + "lab_friend_limit label \"[904a27]Friend Limit: 3/", screen);
 
-            // At the limit the server refuses an add: the prompt offers the next VIP level, whose view opens on OK.
-            receive(GameServerMinorId.FRIEND_OPERATION_RES, new FriendOperationResponse { ErrorCode = FriendOperationErrorCode.NO_MORE_SOAP, Op = FriendOperation.ADD });
-            screen = run("wait 1");
+            // A blocked player found by name is unblocked before the add, once the prompt is accepted.
+            run("click " + FRIEND + "tab_functions/btn_tab_suggest", "wait 1", "click " + FRIEND + "btn_search", "wait 1");
+            screen = run("type " + ROOT + "ui_notice/root/panel_notice_input/input_text Gary", "click " + ROOT + "ui_notice/root/panel_notice_input/btn_ok", "wait 1");
+            Assert.Contains(PROMPT + "lab_message label \"Add will remove the normal\"", flat(screen));
+            run("click " + PROMPT + "btn_ok", "wait 1");
+            Assert.Equal(3, sent(GameServerMinorId.FRIEND_OPERATION_REQ));
+
+            // At the limit the server refuses an add (its answer from the data file): the prompt offers the next VIP level, whose view opens on OK.
+            File.WriteAllText(refusal, "{\"ErrorCode\": \"NO_MORE_SOAP\"}");
+            screen = run("click " + FRIEND + "suggest_friend_panel/suggest_friend_list/suggest_friend_0/btn_add_friend", "wait 1");
             Assert.Contains(PROMPT + "lab_message label \"I'm sorry, today you friend count has run out, immediately recharge VIP", flat(screen));
             run("click " + PROMPT + "btn_ok", "wait 1");
             Assert.NotNull(Commands.find(ROOT + "panel_vip"));
@@ -215,20 +245,6 @@ namespace Tests
         private static string flat(string screen)
         {
             return screen.Replace("\\n", " ").Replace("\n", " ").Replace(" UI Root", "\nUI Root");
-        }
-
-        /// A server message handed to the game as the dispatcher hands it one read from the wire.
-        private static void receive<T>(GameServerMinorId minorId, T message) where T : class, Thrift.Protocol.TBase
-        {
-            MessageMan msgMan = Util.gameMan.msgMan;
-            MessagePackage package = msgMan.pack((byte)GameServerMajorId.MOL, (int)minorId, message, ThriftSerializerPool.getInstance().getSerializer<T>());
-            MemoryStream wire = new MemoryStream();
-            msgMan.build(package, ref wire);
-            msgMan.msgPackagePool.release(package);
-            wire.Seek(0, SeekOrigin.Begin);
-            MessagePackage received = msgMan.parse(ref wire);
-            msgMan.receive(received);
-            msgMan.msgPackagePool.release(received);
         }
     }
 }
