@@ -100,10 +100,14 @@ namespace Tests
         }
 
         [Fact]
-        public void friendsListStaminaGiftsSuggestionAddUnblockAndTheVipPromptAtTheLimit()
+        public void friendsListStaminaGiftsAddRemoveUnblockAndTheVipPromptAtTheLimit()
         {
             const string BOB = FRIEND + "friend/friend_list/friend_item_0/";
-            string screen = fromHud("dora", HUD_FRIENDS);
+            // A player who added this role shows as the HUD's friend notice, which opens the friends.
+            reachHud("dora", "Dora");
+            server.push("FriendAddedNotify");
+            Assert.Contains(ROOT + "panel_main/panel_notice/panel/grid/btn_notice_FRIEND/spr_icon sprite ui_spr_haoyou", run("wait 2"));
+            string screen = run("click " + ROOT + "panel_main/panel_notice/panel/grid/btn_notice_FRIEND", "wait 2");
             Assert.Contains(BOB + "lab_name label \"Bob\"", screen);
             Assert.Contains(FRIEND + "friend/friend_list/friend_item_1/btn_send_phy [button disabled]", screen);
             Assert.Contains(FRIEND + "lab_friend_limit label \"[904a27]Friend Limit: 2/", screen);
@@ -132,12 +136,19 @@ namespace Tests
             Assert.Contains(FRIEND + "friend/friend_list/friend_item_1/lab_name label \"Erin\"", screen);
             Assert.Contains(FRIEND + "lab_friend_limit label \"[904a27]Friend Limit: 3/", screen);
 
+            // Removed again from her profile, once the prompt is accepted.
+            screen = run("click " + FRIEND + "friend/friend_list/friend_item_1/btn_player_info", "wait 1", "click " + OBSERVE + "btn_remove", "wait 1");
+            Assert.Contains(PROMPT + "lab_message label \"Really want to and friends say goodbye?\"", flat(screen));
+            screen = run("click " + PROMPT + "btn_ok", "wait 1");
+            Assert.Contains(FRIEND + "friend/friend_list/friend_item_1/lab_name label \"Dave\"", screen);
+            Assert.Contains(FRIEND + "lab_friend_limit label \"[904a27]Friend Limit: 2/", screen);
+
             // A blocked player found by name is unblocked before the add, once the prompt is accepted.
             run("click " + FRIEND + "tab_functions/btn_tab_suggest", "wait 1", "click " + FRIEND + "btn_search", "wait 1");
             screen = run("type " + ROOT + "ui_notice/root/panel_notice_input/input_text Gary", "click " + ROOT + "ui_notice/root/panel_notice_input/btn_ok", "wait 1");
             Assert.Contains(PROMPT + "lab_message label \"Add will remove the normal\"", flat(screen));
             run("click " + PROMPT + "btn_ok", "wait 1");
-            Assert.Equal(3, sent(GameServerMinorId.FRIEND_OPERATION_REQ));
+            Assert.Equal(4, sent(GameServerMinorId.FRIEND_OPERATION_REQ));
 
             // At the limit the server refuses an add (its answer from the data file): the prompt offers the next VIP level, whose view opens on OK.
             File.WriteAllText(refusal, "{\"ErrorCode\": \"NO_MORE_SOAP\"}");

@@ -60,7 +60,7 @@ public sealed class MainChatSubPanel : NGUIExtraSubWidget {
         // notice remains.
         var inv = Util.gameMan.storage.findInventory(MOLStorage.SlotType.MAIL, m => true);
         if (inv != null) {
-            var mailNoticeBtn = Util.gameMan.mainPanel.noticePanel.noticeBtns.Where(m => m.name == "btn_notice_MAIL");
+            var mailNoticeBtn = Util.gameMan.mainPanel.noticePanel.noticeBtns.Where(m => m.name == "btn_notice_MAIL").ToArray();
             Util.gameMan.mainPanel.noticePanel.playingGoTweens.ForEach(m => { m.Value.destroy(); });
             mailNoticeBtn.ForEach(m => { Util.gameMan.mainPanel.noticePanel.noticeBtns.Remove(m); });
             mailNoticeBtn.DestroyAll();
