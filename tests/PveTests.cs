@@ -100,5 +100,30 @@ namespace Tests
                 "click " + ROOT + "panel_quick_formation/btn_start_war", "wait 3", "click " + ROOT + "panel_fight_bar/panel_right/continue/btn_continue", "wait 25"));
             Assert.Contains(RUIN + "lab_floor label \"Ruin floor [EB6161]1[-]\"", run("click " + ROOT + "panel_fight_fall/btn_finish", "wait 6"));
         }
+
+        [Fact]
+        public void theWorldBossInspiresOnceRebornsForGoldAutoFightsAndItsFightComesBackToTheRewardOfItsEnd()
+        {
+            reachHud("boss", "Bosser");
+            const string BOSS = ROOT + "panel_worldboss2/";
+            const string OK = ROOT + "ui_notice/root/panel_notice_prompt/btn_ok";
+            shows(run("click " + ROOT + "panel_main/panel_icon/panel/btn_world_boss", "wait 3"), BOSS + "reborn/lab_time label \"Reborn Time: ", BOSS + "btn_reborn [button]");
+
+            // Inspire once: the hero's buff shows; a second time the buff is at its most layers.
+            shows(run("click " + BOSS + "btn_add_buff", "wait 1", "click " + OK, "wait 1"), BOSS + "btn_buff/tip/lab_damage_1 label \"Damage [88FF88]+10%[-]\"");
+            Assert.Contains("reached max", run("click " + BOSS + "btn_add_buff", "wait 1"));
+
+            // Reborn for gold, then auto reborn (its pay notice) and auto fight, which starts the fight.
+            Assert.Contains("lab_message label \"Pay 20 Gold", run("click " + BOSS + "btn_reborn", "wait 1"));
+            shows(run("click " + OK, "wait 1"), BOSS + "btn_challenge [button]");
+            Assert.Contains("lab_message label \"Auto reborn", run("click " + BOSS + "tog_auto_reborn", "wait 1"));
+            shows(run("click " + OK, "wait 1", "click " + BOSS + "tog_auto_fight", "wait 6"), ROOT + "panel_fight_bar/panel_top/boss_bar/lab_hp label \"64000/100000\"");
+
+            // The dragon fells the team; back in town the boss panel opens again under the reward of the event's end.
+            const string REWARD = ROOT + "panel_world_boss_reward/";
+            shows(run("click " + ROOT + "panel_fight_bar/panel_right/continue/btn_continue", "wait 12"), REWARD + "lab_title_msg label \"Dante and others killed the world boss\"",
+                REWARD + "lab_rank_title label \"World Boss Rank 3 Reward\"", REWARD + "lab_coin1 label \"15000\"", BOSS + "lab_hp label \"64000/100000\"");
+            Assert.DoesNotContain(REWARD, run("click " + REWARD + "btn_close", "wait 1"));
+        }
     }
 }

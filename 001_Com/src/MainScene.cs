@@ -118,12 +118,12 @@ public sealed partial class MainScene : SceneBase, IScene {
 
 	private void createDlg() {
 		// The notice is cleared after the panel is set up, so the world boss result shows only
-		// once. Ranking is shown one higher, so a ranking of 0 displays as 1.
+		// once.
 		if (u.gameMan.player.WorldBossEndNtf != null) {
 			if (u.gameMan.player.WorldBossEndNtf.IsWin) {
 				WorldBossRewardPanel worldBossRewardPanel = u.nguiExtraMan.showWidget("UI/panel_world_boss_reward", "panel_world_boss_reward") as WorldBossRewardPanel;
 				worldBossRewardPanel.setup(u.gameMan.player.WorldBossEndNtf.IsWin,
-					u.gameMan.player.WorldBossEndNtf.Ranking + 1,
+					u.gameMan.player.WorldBossEndNtf.Ranking,
 					u.gameMan.player.WorldBossEndNtf.RankingSilverCoins,
 					u.gameMan.player.WorldBossEndNtf.PercentSilverCoins,
 					u.gameMan.player.WorldBossEndNtf.KillSilverCoins,
@@ -133,7 +133,7 @@ public sealed partial class MainScene : SceneBase, IScene {
 				// On a loss no first-kill name is shown.
 				WorldBossRewardPanel worldBossRewardPanel = u.nguiExtraMan.showWidget("UI/panel_world_boss_reward", "panel_world_boss_reward") as WorldBossRewardPanel;
 				worldBossRewardPanel.setup(u.gameMan.player.WorldBossEndNtf.IsWin,
-					u.gameMan.player.WorldBossEndNtf.Ranking + 1,
+					u.gameMan.player.WorldBossEndNtf.Ranking,
 					u.gameMan.player.WorldBossEndNtf.RankingSilverCoins,
 					u.gameMan.player.WorldBossEndNtf.PercentSilverCoins,
 					u.gameMan.player.WorldBossEndNtf.KillSilverCoins,

@@ -26,9 +26,14 @@ public class EventDelegate
 			object value = obj;
 			if (!string.IsNullOrEmpty(field) && obj != null)
 			{
-				Type t = obj.GetType();
+				// The inspector lists a GameObject's components' fields: the first component that has it.
+				object owner = obj;
+				if (obj is GameObject)
+					foreach (Component c in ((GameObject)obj).GetComponents<Component>())
+						if (c.GetType().GetField(field) != null || c.GetType().GetProperty(field) != null) { owner = c; break; }
+				Type t = owner.GetType();
 				FieldInfo fi = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-				value = fi != null ? fi.GetValue(obj) : t.GetProperty(field).GetValue(obj, null);
+				value = fi != null ? fi.GetValue(owner) : t.GetProperty(field).GetValue(owner, null);
 			}
 			if (value == null || type.IsInstanceOfType(value)) return value;
 			GameObject go = value is Component ? ((Component)value).gameObject : value as GameObject;
