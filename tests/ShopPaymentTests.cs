@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests
@@ -28,6 +29,12 @@ namespace Tests
         static void shows(string screen, params string[] parts)
         {
             foreach (string part in parts) Assert.Contains(part, screen);
+        }
+
+        /// The notice board holds the text (the print wraps it at any space).
+        static void notice(string screen, string text)
+        {
+            Assert.Matches("panel_notice_board/panel/lab_text label \"[^\"]*" + Regex.Escape(text).Replace("\\ ", "\\s"), screen);
         }
 
         /// From the HUD to the recharge panel, past the first-recharge reward it offers first.
@@ -74,6 +81,7 @@ namespace Tests
             Assert.DoesNotContain(RECHARGE, screen);
 
             screen = run("click " + REWARD + "btn_todo_recharge", "wait 1");
+            notice(screen, "Get Silver Coinx10000");
             Assert.DoesNotContain(REWARD, screen);
             Assert.Contains(RECHARGE + "goods/btn_goods_0", screen);
         }
@@ -86,6 +94,7 @@ namespace Tests
             string screen = run("click " + RECHARGE + "goods/btn_goods_0", "wait 2");
             Assert.Equal(new[] { "PP-0001 paid" }, bills);
             Assert.Matches("panel_notice_board/panel/lab_text label \"[^\"]*recharge(\\\\n|\\s)success", screen);
+            notice(screen, "[fcfa35]Get Gold Coinx20[-]");
             shows(screen, "lab_gold label \"120\"",
                 REWARD + "btn_todo_recharge/lab_text label \"Get Reward\"");
         }
@@ -121,6 +130,7 @@ namespace Tests
             Assert.Contains(CARDS + "card_0/btn_drawn/lab_text label \"Can Draw: 10 days\"", screen);
             Assert.DoesNotContain(CARDS + "card_0/btn_draw/", screen);
             Assert.Contains("lab_gold label \"200\"", screen);
+            notice(screen, "[fcfa35]Get Gold Coinx100[-]");
 
             run("click " + CARDS + "card_1/btn_buy", "wait 1");
             Assert.Equal(new[] { "PP-0001 unpaid" }, bills);
@@ -144,10 +154,11 @@ namespace Tests
                 ALCHEMY + "lab_silver label \"10000\"",
                 ALCHEMY + "panel_left/lab_remaining label \"Remaining:[43ff3e]12[-]\"",
                 ALCHEMY + "panel_left/lab_price label \"[52a7ff]40[-]\"");
+            notice(screen, "Get Silver Coinx5000");
         }
 
         [Fact]
-        public void shopListsTimeLimitedGoodsAndABuyUpdatesStockAndGoldWhileTooLittleSilverLeadsToAlchemy()
+        public void shopTabsListTheirGoodsAndBuyInTheirCurrencyWhileTooLittleHonorOrSilverShowsTheGamesPrompt()
         {
             reachHud("sam", "Sam");
             const string SHOP = ROOT + "panel_shop/";
@@ -159,8 +170,8 @@ namespace Tests
                 GOODS + "shop_goods_000/now_price_pack/lab_original_price label \"50\"",
                 GOODS + "shop_goods_000/lab_condition_1 label \"P Limit:3/3\"",
                 GOODS + "shop_goods_001/name_price_pack/spr_jinbi_2 sprite ui_sprscale_yinbi",
-                GOODS + "shop_goods_001/lab_limit label \"2Day\"",
-                SHOP + "time_limited/lab_refresh_time label \"01:00:00\"");
+                GOODS + "shop_goods_001/lab_limit label \"2Day\"");
+            Assert.Matches("time_limited/lab_refresh_time label \"00:59:5\\d\"", screen);
 
             // The list request keeps the shop busy for 5 seconds; then the first goods, selected, is bought.
             screen = run("wait 4", "click " + SHOP + "btn_buy", "wait 1");
@@ -168,7 +179,30 @@ namespace Tests
                 SHOP + "lab_gold label \"60\"",
                 ROOT + "panel_main/panel_head/panel_right/sld_gold/lab_gold label \"60\"");
 
+            // The gold, honor and ruin tabs list their own shop types' goods, priced in their own currencies.
+            screen = run("wait 4", "click " + SHOP + "tab_functions/btn_tab_gold", "wait 1");
+            shows(screen, GOODS + "shop_goods_000/lab_name label \"Stamina Potion\"", GOODS + "shop_goods_002/lab_name label \"Lucky Stone\"",
+                GOODS + "shop_goods_005/name_price_pack/lab_now_price label \"100\"", SHOP + "have_token/lab_token label \"60\"");
+            shows(run("wait 4", "click " + GOODS + "shop_goods_002", "click " + SHOP + "btn_buy", "wait 1"),
+                SHOP + "have_token/lab_token label \"50\"", SHOP + "lab_gold label \"50\"");
+
+            screen = run("wait 4", "click " + SHOP + "tab_functions/btn_tab_honor", "wait 1");
+            shows(screen, GOODS + "shop_goods_000/lab_name label \"Diamantine\"", GOODS + "shop_goods_000/name_price_pack/spr_jinbi_2 sprite ui_spr_rongyu",
+                GOODS + "shop_goods_001/lab_name label \"Emerald\"", SHOP + "have_token/lab_token label \"120\"");
+            Assert.DoesNotContain(GOODS + "shop_goods_002", screen);
+            Assert.Contains(SHOP + "have_token/lab_token label \"20\"", run("wait 4", "click " + SHOP + "btn_buy", "wait 1"));
+            // The 150 honor Emerald is too dear: the game's prompt.
+            screen = run("wait 4", "click " + GOODS + "shop_goods_001", "click " + SHOP + "btn_buy", "wait 1");
+            Assert.Contains(PROMPT + "lab_title label \"Lack of honor\"", screen);
+            Assert.Matches("lab_message label \"The item\\s+need 150\\s+honor\\s+\\(currently\\s+has 20", screen);
+
+            screen = run("click " + PROMPT + "btn_close", "wait 3", "click " + SHOP + "tab_functions/btn_tab_ruin", "wait 1");
+            shows(screen, GOODS + "shop_goods_000/lab_name label \"Magic Crystal\"", GOODS + "shop_goods_000/btn_inv/lab_count label \"5\"",
+                GOODS + "shop_goods_000/name_price_pack/spr_jinbi_2 sprite ui_spr_yijibi", SHOP + "have_token/lab_token label \"150\"");
+            Assert.Contains(SHOP + "have_token/lab_token label \"50\"", run("wait 4", "click " + SHOP + "btn_buy", "wait 1"));
+
             // The 8000 silver Sapphire is too dear: the game's prompt leads to alchemy.
+            run("wait 4", "click " + SHOP + "tab_functions/btn_tab_time_limited", "wait 1");
             screen = run("wait 4", "click " + GOODS + "shop_goods_001", "click " + SHOP + "btn_buy", "wait 1");
             Assert.Contains(PROMPT + "lab_title label \"I want silver coins\"", screen);
             Assert.Contains(PROMPT + "btn_ok/lab_text label \"Alchemy now\"", screen);

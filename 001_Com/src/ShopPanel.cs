@@ -862,6 +862,7 @@ public class ShopPanel : NGUIExtraWidget
 	protected override void initialize()
 	{
 		base.initialize();
+		timer = new TimerInMillis();
 		funcTab.onTabChangeE += onTabFunctionChanged;
 		timeLimitedFuncTab.onTabChangeE += onTimeLimitedFunctionChanged;
 		goldFuncTab.onTabChangeE += onGoldFunctionChanged;

@@ -257,6 +257,29 @@ namespace GameServer
             return pushes != null ? pushes.ToObject<List<string>>() : new List<string>();
         }
 
+        /// <summary>The file the reply to a request is filled from when data/<request class>.json names
+        /// one under "reply" (e.g. "ShopListGoodsStockResponse_$request.ShopType") and it is there;
+        /// else null, and data/<reply class>.json fills it.</summary>
+        internal string replyFileOf(TBase request)
+        {
+            JObject o = data.read(request.GetType().Name + ".json", null) as JObject;
+            JToken reply = o != null ? o["reply"] : null;
+            if (reply == null) {
+                return null;
+            }
+            string fileName = withRequestFields((string)reply, request);
+            return File.Exists(Path.Combine(dataDir, fileName + ".json")) ? fileName : null;
+        }
+
+        /// <summary>The file name with each "$request.<Field>" replaced by that field's value.</summary>
+        internal static string withRequestFields(string fileName, TBase request)
+        {
+            foreach (PropertyInfo p in request.GetType().GetProperties()) {
+                fileName = fileName.Replace("$request." + p.Name, Convert.ToString(p.GetValue(request)));
+            }
+            return fileName;
+        }
+
         internal int bodyResIdOf(Role role)
         {
             return byClazz(settings.bodyResIdByClazz, role);

@@ -157,7 +157,7 @@ namespace GameServer
                 break;
             }
             default:
-                server.fillFromData(reply, session, null, request);
+                server.fillFromData(reply, session, request != null ? server.replyFileOf(request) : null, request);
                 break;
             }
             DataFiles.fillEmptyLists(reply);
@@ -189,9 +189,7 @@ namespace GameServer
             string[] parts = pushName.Split(':');
             string className = parts[0];
             if (parts.Length > 1 && request != null && parts[1].Contains("$request.")) {
-                foreach (PropertyInfo p in request.GetType().GetProperties()) {
-                    parts[1] = parts[1].Replace("$request." + p.Name, Convert.ToString(p.GetValue(request)));
-                }
+                parts[1] = Server.withRequestFields(parts[1], request);
                 if (!File.Exists(Path.Combine(server.dataDir, parts[1] + ".json"))) {
                     return null;
                 }
