@@ -139,7 +139,7 @@ namespace Tests
         }
 
         [Fact]
-        public void alchemyTurnsGoldIntoSilverAtTheConfiguredPriceAndCount()
+        public void alchemyTurnsGoldIntoSilverAndHonorAndTheStaminaPromptIntoStaminaAtTheConfiguredPrices()
         {
             reachHud("alma", "Alma");
             const string ALCHEMY = ROOT + "panel_alchemy/";
@@ -155,6 +155,18 @@ namespace Tests
                 ALCHEMY + "panel_left/lab_remaining label \"Remaining:[43ff3e]12[-]\"",
                 ALCHEMY + "panel_left/lab_price label \"[52a7ff]40[-]\"");
             notice(screen, "Get Silver Coinx5000");
+
+            screen = run("wait 2", "click " + ALCHEMY + "panel_right/btn_convert", "wait 1");
+            shows(screen, ALCHEMY + "lab_gold label \"50\"", ALCHEMY + "panel_right/lab_remaining label \"Remaining:[43ff3e]1[-]\"");
+            notice(screen, "[ff8245]Get Honor x100[-]");
+
+            // The HUD's stamina button: the game's prompt prices a refill, which is an alchemy of stamina.
+            const string POWER = ROOT + "panel_main/panel_head/panel_right/sld_power/";
+            screen = run("click " + ALCHEMY + "btn_close", "wait 1", "click " + POWER + "btn_add_power", "wait 1");
+            Assert.Matches("panel_notice_prompt/lab_message label \"Need \\[fcdb42\\]700\\[-\\][^\"]*cost 20", screen);
+            screen = run("click " + ROOT + "ui_notice/root/panel_notice_prompt/btn_ok", "wait 1");
+            shows(screen, POWER + "lab_power label \"120/200\"");
+            notice(screen, "Recover Physical Power");
         }
 
         [Fact]
