@@ -31,6 +31,31 @@ namespace Tests
             EngineLoop.Speed = 1f;
             EngineLoop.Reset();
             server.stop();
+            if (dataCopy != null) Directory.Delete(dataCopy, true);
+        }
+
+        private string dataCopy;
+
+        /// Serves the stand-in's data with files changed (or added) by edit, which gets a file's text
+        /// ("" for a new one): the server restarts on its port, before the game first reaches it or
+        /// while no one is logged in.
+        protected void serveWith(Func<string, string> edit, params string[] files)
+        {
+            string from = server.dataDir;
+            dataCopy = Path.Combine(Path.GetTempPath(), "test_data_" + Guid.NewGuid().ToString("N"));
+            foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories)) {
+                string to = Path.Combine(dataCopy, Path.GetRelativePath(from, f));
+                Directory.CreateDirectory(Path.GetDirectoryName(to));
+                File.Copy(f, to);
+            }
+            foreach (string file in files) {
+                string path = Path.Combine(dataCopy, file);
+                File.WriteAllText(path, edit(File.Exists(path) ? File.ReadAllText(path) : ""));
+            }
+            int port = server.port;
+            server.stop();
+            server.dataDir = dataCopy;
+            server.start(port);
         }
 
         /// Runs the typed command lines, then gives the printed screen.
@@ -53,7 +78,7 @@ namespace Tests
         protected string reachHud(string account, string name)
         {
             enterAsNewRole(account, name);
-            for (int i = 0; i < 5; i++) run("click " + ROOT + "panel_special_show_lottery_hero/spr_click_background", "wait 1");
+            meetGiftHeroes();
             run("click " + ROOT + "panel_guide_dialogue/skip", "wait 3", "click " + ROOT + "panel_fight_bar/panel_right/continue/btn_continue", "wait 12",
                 "click " + ROOT + "panel_fight_win/btn_finish", "wait 2", "click " + ROOT + "panel_treasure_cards/btn_ok", "wait 3",
                 "click " + ROOT + "panel_treasure_cards/grid/card_0", "wait 2", "click " + ROOT + "panel_treasure_cards/btn_ok", "wait 1");
@@ -65,6 +90,18 @@ namespace Tests
         {
             run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 1",
                 "click " + ROOT + "panel_chat/tab_functions/btn_tab_settings", "wait 1", "click " + ROOT + "panel_settings/btn_close", "wait 1");
+        }
+
+        /// Taps through the first entry's five gift heroes. A hero's dialogue, shown the first time a
+        /// pet type is got on this device (a player setting), is skipped when it shows.
+        protected string meetGiftHeroes()
+        {
+            string screen = Commands.screen();
+            for (int i = 0; i < 5; i++) {
+                if (screen.Contains(ROOT + "panel_pet_dialogue/skip")) run("click " + ROOT + "panel_pet_dialogue/skip", "wait 0.5");
+                screen = run("click " + ROOT + "panel_special_show_lottery_hero/spr_click_background", "wait 1");
+            }
+            return screen;
         }
 
         /// Signs in, creates a role named name and skips the guide's welcome: the first gift hero shows.

@@ -140,6 +140,7 @@ namespace GameServer
                 // Counted after answering: a role's first entry answers EnterGameCount 0.
                 role.enterGameCount++;
                 DataFiles.fillEmptyLists(reply);
+                addPushes(replies, server.pushesAfter(request, "pushesBefore"), major, session, request);
                 replies.Add(new Reply(major, replyId, reply));
                 // The pushes a server sends once a role is in the game.
                 addPushes(replies, server.settings.pushesAfterEnterGame, major, session, null);
@@ -160,7 +161,7 @@ namespace GameServer
                 break;
             }
             default:
-                server.fillFromData(reply, session, null, request);
+                server.fillFromData(reply, session, request != null ? server.replyFileOf(request) : null, request);
                 break;
             }
             DataFiles.fillEmptyLists(reply);
@@ -192,9 +193,7 @@ namespace GameServer
             string[] parts = pushName.Split(':');
             string className = parts[0];
             if (parts.Length > 1 && request != null && parts[1].Contains("$request.")) {
-                foreach (PropertyInfo p in request.GetType().GetProperties()) {
-                    parts[1] = parts[1].Replace("$request." + p.Name, Convert.ToString(p.GetValue(request)));
-                }
+                parts[1] = Server.withRequestFields(parts[1], request);
                 if (!File.Exists(Path.Combine(server.dataDir, parts[1] + ".json"))) {
                     return null;
                 }
