@@ -153,7 +153,7 @@ namespace Tests
             Assert.Contains(RUIN + "btn_avatar [button]", winFight());
             shows(run("click " + ROOT + "panel_quick_formation/btn_close", "click " + RUIN + "btn_avatar", "wait 2"),
                 BOX + "reward_token_0/lab_name label \"Silver Coins\"", BOX + "reward_token_0/lab_count label \"2000\"",
-                BOX + "reward_token_2/lab_name label \"Ruin Coins\"", BOX + "reward_token_2/lab_count label \"10\"", RUIN + "lab_ruin_coins label \"10\"");
+                BOX + "reward_token_2/lab_name label \"Ruin Coins\"", BOX + "reward_token_2/lab_count label \"10\"", RUIN + "lab_ruin_coins label \"160\"");
 
             // Closed, the hero jumps to floor 2 (its mob dead, its treasure taken): Next Floor goes on to floor 3.
             ruinIs(2, true, true, 0);
