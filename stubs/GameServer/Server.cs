@@ -276,6 +276,7 @@ namespace GameServer
         /// <summary>The file name with each "$request.<Field>" replaced by that field's value.</summary>
         internal static string withRequestFields(string fileName, TBase request)
         {
+            if (request == null) return fileName;
             foreach (PropertyInfo p in request.GetType().GetProperties()) {
                 fileName = fileName.Replace("$request." + p.Name, Convert.ToString(p.GetValue(request)));
             }

@@ -69,6 +69,8 @@ namespace GameServer
         public readonly List<KeyValuePair<long, byte[]>> unacked = new List<KeyValuePair<long, byte[]>>();
         public List<Role> roles = new List<Role>();
         public Role current;
+        /// <summary>The FightReason of the last FightBeginNotify2 pushed ("$fightReason" in a push's file name).</summary>
+        public string fightReason = "";
 
         public void acknowledge(long ack)
         {
@@ -192,8 +194,8 @@ namespace GameServer
         {
             string[] parts = pushName.Split(':');
             string className = parts[0];
-            if (parts.Length > 1 && request != null && parts[1].Contains("$request.")) {
-                parts[1] = Server.withRequestFields(parts[1], request);
+            if (parts.Length > 1 && (request != null && parts[1].Contains("$request.") || parts[1].Contains("$fightReason"))) {
+                parts[1] = Server.withRequestFields(parts[1], request).Replace("$fightReason", session.fightReason);
                 if (!File.Exists(Path.Combine(server.dataDir, parts[1] + ".json"))) {
                     return null;
                 }
@@ -207,6 +209,9 @@ namespace GameServer
             setMajor(notify, major);
             server.fillFromData(notify, session, parts.Length > 1 ? parts[1] : null, request);
             DataFiles.fillEmptyLists(notify);
+            if (notify is FightBeginNotify2) {
+                session.fightReason = ((FightBeginNotify2)notify).Info.FightReason.ToString();
+            }
             return notify;
         }
 
