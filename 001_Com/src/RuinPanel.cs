@@ -902,7 +902,7 @@ public class RuinPanel : NGUIExtraWidget
 		}
 
 		// The reset button state is decided again on every refresh. maxVipCount is filled in by
-		// onBtnResetClicked.
+		// initialize and onBtnResetClicked.
 		if (payChallengeCount < maxVipCount) {
 			resetBtn.Enable = true;
 		} else {
