@@ -32,7 +32,9 @@ namespace Tests
         [Fact]
         public void aViewTextAndAGameMessageComeOutInThai()
         {
-            Assert.Contains(ROOT + "panel_login2/btn_llogin/lab_text label \"ล็อกอิน\"", run("wait 3"));
+            string login = run("wait 3");
+            Assert.Contains(ROOT + "panel_login2/btn_llogin/lab_text label \"ล็อกอิน\"", login);
+            Assert.Contains(ROOT + "panel_login2/login_panel_anim/btn_change_account/lab_text label \"เปลี่ยนบัญชี\"", login);
             loginAsNewUser("somchai");
             string screen = run("type " + ROOT + "panel_create_role2/input_name ", "click " + ROOT + "panel_create_role2/btn_create", "wait 1");
             Assert.Contains("panel_notice_board/panel/lab_text label \"กรุณาใส่ชื่อ", screen);
