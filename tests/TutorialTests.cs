@@ -1,6 +1,5 @@
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 using MoeOfLegends;
-using Org.ValvoLix.Roc;
 using Xunit;
 
 namespace Tests
@@ -76,24 +75,31 @@ namespace Tests
         }
 
         [Fact]
-        public void theLevelTheStarterBagBringsPutsTheFaqOnTheHud()
+        public void theLevelTheStarterBagBringsPutsTheFaqOnTheHudAndItsQuestionnaireIsAnsweredForItsReward()
         {
+            PlayerFaqRewardRequest sent = null;
+            server.received = request => sent = request as PlayerFaqRewardRequest ?? sent;
             string screen = reachHud("faye", "Faye");
             Assert.DoesNotContain("btn_faq", screen);
-            const string BAG = ROOT + "panel_smithy2/equipment/backpack/";
+            const string BAG = ROOT + "panel_smithy2/equipment/backpack/", FAQ = ROOT + "panel_faq/", TOG = FAQ + "grid/tog_choose(Clone)";
             run("click " + ROOT + "panel_main/panel_function/panel/btn_smithy", "wait 3", "click " + BAG + "tab_filters/btn_tab_other", "wait 1",
                 "click " + BAG + "bag_panel_point/sub_bag/btn_inv_template", "wait 1", "click " + ROOT + "ui_tooltip/tooltip_0/buttons/btn_right", "wait 2");
             screen = run("click " + ROOT + "panel_summoner_upgrade/btn_exit_continue", "wait 1", "click " + ROOT + "panel_smithy2/btn_close", "wait 1");
             Assert.Contains(ROOT + "panel_main/panel_icon/panel/btn_faq/lab_text label \"FAQ\"", screen);
-            Assert.Equal(1, Util.settingMan.triggeredFaqId);
 
-            // The questionnaire that answers it is not in the tree (nothing sends its request): the
-            // request sent here, the server's answer shows the game's notice.
-            var req = new PlayerFaqRewardRequest();
-            req.FaqCode = Util.settingMan.triggeredFaqId;
-            Util.gameMan.msgMan.send((byte)req.MajorId, (int)req.MinorId, req, ThriftSerializerPool.getInstance().getSerializer<PlayerFaqRewardRequest>());
-            screen = run("wait 1");
-            Assert.Matches("panel_notice_board(#\\d)?/panel/lab_text label \"[^\"]*PlayerFaq\\sSuccess", screen);
+            // One question at a time; the second of the row is the last (submit), and takes at most two choices.
+            screen = run("click " + ROOT + "panel_main/panel_icon/panel/btn_faq", "wait 2", "click " + TOG + "#2", "click " + FAQ + "btn_next", "wait 1");
+            Assert.Contains(FAQ + "lab_desc label \"Which part do you like most?\"", screen);
+            Assert.Contains(FAQ + "btn_next/lab_text label \"faq:submit\"", screen);
+            screen = run("click " + TOG, "click " + TOG + "#3", "click " + TOG + "#4", "wait 0.5");
+            Assert.Contains("panel_notice_board/panel/lab_text label \"faq:answer\nreached its\nlimit", screen);
+            Assert.Contains(TOG + "#4 toggle off", screen);
+
+            screen = run("click " + FAQ + "btn_next", "wait 2");
+            Assert.Equal(1, sent.FaqCode);
+            Assert.Equal(new sbyte[] { 2, 5 }, sent.Answers.ConvertAll(a => a.Answer).ToArray());
+            Assert.Contains("PlayerFaq\nSuccess\n[fcfa35]Get Gold\nCoinx20[-]\nGet Silver\nCoinx2000", screen);
+            Assert.DoesNotContain("btn_faq", screen);
         }
     }
 }

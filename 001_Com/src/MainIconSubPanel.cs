@@ -307,6 +307,11 @@ public sealed class MainIconSubPanel : NGUIExtraSubWidget
 		Util.nguiExtraMan.showWidgetWithLoading("UI/panel_activity", "panel_activity");
 	}
 
+	private void onBtnFaqClicked(NGUIExtraControl sender)
+	{
+		Util.nguiExtraMan.showWidgetWithLoading("UI/panel_faq", "panel_faq");
+	}
+
 	private void onBtnTaskClicked(NGUIExtraControl sender)
 	{
 		if (GameMan.isFuncUnlock(23))
