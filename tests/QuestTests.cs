@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Xunit;
 
 namespace Tests
@@ -117,13 +118,26 @@ namespace Tests
         }
 
         [Fact]
-        public void theCheckInTabShowsTheCheckInSubPanel()
+        public void aDaysRowIsCheckedInThenRefusedOnASecondTakeAndTheVip6RowStaysShutAtVip4()
         {
-            string screen = openWelfare("checkin", "Checker");
-            Assert.Contains(ACTIVITY + "tab_functions/btn_tab_check_in/spr_mark", screen);
+            const string ROW = ROOT + "panel_vip_reward/item_";
+            serveWith(_ => "{}", "PlayerCheckInResponse.json");   // a copy of the data: the second take finds the row taken
+            openWelfare("checkin", "Checker");
+            run("click " + ACTIVITY + "tab_functions/btn_tab_check_in", "wait 2");
+            string screen = run("click " + ROOT + "panel_daily/check_in/btn_day_2", "wait 1");
+            Assert.Contains(ROW + "0/btn_reward_slot_0/lab_txt_1 label \"3000\"", screen);
+            Assert.Contains(ROW + "0/btn_action/lab_text label \"Can take reward\"", screen);
+            Assert.Contains(ROW + "2/btn_action [button disabled]", screen);
 
-            screen = run("click " + ACTIVITY + "tab_functions/btn_tab_check_in", "wait 5");
-            Assert.Matches("panel_daily/check_in/bubble_lb/lab_text label \"[A-Z][^\"]+\"", screen);
+            screen = run("click " + ROW + "0/btn_action", "wait 1");
+            Assert.Contains(ROW + "0/btn_action/lab_text label \"Accepted\"", screen);
+            Assert.Contains("lab_silver label \"8000\"", screen);
+
+            // The day opened again offers the row still (the info asked when the tab showed); the server has it taken now.
+            File.WriteAllText(Path.Combine(server.dataDir, "PlayerCheckInResponse.json"), "{\"ErrorCode\": \"ALREADY_CHECKED_TODAY\"}");
+            screen = run("wait 5", "click " + ROOT + "panel_vip_reward/btn_close", "click " + ROOT + "panel_daily/check_in/btn_day_2", "wait 1",
+                "click " + ROW + "0/btn_action", "wait 1");
+            Assert.Contains("\"You are checked in already\"", screen.Replace("\n", " "));
         }
 
         [Fact]

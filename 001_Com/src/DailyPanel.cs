@@ -8,7 +8,7 @@ public sealed class DailyPanel : NGUIExtraWidget
     public NGUIExtraTab funcTab;
     public event System.Action<Com.BradeRio.MoeOfLegends.GameServer.Protocol.PlayerGetCheckInInfoResponse> onPlayerGetCheckInInfoResponseCallback;
     public NGUIExtraButton closeBtn;
-    public DailyPanelCheckInAniSubPanel checkSubPanel;
+    public DailyPanelCheckInSubPanel checkSubPanel;
 
 
     /// <summary>
