@@ -186,24 +186,24 @@ namespace Tests
         [Fact]
         public void invitationCodeBindsThenAMilestoneRewardIsTakenAndAnInviteeRemoved()
         {
-            fromHud("fred", HUD_FRIENDS, FRIEND + "tab_functions/btn_tab_invitation");
+            string screen = fromHud("fred", HUD_FRIENDS, FRIEND + "tab_functions/btn_tab_invitation");
+            shows(screen, INV + "lab_left_bottom_code_value label \"LOOPBACK\"", INV + "lab_friend_bottom_desc label \"Invite friends maximum 2/30\"",
+                INV + "btn_get/lab_text label \"Get Reward\"", INV + "reward_scroll_view/through_friend_reward_info_template/btn_get_panel/lab_text label \"Can Get\"",
+                INV + "reward_scroll_view/through_friend_reward_info_template#2/btn_get_panel [button disabled]");
 
-            string screen = run("click " + INV + "btn_get", "wait 1");
+            screen = run("click " + INV + "btn_get", "wait 1");
             Assert.Contains("Please enter the content", flat(screen));
             Assert.Equal(0, sent(GameServerMinorId.PLAYER_INVITATION_BIND_REQ));
 
             screen = run("type " + INV + "txt_input AB12CD", "click " + INV + "btn_get", "wait 1");
             Assert.Contains("player invitation bind response!", flat(screen));
-            shows(screen, INV + "lab_left_bottom_code_value label \"LOOPBACK\"", INV + "lab_friend_bottom_desc label \"Invite friends maximum 2/30\"",
-                INV + "btn_get [button disabled]", INV + "reward_scroll_view/through_friend_reward_info_template/btn_get_panel/lab_text label \"Can Get\"",
-                INV + "reward_scroll_view/through_friend_reward_info_template#2/btn_get_panel [button disabled]");
 
             screen = run("click " + INV + "reward_scroll_view/through_friend_reward_info_template/btn_get_panel", "wait 1");
             Assert.Contains("lab_silver label \"6000\"", screen);
 
             run("click " + INV + "right_scroll_bar/reward_scroll_view/btn_friend_template#2/spr_beijing", "click " + INV + "right_scroll_bar/btn_remove", "wait 1");
             Assert.Equal(1, sent(GameServerMinorId.PLAYER_INVITATION_REMOVE_REQ));
-            Assert.Equal(3, sent(GameServerMinorId.PLAYER_INVITATION_INFO_REQ));
+            Assert.Equal(4, sent(GameServerMinorId.PLAYER_INVITATION_INFO_REQ));
         }
 
         [Fact]

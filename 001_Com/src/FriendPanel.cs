@@ -486,6 +486,8 @@ public sealed class FriendPanel : NGUIExtraWidget
                 this.friendSubPanelTr.gameObject.SetActive(false);
                 this.suggestFriendPanelTr.gameObject.SetActive(false);
                 this.invitationSubPanelGO.gameObject.SetActive(true);
+                PlayerInvitationInfoRequest invitationInfoRequest = new PlayerInvitationInfoRequest();
+                Util.gameMan.msgMan.send(invitationInfoRequest.MajorId, invitationInfoRequest.MinorId, invitationInfoRequest, ThriftSerializerPool.getInstance().getSerializer<PlayerInvitationInfoRequest>(null));
 
                 break;
         }
