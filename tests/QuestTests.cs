@@ -92,10 +92,8 @@ namespace Tests
         {
             const string SUB = ACTIVITY + "dynamic/sub_activity/sub_activity_template/";
             const string GET = ACTIVITY + "right_reward/btn_get";
-            // Opened before the activity request the game sends 5 seconds after entering is answered.
-            loginAsNewUser("welfare");
-            string screen = run("type " + ROOT + "panel_create_role2/input_name Welfare", "click " + ROOT + "panel_create_role2/btn_create", "wait 2",
-                "click " + ROOT + "panel_main/panel_icon/panel/btn_giftbag", "wait 5");
+            // Opened well after the activity request the game sends 5 seconds after entering: the panel asks for its list.
+            string screen = openWelfare("welfare", "Welfare");
             Assert.Contains(ACTIVITY + "left/grid/btn_activity_1/lab_text label \"Rate the game with five stars.\"", screen);
             Assert.Contains(ACTIVITY + "right_reward/btn_reward_0/lab_count label \"50\"", screen);
             Assert.Contains(GET + "/lab_text label \"evaluate\"", screen);

@@ -75,6 +75,9 @@ public sealed class ActivityPanel : NGUIExtraWidget
 			Util.gameMan.msgMan.send((byte)req.MajorId, (int)req.MinorId, req, ThriftSerializerPool.getInstance().getSerializer<Com.BradeRio.MoeOfLegends.GameServer.Protocol.QuestAchievementInfoRequest>());
 			Util.gameMan.setDoing(GameMan.DoingThing.ACHIEVEMENT_INFO, 5f);
 		}
+		// Then the running activities, the list being built from their reply.
+		var activityReq = new Com.BradeRio.MoeOfLegends.GameServer.Protocol.ActivityInfoRequest();
+		Util.gameMan.msgMan.send((byte)activityReq.MajorId, (int)activityReq.MinorId, activityReq, ThriftSerializerPool.getInstance().getSerializer<Com.BradeRio.MoeOfLegends.GameServer.Protocol.ActivityInfoRequest>());
 	}
 
 
