@@ -67,6 +67,11 @@ namespace Tests
             Assert.Contains("lab_gold label \"100\"", screen);
             Assert.DoesNotContain("recharge success", screen);
             Assert.Contains(RECHARGE + "goods/btn_goods_1/lab_price", screen);
+
+            // VIP 4 when it opened and still: closing asks nothing.
+            screen = run("click " + RECHARGE + "btn_close", "wait 1");
+            Assert.DoesNotContain("check in reward", screen);
+            Assert.DoesNotContain(RECHARGE, screen);
         }
 
         [Fact]

@@ -68,8 +68,8 @@ public class RechargePanel : NGUIExtraWidget
 	/// </summary>
 	private long oldSumRecharge;
 	/// <summary>
-	/// Never assigned in the shown code, so it stays 0 and the level checks in the close and VIP
-	/// handlers depend only on the current level.
+	/// The VIP level when this screen opened; the close and VIP handlers offer the check-in reward
+	/// when VIP 3 or 6 was reached since.
 	/// </summary>
 	private int oldVipLevel;
 
@@ -103,6 +103,7 @@ public class RechargePanel : NGUIExtraWidget
 	protected override void starting()
 	{
 		base.starting();
+		oldVipLevel = Util.gameMan.tokens.getVipLevel();
 
 		//商品文字设定
 		for (int i = 0; i < goodsCount; i++)
