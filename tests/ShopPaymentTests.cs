@@ -118,6 +118,9 @@ namespace Tests
             shows(screen, "panel_vip/lab_current_vip_page label \"5\"",
                 "panel_vip/lab_vip_desc label \"VIP 5: more daily purchases",
                 "panel_vip/lab_become_to_vip label \"Become to Vip\"");
+
+            // Its Recharge goes to recharge: the game's text for too little gold.
+            notice(run("click " + ROOT + "panel_vip/btn_recharge", "wait 1"), "Dear~Your gold coins is not enough~Come on recharge~");
         }
 
         [Fact]

@@ -357,9 +357,9 @@ public sealed class GameMan : MonoBehaviour
     internal void Awake() {
         Util.gameMan = this;
 
-        createManagers();
         // Before the first scene's views wake, so that their _("...") texts are translated.
         setupLanguage();
+        createManagers();
 
         if (gameMsgDispatcher == null) {
             GameObject dispatcherGo = new GameObject("game_msg_dispatcher");
@@ -528,6 +528,7 @@ public sealed class GameMan : MonoBehaviour
 
     private void createManagers() {
         tokens = gameObject.AddComponent<MOLTokens>();
+        tokens.nomoregodsStr = Util._("Dear~Your gold coins is not enough~Come on recharge~");
         player = gameObject.AddComponent<MOLPlayer>();
         hero = gameObject.AddComponent<MOLHero>();
         quest = gameObject.AddComponent<MOLQuest>();
