@@ -14,6 +14,7 @@ namespace Tests
         public PatchTests()
         {
             if (Directory.Exists(installed)) Directory.Delete(installed, true);
+            PlayerPrefs.DeleteKey("res_version");
             server.patchDir = Path.Combine(server.dataDir, "patches");
         }
 
@@ -35,6 +36,11 @@ namespace Tests
             screen = run("click " + PATCHER + "btn_start", "wait 1");
             Assert.Contains(ROOT + "panel_login2/btn_llogin", screen);
             Assert.DoesNotContain("panel_start", screen);
+
+            // A second start keeps the installed version: the login opens at once.
+            EngineLoop.Reset();
+            Player.FirstScene.build(new[] { "--server-list", server.url });
+            Assert.Contains(ROOT + "panel_login2/btn_llogin", run("wait 1"));
         }
 
         [Fact]

@@ -94,9 +94,16 @@ public sealed class GameMan : MonoBehaviour
     public string lang = "enUS";
     public string publishId = "dev";
     public string patchURL = string.Empty;
-    public int resVersion = 0;
     public UICamera uiCamera;
     #endregion
+
+    /// <summary>
+    /// The installed resources' patch version, kept across starts.
+    /// </summary>
+    public int resVersion {
+        get { return PlayerPrefs.GetInt("res_version", 0); }
+        set { PlayerPrefs.SetInt("res_version", value); }
+    }
 
     #region Managers
     public MOLTokens tokens;
