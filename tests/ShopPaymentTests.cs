@@ -67,6 +67,11 @@ namespace Tests
             Assert.Contains("lab_gold label \"100\"", screen);
             Assert.DoesNotContain("recharge success", screen);
             Assert.Contains(RECHARGE + "goods/btn_goods_1/lab_price", screen);
+
+            // VIP 4 when it opened and still: closing asks nothing.
+            screen = run("click " + RECHARGE + "btn_close", "wait 1");
+            Assert.DoesNotContain("check in reward", screen);
+            Assert.DoesNotContain(RECHARGE, screen);
         }
 
         [Fact]
@@ -113,6 +118,9 @@ namespace Tests
             shows(screen, "panel_vip/lab_current_vip_page label \"5\"",
                 "panel_vip/lab_vip_desc label \"VIP 5: more daily purchases",
                 "panel_vip/lab_become_to_vip label \"Become to Vip\"");
+
+            // Its Recharge goes to recharge: the game's text for too little gold.
+            notice(run("click " + ROOT + "panel_vip/btn_recharge", "wait 1"), "Dear~Your gold coins is not enough~Come on recharge~");
         }
 
         [Fact]

@@ -94,9 +94,16 @@ public sealed class GameMan : MonoBehaviour
     public string lang = "enUS";
     public string publishId = "dev";
     public string patchURL = string.Empty;
-    public int resVersion = 0;
     public UICamera uiCamera;
     #endregion
+
+    /// <summary>
+    /// The installed resources' patch version, kept across starts.
+    /// </summary>
+    public int resVersion {
+        get { return PlayerPrefs.GetInt("res_version", 0); }
+        set { PlayerPrefs.SetInt("res_version", value); }
+    }
 
     #region Managers
     public MOLTokens tokens;
@@ -357,9 +364,9 @@ public sealed class GameMan : MonoBehaviour
     internal void Awake() {
         Util.gameMan = this;
 
-        createManagers();
         // Before the first scene's views wake, so that their _("...") texts are translated.
         setupLanguage();
+        createManagers();
 
         if (gameMsgDispatcher == null) {
             GameObject dispatcherGo = new GameObject("game_msg_dispatcher");
@@ -528,6 +535,7 @@ public sealed class GameMan : MonoBehaviour
 
     private void createManagers() {
         tokens = gameObject.AddComponent<MOLTokens>();
+        tokens.nomoregodsStr = Util._("Dear~Your gold coins is not enough~Come on recharge~");
         player = gameObject.AddComponent<MOLPlayer>();
         hero = gameObject.AddComponent<MOLHero>();
         quest = gameObject.AddComponent<MOLQuest>();
