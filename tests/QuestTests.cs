@@ -11,6 +11,7 @@ namespace Tests
         const string PROMPT = ROOT + "ui_notice/root/panel_notice_prompt/";
         const string ITEM = ROOT + "panel_achievement/list/grid/item(Clone)/";
         const string ACTIVITY = ROOT + "panel_activity/";
+        const string DAILY = ROOT + "panel_daily_check/grid/item(Clone)/";
 
         /// The welfare hub (the HUD's Activity button).
         string openWelfare(string account, string name)
@@ -20,7 +21,7 @@ namespace Tests
         }
 
         [Fact]
-        public void theTrackedMainQuestGoesToTheBountyBoardWhereABountyIsAcceptedThenAbandoned()
+        public void theTrackedMainQuestGoesToTheBountyBoardWhereABountyIsAcceptedThenAbandonedAndTheQuestsRewardIsTaken()
         {
             string screen = reachHud("quest", "Questor");
             Assert.Contains(TRACK + "btn_quest/lab_text label \"Bounty Hunter\"", screen);
@@ -43,17 +44,41 @@ namespace Tests
             screen = run("click " + ROOT + "panel_quest_wanted/btn_close", "click " + TRACK + "btn_go", "wait 1");
             Assert.Contains(ROOT + "panel_quest2/lab_task_target label \"Accept a bounty [00FF00](Finished)[-]\"", screen);
             Assert.Contains(ROOT + "panel_quest2/btn_reward_slot_0/lab_name label \"Stamina Potion\"", screen);
+
+            // The taken reward closes the panel and the tracker moves on to the next main quest.
+            screen = run("click " + ROOT + "panel_quest2/btn_get", "wait 2");
+            Assert.Contains("lab_silver label \"5300\"", screen);
+            Assert.Contains(TRACK + "btn_quest/lab_text label \"First Steps\"", screen);
+            Assert.DoesNotContain("panel_quest2", screen);
         }
         [Fact]
-        public void theTaskButtonOpensTheTaskHubWhoseTabsLeadToTheBountyBoard()
+        public void theTaskButtonShowsTheDailyQuestsWhoseFinishedOnesRewardIsTakenOnceAndTabsLeadToTheBountyBoard()
         {
             reachHud("task", "Tasker");
             string screen = run("click " + ROOT + "panel_main/panel_icon/panel/btn_task", "wait 1");
-            Assert.Contains(ROOT + "panel_daily_check/lab_task_target label \"Accept a bounty[b3eb68] (0/1)[-]\"", screen);
-            Assert.Contains(ROOT + "panel_daily_check/lab_sliver_num label \"300\"", screen);
+            Assert.Contains(DAILY + "lab_target label \"Level up a hero once[b3eb68] (1/1)[-]\"", screen);
+            Assert.Contains(DAILY + "btn_get [button]", screen);
+            Assert.Contains(ROOT + "panel_daily_check/grid/item(Clone)#2/lab_target label \"Use alchemy once[b3eb68] (0/1)[-]\"", screen);
+            Assert.DoesNotContain(")#2/btn_get", screen);
+
+            screen = run("click " + DAILY + "btn_get", "wait 2");
+            Assert.Contains("lab_silver label \"6000\"", screen);
+            Assert.DoesNotContain("Daily Training", screen);
+            Assert.DoesNotContain("btn_get", screen);
 
             screen = run("click " + ROOT + "panel_daily_check/tab_functions/btn_tab_wanted", "wait 1");
             Assert.Contains(ROOT + "panel_quest_wanted/lab_reward_count label \"10/10\"", screen);
+        }
+
+        [Fact]
+        public void aQuestTheServerHoldsUnfinishedIsRefusedWithItsMessage()
+        {
+            // The claim's reply (a new file) says NOT_FINISHED, and the request brings no pushes.
+            serveWith(json => json == "" ? "{\"ErrorCode\": \"NOT_FINISHED\"}" : "{}", "QuestGetRewardResponse.json", "QuestGetRewardRequest.json");
+            reachHud("unfinished", "Eager");
+            string screen = run("click " + ROOT + "panel_main/panel_icon/panel/btn_task", "wait 1", "click " + DAILY + "btn_get", "wait 1");
+            Assert.Contains("panel_notice_board/panel/lab_text label \"Quest not", screen);
+            Assert.Contains(DAILY + "btn_get [button]", screen);
         }
 
         [Fact]

@@ -187,6 +187,20 @@ public class MOLQuest : MonoBehaviour
     }
 
     /// <summary>
+    /// Asks for a finished quest's reward (answered by QuestGetRewardResponse); nothing is sent
+    /// while the last quest operation still waits for its answer.
+    /// </summary>
+    public void getReward(int questCode)
+    {
+        if (Util.gameMan.isDoing(GameMan.DoingThing.QUEST_OPERATION))
+            return;
+        QuestGetRewardRequest req = new QuestGetRewardRequest();
+        req.QuestCode = questCode;
+        Util.gameMan.msgMan.send(req.MajorId, req.MinorId, req, Org.ValvoLix.Roc.ThriftSerializerPool.getInstance().getSerializer<QuestGetRewardRequest>());
+        Util.gameMan.setDoing(GameMan.DoingThing.QUEST_OPERATION, 5f);
+    }
+
+    /// <summary>
     /// Sends the player to where a quest condition can be worked on. condType is cast to
     /// ConditionType, and values with no case do nothing. Nothing happens outside the main city
     /// except the notice.

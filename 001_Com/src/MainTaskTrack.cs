@@ -8,7 +8,7 @@ using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 /// Quest overview: the lowest main quest with its rewards, plus tabs to daily, achievement and
 /// wanted quest panels.
 /// </summary>
-public sealed class MainTaskTrack : NGUIExtraWidget
+public class MainTaskTrack : NGUIExtraWidget
 {
 
     #region Protected interface

@@ -339,6 +339,147 @@ namespace Com.BradeRio.MoeOfLegends.GameServer.Protocol
 namespace Com.BradeRio.MoeOfLegends.GameServer.Protocol
 {
   [Serializable]
+  public class QuestGetRewardRequest : TBase
+  {
+    private GameServerMajorId _majorId;
+    private GameServerMinorId _minorId;
+    private int _questCode;
+
+    public GameServerMajorId MajorId
+    {
+      get
+      {
+        return _majorId;
+      }
+      set
+      {
+        __isset.majorId = true;
+        this._majorId = value;
+      }
+    }
+
+    public GameServerMinorId MinorId
+    {
+      get
+      {
+        return _minorId;
+      }
+      set
+      {
+        __isset.minorId = true;
+        this._minorId = value;
+      }
+    }
+
+    public int QuestCode
+    {
+      get
+      {
+        return _questCode;
+      }
+      set
+      {
+        __isset.questCode = true;
+        this._questCode = value;
+      }
+    }
+
+
+    public Isset __isset;
+    [Serializable]
+    public struct Isset {
+      public bool majorId;
+      public bool minorId;
+      public bool questCode;
+    }
+
+    public QuestGetRewardRequest() {
+      this._majorId = GameServerMajorId.MOL;
+      this.__isset.majorId = true;
+      this._minorId = GameServerMinorId.QUEST_GET_REWARD_REQ;
+      this.__isset.minorId = true;
+    }
+
+    public void Read (TProtocol iprot)
+    {
+      TField field;
+      iprot.ReadStructBegin();
+      while (true)
+      {
+        field = iprot.ReadFieldBegin();
+        if (field.Type == TType.Stop) { 
+          break;
+        }
+        switch (field.ID)
+        {
+          case 1:
+            if (field.Type == TType.I32) {
+              MajorId = (GameServerMajorId)iprot.ReadI32();
+            } else { 
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          case 2:
+            if (field.Type == TType.I32) {
+              MinorId = (GameServerMinorId)iprot.ReadI32();
+            } else { 
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          case 3:
+            if (field.Type == TType.I32) {
+              QuestCode = iprot.ReadI32();
+            } else { 
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          default: 
+            TProtocolUtil.Skip(iprot, field.Type);
+            break;
+        }
+        iprot.ReadFieldEnd();
+      }
+      iprot.ReadStructEnd();
+    }
+
+    public void Write(TProtocol oprot) {
+      TStruct struc = new TStruct("QuestGetRewardRequest");
+      oprot.WriteStructBegin(struc);
+      TField field = new TField();
+      if (__isset.majorId) {
+        field.Name = "majorId";
+        field.Type = TType.I32;
+        field.ID = 1;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteI32((int)MajorId);
+        oprot.WriteFieldEnd();
+      }
+      if (__isset.minorId) {
+        field.Name = "minorId";
+        field.Type = TType.I32;
+        field.ID = 2;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteI32((int)MinorId);
+        oprot.WriteFieldEnd();
+      }
+      if (__isset.questCode) {
+        field.Name = "questCode";
+        field.Type = TType.I32;
+        field.ID = 3;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteI32(QuestCode);
+        oprot.WriteFieldEnd();
+      }
+      oprot.WriteFieldStop();
+      oprot.WriteStructEnd();
+    }
+
+  }
+}
+
+namespace Com.BradeRio.MoeOfLegends.GameServer.Protocol
+{
+  [Serializable]
   public class QuestGetRewardResponse : TBase
   {
     private GameServerMajorId _majorId;
