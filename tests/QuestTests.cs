@@ -3,8 +3,9 @@ using Xunit;
 
 namespace Tests
 {
-    /// Daily, welfare and quest jobs (issue 22): the quest tracker on the HUD, the task hub, the
-    /// bounty board, achievements, activities, check-in, free stamina, gift codes, the online gift.
+    /// Daily, welfare and quest jobs (issues 22, 28): the quest tracker on the HUD and the main quest's
+    /// reward, the daily quests and their rewards, the bounty board, achievements, activities,
+    /// check-in, free stamina, gift codes, the online gift.
     public class QuestTests : TestGame
     {
         const string TRACK = ROOT + "panel_main/panel_quest_tracking/panel/";
