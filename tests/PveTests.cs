@@ -200,7 +200,11 @@ namespace Tests
             const string RUIN = ROOT + "panel_ruin/";
             shows(run("click " + ROOT + "ui_notice/root/panel_notice_prompt/btn_cancel", "click " + BOSS + "btn_close", "wait 1", "click ruin/ruin", "wait 2"),
                 RUIN + "lab_floor label \"Ruin floor [EB6161]1[-]\"", RUIN + "left_bar/sld0/lab_name label \"Knight\"", RUIN + "left_bar/lab_hero_name label \"Hunter\"");
-            Assert.Contains(ROOT + "panel_fight_fall/btn_finish", run("click " + RUIN + "normal/btn_start", "wait 2",
+            // On the quick formation the Knight is dragged from his slot to another.
+            const string SLOTS = ROOT + "panel_quick_formation/slots/";
+            run("click " + RUIN + "normal/btn_start", "wait 2");
+            Assert.Contains(SLOTS + "slot_4/spr_icon sprite knight", run("drag " + SLOTS + "slot_1 " + SLOTS + "slot_4", "wait 2"));
+            Assert.Contains(ROOT + "panel_fight_fall/btn_finish", run(
                 "click " + ROOT + "panel_quick_formation/btn_start_war", "wait 3", "click " + ROOT + "panel_fight_bar/panel_right/continue/btn_continue", "wait 25"));
             Assert.Contains(RUIN + "lab_floor label \"Ruin floor [EB6161]1[-]\"", run("click " + ROOT + "panel_fight_fall/btn_finish", "wait 6"));
         }

@@ -669,6 +669,12 @@ public abstract class FriendQuickFormationBase : NGUIExtraWidget
 		restrictionMap[2] = 3;
 		restrictionMap[3] = 1;
 		registerNetworkMessage();
+		foreach (var slotBtn in selfSlotBtnArr)
+		{
+			slotBtn.clickCallbacks.Add(onSlotBtnClicked);
+			slotBtn.dragCallbacks.Add(onFriendIconBtnDragged);
+			slotBtn.dropCallbacks.Add(onSlotBtnDrop);
+		}
 	}
 
 	protected override void terminate()
