@@ -57,6 +57,7 @@ namespace Tests
 
             screen = run("click " + BAG + "tab_filters/btn_tab_equip", "wait 1", "click " + BAG + "bag_panel_point/sub_bag/btn_inv_template", "wait 1");
             Assert.Contains(TIP + "title/lab_title label \"[52a7ff]Steel Sword[-]\"", screen);
+            Assert.Contains(ROOT + "ui_tooltip/tooltip_1/title/lab_title label \"[43ff3e]Bronze Sword[-] +1\"", screen);   // the worn one beside it
             Assert.Contains(TIP + "buttons/btn_right [button disabled]", screen);
             Assert.Contains("btn_right/lab_desc label \"[FF0000]Lv.10 can equip[-]\"", screen);
         }

@@ -646,6 +646,7 @@ public sealed class GameMan : MonoBehaviour
         }
         if (nguiExtraMan.uiTooltip == null) {
             nguiExtraMan.uiTooltip = FindObjectOfType(typeof(NGUIExtraTooltip)) as NGUIExtraTooltip;
+            nguiExtraMan.uiTooltip.setup(nguiExtraMan.uiCamera, nguiExtraMan.uiRoot, 0);
         }
         if (nguiExtraMan.uiLimit == null) {
             nguiExtraMan.uiLimit = FindObjectOfType(typeof(NGUIExtraLimit)) as NGUIExtraLimit;
