@@ -25,6 +25,7 @@ namespace Tests
         [Fact]
         public void logoutFromTheSettingsReturnsToTheLoginScreen()
         {
+            server.keepRolesPerAccount = true;
             reachHud("bob", "Bob");
             run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 2",
                 "click " + ROOT + "panel_chat/tab_functions/btn_tab_settings", "wait 2");
@@ -32,6 +33,9 @@ namespace Tests
             string screen = run("click " + ROOT + "panel_settings/btn_logout", "wait 3");
             Assert.Contains(ROOT + "panel_login2/btn_llogin", screen);
             Assert.DoesNotContain("panel_main", screen);
+
+            // Another account signs in, and its new role's first entry is a fresh start's: the guide's welcome, the gift heroes.
+            Assert.Contains("pop_mob/lab_pop label \"Paladin answers your call!\"", enterAsNewRole("cleo", "Cleo"));
         }
     }
 }

@@ -215,6 +215,10 @@ public sealed class GameMan : MonoBehaviour
         destroyManagers();
         createManagers();
         toggleNetworkMessages(true);
+        // A fresh SettingMan, as a new start has: the old one keeps this player's guide and FAQ progress.
+        SettingMan settings = Util.settingMan;
+        settings.gameObject.AddComponent<SettingMan>().platform = settings.platform;
+        Destroy(settings);
 
         // The login screen may already be up (the platform account can log off there).
         if (GameObject.Find("/UI Root (2D)/" + LOGIN_WIDGET_NAME) == null) {

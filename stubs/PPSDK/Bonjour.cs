@@ -82,8 +82,8 @@ public static class Bonjour
 	/// <summary>1 while an account is signed in, else 0.</summary>
 	public static int PPLoginState() { return signedInAccount != null ? 1 : 0; }
 
-	/// <summary>Signs out quietly: the game logs out by itself after calling this.</summary>
-	public static void PPlogout() { signedInAccount = null; }
+	/// <summary>Signs out quietly (the game logs out by itself after calling this); the next showLoginView asks for an account again.</summary>
+	public static void PPlogout() { signedInAccount = typedAccount = null; }
 
 	/// <summary>The PP user centre has nothing to act on here; the session stays as it is.</summary>
 	public static void showCenterView() { Debug.Log("PP SDK: user centre shown for " + (signedInAccount ?? "nobody")); }
