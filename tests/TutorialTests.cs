@@ -21,6 +21,7 @@ namespace Tests
             string screen = reachHud("gina", "Gina");
             Assert.Contains(ROOT + "panel_guide/panel/arrow_3/lab_text label \"Tap Chat to talk with everyone\"", screen);
             Assert.Contains(ROOT + "panel_guide/panel/arrow_3/boards/spr_frame", screen);
+            Assert.Contains(ROOT + "panel_guide/panel/arrow_3/boards/board_left [clickable]", screen);   // the dark boards beside the spotlight take taps
 
             // Another control does not finish the step; the one it names does, and the next step
             // begins on the screen that opens.
