@@ -39,6 +39,7 @@ namespace Tests
             screen = run("click " + ICONS + "pet_002", "wait 1");
             Assert.Contains("lab_4_attr label \"[ffffff]MagAtk:  90[-]\"", screen);
             Assert.Contains("info_group/lab_name label \"[ffffff]Witch[-]\"", screen);
+            Assert.Contains(ICONS + "pet_000 toggle off", screen);
         }
 
         [Fact]
@@ -65,6 +66,9 @@ namespace Tests
         {
             string screen = openTab("pet21", "upgrade");
             Assert.Contains(PET + "pet_upgrade/sld_exp/lab_exp label \"4/20\"", screen);
+            // The white Witch's first step, to green, costs 10 stars.
+            Assert.Contains(PET + "pet_upgrade/sld_exp/lab_exp label \"0/10\"", run("click " + ICONS + "pet_002", "wait 1"));
+            run("click " + ICONS + "pet_000", "wait 1");
 
             screen = run("click " + PET + "pet_upgrade/btn_mat", "wait 1",
                 "click " + PET + "pet_upgrade/pet_mat_sub_panel/scroll_view_materials/btn_material_template", "wait 1");

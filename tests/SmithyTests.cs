@@ -75,6 +75,7 @@ namespace Tests
             Assert.Contains(ROOT + "panel_inventory_reward/item_0/lab_txt_0 label \"Silver Coins\"", screen);
             Assert.Contains(ROOT + "panel_inventory_reward/item_0/lab_txt_1 label \"950\"", screen);
             Assert.Contains(ROOT + "panel_summoner_upgrade/lab_level label \"[f7d94b]1[-]\u2192[b1f51a]2[-]\"", screen);
+            Assert.Contains(ROOT + "panel_main/panel_head/panel_left/lab_role_name label \"[ff770d]Smith[-] [fcdb42]Lv.2[-]\"", screen);
 
             run("click " + ROOT + "panel_summoner_upgrade/btn_exit_continue", "wait 1", "click " + FIRST, "wait 1");
             screen = run("click " + TIP + "buttons/btn_right", "wait 1");
@@ -89,9 +90,11 @@ namespace Tests
             run("click " + SMITHY + "tab_functions/btn_tab_strengthen", "wait 1");
             shows(tap(SLOTS + "btn_slot_0_0"), PANEL + "btn_equip/lab_txt_0 label \"Bronze Sword\"", PANEL + "lab_next_strengthen_lv label \"2\"");
             shows(tap(PANEL + "btn_fast_strengthen", "0.5"), "panel_notice_board/panel/lab_text label \"Need higher");
-            shows(tap(PANEL + "btn_strengthen"), PANEL + "strengthen_result/line1/lab_line1_strengthen_lv_target label \"Strengthen+2\"",
+            string screen = tap(PANEL + "btn_strengthen");
+            shows(screen, PANEL + "strengthen_result/line1/lab_line1_strengthen_lv_target label \"Strengthen+2\"",
                 PANEL + "strengthen_result/line4/lab_line4_info_silver_cost label \"Consumption   [fce09e]600[-]\"",
                 SLOTS + "btn_slot_0_0/lab_txt_0 label \"+2\"");
+            Assert.Matches("strengthen\\s+total cost\\s+silver coin:\\s+600\"", screen);
         }
 
         [Fact]
@@ -132,20 +135,25 @@ namespace Tests
 
             tap(FORMULA + "mode3/btn_material0", "0.5");
             shows(tap(TIP + "buttons/btn_right", "0.5"), "panel_notice_prompt/lab_message label \"Immediately");
-            shows(tap(ROOT + "ui_notice/root/panel_notice_prompt/btn_ok"), FORMULA + "mode3/btn_material0/lab_txt_1 label \"1/1\"");
+            shows(tap(ROOT + "ui_notice/root/panel_notice_prompt/btn_ok"), FORMULA + "mode3/btn_material0/lab_txt_1 label \"1/1\"", "sld_gold/lab_gold label \"100\"");
         }
 
         [Fact]
-        public void getStrongerShowsTheFirstHerosRoutesAndItsEquipmentRouteOpensTheSmithy()
+        public void getStrongerShowsTheChosenHerosRoutesAndAttributesAndItsEquipmentRouteOpensTheSmithyOnThatHero()
         {
             reachHud("ivy", "Ivy");
             const string PANEL = ROOT + "panel_upgrade_fight/pet_sub/";
+            const string ICONS = ROOT + "panel_upgrade_fight/icon_choose/scroll_view/panel_scroll_icon_list/";
             shows(tap(ROOT + "panel_main/panel_icon/panel/btn_fight", "3"), PANEL + "lab_name label \"[43ff3e]Knight Lv.1[-]\"",
                 PANEL + "links/btn_link_0/lab_name label \"Heroes\"", PANEL + "links/btn_link_1/lab_name label \"Equipment\"",
                 PANEL + "equipment_point/sub_equipment/info_group/lab_name label \"[43ff3e]Knight[-]\"");
+            shows(tap(ROOT + "panel_upgrade_fight/attribute_display/btn_toggle", "2"), "attribute_display/btn_toggle/lab_text label \"Model\"",
+                "scroll_content/lab_1_attr label \"[ffffff]HP:  1950[-]\"");
+            shows(tap(ICONS + "pet_002"), PANEL + "lab_name label \"[ffffff]Witch Lv.1[-]\"", ICONS + "pet_000 toggle off");
 
             string screen = tap(PANEL + "links/btn_link_1", "3");
-            Assert.Contains(ROOT + "panel_smithy/common2/sub_equipment/info_group/lab_name label \"[43ff3e]Knight[-]\"", screen);
+            Assert.Contains(ROOT + "panel_smithy/common2/sub_equipment/info_group/lab_name label \"[ffffff]Witch[-]\"", screen);
+            Assert.Contains(ROOT + "panel_smithy/common2/scroll_view/panel_scroll_icon_list/grid/pet_000 toggle off", screen);
             Assert.DoesNotContain("panel_upgrade_fight", screen);
             Assert.DoesNotContain("btn_tab_strengthen", screen);
         }
