@@ -15,9 +15,10 @@ namespace Tests
             reachHud("mina", "Mina");
             finishTownGuide();
             // The mine map names levels from 10 up, and hiding or raising a mine needs level 20.
-            server.push("HeroNotify:HeroNotify_level20");
-            run("wait 2", "click " + ROOT + "panel_summoner_upgrade/btn_exit_continue", "wait 1");
-            string screen = run("click summoner", "wait 3");
+            server.push("HeroNotify:HeroNotify_level20", "HeroInfoNotify:HeroInfoNotify_level20");
+            string screen = run("wait 2", "click " + ROOT + "panel_summoner_upgrade/btn_exit_continue", "wait 1");
+            Assert.Contains(ROOT + "panel_main/panel_head/panel_left/lab_role_name label \"[ff770d]Mina[-] [fcdb42]Lv.20[-]\"", screen);
+            screen = run("click summoner", "wait 3");
             Assert.Contains(MAP + "lab_area_level label \"Lv.20--Lv.29\"", screen);
             Assert.Contains(MAP + "mines/btn_mine_0/lab_name label \"[ffd629]Borin[-]\"", screen);
             Assert.Contains(MAP + "mines/btn_mine_3/lab_name label \"[ff770d]Mina[-]\"", screen);

@@ -94,7 +94,7 @@ namespace Tests
             screen = run("click " + PET + "pet_formation/btn_set_leader", "wait 1");
             Assert.Contains("Summoners\nmagnitude 8", plain(screen));
 
-            server.push("HeroNotify:HeroNotify_level20");
+            server.push("HeroNotify:HeroNotify_level20", "HeroInfoNotify:HeroInfoNotify_level20");
             screen = run("wait 2", "click " + ROOT + "panel_summoner_upgrade/btn_exit_continue", "wait 1",
                 "drag " + ICONS + "pet_002 " + PET + "pet_formation/slot_2", "wait 2");
             Assert.Contains(PET + "pet_formation/slot_1/spr_icon sprite knight", screen);

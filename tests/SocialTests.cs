@@ -118,7 +118,7 @@ namespace Tests
             Assert.Equal(0, sent(GameServerMinorId.FRIEND_SEND_PHYSICAL_POWER_REQ));
 
             // At level 20 a gift goes to Bob, and his gift is drawn: the stamina comes with its notice.
-            server.push("HeroNotify:HeroNotify_level20");
+            server.push("HeroNotify:HeroNotify_level20", "HeroInfoNotify:HeroInfoNotify_level20");
             run("wait 2", "click " + ROOT + "panel_summoner_upgrade/btn_exit_continue", "wait 1");
             screen = run("click " + BOB + "btn_send_phy", "wait 1");
             Assert.Contains("Send success", flat(screen));
