@@ -22,10 +22,11 @@ namespace Tests
             Assert.Contains(ROOT + "panel_guide/panel/arrow_3/boards/spr_frame", screen);
             Assert.Contains(ROOT + "panel_guide/panel/arrow_3/boards/board_left [clickable]", screen);   // the dark boards beside the spotlight take taps
 
-            // Another control does not finish the step; the one it names does, and the next step
-            // begins on the screen that opens.
-            screen = run("click " + ROOT + "panel_main/panel_head/panel_right/sld_power/btn_add_power", "wait 0.5",
-                "click " + ROOT + "ui_notice/root/panel_notice_prompt/btn_cancel", "wait 0.5");
+            // A tap beside the spotlight lands on a dark board: the stamina prompt does not open and
+            // the step stays; the control it names finishes it, and the next step begins on the
+            // screen that opens.
+            screen = run("click " + ROOT + "panel_main/panel_head/panel_right/sld_power/btn_add_power", "wait 0.5");
+            Assert.DoesNotContain("panel_notice_prompt", screen);
             Assert.Contains(ROOT + "panel_guide/panel/arrow_3/lab_text", screen);
             screen = run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 1");
             Assert.DoesNotContain("arrow_3", screen);

@@ -1,6 +1,8 @@
 // Part of the NGUI replacement: stands in for NGUI's UICamera (the event system). There is no
-// pointer to raycast with; the player delivers taps and typing through Click and Type, which send
-// the NGUI messages (OnPress, OnSelect, OnClick) to the object as NGUI would.
+// pointer; the player delivers taps and typing through Click and Type, which send the NGUI
+// messages (OnPress, OnSelect, OnClick) to the object as NGUI would. The views give an area only to
+// fully anchored widgets (UIRect.anchoredRect), so only their colliders are hit by a screen point or
+// lie over another object (Raycast, Cover).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -57,12 +59,44 @@ public class UICamera : MonoBehaviour
 	/// <summary>True while a tap on the object is being delivered.</summary>
 	public static bool IsPressed(GameObject go) { return go != null && mPressed.Contains(go); }
 
-	/// <summary>Finds the UI object under a screen position. Nothing is rendered, so nothing is ever
-	/// hit: the game sees every screen point as off the UI.</summary>
+	/// <summary>Whether a UI collider lies under a screen position.</summary>
 	public static bool Raycast(Vector3 inPos)
 	{
 		lastHit = new RaycastHit();
+		foreach (UIRoot ui in UIRoot.list)
+		{
+			float adjustment = ui.pixelSizeAdjustment;
+			Vector3 point = new Vector3((inPos.x - Screen.width / 2f) * adjustment, (inPos.y - Screen.height / 2f) * adjustment, 0f);
+			if (HitAt(ui, point, int.MinValue) != null) return true;
+		}
 		return false;
+	}
+
+	/// <summary>The collider that a tap at go's place lands on instead of go: one of a panel drawn
+	/// above go's panel whose area holds that place. Null when the tap reaches go.</summary>
+	public static GameObject Cover(GameObject go)
+	{
+		UIRoot ui = NGUITools.FindInParents<UIRoot>(go);
+		if (ui == null) return null;
+		UIPanel panel = NGUITools.FindInParents<UIPanel>(go);
+		return HitAt(ui, ui.transform.InverseTransformPoint(go.transform.position), panel != null ? panel.depth : 0);
+	}
+
+	/// <summary>The active collider of the deepest panel above aboveDepth whose area holds the point
+	/// (in the root's space).</summary>
+	static GameObject HitAt(UIRoot ui, Vector3 point, int aboveDepth)
+	{
+		GameObject hit = null;
+		foreach (UIRect rect in ui.GetComponentsInChildren<UIRect>())
+		{
+			Collider col = rect.GetComponent<Collider>();
+			UIPanel panel = NGUITools.FindInParents<UIPanel>(rect.gameObject);
+			int depth = panel != null ? panel.depth : 0;
+			if (col == null || !col.enabled || !rect.isFullyAnchored || depth <= aboveDepth || !rect.anchoredRect.Contains(point)) continue;
+			hit = rect.gameObject;
+			aboveDepth = depth;
+		}
+		return hit;
 	}
 
 	/// <summary>Sends an NGUI event to the object, if it is active.</summary>

@@ -37,11 +37,16 @@ namespace Player
                     else output.WriteLine("usage: wait <seconds>");
                     break;
                 case "click": {
-                    GameObject go = find(arg);
+                    GameObject go = find(arg), cover;
                     Vector3 point;
                     if (go == null && GUI.Press(arg)) EngineLoop.Step();
                     else if (go == null) output.WriteLine("no active object at " + arg);
                     else if (onScreen(go, out point)) tap(point);
+                    else if ((cover = UICamera.Cover(go)) != null) {
+                        output.WriteLine("the tap lands on " + cover.name + ", which lies over " + arg);
+                        UICamera.Click(cover);
+                        EngineLoop.Step();
+                    }
                     else if (!UICamera.Click(go)) output.WriteLine("not clickable: " + arg);
                     else EngineLoop.Step();
                     break;
