@@ -74,7 +74,8 @@ namespace Tests
 
         /// A new user's way to the main HUD: sign in, create a role named name, enter the game for
         /// the first time: the guide's welcome, the five gift heroes, the tutorial fight, its win
-        /// panel and treasure cards, then the town (where the town guide begins).
+        /// panel and treasure cards, then the town (where the town guide begins; its dark boards,
+        /// which catch the taps beside the arrow's spotlight, are gone after eight seconds).
         protected string reachHud(string account, string name)
         {
             enterAsNewRole(account, name);
@@ -82,7 +83,7 @@ namespace Tests
             run("click " + ROOT + "panel_guide_dialogue/skip", "wait 3", "click " + ROOT + "panel_fight_bar/panel_right/continue/btn_continue", "wait 12",
                 "click " + ROOT + "panel_fight_win/btn_finish", "wait 2", "click " + ROOT + "panel_treasure_cards/btn_ok", "wait 3",
                 "click " + ROOT + "panel_treasure_cards/grid/card_0", "wait 2", "click " + ROOT + "panel_treasure_cards/btn_ok", "wait 1");
-            return run("click " + ROOT + "panel_guide_dialogue/dialogue", "wait 4");
+            return run("click " + ROOT + "panel_guide_dialogue/dialogue", "wait 9");
         }
 
         /// The town guide's steps after reachHud: the arrow to the chat button, then to its Settings tab.

@@ -19,18 +19,17 @@ namespace Tests
         {
             string screen = reachHud("gina", "Gina");
             Assert.Contains(ROOT + "panel_guide/panel/arrow_3/lab_text label \"Tap Chat to talk with everyone\"", screen);
-            Assert.Contains(ROOT + "panel_guide/panel/arrow_3/boards/spr_frame", screen);
-            Assert.Contains(ROOT + "panel_guide/panel/arrow_3/boards/board_left [clickable]", screen);   // the dark boards beside the spotlight take taps
 
-            // A tap beside the spotlight lands on a dark board: the stamina prompt does not open and
-            // the step stays; the control it names finishes it, and the next step begins on the
-            // screen that opens.
-            screen = run("click " + ROOT + "panel_main/panel_head/panel_right/sld_power/btn_add_power", "wait 0.5");
-            Assert.DoesNotContain("panel_notice_prompt", screen);
-            Assert.Contains(ROOT + "panel_guide/panel/arrow_3/lab_text", screen);
+            // The control the step names finishes it, and the next step begins on the screen that
+            // opens, with the dark boards beside its spotlight: a tap there lands on a board, so the
+            // stamina prompt does not open and the step stays.
             screen = run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 1");
             Assert.DoesNotContain("arrow_3", screen);
             Assert.Contains(ROOT + "panel_guide/panel/arrow_1/lab_text label \"The Settings tab holds the log out\"", screen);
+            Assert.Contains(ROOT + "panel_guide/panel/arrow_1/boards/board_left [clickable]", screen);
+            screen = run("click " + ROOT + "panel_main/panel_head/panel_right/sld_power/btn_add_power", "wait 0.5");
+            Assert.DoesNotContain("panel_notice_prompt", screen);
+            Assert.Contains(ROOT + "panel_guide/panel/arrow_1/lab_text", screen);
             screen = run("click " + ROOT + "panel_chat/tab_functions/btn_tab_settings", "wait 1");
             Assert.DoesNotContain("arrow_1", screen);
             Assert.Equal(700001020, Util.settingMan.finishedGuideId);
