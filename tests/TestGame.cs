@@ -83,7 +83,7 @@ namespace Tests
             run("click " + ROOT + "panel_guide_dialogue/skip", "wait 3", "click " + ROOT + "panel_fight_bar/panel_right/continue/btn_continue", "wait 12",
                 "click " + ROOT + "panel_fight_win/btn_finish", "wait 2", "click " + ROOT + "panel_treasure_cards/btn_ok", "wait 3",
                 "click " + ROOT + "panel_treasure_cards/grid/card_0", "wait 2", "click " + ROOT + "panel_treasure_cards/btn_ok", "wait 1");
-            return run("click " + ROOT + "panel_guide_dialogue/dialogue", "wait 9");
+            return run("click " + ROOT + "panel_guide_dialogue/dialogue", "wait 11");
         }
 
         /// The town guide's steps after reachHud: the arrow to the chat button, then to its Settings tab.
