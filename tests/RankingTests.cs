@@ -45,7 +45,7 @@ namespace Tests
         public void battleReportsNameTheRoleAsYouAndARobByAnotherIsStruckBack()
         {
             reachHud("rhea", "Rhea");
-            string screen = run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 2",
+            string screen = run("click " + ROOT + "panel_main/panel_chat/panel/btn_chat", "wait 10",
                 "click " + ROOT + "panel_chat/tab_functions/btn_tab_battle_report", "wait 2");
             Assert.Contains(ROOT + "panel_battle_report/list/battle_report_0/lab_content label \"[ffd629]Borin[-] attacked you on", screen);
             // Only a rob that someone else made can be struck back.

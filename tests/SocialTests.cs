@@ -44,7 +44,8 @@ namespace Tests
         private string fromHud(string account, params string[] taps)
         {
             reachHud(account, char.ToUpper(account[0]) + account.Substring(1));
-            foreach (string path in taps) run("click " + path, "wait 2");
+            // The chat screen opens the town guide's Settings step, whose dark boards catch other taps for eight seconds.
+            foreach (string path in taps) run("click " + path, path == HUD_CHAT ? "wait 10" : "wait 2");
             return run();
         }
 
