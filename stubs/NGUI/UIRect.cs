@@ -33,16 +33,11 @@ public abstract class UIRect : MonoBehaviour
 	/// <summary>Whether the anchors lay the rect out: each of the four has a target.</summary>
 	public bool isFullyAnchored { get { return leftAnchor.target != null && rightAnchor.target != null && bottomAnchor.target != null && topAnchor.target != null; } }
 
-	/// <summary>The area the rect covers, in the space of its UIRoot: each side is its anchor target's
-	/// side at relative (0 left or bottom, 1 right or top) plus absolute. Views carry no other
-	/// geometry, so a rect that is not fully anchored is a point at its place.</summary>
+	/// <summary>The area a fully anchored rect covers, in the space of its UIRoot: each side is its
+	/// anchor target's side at relative (0 left or bottom, 1 right or top) plus absolute.</summary>
 	public Rect anchoredRect
 	{
-		get
-		{
-			if (!isFullyAnchored) return areaOf(null, transform);
-			return Rect.MinMaxRect(side(leftAnchor, true), side(bottomAnchor, false), side(rightAnchor, true), side(topAnchor, false));
-		}
+		get { return Rect.MinMaxRect(side(leftAnchor, true), side(bottomAnchor, false), side(rightAnchor, true), side(topAnchor, false)); }
 	}
 
 	float side(AnchorPoint anchor, bool horizontal)
