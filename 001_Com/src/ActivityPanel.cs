@@ -114,9 +114,9 @@ public sealed class ActivityPanel : NGUIExtraWidget
 
 
 
-		// Highlight is restored only by position. If the rebuilt list is shorter than the old one,
-		// this index can be past its end.
-		if(nPrevSelected > -1) {
+		// Highlight is restored only by position. If the rebuilt list is too short for the old
+		// index, no highlight is restored.
+		if(nPrevSelected > -1 && nPrevSelected < lsButtons.Count) {
 			var spr_bg = lsButtons[nPrevSelected].transform.FindAllChild<UISprite>("spr_bg");
 
 			spr_bg.spriteName = "ui_sprscale_anniu1";
@@ -471,7 +471,7 @@ public sealed class ActivityPanel : NGUIExtraWidget
 		if(responseObj != null && responseObj.ErrorCode == 0) {
 			// Rebuilding uses dynamicActivitiesArr, which is set only by an activity-info response
 			// that has activities. It is still null when the activities list was null.
-			getAllAchievementFromConf(dynamicActivitiesArr.Length, dynamicActivitiesArr);
+			getAllAchievementFromConf(dynamicActivitiesArr == null ? 0 : dynamicActivitiesArr.Length, dynamicActivitiesArr);
 			detectionTabTip();
 		}
 		return true;
