@@ -83,9 +83,9 @@ public sealed class AttributeSubPanel : NGUIExtraSubWidget
 
 	private void refresh()
     {
-        // This maps attribute slots to display rows: slots 0-5 go to rows 1-6 and slot 6 (HP) goes
-        // to row 6's partner, row 0 ("phy_atk" position).
-        int[] indeciesMap = { 1, 2, 3, 4, 5, 6, 0 };
+        // This maps attribute slots to display rows: each slot goes to the row of the same index,
+        // in ATTRIBUTE_NODE_NAMES order, so slot 6 (HP) goes to row 6 ("hp" position).
+        int[] indeciesMap = { 0, 1, 2, 3, 4, 5, 6 };
         if (this.isHero)
         {
             int[] mob_currAttributes = new int[30];
