@@ -66,7 +66,8 @@ public sealed class ChallengeBossInfoSubPanel : NGUIExtraSubWidget
 			this.unlockTipLab.text = String.Format (MoeOfLegends.Util.@_ ("Require Role Level: {0}"), challengeTeamInfo.requireLevel);
 			this.challengeBtn.CachedGo.SetActive (false);
 		}
-		// With no rare loot id the reward buttons are left as set by the last refresh.
+		// With no rare loot id every reward button is cleared.
+		Int32 shown = 0;
 		if (mobPartyInfo.rareLootId > 0) {
 			List<InvLootConf.Info> infoById = MoeOfLegends.Util.confMan.invLootConf.getInfoById (mobPartyInfo.rareLootId);
 			// At most as many rewards as there are buttons are shown, e.g. five loot entries on
@@ -80,15 +81,16 @@ public sealed class ChallengeBossInfoSubPanel : NGUIExtraSubWidget
 				this.rewardBtns [j].UserData = infoById2;
 				MoeOfLegends.Util.resMan.loadResource ("prefabs/icons/" + infoById2.iconFileName, infoById2.iconFileName.Replace (".unity3d", String.Empty), typeof(UIAtlas), 0, new ResourceMan.LoadingCallback (MoeOfLegends.Util.onUISpriteLoaded), new MoeOfLegends.Util.UISpriteLoadedUserData (this.rewardBtns [j].contentSpr, infoById2.iconSpriteName), "Icon", false, false);
 			}
-			// Buttons past the last reward are cleared so nothing stays from an earlier team.
-			for (Int32 k = Mathf.Min (infoById.Count, this.rewardBtns.Length); k < this.rewardBtns.Length; k++) {
-				this.rewardBtns [k].setText (String.Empty);
-				this.rewardBtns [k].showFrame (false);
-				this.rewardBtns [k].frameSpr.color = Color.white;
-				this.rewardBtns [k].UserData = null;
-				this.rewardBtns [k].contentSpr.atlas = null;
-				this.rewardBtns [k].contentSpr.spriteName = null;
-			}
+			shown = Mathf.Min (infoById.Count, this.rewardBtns.Length);
+		}
+		// Buttons past the last reward are cleared so nothing stays from an earlier team.
+		for (Int32 k = shown; k < this.rewardBtns.Length; k++) {
+			this.rewardBtns [k].setText (String.Empty);
+			this.rewardBtns [k].showFrame (false);
+			this.rewardBtns [k].frameSpr.color = Color.white;
+			this.rewardBtns [k].UserData = null;
+			this.rewardBtns [k].contentSpr.atlas = null;
+			this.rewardBtns [k].contentSpr.spriteName = null;
 		}
 		// Sweeping is offered only once the player has an exploit recorded for this party.
 		if (MoeOfLegends.Util.gameMan.player.challengeExploits.ContainsKey (challengeTeamInfo.partyId)) {
