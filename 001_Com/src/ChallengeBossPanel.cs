@@ -186,9 +186,14 @@ public sealed class ChallengeBossPanel : NGUIExtraWidget
         int i = 0;
         for (int iCount = bossItems.Length; i < iCount; ++i)
         {
-            // Every slot reads a list entry, so a last page with fewer than three teams would
-            // index past the list end.
+            // Slots past the list end on a last page with fewer than three teams are hidden.
             int mobPartyIndex = i + currentPage * 3;
+            if (mobPartyIndex >= challengeTeamInfoList.Count)
+            {
+                bossItemsCtrl[i].gameObject.SetActive(false);
+                continue;
+            }
+            bossItemsCtrl[i].gameObject.SetActive(true);
             ChallengeTeamConf.Info challengeTeamInfo = challengeTeamInfoList[mobPartyIndex];
             // A team never fought has no exploit entry and shows the full 3 tries.
             long count = 3;
@@ -271,12 +276,8 @@ public sealed class ChallengeBossPanel : NGUIExtraWidget
             return;
         }
         ChallengeBossItem challengeBossItem = sender.GetComponent<ChallengeBossItem>();
-        currentChallengeTeamInfo = challengeBossItem.ChallengeTeamInfo;
-        currentMobPartyInfo = challengeBossItem.MobPartyInfo;
-        currentItemCtl = sender;
-
-        // The current team is recorded before this check, so a user click on an unloaded slot
-        // changes the target of Challenge and Sweep without moving the avatars.
+        // The current team is recorded only after this check, so a user click on an unloaded slot
+        // changes nothing.
         if (!isCodeClick)
         {
             if (!challengeBossItem.getResourceLoaded())
@@ -288,6 +289,9 @@ public sealed class ChallengeBossPanel : NGUIExtraWidget
         {
             isCodeClick = false;
         }
+        currentChallengeTeamInfo = challengeBossItem.ChallengeTeamInfo;
+        currentMobPartyInfo = challengeBossItem.MobPartyInfo;
+        currentItemCtl = sender;
 
         int i = 0;
         for (int iCount = bossItemsCtrl.Length; i < iCount; ++i)
@@ -296,7 +300,7 @@ public sealed class ChallengeBossPanel : NGUIExtraWidget
             {
                 bossItems[i].selectAvatar(true);
             }
-            else
+            else if (bossItemsCtrl[i].gameObject.activeSelf)
             {
                 bossItems[i].selectAvatar(false);
             }
@@ -379,12 +383,12 @@ public sealed class ChallengeBossPanel : NGUIExtraWidget
 
     private void onBtnPrevClicked(NGUIExtraControl sender)
     {
-        // Paging waits for every slot to finish loading, so refreshItems never reloads a slot
+        // Paging waits for every shown slot to finish loading, so refreshItems never reloads a slot
         // whose load is still running.
         int i = 0;
         for (int iCount = bossItems.Length; i < iCount; ++i)
         {
-            if (!bossItems[i].getResourceLoaded())
+            if (bossItemsCtrl[i].gameObject.activeSelf && !bossItems[i].getResourceLoaded())
             {
                 return;
             }
@@ -407,7 +411,7 @@ public sealed class ChallengeBossPanel : NGUIExtraWidget
         int i = 0;
         for (int iCount = bossItems.Length; i < iCount; ++i)
         {
-            if (!bossItems[i].getResourceLoaded())
+            if (bossItemsCtrl[i].gameObject.activeSelf && !bossItems[i].getResourceLoaded())
             {
                 return;
             }
