@@ -263,7 +263,7 @@ public sealed class ChallengeNormalMapPanel : NGUIExtraWidget
                 // seconds, so a lost reply does not block the next request forever.
                 if (Util.gameMan.isDoing(GameMan.DoingThing.CHALLENGE_STAR_REWARD))
                 {
-                    return;
+                    break;
                 }
             
                 ChallengeStarRewardInfoRequest reqq = new ChallengeStarRewardInfoRequest();
@@ -281,7 +281,7 @@ public sealed class ChallengeNormalMapPanel : NGUIExtraWidget
 
                 if (Util.gameMan.isDoing(GameMan.DoingThing.CHALLENGE_STAR_REWARD))
                 {
-                    return;
+                    break;
                 }
 
                 ChallengeStarRewardInfoRequest reqq2 = new ChallengeStarRewardInfoRequest();
@@ -461,6 +461,9 @@ public sealed class ChallengeNormalMapPanel : NGUIExtraWidget
                 else
                 {
                     rewardSlots[i].contentSpr.gameObject.SetActive(false);
+                    rewardSlots[i].showFrame(false);
+                    rewardSlots[i].UserData = 0;
+                    rewardSlots[i].GetComponent<BoxCollider>().enabled = false;
                 }
             }
 
