@@ -203,7 +203,7 @@ public sealed class CreateRole2Panel : NGUIExtraWidget
                     if (selectedClazz == MOLHero.Clazz.WARRIOR)
                     {
                         // Only these three clips are added. Any other clip already on the model
-                        // counts toward GetClipCount below.
+                        // is left out of the random pick below.
                         if (asset2.name == "win" || asset2.name == "idle2" || asset2.name == "death")
                         {
                             playRandomStateNames.Add(asset2);
@@ -232,12 +232,11 @@ public sealed class CreateRole2Panel : NGUIExtraWidget
             var playRandomAnimation = playMakerObject.PlayMakerFSM.Fsm.GetState("play random animation").Actions[0] as HutongGames.PlayMaker.Actions.PlayRandomAnimation;
             if (playRandomAnimation != null)
             {
-                // Both arrays are sized clip count minus one, which assumes exactly one model clip
-                // is left out, the "death" clip skipped below. For example, idle1 plus win, idle2
-                // and death gives 4 clips and 3 slots, and only 2 of them are filled. Unfilled
-                // slots stay null.
-                playRandomAnimation.animations = new HutongGames.PlayMaker.FsmString[uiAvatar.animation.GetClipCount() - 1];
-                playRandomAnimation.weights = new HutongGames.PlayMaker.FsmFloat[uiAvatar.animation.GetClipCount() - 1];
+                // Both arrays are sized to the added clips other than the "death" clip skipped
+                // below, so every slot is filled.
+                var randomCount = playRandomStateNames.FindAll(c => c.name != "death").Count;
+                playRandomAnimation.animations = new HutongGames.PlayMaker.FsmString[randomCount];
+                playRandomAnimation.weights = new HutongGames.PlayMaker.FsmFloat[randomCount];
                 var i = 0;
                 var count = playRandomStateNames.Count;
                 var j = 0;
