@@ -342,14 +342,26 @@ public sealed class EquipmentSubPanel : NGUIExtraSubWidget {
         // stale.
         MOLStorage.resetInventoryButton(slotBtns[slotType][slotIdx]);
 
-        // Looked up by slot type only, so every index of one type receives the same first match.
+        // Looked up by slot type, skipping items already shown by the other indices of that type.
         var inv = MoeOfLegends.Util.gameMan.storage.findInventory(
             (MOLStorage.SlotType)slotType, 
             delegate(InventoryInfo findInv) {
               // With no unitId, nothing counts as equipped and all slots show empty.
-              return unitId != null && findInv.EquippedId.Time == unitId.Time
+              if (!(unitId != null && findInv.EquippedId.Time == unitId.Time
                   && findInv.EquippedId.ClockSeqAndNode ==
-                  unitId.ClockSeqAndNode;
+                  unitId.ClockSeqAndNode)) {
+                return false;
+              }
+              for (var k = 0; k < slotBtns[slotType].Length; ++k) {
+                if (k == slotIdx || slotBtns[slotType][k] == null) {
+                  continue;
+                }
+                var shown = slotBtns[slotType][k].UserData as InventoryInfo;
+                if (shown != null && shown.Id.Compare(findInv.Id)) {
+                  return false;
+                }
+              }
+              return true;
             }
         );
         
@@ -707,13 +719,15 @@ public sealed class EquipmentSubPanel : NGUIExtraSubWidget {
         if (invNtf.Inventories[i].SlotType == (int)MOLStorage.SlotType.PET) {
           var inv = invNtf.Inventories[i];
           if (inv.Id.Compare(unitId)) {
+            var qualityChanged =
+                MOLStorage.getPetQuality(inv.InvCode) != (int)this.quality;
             if (MOLStorage.getPetLevel(inv.InvCode) > this.level ||
-                MOLStorage.getPetQuality(inv.InvCode) != (int)this.quality) {
+                qualityChanged) {
               refreshName();
               refreshCombatScore();
               // The avatar is reloaded only on a quality change, since the body resource comes
               // from the pet. A level-up alone keeps the current model.
-              if(MOLStorage.getPetQuality(inv.InvCode) != (int)this.quality) {
+              if(qualityChanged) {
                 loadAvatar();
               }
             }
