@@ -295,7 +295,7 @@ public class BubbleEffect
         if (isLoop)
         {
             // Refills the queue from its snapshot and keeps running; EventFlow.update skips the
-            // dequeue because the queue length changed.
+            // dequeue because the queue was reset.
             evtFlow.addEvent(() =>
             {
                 evtFlow.resetAndStart();

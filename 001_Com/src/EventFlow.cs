@@ -11,6 +11,7 @@ public class EventFlow : ICloneable
     private Action onReset;
 
     private Queue<Evt> evtQueue;
+    private int queueVer;
     public EventFlow()
     {
         evtQueue = new Queue<Evt>();
@@ -43,7 +44,7 @@ public class EventFlow : ICloneable
         // act.
         while (evtQueue.Count > 0)
         {
-            int oldQueueCnt = evtQueue.Count;
+            int oldQueueVer = queueVer;
 
             Evt headEvt = evtQueue.Peek();
 
@@ -52,9 +53,9 @@ public class EventFlow : ICloneable
                 if (headEvt.act != null)
                     headEvt.act();
 
-                // Dequeue only if act did not change the queue itself, for example by
+                // Dequeue only if act did not reset or clear the queue itself, for example by
                 // resetAndStart refilling it, so a restarted flow keeps its first event.
-                if (oldQueueCnt == evtQueue.Count)
+                if (oldQueueVer == queueVer)
                     evtQueue.Dequeue();
             }
             else
@@ -87,6 +88,7 @@ public class EventFlow : ICloneable
             return;
 
         evtQueue.Clear();
+        queueVer++;
         foreach (Evt evt in evtDatas)
         {
             evtQueue.Enqueue(evt);
@@ -107,6 +109,7 @@ public class EventFlow : ICloneable
     public void clear()
     {
         evtQueue.Clear();
+        queueVer++;
         evtDatas = null;
         isStart = false;
     }
