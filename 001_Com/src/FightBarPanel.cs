@@ -327,6 +327,7 @@ public sealed class FightBarPanel : NGUIExtraWidget
 	{
 		// Only the player's own non-summoned units of the given wave are packed into the first
 		// free slots; at most NUM_OF_UNITS are taken even if the row is longer.
+		Array.Clear(selfUnits, 0, selfUnits.Length);
 		for (int i = 0, unitArrIdx = 0; i < selfTeam.GetLength(1) && unitArrIdx < NUM_OF_UNITS; i++)
 		{
 			FightUnit2 playerUnit = selfTeam[selfTeamWaveIndex, i];
@@ -623,9 +624,9 @@ public sealed class FightBarPanel : NGUIExtraWidget
 					}
 				}
 				
-				// Only selfUnits[0] is read for the pause state, so this assumes slot 0 is filled
-				// whenever auto-battle runs; setSelfUnits fills slots from index 0 upward.
-				if (selfUnits[0].FightScene.State == FightScene2.FightState.PAUSING)
+				// Only selfUnits[0] is read for the pause state; an empty slot 0 means no units are
+				// assigned yet, since setSelfUnits fills slots from index 0 upward.
+				if (selfUnits[0] != null && selfUnits[0].FightScene.State == FightScene2.FightState.PAUSING)
 				{
 					// A unit that needs formatting blocks continuing, so the timer is disarmed
 					// rather than left to fire into onBtnContinueClicked, which would return early
