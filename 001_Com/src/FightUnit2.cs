@@ -349,7 +349,10 @@ public class FightUnit2 : MonoBehaviour
 		// Uses the clamped value, so an overkill also lands here.
 		if ( this.HP <= 0 )
 		{
-			nameTr.gameObject.SetActive(false);
+			if ( null != nameTr )
+			{
+				nameTr.gameObject.SetActive(false);
+			}
 
 			// Dead units drop to zero MP, which also refreshes the MP bars.
 			setMP(0);
@@ -710,7 +713,7 @@ public class FightUnit2 : MonoBehaviour
 			    && !buffMan.hasBuffByType(FightEffect.BuffType.SELF_STUN)
 			    && !buffMan.hasBuffByType(FightEffect.BuffType.SELF_SILENCE) )
 			{
-				if ( MP >= -SpecialSkillActInfo.changeMP )
+				if ( ( null != SpecialSkillActInfo ) && ( MP >= -SpecialSkillActInfo.changeMP ) )
 				{
 					fightScene.RoundMan.addToHead( this );
 				}
@@ -1019,7 +1022,10 @@ public class FightUnit2 : MonoBehaviour
 		}
 		
 		// Mob is cleared after the destroy effect; later calls through Mob need it set again.
-		namePanel.CachedGo.SetActive(false);
+		if ( null != namePanel )
+		{
+			namePanel.CachedGo.SetActive(false);
+		}
 
 		mob = null;
 	}
