@@ -383,11 +383,15 @@ public class FightUnitBuffMan : MonoBehaviour
         // must be the same value.
         this.Buffs[buffCode] = addedBuff;
 
-        unit.NamePanel.addBuff(addedBuff.fightBuffInfo);
+        if (unit.NamePanel != null)
+        {
+            unit.NamePanel.addBuff(addedBuff.fightBuffInfo);
+        }
 
         if (unit.Team == FightUnit2.TeamFlag.RED)
         {
             Util.gameMan.fightBarPanel.refreshSelfUnitMPBars(unit);
+            Util.gameMan.fightBarPanel.refreshSelfUnitBuffIcons(unit);
         }
     }
 
@@ -423,7 +427,10 @@ public class FightUnitBuffMan : MonoBehaviour
 
         this.Buffs.Remove(buff.fightBuffInfo.id);
 
-        unit.NamePanel.removeBuff(buff.fightBuffInfo);
+        if (unit.NamePanel != null)
+        {
+            unit.NamePanel.removeBuff(buff.fightBuffInfo);
+        }
 
         if (unit.Team == FightUnit2.TeamFlag.RED)
         {
