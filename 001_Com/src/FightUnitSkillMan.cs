@@ -135,17 +135,17 @@ public class FightUnitSkillMan : MonoBehaviour
                     flag = true;
                 }
 
-                // The original skill's effects are generated only while no replacing entry has
-                // been found; the first replacement ends the loop. With several non-replacing
-                // entries, the original effects are generated again for each one.
-                if (!flag)
-                {
-                    generateSkillEffects(skillActInfo, skillResInfo);
-                }
-                else
+                // The first replacement ends the loop.
+                if (flag)
                 {
                     break;
                 }
+            }
+            // The original skill's effects are generated once, only when no replacing entry was
+            // found.
+            if (!flag)
+            {
+                generateSkillEffects(skillActInfo, skillResInfo);
             }
         }
         else
@@ -641,13 +641,12 @@ public class FightUnitSkillMan : MonoBehaviour
                     0, 1, 2, 3, 4, 5, 7, 6, 8,
                 };
                 FightUnit2 newMaxMPU = null;
-                // The <= test actually keeps the lowest MP at or below 101, with later slots
-                // winning ties, despite the name.
-                var newMaxMP = 101;
+                // The >= test keeps the highest MP, with later slots winning ties.
+                var newMaxMP = int.MinValue;
                 for (var i = 0; i < newMaxMPTargetIdexes.Length; ++i)
                 {
                     var u = team[teamWaveIdx, newMaxMPTargetIdexes[i]];
-                    if (u != null && u.HP > 0 && u.MP <= newMaxMP)
+                    if (u != null && u.HP > 0 && u.MP >= newMaxMP)
                     {
                         newMaxMPU = u;
                         newMaxMP = u.MP;
@@ -678,10 +677,13 @@ public class FightUnitSkillMan : MonoBehaviour
         }
 
         // A caster that is not idle cannot begin the animation, so every pending effect is applied
-        // at once and the animation events never run.
+        // at once, the animation events never run and the action ends here.
         if (unit.PlayMakerObj.PlayMakerFSM.Fsm.ActiveStateName != "idle")
         {
             processTargetEffects(true, false);
+            currSkillActInfo = null;
+            currSkillResInfo = null;
+            unit.doEndAction(skillActInfo.id, unit.FightScene.checkWaveEnd());
             Debug.LogError(string.Format("Try to play skill show on a not idle unit{0}.", unit));
             return;
         }
@@ -746,7 +748,7 @@ public class FightUnitSkillMan : MonoBehaviour
                 {
                     // Throws per target stop at maxCount; each throw that arrives applies one
                     // queued HP or MP effect.
-                    if(targetThrowCount[target].currCount >= targetThrowCount[target].maxCount)
+                    if(!targetThrowCount.ContainsKey(target) || targetThrowCount[target].currCount >= targetThrowCount[target].maxCount)
                     {
                         continue;
                     }
@@ -789,7 +791,10 @@ public class FightUnitSkillMan : MonoBehaviour
                         // still loses its queued hit.
                         processTargetEffects(false);
                     }
-                    targetThrowCount[target].currCount++;
+                    if (targetThrowCount.ContainsKey(target))
+                    {
+                        targetThrowCount[target].currCount++;
+                    }
                 }
             }
             else
@@ -1181,10 +1186,9 @@ public class FightUnitSkillMan : MonoBehaviour
             var isSelfAffected = true;
             if (targetUnit.BuffMan.getBuffTotalParamValuesByType(FightEffect.BuffType.SELF_NO_CRIT_AND_ADD_DAMAGE, ref tmpParams) && Util.randValue(10000) < tmpParams[0])
             {
-                // The target's buff rescales damage and clears oneDamage, but later steps still
-                // run because oneDamage is not checked again inside this block.
+                // The target's buff rescales damage and rules out a crit for this hit.
                 HPChangeAbs = HPChangeAbs * tmpParams[2] / 10000 + tmpParams[1];
-                oneDamage = false;
+                isSelfAffected = false;
             }
 
             if (isSelfAffected)
