@@ -545,7 +545,7 @@ public sealed class FormationPanel : NGUIExtraWidget, IDynamicLoadMessage {
 		
 	/// <summary>
 	/// Shows the leader's name from the formation, but the skill details belong to the hero
-	/// selected in the list.
+	/// selected in the list; with none selected, the skill item stays hidden.
 	/// </summary>
 	void refreshLeaderSkill() {
 		var fs = this.formationType == (int)MOLPlayer.FormationType.MAIN
@@ -560,7 +560,7 @@ public sealed class FormationPanel : NGUIExtraWidget, IDynamicLoadMessage {
 		var petId = fs == null ? null : fs.UnitId;
 		var leaderPetInv = fs == null ? null : OtherExMethod.findPetFromPID(Util.gameMan.storage, petId);
 		var chosePetInv = petPanel.iconChoosePanel.currSelectedInv;
-		var chosePetInfo = chosePetInv.toInvBaseInfo();
+		var chosePetInfo = chosePetInv == null ? null : chosePetInv.toInvBaseInfo();
 		
 		// Only a selected hero of quality above 3 shows the skill item; the else branch below
 		// turns it back on to show why none applies.
@@ -587,6 +587,9 @@ public sealed class FormationPanel : NGUIExtraWidget, IDynamicLoadMessage {
 		} else {
 			leaderSkillTitleLab.text = string.Empty;
 			leaderSkillDescLab.text = string.Empty;
+			if(chosePetInv == null) {
+				return;
+			}
 			leaderSkillItemGo.SetActive(true);
 			
 			if(OtherExMethod.toInvBaseInfo(chosePetInv).quality < 4) {
