@@ -266,10 +266,10 @@ public static class GHelper
 
         GUI.color = col;
         isChange = GUILayout.Button(content.ToString());
-        // When the button was not clicked and a hot key is set, a matching key code on the current
-        // event counts as a press; this check is not limited to key-down events.
+        // When the button was not clicked and a hot key is set, a key-down event with a matching
+        // key code counts as a press.
         isChange = isChange == false && hotKey!= KeyCode.None ? 
-            Event.current.keyCode == hotKey : isChange;
+            Event.current.type == EventType.KeyDown && Event.current.keyCode == hotKey : isChange;
         GUI.color = tmpCol;
 
         return isChange;
@@ -862,8 +862,8 @@ public static class GHelper
         {
             Label(content,col);
         });
-        // This count is never lowered by AsyncClear or the reset button, so once it passes the cap
-        // no more id-less controls can be queued for the rest of the session.
+        // This count is reset by AsyncClear and the reset button, which frees space in the capped
+        // list.
         currNum++;
         DetectionHierarchyObj();
     }
@@ -1119,9 +1119,10 @@ public static class GHelper
     /// </summary>
     public static void AsyncClear()
     {
-        // currNum is not reset, so space in the capped list is not freed.
+        // currNum is reset, so space in the capped list is freed.
         asyncGUIActList.Clear();
         asyncGUIActDict.Clear();
+        currNum = 0;
     }
 
     public static void DetectionHierarchyObj()
@@ -1139,23 +1140,23 @@ public static class GHelper
 
                     // The list is drawn before the id-keyed dictionary, so queued controls without
                     // an id always appear above those with one.
-                    foreach (var item in asyncGUIActList)
+                    foreach (var item in asyncGUIActList.ToArray())
                     {
                         item();
                     }
 
-                    foreach (var item in asyncGUIActDict)
+                    foreach (var item in new List<Action>(asyncGUIActDict.Values))
                     {
-                        item.Value();
+                        item();
                     }
 
                     // Drawn after every queued control, so the reset button always sits at the
-                    // bottom; pressing it or the C key empties both queues, but currNum is not
-                    // reset here.
+                    // bottom; pressing it or the C key empties both queues and resets currNum.
                     if(GHelper.Button("===Reset===",Color.red,KeyCode.C))
                     {
                         asyncGUIActDict.Clear();
                         asyncGUIActList.Clear();
+                        currNum = 0;
                     }
 
                 };

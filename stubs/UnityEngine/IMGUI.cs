@@ -1,5 +1,5 @@
 // Part of the UnityEngine stand-in: the immediate-mode GUI (GUI, GUILayout, GUILayoutUtility,
-// GUIStyle, GUIStyleState, Event) used by the developer tools. Nothing is rendered: EngineLoop runs
+// GUIStyle, GUIStyleState, Event, EventType) used by the developer tools. Nothing is rendered: EngineLoop runs
 // one OnGUI pass a frame, each call records what it draws (the drawing object's path, then the
 // control), GUI.Drawn holds the last pass for the player's screen print, and GUI.Press(text) makes
 // the first button or selection-grid entry with that text answer pressed on the next pass. Layout
@@ -131,7 +131,10 @@ namespace UnityEngine
         /// <summary>No input ever arrives, so the current event is always an empty one.</summary>
         public static Event current { get { return idle; } }
 
+        public EventType type { get; set; }
         public Vector2 mousePosition { get; set; }
         public KeyCode keyCode { get; set; }
     }
+
+    public enum EventType { Layout, KeyDown }
 }
