@@ -68,6 +68,7 @@ public sealed class LeaderboardPanel : NGUIExtraWidget
     private int selectedArenaIndex;
     private int myScoreInLeaderboardIndex = -1;
     private bool changeShowModeState;
+    private bool itemsFromStadiumTemplate;
     
     private string[] teamName = {_("Team King"),_("Team Diamond"),_("Team Golden"),_("Team Sliver"),_("Team Copper")};
     private string[] teamInfo = {_("1-200 Index"),_("201-400 Index"),_("401-600 Index"),_("601-800 Index"),_("801-1000 Index")};
@@ -665,6 +666,15 @@ public sealed class LeaderboardPanel : NGUIExtraWidget
         {
             if (nType != 0)
             {
+                if (itemsFromStadiumTemplate)
+                {
+                    for (int j = 0, length = leaderboardItems.Count; j < length; j++)
+                    {
+                        GameObject.Destroy(leaderboardItems[j].CachedGo);
+                    }
+                    leaderboardItems.Clear();
+                    itemsFromStadiumTemplate = false;
+                }
                 for (int i = 0, length = records.Count; i < length; i++)
                 {
                     LeaderboardInfo record = records[i];
@@ -778,6 +788,7 @@ public sealed class LeaderboardPanel : NGUIExtraWidget
             GameObject.Destroy(leaderboardItems[j].CachedGo);
         }
         leaderboardItems.Clear();
+        itemsFromStadiumTemplate = true;
         if (records == null)
         {
             return;
