@@ -256,11 +256,11 @@ public class LeaderboardPanel2 : NGUIExtraWidget {
 		}
 		
 		// Rank is zero-based. Rank 437 shows as 438 and hangs under point 437 / 200 = 2. A rank of
-		// 200 times the number of points or more throws.
+		// 200 times the number of points or more hangs under the last point.
 		myRankHintLab.text = (this.selfInfo.Rank + 1) + "";
 		Vector3 pos = this.myRankHintLab.transform.localPosition;
 		myRankHintLab.transform.parent = 
-			this.myRankHintPointTrs[this.selfInfo.Rank / 200];
+			this.myRankHintPointTrs[System.Math.Min(this.selfInfo.Rank / 200, this.myRankHintPointTrs.Length - 1)];
 		// The local position is captured before reparenting and restored after it, so the label
 		// keeps its offset under the new parent.
 		myRankHintLab.transform.localPosition = pos;
@@ -367,11 +367,11 @@ public class LeaderboardPanel2 : NGUIExtraWidget {
 
 		// In group view the rank is made relative to the fetched page. For example, rank 437 in
 		// group 2 gives 37.
-		currentMyRank = isShowingLeadBoardTeam ?
+		currentMyRank = isShowingLeadBoardTeam && catchBoardType == 0 ?
 			icurrentMyRank - this.lastSelectedArenaGroup * 200 : icurrentMyRank;
 		// Only a rank inside the fetched 30 rows has a real entry. Otherwise a stub with the
 		// hero's name, level and class stands in.
-		if (currentMyRank >= 0 && currentMyRank < LIST_ITEM_NUM_MAX) {
+		if (infoData != null && currentMyRank >= 0 && currentMyRank < infoData.Count && currentMyRank < LIST_ITEM_NUM_MAX) {
 			currentMyInfo = infoData[currentMyRank];
 		} else {
 			currentMyInfo = new LeaderboardInfo() {
@@ -412,7 +412,7 @@ public class LeaderboardPanel2 : NGUIExtraWidget {
 		}
 		
 		avatarPanel.CachedGo.SetActive(infoData != null);
-		if (infoData != null) {
+		if (infoData != null && infoData.Count > 0) {
 			showAvater(infoData[0], 0);
 			if (catchBoardType == 0) {
 				showArenaGroups();
