@@ -180,6 +180,7 @@ public sealed class LoggingInPanel : NGUIExtraWidget {
 					statusLab.color = Color.red;
 					isFinished = true;
 					backBtn.uiButton.isEnabled = true;
+					backBtn.CachedGo.SetActive(true);
 					return false;
 			}
 		} else {
@@ -192,11 +193,17 @@ public sealed class LoggingInPanel : NGUIExtraWidget {
 		PlayerEnterGameResponse response = msg as PlayerEnterGameResponse;
 		if (response != null) {
 			switch (response.ErrorCode) {
-				// Only success is handled; any other error code leaves this panel open with the
-				// status text unchanged.
+				// Success closes this panel; any other error code shows a failure message and the
+				// back button.
 				case PlayerEnterGameErrorCode.OK:
 					
 					Util.nguiExtraMan.destroyWidget(this);
+					break;
+				default:
+					statusLab.text = Util._("Enter game failed.");
+					statusLab.color = Color.red;
+					isFinished = true;
+					backBtn.CachedGo.SetActive(true);
 					break;
 			}
 		} else {
