@@ -324,6 +324,7 @@ public partial class MOLGuide : MonoBehaviour {
 	void onPlayerGuideTiggered() {
 		// Resets the guide panel's timer for each newly triggered guide.
 		Util.gameMan.guidePanel.timeInForceGuide = 0.0f;
+		var triggeredGuideId = TriggeredPlayerGuideInfo.id;
 		switch (TriggeredPlayerGuideInfo.type) {
 		case 0: // Dialogue
 			{
@@ -372,7 +373,7 @@ public partial class MOLGuide : MonoBehaviour {
 				break;
 			}
 		}
-		guideTriggeredCallbacks.ForEach(cb => cb(TriggeredPlayerGuideInfo.id));
+		guideTriggeredCallbacks.ForEach(cb => cb(triggeredGuideId));
 	}
 
 	void onPlayerGuideReverted() {
