@@ -1,3 +1,4 @@
+using System.IO;
 using Xunit;
 
 namespace Tests
@@ -19,6 +20,7 @@ namespace Tests
         [Fact]
         public void leaderboardShowsTheArenaGroupThenAnotherBoardAndTheSeasonRewardIsTakenOnce()
         {
+            serveWith(json => json, "LeaderboardResponse.json");   // a copy of the data: the level board fails once
             reachHud("lena", "Lena");
             string screen = run("click " + ROOT + "panel_main/panel_function/panel/btn_leaderboard", "wait 3");
             // The arena tab opens on the role's group (rank 803 from the server: ranks 800 to 829).
@@ -35,8 +37,15 @@ namespace Tests
             Assert.DoesNotContain("panel_stadium_reward", screen);
             Assert.Contains(BOARD + "btn_open_reward/lab_reward label \"Cant take reward\"", screen);
 
-            // The level board finds the role by name among the rows.
+            // The level board fails once, then shows when asked again.
+            string board = Path.Combine(server.dataDir, "LeaderboardResponse.json"), rows = File.ReadAllText(board);
+            File.WriteAllText(board, "{\"ErrorCode\": \"INTERNAL_FAIL\"}");
             screen = run("click " + BOARD + "tab_functions/btn_tab_2", "wait 2");
+            Assert.DoesNotContain(BOARD + "list/table/leaderboard_0/lab_value", screen);
+            File.WriteAllText(board, rows);
+
+            // The level board finds the role by name among the rows.
+            screen = run("click " + BOARD + "tab_functions/btn_tab_1", "wait 2", "click " + BOARD + "tab_functions/btn_tab_2", "wait 2");
             Assert.Contains(BOARD + "list/table/leaderboard_0/lab_value label \"12\"", screen);
             Assert.Contains(BOARD + "my_score/lab_rank label \"4\"", screen);
         }

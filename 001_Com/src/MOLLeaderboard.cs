@@ -179,8 +179,12 @@ public class MOLLeaderboard : UnityEngine.MonoBehaviour
         LeaderboardResponse resp = msg as LeaderboardResponse;
         if (resp != null)
         {
-            // On a nonzero error code nothing is cached and the waiting callbacks stay queued, so
-            // later requests for that type are only added to the queue and never sent.
+            // On a nonzero error code nothing is cached and the waiting callbacks are dropped, so
+            // the next request for that type is sent again.
+            if (resp.ErrorCode != 0)
+            {
+                fetchLeaderboardActions.Remove(resp.Type);
+            }
             if (resp.ErrorCode == 0)
             {
                 leaderboards[resp.Type] = new LeaderboardUserData(UnityEngine.Time.realtimeSinceStartup + EXPIRED_TIME, resp.Records);
