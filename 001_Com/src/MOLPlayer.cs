@@ -238,10 +238,13 @@ public class MOLPlayer : MonoBehaviour
     {
 		foreach (var pair in mines)
         {
+			if (pair.Value.Detail.FormationSlots == null) {
+				continue;
+			}
 			for (int l = 0, length = pair.Value.Detail.FormationSlots.Count; l < length; ++l)
     		{
 				var slot = pair.Value.Detail.FormationSlots[l];
-	            if (invId.Equals(slot.UnitId))
+	            if (slot != null && invId.Equals(slot.UnitId))
 	            {
 	                return true;
 	            }				
