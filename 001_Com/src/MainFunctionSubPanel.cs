@@ -142,7 +142,8 @@ public sealed class MainFunctionSubPanel : NGUIExtraSubWidget {
             var tmpItem = item;
             if (tmpItem.Value.Item1) { continue; }
 
-            // Tweens scale to 1 over one second with cubic easing.
+            // Tweens scale from 0 to 1 over one second with cubic easing.
+            tmpItem.Key.transform.localScale = Vector3.zero;
             GoHelper.to(this,
                 tmpItem.Key.transform,
                 1f,
