@@ -102,10 +102,10 @@ public sealed class MainIconSubPanel : NGUIExtraSubWidget
 		}
 		if (nextGiftbagInfoIndex != -1)
 		{
-			// This list is built without sorting, and the click handler reads it by the same
-			// index, so the index refers to the sorted order only while the map's order matches
-			// it.
+			// This list and the click handler's are sorted the same way, as is the gift panel's, so
+			// the index stored above names the same gift in each.
 			List<InvDurationGiftbagConf.Info> list2 = new List<InvDurationGiftbagConf.Info>(Util.confMan.invDurationGiftbagConf.getUniqueIdMap().Values);
+			list2.Sort((InvDurationGiftbagConf.Info l, InvDurationGiftbagConf.Info r) => l.id - r.id);
 			onlineGiftBagBtn.gameObject.SetActive(value: true);
 			// Minutes are converted to milliseconds: 5 minutes is 300000, and 60000 elapsed leaves
 			// 240000.
@@ -252,6 +252,7 @@ public sealed class MainIconSubPanel : NGUIExtraSubWidget
 			return;
 		}
 		List<InvDurationGiftbagConf.Info> list = new List<InvDurationGiftbagConf.Info>(Util.confMan.invDurationGiftbagConf.getUniqueIdMap().Values);
+		list.Sort((InvDurationGiftbagConf.Info l, InvDurationGiftbagConf.Info r) => l.id - r.id);
 		InvDurationGiftbagConf.Info info = list[nextGiftbagInfoIndex];
 		long remainingTime = (long)info.mins * 60L * 1000L - Util.gameMan.player.nowToLastGetDurationGiftbagTime;
 		Util.nguiExtraMan.showWidgetWithLoading("UI/panel_online_giftbag", "panel_online_giftbag", delegate(NGUIExtraWidget w)
