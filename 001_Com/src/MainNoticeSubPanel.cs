@@ -114,8 +114,19 @@ public sealed class MainNoticeSubPanel : NGUIExtraSubWidget
 
     public void clearMailNotice()
     {
-        // Only drops the buttons from the list; their GameObjects and tweens are left as they are.
-        noticeBtns.RemoveAll(m => { return m.UserData is NoticeData && (m.UserData as NoticeData).noticeType == NoticeType.MAIL; });
+        // Drops the buttons from the list, stops any running chain and destroys their GameObjects.
+        foreach (var btn in noticeBtns.Where(m => { return m.UserData is NoticeData && (m.UserData as NoticeData).noticeType == NoticeType.MAIL; }).ToArray())
+        {
+            noticeBtns.Remove(btn);
+            AbstractGoTween goTween;
+            playingGoTweens.TryGetValue(btn, out goTween);
+            if (goTween != null)
+            {
+                goTween.complete();
+                goTween.destroy();
+            }
+            UnityEngine.Object.Destroy(btn.CachedGo);
+        }
     }
 
     /// <summary>
