@@ -74,6 +74,7 @@ public class MineInfoPanel : NGUIExtraSubWidget {
 					}
 					isShowHarvestAmount = true;
 					remainTime = areaMineInfo.Detail.RemainingTime;
+					this.timer.update();
 					// Output per minute after the factor, truncated toward zero by the long cast.
 					outputOneMin = (long)(factor * mineConfInfo.output); //矿产量
 			}
