@@ -105,7 +105,7 @@ public class MineMapPanel : NGUIExtraWidget
             for (int i = 0; i < mineBtns.Length; i++)
             {
                 MineMapPanel.MineUserData tmpUserData = (MineMapPanel.MineUserData)(mineBtns[i].UserData);
-                if (tmpUserData.mineInfo.IsFighting)
+                if (tmpUserData.mineInfo != null && tmpUserData.mineInfo.IsFighting)
                 {
                     showInFight[i].gameObject.SetActive(true);
                 }
@@ -205,9 +205,9 @@ public class MineMapPanel : NGUIExtraWidget
 
             for (int i = tmpInfoList.Count; i < mineBtns.Length; i++)
             {
-                // This cast expects the button to still hold an AreaMineInfo; once a MineUserData
-                // has been stored there, this cast throws rather than giving null.
-                AreaMineInfo remianInfo = (AreaMineInfo)mineBtns[i].UserData;
+                // Gives null unless the button still holds an AreaMineInfo, for example once a
+                // MineUserData has been stored there.
+                AreaMineInfo remianInfo = mineBtns[i].UserData as AreaMineInfo;
                 MineUserData userData = new MineUserData(remianInfo, null, i);
 
                 mineBtns[i].UserData = userData;
@@ -942,8 +942,7 @@ public class MineMapPanel : NGUIExtraWidget
 
     /// <summary>
     /// Only an added mine in the slot currently selected on the group shown is applied, and only
-    /// the first such entry. The details panel is refreshed with the slot's previous mine data, not
-    /// the one just stored.
+    /// the first such entry. The details panel is refreshed with the mine data just stored.
     /// </summary>
     private bool onAreaMineNotify(byte majorId, int minorId, object msg)
     {
@@ -964,7 +963,7 @@ public class MineMapPanel : NGUIExtraWidget
                         var conf = tmpUserData.mineConfInfo;
                         mineBtns[currSlotIdx].UserData = new MineUserData(info, conf, currSlotIdx); 
 
-                        mineInfoPanel.refresh(tmpUserData.mineInfo, tmpUserData.mineConfInfo, groupIdx, restSelectedMineLab, SetFocusLost, SetFocusOn);
+                        mineInfoPanel.refresh(info, conf, groupIdx, restSelectedMineLab, SetFocusLost, SetFocusOn);
 
 
                         break;
