@@ -213,12 +213,12 @@ namespace MoeOfLegends
 		}
 
 		/// <summary>
-		/// The epoch is moved to local time before subtracting, so a local DateTime gives the same
-		/// count the inverse method read; passing a UTC DateTime would be off by the zone offset.
+		/// The DateTime is moved to UTC before subtracting, so a local DateTime gives the same
+		/// count the inverse method read; a UTC DateTime is used as it is.
 		/// </summary>
 		public static long dateTimeToUnixTimeInMillis(DateTime dateTime)
 		{
-			TimeSpan subValue = dateTime - Util.Epoch.ToLocalTime();
+			TimeSpan subValue = dateTime.ToUniversalTime() - Util.Epoch;
 			return (long)subValue.TotalMilliseconds;
 		}
 
