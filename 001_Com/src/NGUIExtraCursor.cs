@@ -73,6 +73,7 @@ public class NGUIExtraCursor : MonoBehaviour
 		this.userData = userData;
 		this.isDragAndDrop = isDragAndDrop;
 		this.emptyDropCB = emptyDropCB;
+		this.mouseOrTouchUp = false;
 		// Called at once so the icon appears at the pointer in this frame rather than the next.
 		this.Update();
 	}
@@ -88,6 +89,7 @@ public class NGUIExtraCursor : MonoBehaviour
 		this.userData = userData;
 		this.isDragAndDrop = isDragAndDrop;
 		this.emptyDropCB = emptyDropCB;
+		this.mouseOrTouchUp = false;
 		this.Update();
 	}
 
