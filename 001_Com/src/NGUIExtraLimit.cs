@@ -230,8 +230,8 @@ public class NGUIExtraLimit : NGUIExtraWidget {
 	}
 
 	public void setLimitRect(int index, NGUIExtraLimit.LimitRect limitRect) {
-		// Assigning null at index 0 hides the overlay, but the null entry stays in the list and
-		// isUnlimited then reads FinalRect from it.
+		// Assigning null at index 0 hides the overlay; the null entry stays in the list and
+		// isUnlimited skips it.
 		limitRects[index] = limitRect;
 		if (0 == index)
 			updateDrawLimitRect(limitRect);
@@ -256,7 +256,10 @@ public class NGUIExtraLimit : NGUIExtraWidget {
 		if (isIgnoreLimit || 0 == limitRects.Count) return true;
 		Vector2 mousePosition = Input.mousePosition;
 		bool result = false;
+		bool hasRect = false;
 		foreach (NGUIExtraLimit.LimitRect limitRect in limitRects) {
+			if (null == limitRect) continue;
+			hasRect = true;
 			Rect rect = limitRect.FinalRect;
 			// FinalRect.y is the rect's top edge with y growing upward, while Rect.Contains
 			// expects y as the low edge, so it is shifted down by the height before testing.
@@ -265,7 +268,7 @@ public class NGUIExtraLimit : NGUIExtraWidget {
 			result = result || rect.Contains(mousePosition);
 			if (result) break;
 		}
-		return result;
+		return result || !hasRect;
 	}
 
 	public void setArrow(NGUIExtraLimit.Arrow arrow) {
