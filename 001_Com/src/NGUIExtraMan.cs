@@ -222,7 +222,7 @@ public sealed class NGUIExtraMan
         }
 
         NGUIExtraWidget widget = createWidget(
-            false, resPath, objName, null, uiCamera3D.transform.parent, depthOffset);
+            true, resPath, objName, null, uiCamera3D.transform.parent, depthOffset);
         if (widget != null) {
             if (widgetsStack3D.Count > 0) {
                 widgetsStack3D.Peek().pushing(false, 0.0f);
