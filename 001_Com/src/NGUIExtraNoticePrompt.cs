@@ -67,10 +67,13 @@ public class NGUIExtraNoticePrompt : NGUIExtraSubWidget
 			{
 				notShowAgainChk.gameObject.SetActive(true);
 			}
-			notShowAgainChk.value = Util.getNotShowAgainVariable(this.notShowAgainVariableName);
+			if (notShowAgainChk != null)
+			{
+				notShowAgainChk.value = Util.getNotShowAgainVariable(this.notShowAgainVariableName);
+			}
 			// If the user chose not to see this again, OK fires right away and the dialog destroys
 			// itself.
-			if (notShowAgainChk.value == true)
+			if (notShowAgainChk != null && notShowAgainChk.value == true)
 			{
 				this.onBtnOkClicked();
 			}
@@ -202,7 +205,7 @@ public class NGUIExtraNoticePrompt : NGUIExtraSubWidget
 		{
 			onBtnOkClickedE(okBtnUserData);
 			// The choice is saved only when an OK callback exists, and only after it runs.
-			if (notShowAgainVariableName != string.Empty)
+			if (!string.IsNullOrEmpty(notShowAgainVariableName) && notShowAgainChk != null)
 			{
 				Util.setNotShowAgainVariable(notShowAgainVariableName, notShowAgainChk.value);
 			}
