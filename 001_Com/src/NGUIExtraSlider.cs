@@ -59,6 +59,11 @@ public class NGUIExtraSlider : NGUIExtraControl {
 			tween.destroy();
 			tween = null;
 		}
+		if (tween2 != null) {
+			tween2.complete();
+			tween2.destroy();
+			tween2 = null;
+		}
 
 
 		// hasBreak forces the animation even when the value already equals the target.
