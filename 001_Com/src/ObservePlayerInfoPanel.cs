@@ -113,7 +113,10 @@ public sealed class ObservePlayerInfoPanel:NGUIExtraWidget
     {
         PlayerOtherRoleInfoResponse info = msg as PlayerOtherRoleInfoResponse;
 
-        // Unlike the friend panel, this refreshes without checking the error code.
+        // Like the friend panel, a refused request leaves the panel unchanged.
+        if (info.ErrorCode != PlayerOtherRoleInfoErrorCode.OK) {
+            return(true);
+        }
         refresh (info);
         return(true);
     }

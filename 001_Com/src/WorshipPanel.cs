@@ -808,6 +808,10 @@ public sealed class WorshipPanel : NGUIExtraWidget
     private bool onPlayerOtherRoleInfoResponse(byte majorId, int minorId, object msg)
     {
         var msg1 = msg as PlayerOtherRoleInfoResponse;
+        if (msg1.ErrorCode != PlayerOtherRoleInfoErrorCode.OK)
+        {
+            return true;
+        }
         this.refreshWorshipFormations(msg1.OtherRoleInfo);
         return true;
     }
