@@ -52,9 +52,8 @@ public class ParrotStraightAnimation : ParrotAnimationStyle
 	{
 		if ( targetTr != null )
 		{
-			// Slerp treats both positions as directions from the parent's origin, so the path
-			// follows an arc around that origin rather than a line.
-			targetTr.localPosition = Vector3.Slerp( origPos, targetPos, percent );
+			// Lerp moves the position along a straight line from the start to the target.
+			targetTr.localPosition = Vector3.Lerp( origPos, targetPos, percent );
 		}
 	}
 }
