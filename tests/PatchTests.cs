@@ -61,5 +61,26 @@ namespace Tests
             screen = run("click " + PATCHER + "btn_start", "wait 2");
             Assert.Contains(PATCHER + "btn_start/lab_text label \"Start Game\"", screen);
         }
+
+        [Fact]
+        public void aLatestVersionNoPatchReachesSaysSoAndLeavesUpdateEnabled()
+        {
+            string patches = server.patchDir;
+            server.patchDir = Path.Combine(Path.GetTempPath(), "patches-" + System.Guid.NewGuid().ToString("N"));
+            foreach (string f in Directory.GetFiles(patches, "*", SearchOption.AllDirectories)) {
+                string to = Path.Combine(server.patchDir, Path.GetRelativePath(patches, f));
+                Directory.CreateDirectory(Path.GetDirectoryName(to));
+                File.Copy(f, to);
+            }
+            string info = Path.Combine(server.patchDir, "patch_info.txt");
+            File.WriteAllText(info, File.ReadAllText(info).Replace("\"lastVersion\": 2", "\"lastVersion\": 3"));
+
+            string screen = run("wait 1", "click " + PATCHER + "btn_start", "wait 2");
+            Assert.Equal(2, Util.gameMan.resVersion);
+            Assert.Contains(PATCHER + "lab_version label \"Current Version: 1.1.4.2(2)  Latest Version: 1.1.4.2(3)\"", screen);
+            Assert.Contains(PATCHER + "lab_status label \"There is no patch for your version.\"", screen);
+            Assert.Contains(PATCHER + "btn_start [button]", screen);
+            Directory.Delete(server.patchDir, true);
+        }
     }
 }

@@ -117,6 +117,9 @@ public sealed class PatcherSubPanel : NGUIExtraSubWidget
 					break;
 			}
 
+			if (patcher == null)
+				return;
+
 			// Progress
 			float progress = (float)(patches.Count - patcher.NumOfRemainingPatches) / (float)patches.Count;
 			progress += ((downloadProgress * 0.8f) + (installProgress * 0.2f)) / patches.Count;
@@ -189,7 +192,7 @@ public sealed class PatcherSubPanel : NGUIExtraSubWidget
 	{
 		patches = new List<PatchInfo.Patch>();
 		// Only patches whose [from, to) range contains the current resource version are kept. When
-		// there are none, the button stays enabled and the patcher is never created.
+		// there are none, the button is enabled again and the finished patcher is dropped.
 		for (int i = 0; i < patchInfo.patches.Length; i++)
 		{
 			if (patchInfo.patches[i].from <= Util.gameMan.resVersion &&
@@ -199,6 +202,8 @@ public sealed class PatcherSubPanel : NGUIExtraSubWidget
 		if (patches.Count <= 0)
 		{
 			statusLab.text = Util._("There is no patch for your version.");
+			startBtn.Enable = true;
+			patcher = null;
 			return;
 		}
 
