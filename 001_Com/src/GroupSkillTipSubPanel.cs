@@ -163,6 +163,7 @@ public sealed class GroupSkillTipSubPanel : NGUIExtraSubWidget {
             if (MOLStorage.getPetQuality(petInfo.id) >= 3) { onFormationPets.Add(petInfo); }
         }
         foreach (var formationPet in onFormationPets) {
+            if (!Util.confMan.petGroupConf.getMultiPetIdMap().ContainsKey(MOLStorage.getPetType(formationPet.id))) { continue; }
             var relatedPetGroupInfoList = Util.confMan.petGroupConf.getInfoByPetId(MOLStorage.getPetType(formationPet.id));
             foreach (var petGroupInfo in relatedPetGroupInfoList.Distinct(m => m.name)) {
                 var needPetInvList = new List<InvBaseConf.Info>();

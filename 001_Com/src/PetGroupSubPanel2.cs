@@ -98,6 +98,9 @@ public sealed class PetGroupSubPanel2 : NGUIExtraSubWidget
 		
 		foreach(var petCode in petList)
 		{
+			// A pet type with no group rows adds nothing to the summary.
+			if(!Util.confMan.petGroupConf.getMultiPetIdMap().ContainsKey(MOLStorage.getPetType(petCode))) { continue; }
+			
 			var groupInfoList	= Util.confMan.petGroupConf.getInfoByPetId(MOLStorage.getPetType(petCode));
 				
 			var distinctList	= groupInfoList.Distinct(m => m.name);
@@ -196,6 +199,9 @@ public sealed class PetGroupSubPanel2 : NGUIExtraSubWidget
 	public void refreshSkillInfoGrid(int petCode)
 	{
 		skillObjList.DestroyAndClear(m => m.transform);
+		
+		// A pet type with no group rows shows an empty list.
+		if(!Util.confMan.petGroupConf.getMultiPetIdMap().ContainsKey(MOLStorage.getPetType(petCode))) { return; }
 		
 		var groupInfoList	= Util.confMan.petGroupConf.getInfoByPetId(MOLStorage.getPetType(petCode));
 		
