@@ -190,12 +190,28 @@ public sealed class PetSkillPanel
         {
             // Turning the effect off and on again restarts its animation when the same slot levels
             // up twice.
-            petSkillList[response.Slot].effectGo.SetActive(false);
-            petSkillList[response.Slot].effectGo.SetActive(true);
+            var row = petSkillList[slotToRowIndex(response.Slot)];
+            row.effectGo.SetActive(false);
+            row.effectGo.SetActive(true);
             refresh(petPanel.iconChoosePanel.currSelectedInv);
             petPanel.detectionTabTips();
         }
         return true;
+    }
+
+    private int slotToRowIndex(int slot)
+    {
+        MobHeroConf.Info currInfo = Util.confMan.mobHeroConf.getInfoById(petPanel.iconChoosePanel.currSelectedInv.InvCode);
+        int[] skiIds = { currInfo.normalSkillId, currInfo.specialSkillId, currInfo.passiveSkillId, currInfo.leaderSkillId };
+        int index = 0;
+        for (int i = 0; i < slot; i++)
+        {
+            if (skiIds[i] != 0)
+            {
+                index++;
+            }
+        }
+        return index;
     }
 
     private bool onPetSkillResetResponse(byte majorId, int minorId, object msg)
