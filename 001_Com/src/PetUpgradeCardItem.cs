@@ -191,9 +191,9 @@ public sealed class PetUpgradeCardItem
         }
         else
         {
-            // Refuse one more card if its stars would pass the total needed to reach the top
-            // quality.
-            if (calcCardTotalStar(cardInvInfo.InvCode, currSelectNum + 1) > getToMaxUpgradeTotalStar(petInvInfo.InvCode, petInvInfo.Star))
+            // Refuse one more card once the selected stars already reach the total needed to reach
+            // the top quality.
+            if (calcCardTotalStar(cardInvInfo.InvCode, currSelectNum) >= getToMaxUpgradeTotalStar(petInvInfo.InvCode, petInvInfo.Star))
             {
                 Util.nguiExtraMan.uiNotice.showNotice(Util._("Already more than enough, the hero quality to burst!"), Color.clear, Color.clear);
             }
