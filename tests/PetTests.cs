@@ -75,9 +75,24 @@ namespace Tests
             Assert.Contains("btn_material_template/lab_text label \"Archer\"", screen);
             Assert.Contains("lab_cost_star_desc label \"Will receive exp: [43ff3e]6[-]\"", screen);
 
+            // A purchase meanwhile leaves the chosen material chosen.
+            server.push("InventoryNotify:InventoryNotify_shop_buy_3");
+            run("wait 1");
+
             screen = run("click " + PET + "pet_upgrade/btn_upgrade", "wait 2");
             Assert.Contains(PET + "pet_upgrade/sld_exp/lab_exp label \"10/20\"", screen);
             Assert.DoesNotContain("lab_name label \"Archer\"", screen);
+        }
+
+        [Fact]
+        public void aPetAtTheHighestQualityOpensTheUpgradeTabWithItsNextStepNamed()
+        {
+            // The Knight comes orange, the top quality.
+            serveWith(json => json.Replace("\"InvCode\": 72001001", "\"InvCode\": 75001001"), "InventoryNotify.json");
+            string screen = openTab("petmax", "upgrade");
+            Assert.Contains(PET + "pet_upgrade/sld_exp/lab_exp label \"Pet has reached the maximum grade\"", screen);
+            Assert.Contains(PET + "pet_upgrade/lab_next_lv_name label \"[ff8245]Knight+1[-]\"", screen);
+            Assert.Contains(PET + "pet_upgrade/spr_hero_type_icon sprite ui_spr_wufang", screen);
         }
 
         [Fact]

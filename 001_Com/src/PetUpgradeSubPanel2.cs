@@ -261,7 +261,7 @@ public sealed class PetUpgradeSubPanel2 : NGUIExtraSubWidget, IDynamicLoadMessag
         // preview from the pet's own progress.
         selectedStar = 0;
         selectedStarLab.text = string.Format("{0} [43ff3e]{1}[-]", Util._("Will receive exp:"), selectedStar);
-        expSld.previewValue = (selectedStar + getPetStarDisplayValue(currPet)) / (float)getExpSegementInfo(currPet);
+        if (hasNextUpgrade(currPet.InvCode)) expSld.previewValue = (selectedStar + getPetStarDisplayValue(currPet)) / (float)getExpSegementInfo(currPet);
     }
    
     void refreshUpgradeAttributes(InventoryInfo currUpgradeInv, int nextLvInvCode = -1, bool isMaxLv = false)
@@ -896,14 +896,17 @@ public sealed class PetUpgradeSubPanel2 : NGUIExtraSubWidget, IDynamicLoadMessag
         // weren't handled.
         if (!cachedGo.activeInHierarchy) return false;
         if (currPet == null) return false; ;
-        // The selected materials have been consumed, so the total restarts at zero before the
-        // slider target is computed.
-        selectedStar = 0;
         InventoryNotify notify = msg as InventoryNotify;
         if (notify != null && notify.Inventories != null && notify.Inventories.Count > 0)
         {
-            List<InventoryInfo> invs = notify.Inventories.Where(m => m.Op == InventoryOperation.MODIFY).ToList();
-            // The last MODIFY entry is taken as the upgraded pet and becomes the new selection.
+            List<InventoryInfo> invs = notify.Inventories.Where(m => m.Op == InventoryOperation.MODIFY && currPet.Id.Compare(m.Id)).ToList();
+            // A notice that doesn't modify the selected pet, such as a purchase, keeps the chosen
+            // materials.
+            if (invs.Count == 0) return true;
+            // The selected materials have been consumed, so the total restarts at zero before the
+            // slider target is computed.
+            selectedStar = 0;
+            // The last MODIFY entry of the selected pet becomes the new selection.
             InventoryInfo invForCurrRefresh = invs.Last();
             // -1 marks that no quality has been recorded yet. In that case the quality from before
             // the upgrade is taken from the still-selected pet, so the comparison with the new
