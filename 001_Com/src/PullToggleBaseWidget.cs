@@ -24,6 +24,7 @@ public class PullToggleBaseWidget : NGUIExtraSubWidget {
 
 	CondPingPong toggleAni;
 	Timer aniTimer;
+	float aniTime = DEFAULT_ANI_TIME;
 
 	public bool isUnfoldState
 	{
@@ -59,8 +60,8 @@ public class PullToggleBaseWidget : NGUIExtraSubWidget {
 				return false;
 
 			OnUnFold();
-			// OnUnFoldOver fires when the timer ends, after DEFAULT_ANI_TIME.
-			aniTimer.resetAndStart(DEFAULT_ANI_TIME, OnUnFoldOver);
+			// OnUnFoldOver fires when the timer ends, after aniTime.
+			aniTimer.resetAndStart(aniTime, OnUnFoldOver);
 			return true;
 		};
 		
@@ -72,7 +73,7 @@ public class PullToggleBaseWidget : NGUIExtraSubWidget {
 				return false;
 
 			OnFold();
-			aniTimer.resetAndStart(DEFAULT_ANI_TIME, OnFoldOver);
+			aniTimer.resetAndStart(aniTime, OnFoldOver);
 			return true;
 		};
 	}
@@ -108,7 +109,8 @@ public class PullToggleBaseWidget : NGUIExtraSubWidget {
 
 	public void setup(float toggleTime)
 	{
-		// Changes the timer length, but onPing and onPong restart it with DEFAULT_ANI_TIME.
+		// Changes the timer length used when onPing and onPong restart it.
+		aniTime = toggleTime;
 		aniTimer.reset(toggleTime, null);
 	}
 
