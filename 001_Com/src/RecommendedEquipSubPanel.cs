@@ -361,6 +361,7 @@ public sealed class RecommendedEquipSubPanel
 				              Debug.LogError("Util.confMan.invMtrlTraceConf.getJoinMap(): " 
 				                             + Util.confMan.invMtrlTraceConf.getJoinMap()
 				                             	.ToString((m)=> "id:" + m.Key.invId + " lv: " + m.Key.roleLevel, ","));
+				              return;
 				          }
 				
 				
