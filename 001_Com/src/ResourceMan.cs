@@ -745,6 +745,9 @@ public class ResourceMan : MonoBehaviour
             downloadingProgress = loadingTask.resource.www.progress;
         }
 
+        if (string.IsNullOrEmpty(loadingTask.objectName)) {
+            return downloadingProgress;
+        }
         return downloadingProgress * DownloadFactor + operationProgress * (1.0f - DownloadFactor);
     }
 
