@@ -73,6 +73,8 @@ namespace Tests
         public void robbingATargetGainsSilverAndHonorAndWithNoRobLeftOffersToBuyOne()
         {
             const string ROB = ROOT + "panel_rob/";
+            // Borin and Dax have no protect time left.
+            serveWith(json => json.Replace("\"RemainingProtectTime\": -1", "\"RemainingProtectTime\": 0"), "AreaRobListResponse.json");
             reachHud("robin", "Robin");
             finishTownGuide();
             string screen = run("click summoner_new", "wait 3");

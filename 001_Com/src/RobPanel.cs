@@ -378,8 +378,8 @@ public sealed class RobPanel : NGUIExtraWidget
 			return;
 		}
 
-        // A value of zero also blocks the attack, so only negative protect time lets it go ahead.
-        if (selectedTargetInfo.RemainingProtectTime >= 0)
+        // Only a positive protect time blocks the attack.
+        if (selectedTargetInfo.RemainingProtectTime > 0)
         {
             Util.nguiExtraMan.uiNotice.showNotice(Util._("Target is in protect time"), Color.clear, Color.clear);
             return;
