@@ -38,7 +38,7 @@ public class ScaleByDist : MonoBehaviour
 	{
 		// With no reference, the distance is 0, which clamps to minDistance and gives full size.
 		Vector3 viewerRelativePosition = (referenceTransform != null) ? 
-			tr.InverseTransformPoint(referenceTransform.position) : Vector3.zero;
+			Vector3.Scale(tr.InverseTransformPoint(referenceTransform.position), tr.localScale) : Vector3.zero;
 		
 		float d = Mathf.Clamp(viewerRelativePosition.magnitude, minDistance, maxDistance);
 		// Normalised distance from 0 to 1, mapped to a scale from 1 down to scale. With min 0, max
