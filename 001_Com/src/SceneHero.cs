@@ -38,7 +38,13 @@ public class SceneHero : SceneMovable
         // Reloads only when the resource id differs. The same id keeps the current avatar.
         if (this.bodyResInfo.id != bodyResInfo.id) {
             this.bodyResInfo = bodyResInfo;
-            destroy();
+            if (mob != null && mob.gameObject) {
+                UnityEngine.Object.Destroy(mob.gameObject);
+            }
+            mob = null;
+            if (namePanel != null && namePanel.gameObject) {
+                UnityEngine.Object.Destroy(namePanel.gameObject);
+            }
             playMakerObj.PlayMakerFSM.enabled = false;
             loadAvatar();
         }
