@@ -237,12 +237,13 @@ public class SceneSelfHero : SceneHero
     }
 
     private void endPathFinding() {
-        if (endPathFindingAct != null) {
-            endPathFindingAct();
-            endPathFindingAct = null;
-        }
+        Action act = endPathFindingAct;
+        endPathFindingAct = null;
         UnityEngine.Object.Destroy(pathFindingGo);
         pathFindingGo = null;
+        if (act != null) {
+            act();
+        }
     }
 
     private void zoom(float delta) {
