@@ -179,6 +179,8 @@ public sealed class ScrollIconSubPanel : NGUIExtraSubWidget
 
             var userData = item.UserData as Com.BradeRio.MoeOfLegends.GameServer.Protocol.InventoryInfo;
             var heroInv = MoeOfLegends.Util.gameMan.storage.findPetFromPID(userData.Id);
+            if (heroInv == null)
+                continue;
             // Quality and level are read from the current storage entry rather than the button's
             // stored copy, so they stay current after upgrades.
             var invInfo = MoeOfLegends.Util.confMan.invBaseConf.getInfoById(heroInv.InvCode);
@@ -193,15 +195,15 @@ public sealed class ScrollIconSubPanel : NGUIExtraSubWidget
     {
         base.initialize();
 
-        // The list is built from iconTemplate before the fallback lookup below, so it holds
-        // whatever the field held at that moment.
-        iconBtnList = new InstantiateList<NGUIExtraIconButton>(iconTemplate);
-
         // 基础引用
         if (iconTemplate == null)
         {
             iconTemplate = getChildControl<NGUIExtraIconButton>("icon_template");
         }
+
+        // The list is built from iconTemplate after the fallback lookup above, so it uses the
+        // resolved template.
+        iconBtnList = new InstantiateList<NGUIExtraIconButton>(iconTemplate);
         iconTemplate.gameObject.SetActive(false);
 
         if (iconGrid == null)
