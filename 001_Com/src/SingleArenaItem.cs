@@ -104,6 +104,9 @@ public sealed class SingleArenaItem : NGUIExtraSubWidget {
 
     pingPongAniEvt = new PingPong();
     pingPongAniEvt.onPing = () => {
+      if (avatarTr.childCount == 0) {
+        return;
+      }
       Transform aAvatarTrans = avatarTr.GetChild(0);
       // Ping plays "win" forward from 5%; pong plays it backward from 80% and then queues "idle1",
       // so the pose returns to rest.
@@ -112,6 +115,9 @@ public sealed class SingleArenaItem : NGUIExtraSubWidget {
       aAvatarTrans.animation.Play("win");
     };
     pingPongAniEvt.onPong = () => {
+      if (avatarTr.childCount == 0) {
+        return;
+      }
       Transform aAvatarTrans = avatarTr.GetChild(0);
       aAvatarTrans.animation["win"].normalizedTime = 0.8f;
       aAvatarTrans.animation["win"].speed = -1.0f;
@@ -158,8 +164,8 @@ public sealed class SingleArenaItem : NGUIExtraSubWidget {
     isSelected = false;
     displayTipInfo(false);
     pingPongAniEvt.reset();
-    // GetChild(0) throws when the avatar has not loaded yet, before the null check is reached.
-    Transform aAvatarTrans = avatarTr.GetChild(0);
+    // The avatar may not have loaded yet, in which case there is no child to reset.
+    Transform aAvatarTrans = avatarTr.childCount > 0 ? avatarTr.GetChild(0) : null;
     if (aAvatarTrans != null) {
       aAvatarTrans.animation.Play("idle1", PlayMode.StopAll);
     }
