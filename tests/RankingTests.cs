@@ -105,6 +105,8 @@ namespace Tests
             finishTownGuide();
             string screen = run("click single_arena", "wait 3");
             Assert.Contains(ARENA + "lab_count label \"5/5\"", screen);
+            // Rank 803 from the server is past the last band.
+            Assert.Contains(ARENA + "lab_rank label \"Not on list\"", screen);
             Assert.Contains(ARENA + "lab_reward_honor label \"Reward Honor: [f6e850]250[-]\"", screen);
             Assert.Contains(ARENA + "others/item_2/lab_lv label \"[ff1200]CS:[-] 300\"", screen);
 

@@ -438,12 +438,12 @@ public sealed class SingleArenaPanel : NGUIExtraWidget {
                     getRewardBtn.Enable = true;
                 }
                 selfSingleArenaItem.setup(rsp.SelfInfo);
-                // rankNum turns the 0-based server rank into a 1-based one. FirstOrDefault returns
+                // rankNum turns the 0-based server rank into a 1-based one. LastOrDefault returns
                 // 0 when rankNum is at most 100, so the label shows rankNum itself. For example, a
                 // server Rank of 49 shows 50.
                 int[] selfRankGroup = new int[5] { 100, 200, 300, 400, 500 };
                 var rankNum = rsp.SelfInfo.Rank + 1;
-                var selfRank = selfRankGroup.FirstOrDefault(m => rankNum - m > 0);
+                var selfRank = selfRankGroup.LastOrDefault(m => rankNum - m > 0);
                 rankLab.text = selfRank >= 500 ? Util._("Not on list") : (rankNum - selfRank).ToString();
                 if (rsp.OthersInfo != null) {
                     for (int i = 0, max = Math.Min(rsp.OthersInfo.Count, othersSingleArenaItems.Length); i < max; i++) {
