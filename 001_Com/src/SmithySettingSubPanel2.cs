@@ -1135,7 +1135,8 @@ public sealed class SmithySettingSubPanel2 : NGUIExtraSubWidget, IDynamicLoadMes
             if (changedSelect)
             {
                 //点击按键的资料变动，有动画效果
-                if (settingTargetGemInx == -1) refresh();
+                settingTargetGemInx = -1;
+                refresh();
                 changedSelect = false;
             }
             else
