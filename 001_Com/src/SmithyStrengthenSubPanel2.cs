@@ -1477,11 +1477,11 @@ public sealed class SmithyStrengthenSubPanel2 : NGUIExtraSubWidget, IDynamicLoad
                         return;
                     }
 
-                    // The six prices are listed without a leading placeholder, so
-                    // invStrengthenPrices[q] reads one column later than nextPrices[q] in
-                    // calcStrengthenCost.
+                    // Index 0 is filler, as in calcStrengthenCost, so invStrengthenPrices[q]
+                    // reads the same column as nextPrices[q].
                     long[] invStrengthenPrices =
                     {
+                            int.MaxValue, //Note: 用于Index对位.
                             invStrengthenPriceInfo.price1,
                             invStrengthenPriceInfo.price2,
                             invStrengthenPriceInfo.price3,
@@ -1500,9 +1500,8 @@ public sealed class SmithyStrengthenSubPanel2 : NGUIExtraSubWidget, IDynamicLoad
                     if (invStrengthenSlotInfo != null)
                     {
                         // This uses the cumulative price of the current star directly, not a
-                        // difference, so the refund covers every star up to now. Unlike the cost
-                        // arrays, this array has no filler slot, so quality is used as a
-                        // zero-based index here.
+                        // difference, so the refund covers every star up to now. Like the cost
+                        // arrays, this array has a filler slot, so quality indexes it directly.
                         strengthenPrice = (long)Math.Ceiling(invStrengthenPrices[baseInfo.quality] * invStrengthenSlotInfo.priceKernel);
                     }
                     else
@@ -1727,11 +1726,21 @@ public sealed class SmithyStrengthenSubPanel2 : NGUIExtraSubWidget, IDynamicLoad
         this.smithyPanel.detectionTabTips();
 
         InventoryInfo beforInv = this.equipBtn.UserData as InventoryInfo;
-        // beforInv is dereferenced here before the null check below, so a response with no
-        // selected item throws at this point.
-        int oldEquipLv = (int)beforInv.Star;
+        InventoryInfo invInfo = beforInv == null ? null : this.getStorageEqualsPIDInv(beforInv);
 
-        InventoryInfo invInfo = this.getStorageEqualsPIDInv(beforInv);
+        // With no selected item, or the item no longer in storage, the slot is cleared and the
+        // hold is stopped.
+        if (invInfo == null)
+        {
+            this.equipBtn.UserData = null;
+            this.closeModelAni();
+            this.holdAction.pause(false);
+            this.refreshEquipment();
+            this.refresh(false);
+            return true;
+        }
+
+        int oldEquipLv = (int)beforInv.Star;
 
         if (beforInv != null)
         {
