@@ -25,7 +25,7 @@ public class SmithySynthesisLv1Item
 
     public void activeDisplay(bool toggle)
     {
-        lv2CategoryArr.ForEach(m => m.activeDisplay(false));
+        lv2CategoryArr.ForEach(m => m.activeDisplay(toggle));
     }
 
     #endregion
