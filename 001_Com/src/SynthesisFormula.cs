@@ -575,8 +575,11 @@ public sealed class SynthesisFormula : NGUIExtraWidget
                         if (null == traceConfInfo)
                         {
                             var invFormulaConfInfo = Util.confMan.invFormulaConf.getUniqueIdMap().FirstOrDefault(m => m.Value.finalInvCode == formula.Value.mtrlInvCode1).Value;
-                            popupQuestTrackInfo(clickedBtn, invFormulaConfInfo.mtrlInvCode1, false, false, false);
-                            jumpSynthesisFormula = invFormulaConfInfo.mtrlInvCode1;
+                            if (null != invFormulaConfInfo)
+                            {
+                                popupQuestTrackInfo(clickedBtn, invFormulaConfInfo.mtrlInvCode1, false, false, false);
+                                jumpSynthesisFormula = invFormulaConfInfo.mtrlInvCode1;
+                            }
                         }
                         else
                         {
@@ -1161,7 +1164,7 @@ public sealed class SynthesisFormula : NGUIExtraWidget
     bool onInventorySynthesisResponse(byte majorId, int minorId, object msg)
     {
         // Returning false while this object is inactive leaves the response unhandled here.
-        if (!this.gameObject.activeSelf) { return false; }
+        if (!this.gameObject.activeSelf) { isWaitSynthesisResponse = false; return false; }
 
         //稍等片刻后再允许合成
         if (gameObject.activeInHierarchy)
