@@ -103,7 +103,7 @@ public static partial class TransformExMothod
             bool hasFind = false;
             tfm.ChildForEach( m =>
             {
-                if( m.name == string.Format( nameFormat, i ) )
+                if( i < length && m.name == string.Format( nameFormat, i ) )
                 {
                     result[i] = m.gameObject;
                     // Bumping i inside the walk means a later node named for the next index can be
@@ -131,7 +131,7 @@ public static partial class TransformExMothod
         int index = 0;
         tfm.ChildForEach( m =>
         {
-            if( m.name == string.Format( nameFormat, index ) && m.GetComponent<T>() != null )
+            if( index < length && m.name == string.Format( nameFormat, index ) && m.GetComponent<T>() != null )
             {
                 result[index] = m.GetComponent<T>();
                 index++;
