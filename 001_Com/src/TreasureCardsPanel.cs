@@ -82,12 +82,14 @@ public sealed class TreasureCardsPanel : NGUIExtraWidget {
 	}
 	
 	/// <summary>
-	/// Finishing the chain first makes its completion callbacks run before the tween is destroyed.
+	/// Finishing the chain first makes its completion callbacks run before the tween is destroyed;
+	/// the chain is held in a local, as its completion callback clears chainTween.
 	/// </summary>
 	internal override void closing() {
 		if(chainTween != null) {
-			chainTween.complete();
-			chainTween.destroy();
+			GoTweenChain chain = chainTween;
+			chain.complete();
+			chain.destroy();
 		}
 		
 		base.closing();
