@@ -128,12 +128,16 @@ public sealed class WorldBossPanel : NGUIExtraWidget
 			}
 			
 			// Flags 5 and 6 are set by the self "run" and boss "idle3" clip callbacks;
-			// isClickedBoss keeps this to one trigger per charge until onBtnBossClicked clears it.
+			// isClickedBoss keeps this to one trigger per charge until autoFightTime is scheduled again.
 			if(loadResFlag[5] == true && loadResFlag[6] == true && i == loadModelSumCount && isClickedBoss == false)
 			{
 				onBtnBossClicked(rebornBtn);
 				isClickedBoss = true;
 			}
+		}
+		else
+		{
+			isClickedBoss = false;
 		}
 		
 		long elapsedTime = timer.getElapsedTime();
