@@ -233,5 +233,23 @@ namespace Tests
                 REWARD + "lab_rank_title label \"World Boss Rank 3 Reward\"", REWARD + "lab_coin1 label \"15000\"", BOSS + "lab_hp label \"64000/100000\"");
             Assert.DoesNotContain(REWARD, run("click " + REWARD + "btn_close", "wait 1"));
         }
+
+        [Fact]
+        public void aWorldBossChallengeTheServerRefusesGivesTheChallengeButtonBack()
+        {
+            var requests = new List<TBase>();
+            server.received = request => { lock (requests) requests.Add(request); };
+            serves("WorldBossInfoResponse.json", File.ReadAllText(Path.Combine(server.dataDir, "WorldBossInfoResponse.json")).Replace("\"RebornTime\": 30000", "\"RebornTime\": 0"));
+            serves("WorldBossFightRequest.json", "{}");
+            serves("WorldBossFightResponse.json", "{\"ErrorCode\": \"INVALID_WORLD_BOSS\"}");
+            reachHud("refused", "Refused");
+            const string BOSS = ROOT + "panel_worldboss2/";
+            Assert.Contains(BOSS + "btn_challenge [button]", run("click " + ROOT + "panel_main/panel_icon/panel/btn_world_boss", "wait 3"));
+
+            // The dragon is not there to fight: the notice says so and the challenge button works again.
+            shows(run("click " + BOSS + "btn_challenge", "wait 2"), "lab_text label \"Invalid", BOSS + "btn_challenge [button]");
+            run("click " + BOSS + "btn_challenge", "wait 2");
+            lock (requests) Assert.Equal(2, requests.OfType<WorldBossFightRequest>().Count());
+        }
     }
 }

@@ -137,7 +137,7 @@ public sealed class WorldBossPanel2 : NGUIExtraWidget
 			}
 			// Auto fight fires only once the delay has passed, both the self (5) and boss (6)
 			// avatars have animations, and the hero is alive. isAutoClickedBoss stops it firing
-			// again every fixed step until onBtnBossClicked clears it.
+			// again every fixed step until onBtnBossClicked or the next info reply clears it.
 			if(Time.realtimeSinceStartup >= autoFightTime && loadResFlag[5] && loadResFlag[6] && rebornTime <= 0L){
 				onBtnBossClicked(challengeBtn);
 				isAutoClickedBoss = true;
@@ -548,8 +548,14 @@ public sealed class WorldBossPanel2 : NGUIExtraWidget
 		SelfTween.from = new Vector3(-320, -172, -200);
 		// The start point is reset before the busy check. The tween that called this has already
 		// finished at the target.
-		if(Util.gameMan.isDoing(GameMan.DoingThing.WORLD_BOSS_OPERATION)) return;
+		if(Util.gameMan.isDoing(GameMan.DoingThing.WORLD_BOSS_OPERATION)){
+			bossBtn.collider.enabled = true;
+			challengeBtn.Enable = true;
+			return;
+		}
 		if(rebornTime > 0L){
+			bossBtn.collider.enabled = true;
+			challengeBtn.Enable = true;
 			Util.nguiExtraMan.uiNotice.showNotice(Util._("You are dead. Please waiting for reborn"),
 			                                      Color.clear, Color.clear);
 		}
@@ -854,6 +860,8 @@ public sealed class WorldBossPanel2 : NGUIExtraWidget
 				// from it and divides by 1000 for display.
 				rebornTime = response.RebornTime;
 				rebornGo.SetActive(rebornTime > 0L);
+				// Each reply re-arms auto fight, so a challenge that was refused is tried again.
+				isAutoClickedBoss = false;
 
 				// With auto reborn on, each response that still reports the hero dead sends a paid
 				// reborn request, without the busy check that the button uses.
@@ -941,6 +949,10 @@ public sealed class WorldBossPanel2 : NGUIExtraWidget
 				// here has already finished.
 				Util.nguiExtraMan.destroyWidget(this);
 				Util.nguiExtraMan.delayShowWidget("UI/panel_worldboss_check", "panel_worldboss_check", null, "FunctionWidget", 0);
+			}
+			else{
+				bossBtn.collider.enabled = true;
+				challengeBtn.Enable = true;
 			}
 		}
 		else{
