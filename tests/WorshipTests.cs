@@ -43,6 +43,7 @@ namespace Tests
             Assert.Contains("panel_notice_prompt/lab_message label \"whether use\n10 gold to", screen);
             screen = run("click " + ROOT + "ui_notice/root/panel_notice_prompt/btn_ok", "wait 1");
             Assert.Contains("success\nAlready\nworship\ntoday\"", screen);
+            Assert.DoesNotContain("disable_board_go", screen);
         }
     }
 }

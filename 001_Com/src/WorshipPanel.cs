@@ -910,6 +910,7 @@ public sealed class WorshipPanel : NGUIExtraWidget
 
         else if (msg1.ErrorCode != 0)
         {
+            this.disableBoard.SetActive(false);
             Debug.LogError("Error: " + msg1.ErrorCode);
             return true;
         }
