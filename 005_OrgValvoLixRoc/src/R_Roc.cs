@@ -403,7 +403,11 @@ public sealed class MessageMan
     {
         foreach (KeyValuePair<KeyValuePair<byte, int>, KeyValuePair<MessageCallback, MessageDecodeCallback>> pair in msgRemoveList)
         {
-            List<KeyValuePair<MessageCallback, MessageDecodeCallback>> cbList = msgTable[pair.Key];
+            List<KeyValuePair<MessageCallback, MessageDecodeCallback>> cbList = null;
+            if (!msgTable.TryGetValue(pair.Key, out cbList))
+            {
+                continue;
+            }
             foreach (KeyValuePair<MessageCallback, MessageDecodeCallback> cb in cbList)
             {
                 if (cb.Key.Equals(pair.Value.Key))
