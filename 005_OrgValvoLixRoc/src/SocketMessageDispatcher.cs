@@ -27,6 +27,7 @@ namespace Org.ValvoLix.Roc {
 			public byte[] buf = new byte[SIZE_OF_BUFFER];
 			public int curPos = 0;
 			public int dataSize = 0;
+			public Socket owner = null;
 			private StateObject() { }
 			
 			public void receiveFlagAndSize() {
@@ -289,6 +290,7 @@ namespace Org.ValvoLix.Roc {
 				return;
 			}
 
+			stateObj.owner = this.socket;
 			this.socket.BeginReceive(stateObj.buf, stateObj.curPos, StateObject.SIZE_OF_BUFFER - stateObj.curPos, SocketFlags.None, new AsyncCallback(this.callbackReceive), stateObj);
 		}
 		
@@ -324,12 +326,12 @@ namespace Org.ValvoLix.Roc {
 			try {
 				StateObject stateObj = ar.AsyncState as StateObject;
 				
-				if (this.socket == null) {
+				if (this.socket == null || stateObj.owner != this.socket) {
 					this.stateObjPool.release(stateObj);
 					return;
 				}
 				
-				int size = this.socket.EndReceive(ar);
+				int size = stateObj.owner.EndReceive(ar);
 				if (size == 0) {
 					this.stateObjPool.release(stateObj);
 					throw new SocketException(10101);
@@ -500,9 +502,14 @@ namespace Org.ValvoLix.Roc {
 				this.socket.ReceiveTimeout = this.socketReceiveTimeout;
 				this.socket.SendTimeout = this.socketSendTimeout;
 				this.socket.BeginConnect(this.remoteAddressArray, port, new AsyncCallback(ar => {
-					this.connectDone.Set();
 					Socket currentSocket = (Socket)ar.AsyncState;
-					currentSocket.EndConnect(ar);
+					try {
+						currentSocket.EndConnect(ar);
+					} catch (Exception ex) {
+						Debug.LogError("Connect exception: " + ex);
+					} finally {
+						this.connectDone.Set();
+					}
 				}), this.socket);
 				this.connectDone.WaitOne();
 				
