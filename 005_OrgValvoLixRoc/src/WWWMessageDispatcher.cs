@@ -54,7 +54,7 @@ namespace Org.ValvoLix.Roc {
         protected void updateImpl() {
             // firstly, increment timer if needed
             if (requestTimerActivition) {
-                requestTimer += Time.deltaTime / Time.timeScale; 
+                requestTimer += Time.timeScale > 0f ? Time.deltaTime / Time.timeScale : Time.unscaledDeltaTime; 
             }
 
             if (www!=null) {
@@ -183,6 +183,7 @@ namespace Org.ValvoLix.Roc {
                 // NOTE: WWW object would not be recycle when www destruct.
                 //      so, release it manually now
                 if (www != null) {
+                    www.Dispose();
                     www = null;
                 }
 
