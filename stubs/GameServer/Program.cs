@@ -109,7 +109,7 @@ namespace GameServer
             Console.Error.WriteLine("usage: GameServer [--port N] [--data DIR] [--files DIR]... [--patches DIR] [--keep-roles] [--compress] [--crypt] [--quiet]");
             Console.Error.WriteLine("  --port N      loopback port for HTTP and Roc (default " + DEFAULT_PORT + "; 0 picks a free one)");
             Console.Error.WriteLine("  --data DIR    the data files (default: GameServerData beside the program)");
-            Console.Error.WriteLine("  --files DIR   a folder served over HTTP under /res/ (repeatable; searched before 001_Com/packages and DATA/files)");
+            Console.Error.WriteLine("  --files DIR   a folder served over HTTP under /res/ (repeatable; searched before Com/packages and DATA/files)");
             Console.Error.WriteLine("  --patches DIR patch_info.txt and the patches (each subfolder, zipped) from DIR");
             Console.Error.WriteLine("  --keep-roles  keep created roles per account across logins (default: per login)");
             Console.Error.WriteLine("  --compress, --crypt  match a client whose dispatcher compresses or crypts messages");

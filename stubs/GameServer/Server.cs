@@ -37,7 +37,7 @@ namespace GameServer
         public string dataDir = defaultDataDir();
         /// <summary>Folders whose files are served over HTTP (under /res/ or at the top), searched in
         /// order before dataDir/files. resURL in the server list points at /res/. It starts with the
-        /// game's packaged bundles (001_Com/packages, where conf_&lt;lang&gt;.unity3d lies) when this
+        /// game's packaged bundles (Com/packages, where conf_&lt;lang&gt;.unity3d lies) when this
         /// runs from the repository.</summary>
         public readonly List<string> fileDirs = defaultFileDirs();
         /// <summary>A folder of patches served under /patch/ in place of data/patch_info.txt: its
@@ -354,7 +354,7 @@ namespace GameServer
         private static List<string> defaultFileDirs()
         {
             var dirs = new List<string>();
-            string packages = findInRepository(Path.Combine("001_Com", "packages"));
+            string packages = findInRepository(Path.Combine("Com", "packages"));
             if (packages != null) {
                 dirs.Add(packages);
             }

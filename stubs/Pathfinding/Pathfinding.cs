@@ -1,5 +1,5 @@
 // Stand-in for the A* Pathfinding Project types that are not in the tree (the tree keeps its own
-// interfaces and enums in 001_Com/src/Pathfinding). There is no navmesh: a path is the straight
+// interfaces and enums in Com/src/Pathfinding). There is no navmesh: a path is the straight
 // line from start to end, handed to the caller's callback on the Seeker's next Update.
 using System;
 using System.Collections.Generic;

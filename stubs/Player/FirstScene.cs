@@ -1,6 +1,6 @@
 // The first scene of the game, which Unity would load from the scene file: its objects are
 // created here with their real classes and inspector values. The UI pieces the scene holds are
-// prefab instances, laid out in 001_Com/Resources/FirstScene/.
+// prefab instances, laid out in Com/Resources/FirstScene/.
 //
 // Settings (command line --name value, or the environment variable in brackets):
 //   --server-list URL  (GAME_SERVER_LIST_URL)  where ServerMan fetches the server list,
@@ -11,7 +11,7 @@
 //                                             or gui-example (UnityGUIExample), each with the FPS
 //                                             and leak labels and the template panel; their
 //                                             objects are laid out in
-//                                             001_Com/Resources/DevScenes/
+//                                             Com/Resources/DevScenes/
 using System;
 using UnityEngine;
 
