@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// Fights in the running game (jobs 9, 31, 32): the first entry's gift heroes and tutorial
+    /// Fights in the running game: the first entry's gift heroes and tutorial
     /// fight, the result panels and the treasure cards, a lost fight.
     public class BattleTests : TestGame
     {
@@ -41,7 +41,7 @@ namespace Tests
             Assert.Contains(ROOT + "panel_fight_win/reward/silver/lab_value label \"100\"", screen);
             Assert.Equal(1, sent("FIGHT_END_REQ2"));
 
-            // Job 32: the cards as the server answers them, one flipped.
+            // The cards as the server answers them, one flipped.
             screen = run("click " + ROOT + "panel_fight_win/btn_finish", "wait 2");
             Assert.Equal(1, sent("TREASURE_CARDS_GET_REQ"));
             Assert.Matches("panel_treasure_cards/grid/card_\\d/front/lab_name label \"Silver Coins\"", screen);

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// Job 66: the developer scenes the start builds instead of the first scene, driven through
+    /// The developer scenes the start builds instead of the first scene, driven through
     /// what their OnGUI draws.
     public class MobResViewerTests : TestGame
     {

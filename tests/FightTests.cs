@@ -11,7 +11,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Battle playback (job 31): FightScene2 built from a FightBeginNotify2 with one red and one blue
+    /// Battle playback: FightScene2 built from a FightBeginNotify2 with one red and one blue
     /// unit. The fight classes run the rounds; the units' FSM is the project's replacement of the
     /// FSM asset (Scenes/Fight2/unit).
     /// </summary>

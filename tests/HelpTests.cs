@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// Job 65: the help page from the formation screen.
+    /// The help page from the formation screen.
     public class HelpTests : TestGame
     {
         [Fact]

@@ -23,7 +23,7 @@ namespace Tests
 
 namespace Tests
 {
-    /// The game started in Thai (job 0b): the configuration is found, the views' _("...") texts and
+    /// The game started in Thai: the configuration is found, the views' _("...") texts and
     /// the game's own messages come out of the Thai table.
     public class ThaiGameTests : TestGame
     {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// Job 1: the start screen's patcher against the server stand-in's patch folder.
+    /// The start screen's patcher against the server stand-in's patch folder.
     public class PatchTests : TestGame
     {
         private const string PATCHER = ROOT + "panel_start/patcher/";

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// Heroes and pets (jobs 19-25): the pet panel from the main HUD, its tabs, and the hero draw,
+    /// Heroes and pets: the pet panel from the main HUD, its tabs, and the hero draw,
     /// driven by the player's typed commands against the server stand-in's pushed pets.
     public class PetTests : TestGame
     {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// PvE (issue 18): the campaign's chapter map and stages from the challenge ambassador, the
+    /// PvE: the campaign's chapter map and stages from the challenge ambassador, the
     /// pre-battle team panel, the stage fight and the way back to the chapter, star rewards, sweeps;
     /// the chapter bosses, ruins, the wild hunt and the world boss.
     public class PveTests : TestGame
@@ -140,7 +140,7 @@ namespace Tests
             Assert.Contains(team.FormationSlots, slot => slot.PlayerId != null && slot.PlayerId.Time == 1400000000001 && slot.UnitId.Time == 1400000000101);
             Assert.Contains(ROOT + "panel_challenge_normal_map_20000200/lab_chapter_name label \"Chapter 2: Dark Forest\"", winFight());
 
-            // The ruin (job 34), its answers served as its state goes on: floor 1's fight, from the quick formation, is won.
+            // The ruin, its answers served as its state goes on: floor 1's fight, from the quick formation, is won.
             const string RUIN = ROOT + "panel_ruin/";
             const string BOX = ROOT + "panel_ruin_box_reward/";
             serves("RuinFightRequest.json", "{\"pushes\": [\"FightBeginNotify2:FightBeginNotify2_ruin_floor1\"]}");

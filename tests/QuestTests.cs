@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// Daily, welfare and quest jobs (issues 22, 28): the quest tracker on the HUD and the main quest's
+    /// Daily, welfare and quest jobs: the quest tracker on the HUD and the main quest's
     /// reward, the daily quests and their rewards, the bounty board, achievements, activities,
     /// check-in, free stamina, gift codes, the online gift.
     public class QuestTests : TestGame

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// Social jobs (issue 20): chat, friends, invitations, sharing, mail, GM feedback, inspecting
+    /// Social jobs: chat, friends, invitations, sharing, mail, GM feedback, inspecting
     /// players, driven from the main HUD by typed commands.
     public class SocialTests : TestGame
     {

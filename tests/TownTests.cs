@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// The town (job 6) and the loading overlay (job 7), as a new user enters them after creating a
+    /// The town and the loading overlay, as a new user enters them after creating a
     /// role: MainScene's dummy, its NPCs, the online heroes and statue of the server's answer, and
     /// taps on the town delivered through RayCaster and the self hero's input.
     public class TownTests : TestGame

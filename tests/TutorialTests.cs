@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// Jobs 8, 10 and 11: the guide, the pet dialogue and the FAQ.
+    /// The guide, the pet dialogue and the FAQ.
     public class TutorialTests : TestGame
     {
         private const string DIALOGUE = ROOT + "panel_guide_dialogue/";

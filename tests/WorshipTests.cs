@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// Worshipping the arena champion from the town statue (issue 19, job 37).
+    /// Worshipping the arena champion from the town statue.
     public class WorshipTests : TestGame
     {
         private const string WORSHIP = ROOT + "panel_worship/";

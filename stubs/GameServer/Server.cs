@@ -1,4 +1,4 @@
-// The game-server stand-in (DESIGN.md section 5; no game rules are rebuilt here). One loopback
+// The game-server stand-in (no game rules are rebuilt here). One loopback
 // TCP port serves both the client's HTTP fetches (server list, notice, patch list, files) and
 // Roc over TCP in Thrift mode (login, sequence numbers and acks, the game messages). A test starts
 // it in-process:
