@@ -655,22 +655,22 @@ public sealed class BagSubPanel : NGUIExtraSubWidget, IWaterFallCreater
                     // Works in UI-root pixels. Each tooltip is 310 wide. Right of 0.618 of the
                     // screen, the tip and the worn gear extend to the left; otherwise they extend
                     // to the right. The offset shifts everything back onto the screen.
-                    Vector2 harfR = Input.mousePosition;
-                    harfR *= U.nguiExtraMan.uiRoot.pixelSizeAdjustment;
-                    int priWidth = (int)(Screen.width * U.nguiExtraMan.uiRoot.pixelSizeAdjustment);
+                    Vector2 mouseUiPos = Input.mousePosition;
+                    mouseUiPos *= U.nguiExtraMan.uiRoot.pixelSizeAdjustment;
+                    int screenUiWidth = (int)(Screen.width * U.nguiExtraMan.uiRoot.pixelSizeAdjustment);
                     Vector2 offset = Vector2.zero;
-                    if (harfR.x > priWidth * 0.618f)
+                    if (mouseUiPos.x > screenUiWidth * 0.618f)
                     {
-                        if ((harfR.x - 310 - (310) * invs.Count) < 0)
+                        if ((mouseUiPos.x - 310 - (310) * invs.Count) < 0)
                         {
-                            offset.x = harfR.x - 310 - (310) * invs.Count;
+                            offset.x = mouseUiPos.x - 310 - (310) * invs.Count;
                         }
                     }
                     else
                     {
-                        if ((harfR.x - (310) * invs.Count) < 0)
+                        if ((mouseUiPos.x - (310) * invs.Count) < 0)
                         {
-                            offset.x = ((310) * invs.Count) - harfR.x;
+                            offset.x = ((310) * invs.Count) - mouseUiPos.x;
                         }
                     }
 

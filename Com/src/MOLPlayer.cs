@@ -113,12 +113,12 @@ public class MOLPlayer : MonoBehaviour
     {
         get
         {
-            // Despite its name, this value is in milliseconds since the start of today. Example:
+            // Milliseconds since the start of today. Example:
             // 3,723,000 ms gives 1 h, 2 min and 3 s, which formats as "01:02:03".
-            long seconds = (ServerTimeWithOffset - Util.getTodayBeginForUnixTime());
-            long hour = seconds / (3600 * 1000);
-            long minute = seconds / 60 / 1000 % 60;
-            long second = seconds / 1000 % 60;
+            long millisSinceToday = (ServerTimeWithOffset - Util.getTodayBeginForUnixTime());
+            long hour = millisSinceToday / (3600 * 1000);
+            long minute = millisSinceToday / 60 / 1000 % 60;
+            long second = millisSinceToday / 1000 % 60;
             return string.Format("{0:00}:{1:00}:{2:00}", hour, minute, second);
         }
     }

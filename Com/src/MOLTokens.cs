@@ -227,17 +227,15 @@ public class MOLTokens : MonoBehaviour {
 	public bool canReceiveFreePhysical() {
 		bool res = false;
 		System.DateTime serverTime = Util.unixTimeInMillisToDateTime(Util.gameMan.player.ServerTimeWithOffset);
-		// Despite the name this is milliseconds since server midnight, matching the timeCheckPoint
+		// Milliseconds since server midnight, matching the timeCheckPoint
 		// constants. Example: 12:15:30 gives 12*3600000 + 15*60000 + 30*1000 = 44130000.
-		long serverMinutes = serverTime.Hour * 60 * 60 * 1000
+		long millisSinceMidnight = serverTime.Hour * 60 * 60 * 1000
 							 + serverTime.Minute * 60 * 1000
 							 + serverTime.Second * 1000;
-	
-		long checkMinutes = serverMinutes;
 		
 		// Windows are half-open: 11:30:00 is inside, 13:30:00 is not. Any other time of day always
 		// returns false.
-		if (checkMinutes >= timeCheckPoint1 && checkMinutes < timeCheckPoint2) {//11:30 to 13:30
+		if (millisSinceMidnight >= timeCheckPoint1 && millisSinceMidnight < timeCheckPoint2) {//11:30 to 13:30
 			// A claim is refused while less than or exactly two hours (timeCheckPoint5) have
 			// passed since the last one, which keeps one claim inside a two-hour window from
 			// granting a second.
@@ -246,7 +244,7 @@ public class MOLTokens : MonoBehaviour {
 			} else {
 				res = true;
 			}
-		} else if (checkMinutes >= timeCheckPoint3 && checkMinutes < timeCheckPoint4) {//19:00 to 21:00
+		} else if (millisSinceMidnight >= timeCheckPoint3 && millisSinceMidnight < timeCheckPoint4) {//19:00 to 21:00
 			if (Util.gameMan.player.serverTime - (Util.gameMan.tokens.LastGetPhysicalPowerTime) <= timeCheckPoint5) {
 				res = false;
 			} else {

@@ -42,17 +42,17 @@ public class ParrotSprinklerAnimation : ParrotAnimationStyle
 				baseAngle = 270f;
 			}
 
-			// Slot count around the fan; e.g. size 100, fontSize 16 and unit 2 give 3.
-			int divInundate = (int)Mathf.Floor( size / fontSize / calcUnit ) ;
+			// Slots around the fan; e.g. size 100, fontSize 16 and unit 2 give 3.
+			int slotCount = (int)Mathf.Floor( size / fontSize / calcUnit ) ;
 			
 			// At least 2 slots, so the divisor below is never zero.
-			if ( divInundate <= 1 )
+			if ( slotCount <= 1 )
 			{
-				divInundate = 2;
+				slotCount = 2;
 			}
 			
 			// E.g. 3 slots give -60, 0 and 60 for index 0, 1 and 2, then the pattern repeats.
-			float diffAngle = ( index % divInundate ) * ( 120f / ( divInundate - 1 ) ) - 60f;				// -60 ~ 60
+			float diffAngle = ( index % slotCount ) * ( 120f / ( slotCount - 1 ) ) - 60f;				// -60 ~ 60
 
 			setAngle( baseAngle, diffAngle );
 

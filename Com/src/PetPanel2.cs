@@ -299,9 +299,6 @@ public sealed class PetPanel2 : NGUIExtraWidget
     if (ferry == null || !ferry.isIdle)
       return;
 
-    // Despite its name this holds the new tab's index, the same value as newTabInx; the switch
-    // below is keyed on the tab being entered.
-    int oldInx = funcTab.getTabIndex(newTab);
     int oldTabInx = funcTab.getTabIndex(oldTab);
     int newTabInx = funcTab.getTabIndex(newTab);
     // Moving right (higher tab index) gives -1 and moving left or staying gives 1, so the slide
@@ -311,11 +308,12 @@ public sealed class PetPanel2 : NGUIExtraWidget
     HovSliderFerryConfig config = new HovSliderFerryConfig();
     // In a special setup only the tab passed to setup can be entered; any other tab change is
     // dropped here, after upEventFlow has already been reset.
-    if (specialSetup && specialSetupInx != oldInx)
+    if (specialSetup && specialSetupInx != newTabInx)
       return;
 
 
-    switch (oldInx) {
+    // The switch is keyed on the tab being entered.
+    switch (newTabInx) {
     case 0:
       if (specialSetup) {
         // In a special setup there is no slide: the panel is placed at its resting offset of 4 and

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Com.BradeRio.MoeOfLegends.GameServer.Protocol;
 using MoeOfLegends;
-using StringUtil = MoeOfLegends.Util;
 using Org.ValvoLix.Roc;
 using Fenbemex.ExMethod.Collection;
 using Fenbemex.ExMethod.IOSSafeLinq;
@@ -85,23 +84,23 @@ public class RuinPanel : NGUIExtraWidget
 	protected override void starting ()
 	{
 		base.starting ();
-		this.bubblePMObj.PlayMakerFSM.Fsm.GetFsmString ("currentText0").Value = StringUtil._ ("Do not take my ruin coins~");
-		this.bubblePMObj.PlayMakerFSM.Fsm.GetFsmString ("currentText1").Value = StringUtil._ ("I heard that ruin shop has many good things~");
-		this.bubblePMObj.PlayMakerFSM.Fsm.GetFsmString ("currentText2").Value = StringUtil._ ("Digging I come~");
-		this.bubblePMObj.PlayMakerFSM.Fsm.GetFsmString ("currentText3").Value = StringUtil._ ("There is ruin treasure box every 5 floor, try your hard~");
-		this.bubblePMObj.PlayMakerFSM.Fsm.GetFsmString ("currentText4").Value = StringUtil._ ("I am tired after digging, do massage for me~");
-		this.bubblePMObj.PlayMakerFSM.Fsm.GetFsmString ("currentText5").Value = StringUtil._ ("The hero all kneel? Reset the underground ruins!");
-		this.bubblePMObj.PlayMakerFSM.Fsm.GetFsmString ("currentText6").Value = StringUtil._ ("Digging deeper, reward will be better~");
-		this.bubblePMObj.PlayMakerFSM.Fsm.GetFsmString ("currentText7").Value = StringUtil._ ("I heard that here can dig out gem~");
+		this.bubblePMObj.PlayMakerFSM.Fsm.GetFsmString ("currentText0").Value = Util._ ("Do not take my ruin coins~");
+		this.bubblePMObj.PlayMakerFSM.Fsm.GetFsmString ("currentText1").Value = Util._ ("I heard that ruin shop has many good things~");
+		this.bubblePMObj.PlayMakerFSM.Fsm.GetFsmString ("currentText2").Value = Util._ ("Digging I come~");
+		this.bubblePMObj.PlayMakerFSM.Fsm.GetFsmString ("currentText3").Value = Util._ ("There is ruin treasure box every 5 floor, try your hard~");
+		this.bubblePMObj.PlayMakerFSM.Fsm.GetFsmString ("currentText4").Value = Util._ ("I am tired after digging, do massage for me~");
+		this.bubblePMObj.PlayMakerFSM.Fsm.GetFsmString ("currentText5").Value = Util._ ("The hero all kneel? Reset the underground ruins!");
+		this.bubblePMObj.PlayMakerFSM.Fsm.GetFsmString ("currentText6").Value = Util._ ("Digging deeper, reward will be better~");
+		this.bubblePMObj.PlayMakerFSM.Fsm.GetFsmString ("currentText7").Value = Util._ ("I heard that here can dig out gem~");
 		// The coin count is shown from the local token cache and kept current by onTokenNotify.
-		this.haveTokenLab.text = StringUtil.gameMan.tokens.values [(int)MOLTokens.TokenType.RUIN_COINS].ToString ();
+		this.haveTokenLab.text = Util.gameMan.tokens.values [(int)MOLTokens.TokenType.RUIN_COINS].ToString ();
 		this.resetPriceLab.text = RESET_PRICE.ToString ();
 		if (this.payChallengeCount < this.maxVipCount) {
 			this.resetBtn.Enable = true;
 		} else {
 			this.resetBtn.Enable = false;
 		}
-		loadAvatar (StringUtil.gameMan.hero.getBodyResId (), this.avatarHeroTr);
+		loadAvatar (Util.gameMan.hero.getBodyResId (), this.avatarHeroTr);
 		// The floor layout is filled in only when the info response arrives.
 		sendRuinGetInfoRequest ();
 
@@ -153,12 +152,12 @@ public class RuinPanel : NGUIExtraWidget
 	private void refreshLeftBarHp ()
 	{
 		this.heroSld.value = 1;
-		this.leftBarHeroNameLab.text = StringUtil.gameMan.hero.roleName;
+		this.leftBarHeroNameLab.text = Util.gameMan.hero.roleName;
 		// The bars are rebuilt from the current formation each time. Old ones are destroyed first,
 		// so this is safe to call again.
 		petSldList.DestroyAndClear ();
 		// 出阵宠物
-		FightFormationSlot[] petSlots = StringUtil.gameMan.player.formationSlots
+		FightFormationSlot[] petSlots = Util.gameMan.player.formationSlots
 			.Where (m => m.UnitId != null)
 			.ToArray ();
 		for (int i = 0; i < petSlots.Length; ++i) {
@@ -166,12 +165,12 @@ public class RuinPanel : NGUIExtraWidget
 			FightFormationSlot petSlot = petSlots [i];
 
 			//宠物背包中的信息
-			InventoryInfo invInfo = StringUtil.gameMan.storage.findPetFromPID (petSlot.UnitId);
+			InventoryInfo invInfo = Util.gameMan.storage.findPetFromPID (petSlot.UnitId);
 			//遗迹中的宠物信息
-			RuinPetInfo ruinPetInfo = StringUtil.gameMan.player.ruinPetInfo == null ? null : StringUtil.gameMan.player.ruinPetInfo
+			RuinPetInfo ruinPetInfo = Util.gameMan.player.ruinPetInfo == null ? null : Util.gameMan.player.ruinPetInfo
 				.FirstOrDefault (m => m.Id.Compare (petSlot.UnitId));
 			//宠物配置信息
-			InvBaseConf.Info invBaseConfInfo = StringUtil.confMan.invBaseConf.getInfoById (invInfo.InvCode);
+			InvBaseConf.Info invBaseConfInfo = Util.confMan.invBaseConf.getInfoById (invInfo.InvCode);
 
 			// The attribute array is filled by fetchPetAttributes, and index 6 is read as full HP.
 			int[] attrs = new int[30];
@@ -216,7 +215,7 @@ public class RuinPanel : NGUIExtraWidget
 	private void sendRuinGetInfoRequest ()
 	{
 		RuinGetInfoRequest req = new RuinGetInfoRequest ();
-		StringUtil.gameMan.msgMan.send (
+		Util.gameMan.msgMan.send (
 			(byte)req.MajorId, (int)req.MinorId, req, ThriftSerializerPool.getInstance ().getSerializer<RuinGetInfoRequest> ());
 	}
 
@@ -231,13 +230,13 @@ public class RuinPanel : NGUIExtraWidget
 		// The avatar stays hidden until its animation has loaded. onUIAvatarAnimationLoaded shows
 		// it again.
 		avatarTr.gameObject.SetActive (false);
-		mobResInfo = StringUtil.confMan.mobResourceConf.getInfoById (resId);
+		mobResInfo = Util.confMan.mobResourceConf.getInfoById (resId);
 
-		StringUtil.resMan.loadResource (@"prefabs/characters/" + mobResInfo.filename,
+		Util.resMan.loadResource (@"prefabs/characters/" + mobResInfo.filename,
 			mobResInfo.objectName, typeof(MOLMob), 0,
-			new ResourceMan.LoadingCallback (StringUtil.onUIAvatarLoaded), avatarTr, "Small", false, false);
+			new ResourceMan.LoadingCallback (Util.onUIAvatarLoaded), avatarTr, "Small", false, false);
 
-		StringUtil.resMan.loadResource (@"prefabs/animations/" + mobResInfo.animFilename,
+		Util.resMan.loadResource (@"prefabs/animations/" + mobResInfo.animFilename,
 			animName, typeof(AnimationClip), 0,
 			new ResourceMan.LoadingCallback (onUIAvatarAnimationLoaded), avatarTr, "Small", false, false);
 	}
@@ -294,7 +293,7 @@ public class RuinPanel : NGUIExtraWidget
 	/// </summary>
 	private void onRuinTreasureBoxOpened ()
 	{
-		RuinBoxRewardPanel panel = StringUtil.nguiExtraMan.showWidget ("UI/panel_ruin_box_reward", "panel_ruin_box_reward") as RuinBoxRewardPanel;
+		RuinBoxRewardPanel panel = Util.nguiExtraMan.showWidget ("UI/panel_ruin_box_reward", "panel_ruin_box_reward") as RuinBoxRewardPanel;
 		panel.setup (() => {
 			if (this.treasureBoxPMObj.PlayMakerFSM != null) {
 				this.treasureBoxPMObj.PlayMakerFSM.Fsm.Event ("close");
@@ -388,7 +387,7 @@ public class RuinPanel : NGUIExtraWidget
 	private void sendRuinMopUpRequest ()
 	{
 		RuinMopUpRequest req = new RuinMopUpRequest ();
-		StringUtil.gameMan.msgMan.send (
+		Util.gameMan.msgMan.send (
 			(byte)req.MajorId, (int)req.MinorId, req, ThriftSerializerPool.getInstance ().getSerializer<RuinMopUpRequest> ());
 	}
 
@@ -396,7 +395,7 @@ public class RuinPanel : NGUIExtraWidget
 	private void sendRuinTransportRequest ()
 	{
 		RuinTransportRequest req = new RuinTransportRequest ();
-		StringUtil.gameMan.msgMan.send (
+		Util.gameMan.msgMan.send (
 			(byte)req.MajorId, (int)req.MinorId, req, ThriftSerializerPool.getInstance ().getSerializer<RuinTransportRequest> ());
 	}
 
@@ -458,7 +457,7 @@ public class RuinPanel : NGUIExtraWidget
 			this.trNormal.gameObject.SetActive (true);
 			sendRuinGetInfoRequest ();
 		} else {
-			StringUtil.nguiExtraMan.destroyWidget (this);
+			Util.nguiExtraMan.destroyWidget (this);
 		}
 	}
 
@@ -473,40 +472,40 @@ public class RuinPanel : NGUIExtraWidget
 		// The check runs over the pet bars built by refreshLeftBarHp. With no pets in formation
 		// the list is empty, All returns true, and the start is refused with the same notice.
 		if (petSldList.All (m => m.value == 0f)) {
-			StringUtil.nguiExtraMan.uiNotice.showNotice (StringUtil._ ("Your hero has been killed all cannot play, please reset the underground ruins or summon more heroes"));
+			Util.nguiExtraMan.uiNotice.showNotice (Util._ ("Your hero has been killed all cannot play, please reset the underground ruins or summon more heroes"));
 			return;
 		}
 
 
 		System.Action act = () => {
-			if (StringUtil.gameMan.isDoing (GameMan.DoingThing.RUIN_OPERATION)) {
+			if (Util.gameMan.isDoing (GameMan.DoingThing.RUIN_OPERATION)) {
 				return;
 			}
 			// When the floor's mob is already dead, no fight request is sent. Only the busy flag
 			// is set, so the other guarded buttons stay blocked for 5 seconds.
 			if (isMobKilled) {
-				StringUtil.gameMan.setDoing (GameMan.DoingThing.RUIN_OPERATION, 5.0f);
+				Util.gameMan.setDoing (GameMan.DoingThing.RUIN_OPERATION, 5.0f);
 			} else {
 				NGUIExtraNotice.ButtonCallback typeCbFunc = (userData) => {
 					RuinFightRequest req = new RuinFightRequest ();
-					StringUtil.gameMan.msgMan.send (
+					Util.gameMan.msgMan.send (
 						(byte)req.MajorId, (int)req.MinorId, req, ThriftSerializerPool.getInstance ().getSerializer<RuinFightRequest> ());
-					StringUtil.gameMan.setDoing (GameMan.DoingThing.RUIN_OPERATION, 5.0f);
+					Util.gameMan.setDoing (GameMan.DoingThing.RUIN_OPERATION, 5.0f);
 				};
-				if (StringUtil.gameMan.player.ruinPetInfo != null
-				    && StringUtil.gameMan.player.ruinPetInfo.Count > 0) {
+				if (Util.gameMan.player.ruinPetInfo != null
+				    && Util.gameMan.player.ruinPetInfo.Count > 0) {
 					bool hasPetDie = false;
-					for (int i = 0, size = StringUtil.gameMan.player.ruinPetInfo.Count; i < size; ++i) {
-						RuinPetInfo rpinfo = StringUtil.gameMan.player.ruinPetInfo [i];
+					for (int i = 0, size = Util.gameMan.player.ruinPetInfo.Count; i < size; ++i) {
+						RuinPetInfo rpinfo = Util.gameMan.player.ruinPetInfo [i];
 						// Only dead pets that are still in the formation trigger the prompt. Dead
 						// pets on the bench do not.
-						if (rpinfo.HP == 0 && StringUtil.gameMan.player.isPetInFormation (rpinfo.Id, 0)) {
+						if (rpinfo.HP == 0 && Util.gameMan.player.isPetInFormation (rpinfo.Id, 0)) {
 							hasPetDie = true;
 							break;
 						}
 					}
 					if (hasPetDie) {
-						var notice = StringUtil.nguiExtraMan.uiNotice.showPrompt (StringUtil._ ("Some pet(s) in formation is dead. Do you want change your formation?"),
+						var notice = Util.nguiExtraMan.uiNotice.showPrompt (Util._ ("Some pet(s) in formation is dead. Do you want change your formation?"),
 						                                                          false, true, Color.clear, Color.clear, 
 						                                                          (userdata) => {
 							// Setting UserData to true tells onBtnFormationClicked that it was
@@ -516,9 +515,9 @@ public class RuinPanel : NGUIExtraWidget
 							onBtnFormationClicked (formationBtn);
 						}, null, null, null, typeCbFunc, null, string.Empty);
 						notice.okBtn.GetComponent<NGUIExtraButton> ().textLab.text 
-							= StringUtil._ ("Change Formation");
+							= Util._ ("Change Formation");
 						notice.cancelBtn.GetComponent<NGUIExtraButton> ().textLab.text 
-							= StringUtil._ ("Continue Challenge");
+							= Util._ ("Continue Challenge");
 					} else {
 						typeCbFunc (null);
 					}
@@ -529,22 +528,22 @@ public class RuinPanel : NGUIExtraWidget
 		};
 
 		// 显示快速编队
-		StringUtil.nguiExtraMan.showWidgetWithLoading ("UI/panel_quick_formation", "panel_quick_formation",
+		Util.nguiExtraMan.showWidgetWithLoading ("UI/panel_quick_formation", "panel_quick_formation",
 		                                               (NGUIExtraWidget w) => {
 			quickFormationPanel = w as FriendQuickFormation;
 
 			// The scene config is looked up by the fixed ruin code and the current floor. The
 			// floor's mob party is shown for the fight.
-			SceneRuinConf.Info sceneInfo = StringUtil.confMan.sceneRuinConf
+			SceneRuinConf.Info sceneInfo = Util.confMan.sceneRuinConf
 				.getInfoByJoin (new SceneRuinConf.JoinKey (DEFAULT_RUIN_CODE, currentFloor));
 			MobPartyConf.Info partyInfo = 
-				StringUtil.confMan.mobPartyConf.getInfoById (sceneInfo.partyId);
+				Util.confMan.mobPartyConf.getInfoById (sceneInfo.partyId);
 			// The IDs of dead ruin pets are passed to the quick formation panel. The array is null
 			// when there is no ruin pet info yet.
 			PID[] fightPIDs =
-				StringUtil.gameMan.player.ruinPetInfo == null 
+				Util.gameMan.player.ruinPetInfo == null 
 				        ? null
-						: StringUtil.gameMan.player.ruinPetInfo.Where (m => m.HP == 0).ConvertAll (m => m.Id).ToArray ();
+						: Util.gameMan.player.ruinPetInfo.Where (m => m.HP == 0).ConvertAll (m => m.Id).ToArray ();
 			quickFormationPanel.setup (partyInfo, fightPIDs, this.gameObject);
 			quickFormationPanel.onStarFightBtnClicked = act;
 		});
@@ -568,9 +567,9 @@ public class RuinPanel : NGUIExtraWidget
 		isCancel = !isCancel;
 
 		if (isCancel) {
-			cancelBtn.textLab.text = StringUtil._ ("continue Mop Up");
+			cancelBtn.textLab.text = Util._ ("continue Mop Up");
 		} else {
-			cancelBtn.textLab.text = StringUtil._ ("Stop Mop Up");
+			cancelBtn.textLab.text = Util._ ("Stop Mop Up");
 		}
 
 		if (isCancel) {
@@ -610,11 +609,11 @@ public class RuinPanel : NGUIExtraWidget
 	{
 		// RUIN_OPERATION works as a 5 second busy lock. It blocks a second transport, fight,
 		// reset, shop or sweep while a request is still pending.
-		if (StringUtil.gameMan.isDoing (GameMan.DoingThing.RUIN_OPERATION)) {
+		if (Util.gameMan.isDoing (GameMan.DoingThing.RUIN_OPERATION)) {
 			return;
 		}
 		this.sendRuinTransportRequest ();
-		StringUtil.gameMan.setDoing (GameMan.DoingThing.RUIN_OPERATION, 5.0f);
+		Util.gameMan.setDoing (GameMan.DoingThing.RUIN_OPERATION, 5.0f);
 	}
 
 	#endregion
@@ -627,10 +626,10 @@ public class RuinPanel : NGUIExtraWidget
 	/// <param name="sender">Sender.</param>
 	private void onBtnShopClicked (NGUIExtraControl sender)
 	{
-		if (StringUtil.gameMan.isDoing (GameMan.DoingThing.RUIN_OPERATION)) {
+		if (Util.gameMan.isDoing (GameMan.DoingThing.RUIN_OPERATION)) {
 			return;
 		}
-		StringUtil.nguiExtraMan.showWidgetWithLoading ("UI/panel_shop", "panel_shop", (NGUIExtraWidget w) => {
+		Util.nguiExtraMan.showWidgetWithLoading ("UI/panel_shop", "panel_shop", (NGUIExtraWidget w) => {
 			(w as ShopPanel).setup (MOLStorage.ShopType.RUIN_0, this);
 		});
 	}
@@ -645,7 +644,7 @@ public class RuinPanel : NGUIExtraWidget
 	/// <param name="sender">Sender.</param>
 	private void onBtnLeaderboardClicked (NGUIExtraControl sender)
 	{
-		StringUtil.nguiExtraMan.showWidgetWithLoading ("UI/panel_leaderboard2", "panel_leaderboard2", (NGUIExtraWidget w) => {
+		Util.nguiExtraMan.showWidgetWithLoading ("UI/panel_leaderboard2", "panel_leaderboard2", (NGUIExtraWidget w) => {
 			(w as LeaderboardPanel2).setup (3, this, true);
 		});             
 	}
@@ -660,11 +659,11 @@ public class RuinPanel : NGUIExtraWidget
 	/// <param name="sender">Sender.</param>
 	private void onBtnMopUpClicked (NGUIExtraControl sender)
 	{
-		if (StringUtil.gameMan.isDoing (GameMan.DoingThing.RUIN_OPERATION)) {
+		if (Util.gameMan.isDoing (GameMan.DoingThing.RUIN_OPERATION)) {
 			return;
 		}
-		StringUtil.nguiExtraMan.uiNotice.showPrompt (
-			string.Format (StringUtil._ ("Mop up will explore to max floor automatically, and get reward!") + "\r\n\r\n"),
+		Util.nguiExtraMan.uiNotice.showPrompt (
+			string.Format (Util._ ("Mop up will explore to max floor automatically, and get reward!") + "\r\n\r\n"),
 			false, true, Color.clear, Color.clear, (userData) => {
 				doMopUp ();
 			});
@@ -679,12 +678,12 @@ public class RuinPanel : NGUIExtraWidget
 	/// <param name="sender">Sender.</param>
 	private void onBtnFormationClicked (NGUIExtraControl sender)
 	{
-		if (StringUtil.gameMan.storage.getInventories (MOLStorage.SlotType.PET).Count == 0) {
-			StringUtil.nguiExtraMan.uiNotice.showNotice (StringUtil._ ("There is no pet in your party"));
+		if (Util.gameMan.storage.getInventories (MOLStorage.SlotType.PET).Count == 0) {
+			Util.nguiExtraMan.uiNotice.showNotice (Util._ ("There is no pet in your party"));
 			return;
 		}
 		bool isFromChangeFormationProcess = sender.UserData == null ? false : (bool)sender.UserData;
-		StringUtil.nguiExtraMan.showWidgetWithLoading ("UI/panel_pet2", "panel_pet",
+		Util.nguiExtraMan.showWidgetWithLoading ("UI/panel_pet2", "panel_pet",
 		                                               (NGUIExtraWidget w) => {
 			PetPanel2 panel = w as PetPanel2;
 			panel.GetComponentInChildren<UIPanel> ().depth = 3;
@@ -699,8 +698,8 @@ public class RuinPanel : NGUIExtraWidget
 					quickFormationPanel.refresh ();
 				}
 			};
-			if (StringUtil.gameMan.player.ruinPetInfo != null) {
-				panel.setRuinPetInfo (StringUtil.gameMan.player.ruinPetInfo);
+			if (Util.gameMan.player.ruinPetInfo != null) {
+				panel.setRuinPetInfo (Util.gameMan.player.ruinPetInfo);
 			}
 			panel.CachedTr.localPosition = new Vector3 (panel.CachedTr.localPosition.x, panel.CachedTr.localPosition.y, panel.CachedTr.localPosition.z);
 		});
@@ -714,41 +713,41 @@ public class RuinPanel : NGUIExtraWidget
 	/// <param name="sender">Sender.</param>
 	private void onBtnResetClicked (NGUIExtraControl sender)
 	{
-		if (StringUtil.gameMan.isDoing (GameMan.DoingThing.RUIN_OPERATION)) {
+		if (Util.gameMan.isDoing (GameMan.DoingThing.RUIN_OPERATION)) {
 			return;
 		}
-		PlayerVipConf.Info currentVipInfo = StringUtil.confMan.playerVipConf.getInfoByVip ((int)StringUtil.gameMan.tokens.getVipLevel ());
+		PlayerVipConf.Info currentVipInfo = Util.confMan.playerVipConf.getInfoByVip ((int)Util.gameMan.tokens.getVipLevel ());
 		int nextVipLevel;
 		PlayerVipConf.Info nextVipInfo;
-		StringUtil.gameMan.tokens
+		Util.gameMan.tokens
 			.getNextVipLevel (v => v.dailyResetRuinCount, out maxVipCount, out nextVipLevel, out nextVipInfo);
 		// The daily limit checked here is the current VIP level's count. Once it is reached, the
 		// player is offered a VIP upgrade instead of a reset.
 		if (payChallengeCount >= currentVipInfo.dailyResetRuinCount) {
-			StringUtil.nguiExtraMan.uiNotice.showPrompt (
-				string.Format (StringUtil._ ("Recharge VIP{0} daily can reset the ruin {1} times"), 
+			Util.nguiExtraMan.uiNotice.showPrompt (
+				string.Format (Util._ ("Recharge VIP{0} daily can reset the ruin {1} times"), 
 				               nextVipLevel, nextVipInfo.dailyResetRuinCount), 
 				false, true, Color.clear, Color.clear, 
 				userData => {
-					StringUtil.nguiExtraMan.showWidget ("UI/panel_vip", "panel_vip");
+					Util.nguiExtraMan.showWidget ("UI/panel_vip", "panel_vip");
 				});
 			return;
 		}
-		StringUtil.nguiExtraMan.uiNotice.showPrompt (string.Format (StringUtil._ ("you can spend {0} gold to reset ruin~Fight from the beginning still get reward~") + "\r\n\r\n", RESET_PRICE),
+		Util.nguiExtraMan.uiNotice.showPrompt (string.Format (Util._ ("you can spend {0} gold to reset ruin~Fight from the beginning still get reward~") + "\r\n\r\n", RESET_PRICE),
 		                                             false, true, Color.clear, Color.clear,
 		                                             (userData) => {
 
 			// Gold is checked on the client before sending. With less than RESET_PRICE, the
 			// recharge panel opens and no request is sent.
-			if (StringUtil.gameMan.tokens.values[(int)MOLTokens.TokenType.GOLD_COIN] < RESET_PRICE) {
-				StringUtil.gameMan.tokens.onNoMoreGoldCoins (delegate(NGUIExtraWidget w) {
+			if (Util.gameMan.tokens.values[(int)MOLTokens.TokenType.GOLD_COIN] < RESET_PRICE) {
+				Util.gameMan.tokens.onNoMoreGoldCoins (delegate(NGUIExtraWidget w) {
 					(w as RechargePanel).setVipBtn (false);
 				});
 			} else {
 				RuinResetRequest req = new RuinResetRequest ();
-				StringUtil.gameMan.msgMan.send (
+				Util.gameMan.msgMan.send (
 					(byte)req.MajorId, (int)req.MinorId, req, ThriftSerializerPool.getInstance ().getSerializer<RuinResetRequest> ());
-				StringUtil.gameMan.setDoing (GameMan.DoingThing.RUIN_OPERATION, 5.0f);
+				Util.gameMan.setDoing (GameMan.DoingThing.RUIN_OPERATION, 5.0f);
 			}
 		}, null, null, null, null, null, "enable_buy_ruin_reset_count_pay_notice");
 	}
@@ -775,7 +774,7 @@ public class RuinPanel : NGUIExtraWidget
 		treasureBoxPMObj = getChildControl<PlayMakerObject> ("treasure_box");
 		int nextVipLevel;
 		PlayerVipConf.Info nextVipInfo;
-		StringUtil.gameMan.tokens.getNextVipLevel (v => v.dailyResetRuinCount, out maxVipCount, out nextVipLevel, out nextVipInfo);
+		Util.gameMan.tokens.getNextVipLevel (v => v.dailyResetRuinCount, out maxVipCount, out nextVipLevel, out nextVipInfo);
 		registerNetworkMessage ();
 	}
 
@@ -787,26 +786,26 @@ public class RuinPanel : NGUIExtraWidget
 
 	private void registerNetworkMessage ()
 	{
-		StringUtil.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_GET_INFO_RES, this.onRuinGetInfoResponse, ThriftSerializerPool.getInstance().getSerializer<RuinGetInfoResponse>().deserialize);
-		StringUtil.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_FIGHT_RES, this.onRuinFightResponse, ThriftSerializerPool.getInstance().getSerializer<RuinFightResponse>().deserialize);
-		StringUtil.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_TRANSPORT_RES, this.onRuinTransportResponse, ThriftSerializerPool.getInstance().getSerializer<RuinTransportResponse>().deserialize);
-		StringUtil.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_RESET_RES, this.onRuinResetResponse, ThriftSerializerPool.getInstance().getSerializer<RuinResetResponse>().deserialize);
-		StringUtil.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize);
-		StringUtil.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_MOP_UP_RES, this.onRuinMopUpResponse, ThriftSerializerPool.getInstance().getSerializer<RuinMopUpResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_GET_INFO_RES, this.onRuinGetInfoResponse, ThriftSerializerPool.getInstance().getSerializer<RuinGetInfoResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_FIGHT_RES, this.onRuinFightResponse, ThriftSerializerPool.getInstance().getSerializer<RuinFightResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_TRANSPORT_RES, this.onRuinTransportResponse, ThriftSerializerPool.getInstance().getSerializer<RuinTransportResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_RESET_RES, this.onRuinResetResponse, ThriftSerializerPool.getInstance().getSerializer<RuinResetResponse>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize);
+		Util.gameMan.msgMan.addMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_MOP_UP_RES, this.onRuinMopUpResponse, ThriftSerializerPool.getInstance().getSerializer<RuinMopUpResponse>().deserialize);
 	}
 
 	private void unregisterNetworkMessage ()
 	{
-		if (StringUtil.gameMan == null || StringUtil.gameMan.msgMan == null)
+		if (Util.gameMan == null || Util.gameMan.msgMan == null)
 		{
 			return;
 		}
-		StringUtil.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_GET_INFO_RES, this.onRuinGetInfoResponse, ThriftSerializerPool.getInstance().getSerializer<RuinGetInfoResponse>().deserialize, true);
-		StringUtil.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_FIGHT_RES, this.onRuinFightResponse, ThriftSerializerPool.getInstance().getSerializer<RuinFightResponse>().deserialize, true);
-		StringUtil.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_TRANSPORT_RES, this.onRuinTransportResponse, ThriftSerializerPool.getInstance().getSerializer<RuinTransportResponse>().deserialize, true);
-		StringUtil.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_RESET_RES, this.onRuinResetResponse, ThriftSerializerPool.getInstance().getSerializer<RuinResetResponse>().deserialize, true);
-		StringUtil.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize, true);
-		StringUtil.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_MOP_UP_RES, this.onRuinMopUpResponse, ThriftSerializerPool.getInstance().getSerializer<RuinMopUpResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_GET_INFO_RES, this.onRuinGetInfoResponse, ThriftSerializerPool.getInstance().getSerializer<RuinGetInfoResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_FIGHT_RES, this.onRuinFightResponse, ThriftSerializerPool.getInstance().getSerializer<RuinFightResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_TRANSPORT_RES, this.onRuinTransportResponse, ThriftSerializerPool.getInstance().getSerializer<RuinTransportResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_RESET_RES, this.onRuinResetResponse, ThriftSerializerPool.getInstance().getSerializer<RuinResetResponse>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.TOKEN_NTF, this.onTokenNotify, ThriftSerializerPool.getInstance().getSerializer<TokenNotify>().deserialize, true);
+		Util.gameMan.msgMan.removeMessageCallback((byte)GameServerMajorId.MOL, (int)GameServerMinorId.RUIN_MOP_UP_RES, this.onRuinMopUpResponse, ThriftSerializerPool.getInstance().getSerializer<RuinMopUpResponse>().deserialize, true);
 	}
 
 	private bool onRuinGetInfoResponse (
@@ -827,10 +826,10 @@ public class RuinPanel : NGUIExtraWidget
 		this.isTreasureLooted = packet.RuinStatus.IsTreasureLooted;
 		this.maxFloor = packet.RuinInfo.MaxFloor;
 		// The max floor is also stored on the player so other screens can read it.
-		StringUtil.gameMan.player.ruinMaxFloor = maxFloor;
+		Util.gameMan.player.ruinMaxFloor = maxFloor;
 		this.payChallengeCount = packet.RuinInfo.PayChallengeCount;
 		this.refreshLeftBarHp ();
-		if (StringUtil.gameMan.player.ruinPetInfo != null) {
+		if (Util.gameMan.player.ruinPetInfo != null) {
 			this.refreshLeftBarHp ();
 		}
 		// go next 按钮是否可用
@@ -866,9 +865,9 @@ public class RuinPanel : NGUIExtraWidget
 		}
 		// 当前层数
 		if (this.currentFloor >= RUIN_MAX_FLOOR) {
-			this.currentFloorLab.text = StringUtil._ ("The ruin floor has reach the max floor");
+			this.currentFloorLab.text = Util._ ("The ruin floor has reach the max floor");
 		} else {
-			this.currentFloorLab.text = string.Format (StringUtil._ ("Ruin floor [EB6161]{0}[-]"), currentFloor);
+			this.currentFloorLab.text = string.Format (Util._ ("Ruin floor [EB6161]{0}[-]"), currentFloor);
 		}
 
 
@@ -880,10 +879,10 @@ public class RuinPanel : NGUIExtraWidget
 				this.avatarPartyTr.gameObject.SetActive (false);
 			} else {
 				this.treasureBoxPMObj.gameObject.SetActive (false);
-				SceneRuinConf.Info sceneInfo = StringUtil.confMan.sceneRuinConf
+				SceneRuinConf.Info sceneInfo = Util.confMan.sceneRuinConf
 					.getInfoByJoin (new SceneRuinConf.JoinKey (DEFAULT_RUIN_CODE, currentFloor));
 				this.avatarPartyTr.gameObject.SetActive (true);
-				var partyInfo = StringUtil.confMan.mobPartyConf.getInfoById (sceneInfo.partyId);
+				var partyInfo = Util.confMan.mobPartyConf.getInfoById (sceneInfo.partyId);
 				loadAvatar (partyInfo.resId, this.avatarPartyTr);
 			}
 		} else {
@@ -925,9 +924,9 @@ public class RuinPanel : NGUIExtraWidget
 		}
 
 		// 开始新构的战斗
-		StringUtil.nguiExtraMan.destroyWidget (this);
+		Util.nguiExtraMan.destroyWidget (this);
 		// The new panel is shown with a delay, after this one has been destroyed.
-		StringUtil.nguiExtraMan.delayShowWidget ("UI/panel_ruin", "panel_ruin");
+		Util.nguiExtraMan.delayShowWidget ("UI/panel_ruin", "panel_ruin");
 		return true;
 	}
 
@@ -964,7 +963,7 @@ public class RuinPanel : NGUIExtraWidget
 		if (packet.ErrorCode != RuinResetErrorCode.OK) {
 			return true;
 		}
-		StringUtil.nguiExtraMan.uiNotice.showNotice (StringUtil._ ("Ruin has been reset to the first floor"));
+		Util.nguiExtraMan.uiNotice.showNotice (Util._ ("Ruin has been reset to the first floor"));
 		this.sendRuinGetInfoRequest ();
 		return true;
 	}
@@ -977,7 +976,7 @@ public class RuinPanel : NGUIExtraWidget
 			Debug.LogError ("Receive corrupted TokenNotify.");
 			return true;
 		}
-		this.haveTokenLab.text = StringUtil.gameMan.tokens.values [(int)MOLTokens.TokenType.RUIN_COINS].ToString ();
+		this.haveTokenLab.text = Util.gameMan.tokens.values [(int)MOLTokens.TokenType.RUIN_COINS].ToString ();
 		return true;
 	}
 
@@ -996,18 +995,18 @@ public class RuinPanel : NGUIExtraWidget
 			sb.AppendLine ();
 		}
 		if (packet.ErrorCode == RuinMopUpErrorCode.OK) {
-			sb.Append (string.Format (StringUtil._ ("The {0} floor [FDE51F]Reward:[-] "), packet.Floor));
+			sb.Append (string.Format (Util._ ("The {0} floor [FDE51F]Reward:[-] "), packet.Floor));
 			if (packet.LootInfoList == null
 			    || packet.LootInfoList.Count == 0) {
 				// If there is no loot, no EXP and no coins, the floor is reported as a plain
 				// advance. If there is no loot but there is EXP or coins, those parts alone follow
 				// the header.
 				if (packet.GetExp == 0 && packet.GetRuinCoins == 0) {
-					sb.Append (StringUtil._ ("Entering the next floor"));
+					sb.Append (Util._ ("Entering the next floor"));
 				}
 			} else {
 				foreach (RuinLootInfo loot in packet.LootInfoList) {
-					InvBaseConf.Info invInfo = StringUtil.confMan.invBaseConf.getInfoById (loot.InvCode);
+					InvBaseConf.Info invInfo = Util.confMan.invBaseConf.getInfoById (loot.InvCode);
 					sb.Append (string.Format ("{0}x{1} ", invInfo.name, loot.InvCount));
 				}
 			}
@@ -1015,18 +1014,18 @@ public class RuinPanel : NGUIExtraWidget
 				sb.Append (string.Format ("[9DFBB1]EXP[-]x{0} ", packet.GetExp));
 			}
 			if (packet.GetRuinCoins > 0) {
-				sb.Append (string.Format (StringUtil._ ("[9DFBB1]Ruin Coins[-]x{0}"), packet.GetRuinCoins));
+				sb.Append (string.Format (Util._ ("[9DFBB1]Ruin Coins[-]x{0}"), packet.GetRuinCoins));
 			}
 		} else if (packet.ErrorCode == RuinMopUpErrorCode.REACH_MAX_FLOOR) {
 			isReachMaxFloor = true;
-			sb.Append (StringUtil._ ("Reach max floor"));
+			sb.Append (Util._ ("Reach max floor"));
 
 		} else if (packet.ErrorCode == RuinMopUpErrorCode.BAG_IS_FULL) {
 			// A full bag pauses the sweep the same way the stop button does. The player must press
 			// the button again to continue after clearing the bag.
 			isCancel = true;
-			sb.Append (StringUtil._ ("Your bag is full"));
-			StringUtil.nguiExtraMan.uiNotice.showNotice (StringUtil._ ("You bag will burst by the reward, please clear up bag first then continue mop up~"));			
+			sb.Append (Util._ ("Your bag is full"));
+			Util.nguiExtraMan.uiNotice.showNotice (Util._ ("You bag will burst by the reward, please clear up bag first then continue mop up~"));			
 		}
 		this.labDetailContent.text += sb.ToString ();
 		this.detailScrollView.ResetPosition ();

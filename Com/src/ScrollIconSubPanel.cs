@@ -519,15 +519,15 @@ public sealed class ScrollIconSubPanel : NGUIExtraSubWidget
 
         // When the first button carries no UserData it stays in front, and team members are
         // inserted after it. Otherwise nothing is kept in front and team members lead the list.
-        var oldFitstect = iconBtnList.Take(isNoSelect ? 1 : 0);
-        var oldLastect = iconBtnList.Skip(isNoSelect ? 1 : 0);
+        var keptInFront = iconBtnList.Take(isNoSelect ? 1 : 0);
+        var rest = iconBtnList.Skip(isNoSelect ? 1 : 0);
 
         // 反转
         topList.Reverse();
         iconBtnList = new InstantiateList<NGUIExtraIconButton>(iconTemplate);
-        iconBtnList.AddRange(oldFitstect);
+        iconBtnList.AddRange(keptInFront);
         iconBtnList.AddRange(topList);
-        iconBtnList.AddRange(oldLastect);
+        iconBtnList.AddRange(rest);
 
         // 上移主角
         var leader = formationType == 0 ? MoeOfLegends.Util.gameMan.player.formationSlots.FirstOrDefault(m => m.IsLeader) : MoeOfLegends.Util.gameMan.player.arenaFormationSlots.FirstOrDefault(m => m.IsLeader);
