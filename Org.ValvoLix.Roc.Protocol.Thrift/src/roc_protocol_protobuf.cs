@@ -1,4 +1,4 @@
-// Generated from: roc_protocol.proto (the protobuf half of the Roc session messages; the enums are in roc_protocol.2.cs)
+// Generated from: roc_protocol.proto (the protobuf half of the Roc session messages; the enums are in roc_protocol.enums_and_structs.cs)
 namespace org.valvolix.roc.protocol.protobuf
 {
   [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"UserSession")]
