@@ -24,7 +24,7 @@ public sealed class AchievementPanel : NGUIExtraWidget
 	private List<QuestAchievementConf.Info>[] trainingList = new List<QuestAchievementConf.Info>[45];
 	private List<QuestAchievementConf.Info>[] gatherList = new List<QuestAchievementConf.Info>[45];
 	private List<QuestAchievementConf.Info>[] strenghteningList = new List<QuestAchievementConf.Info>[45];
-	private List<QuestAchievementConf.Info>[] transcriptionList = new List<QuestAchievementConf.Info>[45];
+	private List<QuestAchievementConf.Info>[] dungeonList = new List<QuestAchievementConf.Info>[45];
 	private List<QuestAchievementConf.Info>[] pvpList = new List<QuestAchievementConf.Info>[45];
 	private List<QuestAchievementConf.Info>[] otherList = new List<QuestAchievementConf.Info>[45];
 
@@ -330,22 +330,22 @@ public sealed class AchievementPanel : NGUIExtraWidget
 					switch(code)
 					{
 						case 1041:
-							if(transcriptionList[0] == null) {
-								transcriptionList[0] = new List<QuestAchievementConf.Info>();
-								transcriptionList[0].Add(kvp.Value);
+							if(dungeonList[0] == null) {
+								dungeonList[0] = new List<QuestAchievementConf.Info>();
+								dungeonList[0].Add(kvp.Value);
 							}
 							else {
-								transcriptionList[0].Add(kvp.Value);
+								dungeonList[0].Add(kvp.Value);
 							}
 						break;
 						
 						case 1052:
-							if(transcriptionList[1] == null) {
-								transcriptionList[1] = new List<QuestAchievementConf.Info>();
-								transcriptionList[1].Add(kvp.Value);
+							if(dungeonList[1] == null) {
+								dungeonList[1] = new List<QuestAchievementConf.Info>();
+								dungeonList[1].Add(kvp.Value);
 							}
 							else {
-								transcriptionList[1].Add(kvp.Value);
+								dungeonList[1].Add(kvp.Value);
 							}
 						break;
 					}
@@ -547,14 +547,14 @@ public sealed class AchievementPanel : NGUIExtraWidget
 			
 			case 4:
 				addSumItemCount = 0;
-				for(int i = 0, iLen = transcriptionList.Length; i < iLen; i++)
+				for(int i = 0, iLen = dungeonList.Length; i < iLen; i++)
 				{
-					if(transcriptionList[i] != null)
+					if(dungeonList[i] != null)
 					{
 						addItemCount = 0;  //reset每个分类发生的总数
-						for(int j = 0, jLen = transcriptionList[i].Count; j < jLen; j++)
+						for(int j = 0, jLen = dungeonList[i].Count; j < jLen; j++)
 						{
-							getItemListCount(transcriptionList[i][j], false);
+							getItemListCount(dungeonList[i][j], false);
 						}
 					}
 				}
@@ -1252,32 +1252,32 @@ public sealed class AchievementPanel : NGUIExtraWidget
 				
 			case 4:
 				addSumItemCount = 0;
-				for(int i = 0, len = transcriptionList.Length; i < len; i++)
+				for(int i = 0, len = dungeonList.Length; i < len; i++)
 				{
 					addItemCount = 0;  //reset每个分类发生的总数
 
-					if(transcriptionList[i] == null)
+					if(dungeonList[i] == null)
 						continue;
 				
-					for(int j = 0, lenJ = transcriptionList[i].Count; j < lenJ; j++)
+					for(int j = 0, lenJ = dungeonList[i].Count; j < lenJ; j++)
 					{
 						//首先创建或刷新containKey的成就条目
-						autoCreateContainKeyItem(selectedType, addSumItemCount, transcriptionList[i][j], false);
+						autoCreateContainKeyItem(selectedType, addSumItemCount, dungeonList[i][j], false);
 					}
 
 					//创建或刷新containNo_NoKey的成就条目
 					int itemCount = itemList.Count;  //成就期望总条目数量
-					for(int j = 0, lenJ = transcriptionList[i].Count; j < lenJ; j++)
+					for(int j = 0, lenJ = dungeonList[i].Count; j < lenJ; j++)
 					{
-						if(addItemCount < 1 && itemDicState[transcriptionList[i][j].id].Counter < transcriptionList[i][j].count && itemDicState[transcriptionList[i][j].id].RewardTime == 0L)
+						if(addItemCount < 1 && itemDicState[dungeonList[i][j].id].Counter < dungeonList[i][j].count && itemDicState[dungeonList[i][j].id].RewardTime == 0L)
 						{
 							if(addSumItemCount < itemCount)
 							{
-								refreshItems(selectedType, addSumItemCount, transcriptionList[i][j], false);
+								refreshItems(selectedType, addSumItemCount, dungeonList[i][j], false);
 							}
 							else
 							{
-								createItems(selectedType, transcriptionList[i][j], false);
+								createItems(selectedType, dungeonList[i][j], false);
 							}
 
 							addItemCount++;

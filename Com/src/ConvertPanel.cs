@@ -52,18 +52,18 @@ public sealed class ConvertPanel : NGUIExtraWidget
 		int btnIndex = funcTab.getTabIndex (newTab);
 
 		switch (btnIndex) {
-		// These cases reuse the KnapsackFunctions values as tab indexes. The tab order in this
+		// These cases reuse the DailyFunctionTabs values as tab indexes. The tab order in this
 		// panel has to match that enum.
-		case (int)Util.KnapsackFunctions.ACTIVITY:
+		case (int)Util.DailyFunctionTabs.ACTIVITY:
 			Util.nguiExtraMan.showWidgetWithLoading ("UI/panel_activity", "panel_activity", null, "FunctionWidget");
 			break;
-		case (int)Util.KnapsackFunctions.MONTHCARD:
+		case (int)Util.DailyFunctionTabs.MONTHCARD:
 			Util.nguiExtraMan.showWidgetWithLoading ("UI/panel_month_card", "panel_month_card", null, "FunctionWidget");
 			break;
-		case (int)Util.KnapsackFunctions.DAILY:
+		case (int)Util.DailyFunctionTabs.DAILY:
 			Util.nguiExtraMan.showWidgetWithLoading ("UI/panel_daily", "panel_daily", null, "FunctionWidget");
 			break;
-		case (int)Util.KnapsackFunctions.GET_PHYSICAL_POWER:
+		case (int)Util.DailyFunctionTabs.GET_PHYSICAL_POWER:
 			Util.nguiExtraMan.showWidgetWithLoading ("UI/panel_get_free_physical_power", "panel_get_free_physical_power", null, "FunctionWidget");
 			break;
 		

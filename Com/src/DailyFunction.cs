@@ -1,6 +1,6 @@
 /// <summary>
 /// DailyPanel's tabs, in the order they stand in the panel (the same strip as
-/// Util.KnapsackFunctions).
+/// Util.DailyFunctionTabs).
 /// </summary>
 public enum DailyFunction
 {

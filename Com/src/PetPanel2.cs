@@ -560,11 +560,11 @@ public sealed class PetPanel2 : NGUIExtraWidget
     equipmentSubPanel.transform.localPosition = Vector3.zero;
     ferry = new HovSliderFerry();
     singleSelection = new SingleSelection();
-    singleSelection.add(petLevelupSubPanel.gameObject, PET_LV_UP_PREPARED_CALLBACK, NGONSWITCHING_TO_PET_LV_UP_FADE_CALLBACK);
-    singleSelection.add(petUpgradeSubPanel.gameObject, PET_UP_PREPARED_CALLBACK, NGONSWITCHING_TO_PET_UP_FADE_CALLBACK);
-    singleSelection.add(formationPanel.gameObject, FORMATIONTAB_PREPARED_CALLBACK, FORMATIONTAB_SWITCHING_TO_PET_MAP_FADE);
-    singleSelection.add(skillPanel.gameObject, PET_SKILL_PREPARED_CALLBACK, NGONSWITCHING_TO_PET_SKILL_FADE_CALLBACK);
-    singleSelection.add(petMapSubPanel.gameObject, NGONSWITCHING_TO_PET_MAP_FADE, NGONSWITCHING_TO_PET_MAP_SHOWT_OVER);
+    singleSelection.add(petLevelupSubPanel.gameObject, PET_LV_UP_PREPARED_CALLBACK, PET_LV_UP_FADE_CALLBACK);
+    singleSelection.add(petUpgradeSubPanel.gameObject, PET_UP_PREPARED_CALLBACK, PET_UP_FADE_CALLBACK);
+    singleSelection.add(formationPanel.gameObject, FORMATIONTAB_PREPARED_CALLBACK, FORMATIONTAB_FADE_CALLBACK);
+    singleSelection.add(skillPanel.gameObject, PET_SKILL_PREPARED_CALLBACK, PET_SKILL_FADE_CALLBACK);
+    singleSelection.add(petMapSubPanel.gameObject, PET_MAP_PREPARED_CALLBACK, PET_MAP_FADE_CALLBACK);
     petLevelupSubPanel.onCreatedCallback = LOADED_PET_LV_UP_CALLBACK;
     petUpgradeSubPanel.onCreatedCallback = LOADED_PET_UP_CALLBACK;
     formationPanel.onCreatedCallback = LOADED_FORMATION_CALLBACK;
@@ -694,7 +694,7 @@ public sealed class PetPanel2 : NGUIExtraWidget
     petLevelupSubPanel.Instance.gameObject.SetActive(true);
   }
 
-  private void NGONSWITCHING_TO_PET_LV_UP_FADE_CALLBACK()
+  private void PET_LV_UP_FADE_CALLBACK()
   {
     if (petLevelupSubPanel.isCreated) {
       petLevelupSubPanel.Instance.gameObject.SetActive(false);
@@ -708,7 +708,7 @@ public sealed class PetPanel2 : NGUIExtraWidget
     petUpgradeSubPanel.Instance.GetComponent<PetUpgradeSubPanel2>().refresh(null, false, true, false, true);
   }
 
-  private void NGONSWITCHING_TO_PET_UP_FADE_CALLBACK()
+  private void PET_UP_FADE_CALLBACK()
   {
     if (petUpgradeSubPanel.isCreated) {
       petUpgradeSubPanel.Instance.gameObject.SetActive(false);
@@ -720,14 +720,14 @@ public sealed class PetPanel2 : NGUIExtraWidget
     skillPanel.Instance.gameObject.SetActive(true);
   }
 
-  private void NGONSWITCHING_TO_PET_SKILL_FADE_CALLBACK()
+  private void PET_SKILL_FADE_CALLBACK()
   {
     if (skillPanel.isCreated) {
       skillPanel.Instance.gameObject.SetActive(false);
     }
   }
 
-  private void NGONSWITCHING_TO_PET_MAP_FADE()
+  private void PET_MAP_PREPARED_CALLBACK()
   {
     midSelectedGobj.SetActive(false);
     iconChoosePanel.CachedGo.SetActive(false);
@@ -737,7 +737,7 @@ public sealed class PetPanel2 : NGUIExtraWidget
   /// Restores the selection marker and hero list hidden when the map tab faded in, then hides the
   /// map.
   /// </summary>
-  private void NGONSWITCHING_TO_PET_MAP_SHOWT_OVER()
+  private void PET_MAP_FADE_CALLBACK()
   {
     if (petMapSubPanel.isCreated) {
       if (!midSelectedGobj.gameObject.activeSelf)
@@ -762,7 +762,7 @@ public sealed class PetPanel2 : NGUIExtraWidget
     });
   }
 
-  private void FORMATIONTAB_SWITCHING_TO_PET_MAP_FADE()
+  private void FORMATIONTAB_FADE_CALLBACK()
   {
     if (formationPanel.isCreated) {
       formationPanel.Instance.gameObject.SetActive(false);

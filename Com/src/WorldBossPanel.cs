@@ -329,15 +329,15 @@ public sealed class WorldBossPanel : NGUIExtraWidget
 			
 			// True only when every slot is 0, meaning all allies were knocked back; then the first
 			// ally is loaded again into slot 0.
-			bool doo = true;
+			bool allSlotsIdle = true;
 			for(int k = 0; k < 5; ++k)
 			{
 				if(animationProcess[k] != 0)
 				{
-					doo = false;
+					allSlotsIdle = false;
 				}
 			}
-			if(doo == true)
+			if(allSlotsIdle == true)
 			{
 					animationProcess[0] = 0;
 					animationProcess[1] = 0;

@@ -6,7 +6,7 @@ namespace MoeOfLegends
 		/// Tab order of the daily-functions strip shared by the activity, month card, check-in,
 		/// free power and exchange panels.
 		/// </summary>
-		public enum KnapsackFunctions
+		public enum DailyFunctionTabs
 		{
 			ACTIVITY = 0,
 			MONTHCARD = 1,
