@@ -189,29 +189,14 @@ public sealed class PetSkillPanel
         if (response.ErrorCode == 0)
         {
             // Turning the effect off and on again restarts its animation when the same slot levels
-            // up twice.
-            var row = petSkillList[slotToRowIndex(response.Slot)];
+            // up twice. The row is the one whose button carries the learned slot.
+            var row = petSkillList.FirstOrDefault(m => (int)m.addBtn.UserData == response.Slot);
             row.effectGo.SetActive(false);
             row.effectGo.SetActive(true);
             refresh(petPanel.iconChoosePanel.currSelectedInv);
             petPanel.detectionTabTips();
         }
         return true;
-    }
-
-    private int slotToRowIndex(int slot)
-    {
-        MobHeroConf.Info currInfo = Util.confMan.mobHeroConf.getInfoById(petPanel.iconChoosePanel.currSelectedInv.InvCode);
-        int[] skiIds = { currInfo.normalSkillId, currInfo.specialSkillId, currInfo.passiveSkillId, currInfo.leaderSkillId };
-        int index = 0;
-        for (int i = 0; i < slot; i++)
-        {
-            if (skiIds[i] != 0)
-            {
-                index++;
-            }
-        }
-        return index;
     }
 
     private bool onPetSkillResetResponse(byte majorId, int minorId, object msg)
