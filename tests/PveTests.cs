@@ -178,6 +178,10 @@ namespace Tests
             ruinIs(1, false, false, 1);
             shows(run("click " + PROMPT + "btn_ok", "wait 2"), "panel_notice_board/panel/lab_text label \"Ruin has\nbeen reset\nto the first\nfloor\"",
                 RUIN + "lab_floor label \"Ruin floor [EB6161]1[-]\"");
+
+            // The sweep paused before the reset goes on when a new one starts.
+            shows(run("click " + RUIN + "normal/btn_mop_up", "wait 1", "click " + PROMPT + "btn_ok", "wait 8"),
+                RUIN + "mop_up/scroll/lab_detail label \"The 3 floor", RUIN + "mop_up/btn_cancel/lab_text label \"Stop Mop Up\"");
         }
 
         [Fact]

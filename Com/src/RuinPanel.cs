@@ -348,6 +348,9 @@ public class RuinPanel : NGUIExtraWidget
 		}
 		this.trNormal.gameObject.SetActive (false);
 		this.trMopUp.gameObject.SetActive (true);
+		isReachMaxFloor = false;
+		isCancel = false;
+		cancelBtn.textLab.text = Util._ ("Stop Mop Up");
 		isMoppingUp = true;
 	}
 	public void onPartyTweenPosFinished ()
@@ -408,8 +411,8 @@ public class RuinPanel : NGUIExtraWidget
 		base.fixedUpdate ();
 
 		// While sweeping, a sweep request is sent every 5000 ms of elapsed timer time. Sending
-		// stops for good once the server reports the max floor, and pauses while the player has
-		// cancelled.
+		// stops once the server reports the max floor, and pauses while the player has
+		// cancelled, until the next sweep starts.
 		if (isMoppingUp && !isReachMaxFloor && !isCancel) {
 
 			long t = this.timer.getElapsedTime ();
@@ -557,7 +560,7 @@ public class RuinPanel : NGUIExtraWidget
 	private void onBtnCancelClicked (NGUIExtraControl sender)
 	{
 		// After the max floor is reached the toggle does nothing, because the fixedUpdate loop has
-		// already stopped for good.
+		// already stopped for this sweep.
 		if (isReachMaxFloor) {
 			return;
 		}
