@@ -175,10 +175,9 @@ public sealed class SynthesisCategory : NGUIExtraWidget
         KeyValuePair< int,InvFormulaConf.Info   > v = ( MoeOfLegends.Util.confMan.invFormulaConf.getUniqueIdMap().FirstOrDefault( 
             m => m.Value.mtrlInvCode1 == mapInvCode || m.Value.mtrlInvCode2 == mapInvCode ));  
 
-        // Exclusive equipment sits in lv1 slot 5. Every other recipe is looked up only in slot 0.
-        // If no recipe uses mapInvCode, or the match sits in another lv1 slot, v, lv2 or lv3 is
-        // default or null, and the lines below throw.
-        int lv1inx = MOLStorage.isExclusiveEquip(v.Value.finalInvCode) ? 5 : 0;
+        // The recipe sits in the lv1 slot of its clazz, as initCategoryList files it. A recipe
+        // above the hero's level is not listed, and then nothing is selected.
+        int lv1inx = v.Value.clazz - 1;
         var lv1 = lv1CategoryArr[lv1inx];
         //lv2
         var lv2 = lv1.lv2CategoryArr.FirstOrDefault(
@@ -186,6 +185,7 @@ public sealed class SynthesisCategory : NGUIExtraWidget
                 return m.lv3CategoryArr.Any(m2 => { return m2.invFormulaInfo.mtrlInvCode1 == mapInvCode || m2.invFormulaInfo.mtrlInvCode2 == mapInvCode; }) ;
             }
             ) ;
+        if (lv2 == null) return;
 
         var lv3 = lv2.lv3CategoryArr.FirstOrDefault(m => m.invFormulaInfo.mtrlInvCode1 == mapInvCode || m.invFormulaInfo.mtrlInvCode2 == mapInvCode);
 
