@@ -300,7 +300,8 @@ public sealed class FightBarLogItem : NGUIExtraSubWidget
 								c =>
 								{
 									this.tweenList.ForEach(m => m.destroy());
-									goList.DestroyAll(m => m.transform);
+									goList.DestroyAndClear(m => m == null ? null : m.transform);
+									aniQueue.Clear();
 								}
 							)));
 						tweenList.Add(Go.to(it.Item1, 0.5f, new GoTweenConfig().floatProp("alpha", 0)));
@@ -338,6 +339,7 @@ public sealed class FightBarLogItem : NGUIExtraSubWidget
 			//删除动画中的文字模型
 			tweenList.ForEach(m => m.destroy());
 			goList.DestroyAndClear(m => m == null ? null : m.transform);
+			aniQueue.Clear();
 
 			Go.to(this.logGO.transform, 1f, new GoTweenConfig().localPosition(
 					this.logGO.transform.localPosition.Set().SetY(0)).setEaseType(GoEaseType.ElasticOut).onComplete((c) =>
