@@ -56,6 +56,12 @@ namespace Tests
             Assert.Contains(PATCHER + "btn_start [button]", screen);
             Assert.Equal(0, Util.gameMan.resVersion);
 
+            // A patch that is no zip: its install fails and the version stays.
+            File.WriteAllText(Path.Combine(server.patchDir, "patch_0_1.zip"), "not a zip");
+            screen = run("click " + PATCHER + "btn_start", "wait 1");
+            Assert.Contains(PATCHER + "lab_status label \"Install patch \"patch_0_1.zip\" failed:", screen);
+            Assert.Equal(0, Util.gameMan.resVersion);
+
             Directory.Delete(server.patchDir, true);
             server.patchDir = patches;
             screen = run("click " + PATCHER + "btn_start", "wait 2");

@@ -16,6 +16,7 @@ public class PackageInstaller
 	public volatile int extractedCount;
 	public volatile string currentEntityName;
 	public volatile bool isFinished;
+	public volatile string error;
 	
 	public PackageInstaller(byte[] pkgData, string destPath)
 	{
@@ -68,9 +69,10 @@ public class PackageInstaller
 		catch (Exception ex)
 		{
 			Debug.LogError(string.Format("Install package \"{0}\" failed! Exception: {1}",errStr,ex.ToString()));
+			error = ex.Message;
 		}	
 		
-		// isFinished is set even when extraction fails, so pollers must not treat it as success.
+		// isFinished is set even when extraction fails; error then tells the failure.
 		isFinished = true;
 		msZip.Dispose();
 	}

@@ -105,7 +105,11 @@ public class Patcher
 				break;
 
 			case Status.INSTALL_PATCH_PACKAGE:
-				if (installer.isFinished)
+				if (installer.isFinished && installer.error != null)
+				{
+					fail(string.Format(Util._("Install patch \"{0}\" failed: {1}"), current.filename, installer.error));
+				}
+				else if (installer.isFinished)
 				{
 					// The resources now match the patch's target version.
 					if (Util.gameMan != null && Util.gameMan.resVersion < current.to)
