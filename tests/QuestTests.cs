@@ -31,6 +31,7 @@ namespace Tests
 
             screen = run("click " + TRACK + "btn_go", "wait 1");
             Assert.Contains(ROOT + "panel_quest_wanted/items/item_0/lab_name label \"[ffffff]Wanted: Slimes[-]\"", screen);
+            Assert.Contains(ROOT + "panel_quest_wanted/btn_refresh/lab_text label \"[f1eb3c](Free 4 times)[-]\"", screen);
 
             screen = run("click " + ROOT + "panel_quest_wanted/items/item_0/btn_accept", "wait 1");
             Assert.Contains(ROOT + "panel_quest_complete/lab_text label \"Bounty Hunter\"", screen);
@@ -86,6 +87,8 @@ namespace Tests
         [Fact]
         public void refreshingTheBountyBoardAsksToPayAndWarnsOfAnUntakenEpicOffer()
         {
+            // Today's four free refreshes (VIP 4) are used up.
+            serveWith(json => json.Replace("\"FreeRefreshCount\": 0", "\"FreeRefreshCount\": 4"), "QuestWantedInfoResponse.json");
             reachHud("bounty", "Hunter");
             run("click " + TRACK + "btn_go", "wait 3");
             string screen = run("click " + ROOT + "panel_quest_wanted/btn_refresh", "wait 0.5");

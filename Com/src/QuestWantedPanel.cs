@@ -341,8 +341,8 @@ public sealed class QuestWantedPanel : NGUIExtraWidget
                 finishedCount = resp.FinishedCount ;
                 getRewardCountLab.text = (MOLQuest.WANTED_QUEST_MAX_FINISH_COUNT - finishedCount) + "/" + MOLQuest.WANTED_QUEST_MAX_FINISH_COUNT;
 
-                // freeRefreshCount is never assigned in this class and stays 0, so this is 0 minus
-                // the server's count, not above 0 unless that count is negative.
+                // The VIP level's daily free refreshes, less those the server counts as used.
+                freeRefreshCount = (int)MoeOfLegends.Util.confMan.playerVipConf.getInfoByVip(MoeOfLegends.Util.gameMan.tokens.getVipLevel()).dailyFreeWantedRefreshCount;
                 remainFreeRefreshCount = freeRefreshCount - resp.FreeRefreshCount;
                 if (remainFreeRefreshCount > 0)
                 {
