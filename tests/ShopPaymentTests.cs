@@ -89,6 +89,11 @@ namespace Tests
             notice(screen, "Get Silver Coinx10000");
             Assert.DoesNotContain(REWARD, screen);
             Assert.Contains(RECHARGE + "goods/btn_goods_0", screen);
+
+            // Its VIP button goes to the VIP privileges.
+            screen = run("click " + RECHARGE + "btn_vip", "wait 1");
+            Assert.Contains(ROOT + "panel_vip/lab_vip_current_level label \"4\"", screen);
+            Assert.DoesNotContain(RECHARGE, screen);
         }
 
         [Fact]

@@ -322,8 +322,7 @@ public class RechargePanel : NGUIExtraWidget
 	void onBtnVipClicked(NGUIExtraControl sender)
 	{
 
-		// Same level check as closing. Declining opens the VIP screen, while the else branch only
-		// closes this screen.
+		// Same level check as closing. Declining opens the VIP screen, as the else branch does.
 		if ((oldVipLevel < 3 && Util.gameMan.tokens.getVipLevel() >= 3) || (oldVipLevel < 6 && Util.gameMan.tokens.getVipLevel() >= 6))
 		{
 			Util.nguiExtraMan.uiNotice.showPrompt(
@@ -350,6 +349,8 @@ public class RechargePanel : NGUIExtraWidget
 		}
 		else 
 		{
+			var widget = Util.nguiExtraMan.showWidget("UI/panel_vip", "panel_vip") as VipPanel;
+			widget.isFromRechargePanel(true);
 			Util.nguiExtraMan.destroyWidget(this);
 		}
 
