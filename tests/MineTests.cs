@@ -18,8 +18,11 @@ namespace Tests
             server.push("HeroNotify:HeroNotify_level20", "HeroInfoNotify:HeroInfoNotify_level20");
             string screen = run("wait 2", "click " + ROOT + "panel_summoner_upgrade/btn_exit_continue", "wait 1");
             Assert.Contains(ROOT + "panel_main/panel_head/panel_left/lab_role_name label \"[ff770d]Mina[-] [fcdb42]Lv.20[-]\"", screen);
+            // A seventh mine of the level's group makes a second, partial page.
+            MoeOfLegends.Util.confMan.areaMineConf.getInfoById(2).Add(new AreaMineConf.Info { id = 2, mineLevel = 1, partyId = 20000201 });
             screen = run("click summoner", "wait 3");
             Assert.Contains(MAP + "lab_area_level label \"Lv.20--Lv.29\"", screen);
+            Assert.Contains(MAP + "lab_page label \"1/2\"", screen);
             Assert.Contains(MAP + "mines/btn_mine_0/lab_name label \"[ffd629]Borin[-]\"", screen);
             Assert.Contains(MAP + "mines/btn_mine_3/lab_name label \"[ff770d]Mina[-]\"", screen);
             Assert.Contains(MAP + "my_mines/my_mine_0/lab_time label", screen);
