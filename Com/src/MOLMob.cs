@@ -155,7 +155,7 @@ public class MOLMob : MonoBehaviour
 		__f *= speed;
 		// Scales speed by how closely the facing matches the requested direction; facing away
 		// yields zero.
-		__f *= Mathf.Clamp01(Vector3.Dot(dir.normalized, __f));
+		__f *= Mathf.Clamp01(Vector3.Dot(dir.normalized, __f.normalized));
 
 		// simpleMove 不考虑时间，这个跟每货代码不是主要用这个来控制方向的，那个是主要控制方向的
 		controller.SimpleMove(__f);
