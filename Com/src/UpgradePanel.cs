@@ -41,8 +41,8 @@ public class UpgradePanel : NGUIExtraWidget
 			if( clickContinueBtn == null )
 			{
 				clickContinueBtn = this.getChildControl<NGUIExtraButton>("btn_exit_continue");
-				clickContinueBtn.clickCallbacks.Add( this.onBtnExitContinueClicked );
 			}
+			clickContinueBtn.clickCallbacks.Add( this.onBtnExitContinueClicked );
 			
 			if( guideModel == null )
 			{
