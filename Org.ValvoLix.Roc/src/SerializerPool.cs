@@ -1,6 +1,7 @@
 using System;
 using System.Resources;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using Thrift;
 using Thrift.Protocol;
 using Thrift.Transport;
@@ -26,6 +27,7 @@ namespace Org.ValvoLix.Roc
 
         private ProtobufSerializerPool() {}
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public IMessageSerializer<T> getSerializer<T>(TypeModel typeModel = null) where T : class, IExtensible {
             Type type = typeof(T);
             if (serializers.ContainsKey(type)) {
@@ -51,6 +53,7 @@ namespace Org.ValvoLix.Roc
 
         private ThriftSerializerPool() {}
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public IMessageSerializer<T> getSerializer<T>(System.Func<T> creator = null) where T : class, TBase {
             System.Type type = typeof(T);
             if (serializers.ContainsKey(type)) {
