@@ -20,6 +20,7 @@ namespace Tests
             Assert.Contains(ROOT + "panel_main/panel_head/panel_left/lab_role_name label \"[ff770d]Alice[-] [fcdb42]Lv.1[-]\"", screen);
             Assert.Contains("lab_silver label \"5000\"", screen);
             Assert.DoesNotContain("panel_create_role2", screen);
+            Assert.Equal("", UnityEngine.PlayerPrefs.GetString("last_password", ""));
         }
 
         [Fact]

@@ -75,8 +75,8 @@ public sealed class LoggingInPanel : NGUIExtraWidget {
 							statusLab.text = msg;
 							statusLab.color = result ? Color.white : Color.red;
 							if (result) {
-								// Last server, user and login data are saved only after a
-								// successful login.
+								// Last server and user are saved only after a successful
+								// login; the login data is not kept.
 								Util.settingMan.lastServerName = Util.srvMan.currentServerInfo.name;
 								Util.settingMan.lastUsername = username;
 								Util.settingMan.lastPassword = loginData;

@@ -15,7 +15,8 @@ public class SettingMan: MonoBehaviour {
 	public Platform platform = Platform.PC;
 
     /// <summary>
-    /// The stored credentials default to empty when nothing has been saved yet.
+    /// The stored credentials default to empty when nothing has been saved yet. The password is
+    /// never kept in plain text: setting it removes any stored one.
     /// </summary>
     public string lastUsername {
         get { return PlayerPrefs.GetString("last_username", string.Empty); }
@@ -24,7 +25,7 @@ public class SettingMan: MonoBehaviour {
 
     public string lastPassword {
         get { return PlayerPrefs.GetString("last_password", string.Empty); }
-        set { PlayerPrefs.SetString("last_password", value); }
+        set { PlayerPrefs.DeleteKey("last_password"); }
     }
 
     public string lastServerName {
