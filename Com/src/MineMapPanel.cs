@@ -76,6 +76,9 @@ public class MineMapPanel : NGUIExtraWidget
 
     private List<AreaMineConf.Info> mineInfoList;
 
+    // Pages of mines, a last partial page included.
+    private int pageCount { get { return (mineInfoList.Count + mineBtns.Length - 1) / mineBtns.Length; } }
+
     private int groupIdx;
 
     //timer for fixedUpdate
@@ -236,7 +239,7 @@ public class MineMapPanel : NGUIExtraWidget
     internal void OnEnable()
     {
         mineInfoList = Util.confMan.areaMineConf.getInfoById(Util.gameMan.hero.level / 10);
-        pageLab.text = string.Format("{0}/{1}", currentPage + 1, (mineInfoList.Count + mineBtns.Length - 1) / mineBtns.Length);
+        pageLab.text = string.Format("{0}/{1}", currentPage + 1, pageCount);
         int heroLv = Util.gameMan.hero.level;
         // The lower bound reads as Lv.1 for heroes below level 10, otherwise the decade start;
         // level 37 shows Lv.30--Lv.39.
@@ -249,7 +252,7 @@ public class MineMapPanel : NGUIExtraWidget
         {
             prevBtn.Enable = false;
         }
-        else if (currentPage+1 == (mineInfoList.Count + mineBtns.Length - 1) / mineBtns.Length)
+        else if (currentPage+1 == pageCount)
         {
             nextBtn.Enable = false;
         }
@@ -742,9 +745,9 @@ public class MineMapPanel : NGUIExtraWidget
 
         // Clamps to the last page, a partial one included; for example 20 entries over six
         // buttons stops at page index 3.
-        if (currentPage >= ((mineInfoList.Count + mineBtns.Length - 1) / mineBtns.Length))
+        if (currentPage >= pageCount)
         {
-            currentPage = (mineInfoList.Count + mineBtns.Length - 1) / mineBtns.Length - 1;
+            currentPage = pageCount - 1;
         }
 
         if (prePage != currentPage)
@@ -764,12 +767,12 @@ public class MineMapPanel : NGUIExtraWidget
     /// </summary>
     private void onBtnMineGotoClicked(NGUIExtraControl sender)
     {
-        Util.nguiExtraMan.uiNotice.showNumberBoard(string.Format(Util._("Target page number({0}/{1})"), 1, ((mineInfoList.Count + mineBtns.Length - 1) / mineBtns.Length)), (NGUIExtraNoticeNumber widget, NGUIExtraControl userData) =>
+        Util.nguiExtraMan.uiNotice.showNumberBoard(string.Format(Util._("Target page number({0}/{1})"), 1, pageCount), (NGUIExtraNoticeNumber widget, NGUIExtraControl userData) =>
                 {
                     NGUIExtraNoticeNumber intitext = widget;
                     widget.isAutoClose = true;
                     int targetPage = Math.Max(0, intitext.finalNumber);
-                    int maxNumber = ((mineInfoList.Count + mineBtns.Length - 1) / mineBtns.Length);
+                    int maxNumber = pageCount;
                                                         
                     if (intitext.finalNumber == -1)
                     {
@@ -815,9 +818,9 @@ public class MineMapPanel : NGUIExtraWidget
                         // Reloads the config list so the clamp below uses the count for the hero's
                         // current level.
                         mineInfoList = Util.confMan.areaMineConf.getInfoById(Util.gameMan.hero.level / 10);
-                        if (currentPage >= ((mineInfoList.Count + mineBtns.Length - 1) / mineBtns.Length))
+                        if (currentPage >= pageCount)
                         {
-                            currentPage = (mineInfoList.Count + mineBtns.Length - 1) / mineBtns.Length - 1;
+                            currentPage = pageCount - 1;
                         }
 
                         if (prePage != currentPage)
@@ -1206,7 +1209,7 @@ public class MineMapPanel : NGUIExtraWidget
             lastSlotIdx = -1;
         }
         cmpMineInfo.CachedGo.SetActive(false);
-        pageLab.text = string.Format("{0}/{1}", currentPage + 1, (mineInfoList.Count + mineBtns.Length - 1) / mineBtns.Length);
+        pageLab.text = string.Format("{0}/{1}", currentPage + 1, pageCount);
         batEffect.PlayQueued("anim_yingkuang_bianfu");
 
         if (currentPage == 0)
@@ -1214,7 +1217,7 @@ public class MineMapPanel : NGUIExtraWidget
             prevBtn.Enable = false;
             nextBtn.Enable = true;
         }
-        else if (currentPage + 1 == (mineInfoList.Count + mineBtns.Length - 1) / mineBtns.Length)
+        else if (currentPage + 1 == pageCount)
         {
             prevBtn.Enable = true;
             nextBtn.Enable = false;
